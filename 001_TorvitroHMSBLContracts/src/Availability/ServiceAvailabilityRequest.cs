@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Shared;
+
+namespace Torvitro.HMS.BL.Contracts.Availability
+{
+    [DataContract]
+    public class ServiceAvailabilityRequest : AvailabilityRequest
+    {
+        /// <summary>
+        /// This property has no DataMember, so its value is not sent over WCF.
+        /// </summary>
+        public long? ServiceId { get; set; }
+
+        public ServiceAvailabilityRequest(long propertyId, DateRange dateRange, long? serviceId = null)
+            : base(propertyId, dateRange)
+        {
+            ServiceId = serviceId;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torvitro.HMS.BL.Contracts.Infrastructure
+{
+    public interface IClientModulesProvider
+    {
+        string[] GetClientModules();
+    }
+}

@@ -1,0 +1,12 @@
+using Torvitro.HMS.BL.Contracts.Messages.Args;
+using Prism.Events;
+
+namespace Torvitro.HMS.BL.Contracts.Messages
+{
+	/// <summary>
+	/// Shares its args type with RepairRequestUpdatedEvent.
+	/// </summary>
+	public class RepairRequestUpdatingEvent: PubSubEvent<RepairEventUpdatedEventArgs>
+	{
+	}
+}

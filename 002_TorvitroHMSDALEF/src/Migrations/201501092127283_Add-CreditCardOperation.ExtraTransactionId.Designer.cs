@@ -1,0 +1,27 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
+    public sealed partial class AddCreditCardOperationExtraTransactionId : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddCreditCardOperationExtraTransactionId));
+        string IMigrationMetadata.Id
+        {
+            get { return "201501092127283_Add-CreditCardOperation.ExtraTransactionId"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

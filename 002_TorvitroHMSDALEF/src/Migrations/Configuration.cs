@@ -1,0 +1,6 @@
+using Torvitro.HMS.DAL.EF;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+}

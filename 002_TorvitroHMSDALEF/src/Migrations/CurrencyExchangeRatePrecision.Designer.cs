@@ -1,0 +1,27 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class CurrencyExchangeRatePrecision : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(CurrencyExchangeRatePrecision));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201606070704336_CurrencyExchangeRatePrecision"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

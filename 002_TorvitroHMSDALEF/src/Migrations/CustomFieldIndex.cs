@@ -1,0 +1,24 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class CustomFieldIndex : DbMigration
+    {
+        public override void Up()
+        {
+            DropIndex("dbo.CustomFieldValue", new[] { "CustomFieldId" });
+            DropIndex("dbo.CustomFieldValue", new[] { "EntityTypeId" });
+            CreateIndex("dbo.CustomFieldValue", new[] { "ObjectId", "EntityTypeId", "CustomFieldId" });
+            CreateIndex("dbo.Transaction", "ScheduledDate");
+        }
+        
+        public override void Down()
+        {
+            DropIndex("dbo.Transaction", new[] { "ScheduledDate" });
+            DropIndex("dbo.CustomFieldValue", new[] { "ObjectId", "EntityTypeId", "CustomFieldId" });
+            CreateIndex("dbo.CustomFieldValue", "EntityTypeId");
+            CreateIndex("dbo.CustomFieldValue", "CustomFieldId");
+        }
+    }
+}

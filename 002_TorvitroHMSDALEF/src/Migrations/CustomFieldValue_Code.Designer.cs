@@ -1,0 +1,28 @@
+using System.CodeDom.Compiler;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Resources;
+
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class CustomFieldValue_Code : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(CustomFieldValue_Code));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202008031824400_CustomFieldValue_Code"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

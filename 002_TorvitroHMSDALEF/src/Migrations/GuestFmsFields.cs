@@ -1,0 +1,25 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class GuestFmsFields : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dbo.ReservationGuest", "ArrivalDate", c => c.DateTime());
+            AddColumn("dbo.ReservationGuest", "DepartureDate", c => c.DateTime());
+            AddColumn("dbo.ReservationGuest", "LegalRepresentative", c => c.String());
+            AddColumn("dbo.ReservationGuest", "PreviousVisitAddress", c => c.String());
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dbo.ReservationGuest", "PreviousVisitAddress");
+            DropColumn("dbo.ReservationGuest", "LegalRepresentative");
+            DropColumn("dbo.ReservationGuest", "DepartureDate");
+            DropColumn("dbo.ReservationGuest", "ArrivalDate");
+        }
+    }
+}

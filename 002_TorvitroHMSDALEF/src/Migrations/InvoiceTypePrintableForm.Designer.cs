@@ -1,0 +1,28 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.2-31219")]
+    public sealed partial class InvoiceTypePrintableForm : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(InvoiceTypePrintableForm));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201501191634390_InvoiceType-PrintableForm"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

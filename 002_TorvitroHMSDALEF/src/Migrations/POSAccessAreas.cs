@@ -1,0 +1,21 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class POSAccessAreas : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dict.PointOfSale", "InAreas", c => c.String());
+            AddColumn("dict.PointOfSale", "OutAreas", c => c.String());
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dict.PointOfSale", "OutAreas");
+            DropColumn("dict.PointOfSale", "InAreas");
+        }
+    }
+}

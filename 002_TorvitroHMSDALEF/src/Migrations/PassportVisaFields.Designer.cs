@@ -1,0 +1,30 @@
+#pragma warning disable 1591
+
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.2-31219")]
+    public sealed partial class PassportVisaFields : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(PassportVisaFields));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201502051517064_PassportVisaFields"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

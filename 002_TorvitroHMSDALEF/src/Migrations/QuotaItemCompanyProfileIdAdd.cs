@@ -1,0 +1,22 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class QuotaItemCompanyProfileIdAdd : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dbo.QuotaItem", "CompanyProfileId", c => c.Long(nullable: false));
+            CreateIndex("dbo.QuotaItem", "CompanyProfileId");
+            AddForeignKey("dbo.QuotaItem", "CompanyProfileId", "dbo.CompanyProfile", "Id");
+        }
+        
+        public override void Down()
+        {
+            DropForeignKey("dbo.QuotaItem", "CompanyProfileId", "dbo.CompanyProfile");
+            DropIndex("dbo.QuotaItem", new[] { "CompanyProfileId" });
+            DropColumn("dbo.QuotaItem", "CompanyProfileId");
+        }
+    }
+}

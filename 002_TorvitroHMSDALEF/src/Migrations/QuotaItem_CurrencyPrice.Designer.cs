@@ -1,0 +1,23 @@
+namespace Torvitro.HMS.DAL.EF.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class QuotaItem_CurrencyPrice : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(QuotaItem_CurrencyPrice));
+        
+        string IMigrationMetadata.Id {
+            get { return "202008241538396_QuotaItem_CurrencyPrice"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
+    public sealed partial class Remove_CascadeDelete_Convention : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Remove_CascadeDelete_Convention));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201410062330159_Remove_CascadeDelete_Convention"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

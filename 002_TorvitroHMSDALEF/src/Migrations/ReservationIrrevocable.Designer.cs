@@ -1,0 +1,27 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class ReservationIrrevocable : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(ReservationIrrevocable));
+
+        string IMigrationMetadata.Id
+        {
+            get { return "201505061147177_ReservationIrrevocable"; }
+        }
+
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Data.Entity.Infrastructure.Annotations;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Builders;
+using System.Data.Entity.Migrations.Infrastructure;
+
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    public partial class ReservationTimelineAddRateVariant : DbMigration
+    {
+        public override void Up()
+        {
+            // Not nullable with no default given, so existing rows need a value the foreign key
+            // below will accept.
+            AddColumn("dbo.ReservationTimeline", "RateVariantId", c => c.Long(nullable: false));
+            CreateIndex("dbo.ReservationTimeline", "RateVariantId");
+            // Cascade delete removes timeline rows when their rate variant is deleted.
+            AddForeignKey("dbo.ReservationTimeline", "RateVariantId", "dict.RateVariant", "Id", cascadeDelete: true);
+        }
+        
+        public override void Down()
+        {
+            DropForeignKey("dbo.ReservationTimeline", "RateVariantId", "dict.RateVariant");
+            DropIndex("dbo.ReservationTimeline", new[] { "RateVariantId" });
+            DropColumn("dbo.ReservationTimeline", "RateVariantId");
+        }
+    }
+}

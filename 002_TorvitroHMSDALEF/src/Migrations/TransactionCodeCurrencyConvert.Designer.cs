@@ -1,0 +1,28 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class TransactionCodeCurrencyConvert : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(TransactionCodeCurrencyConvert));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201901300813087_TransactionCode-CurrencyConvert"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Torvitro.HMS.DAL.EF.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class VisaDataMigrationCardDates : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dbo.VisaData", "MigrationCardArrivalDate", c => c.DateTime());
+            AddColumn("dbo.VisaData", "MigrationCardDepartureDate", c => c.DateTime());
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dbo.VisaData", "MigrationCardDepartureDate");
+            DropColumn("dbo.VisaData", "MigrationCardArrivalDate");
+        }
+    }
+}

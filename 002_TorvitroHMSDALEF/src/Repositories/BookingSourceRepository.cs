@@ -1,0 +1,19 @@
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+	using Torvitro.HMS.DAL.Repositories;
+	using Torvitro.HMS.Entities.Dictionaries;
+	using Jalbebex.Common.DAL;
+	using Jalbebex.Common.DAL.EF;
+	using Jalbebex.Common.DAL.Merging;
+
+	/// <summary>
+	/// Booking sources form a property-specific reference list served by
+	/// ReadonlyPropertySpecificDictionaryRepository with no overrides.
+	/// </summary>
+	public class BookingSourceRepository : ReadonlyPropertySpecificDictionaryRepository<BookingSource>, IBookingSourceRepository
+	{
+		public BookingSourceRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+		{
+		}
+	}
+}

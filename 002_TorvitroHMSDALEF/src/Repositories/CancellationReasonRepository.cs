@@ -1,0 +1,19 @@
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+	using Torvitro.HMS.DAL.Repositories;
+	using Torvitro.HMS.Entities.Dictionaries;
+	using Jalbebex.Common.DAL;
+	using Jalbebex.Common.DAL.EF;
+	using Jalbebex.Common.DAL.Merging;
+
+	/// <summary>
+	/// Cancellation reasons form a property-specific reference list; all behaviour comes from the
+	/// dictionary base class.
+	/// </summary>
+	public class CancellationReasonRepository : ReadonlyPropertySpecificDictionaryRepository<CancellationReason>, ICancellationReasonRepository
+	{
+		public CancellationReasonRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+  using DAL.Repositories;
+  using Entities.Channels;
+  using Jalbebex.Common.DAL;
+  using Jalbebex.Common.DAL.EF;
+  using Jalbebex.Common.DAL.Merging;
+
+  /// <summary>
+  /// Repository for ChannelRoomType mappings, relying wholly on TorvitroRepository for data access.
+  /// </summary>
+  public class ChannelRoomTypeRepository : TorvitroRepository<ChannelRoomType>, IChannelRoomTypeRepository
+  {
+    public ChannelRoomTypeRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(
+      repositoryContext,
+      merger,
+      contextFactory,
+      genericNumberGenerator)
+    {
+    }
+  }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using Torvitro.HMS.BL.Contracts;
+using Torvitro.HMS.BL.Contracts.Cleaning;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Torvitro.HMS.DAL.EF.Repositories.Base;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.QuickViews;
+using Torvitro.HMS.Entities.QuickViews.Planning;
+using Torvitro.HMS.Entities.Reservation;
+using Torvitro.HMS.Entities.Shared;
+using Torvitro.HMS.Shared;
+using Jalbebex.Common.Entities.Logging;
+using Jalbebex.Common.Entities.Settings;
+using Jalbebex.Common.Infrastructure.Linq;
+using Torvitro.HMS.Shared.Enums;
+using Torvitro.HMS.Shared.Filters;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    using Contracts;
+    using Shared;
+    using Dictionaries;
+    using Entities;
+
+    /// <summary>
+    /// Changes to cleaning assignments are excluded from change logging by this attribute.
+    /// </summary>
+    [DontLogChanges]
+    public class CleaningAssignmentRepository : TorvitroRepository<CleaningAssignment>, ICleaningAssignmentRepository
+    {
+        /// <summary>
+        /// Ids that match no row are skipped, so the result may be shorter than the input and its
+        /// order is not tied to the order of ids.
+        /// </summary>
+        public List<CleaningAssignment> GetList(List<long> ids)
+        {
+            // The Contains call is translated by Entity Framework into an IN list; an empty list
+            // yields an empty result.
+            return Data
+                .Where(a => ids.Contains(a.Id))
+                .ToList();
+        }
+
+        public CleaningAssignmentRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

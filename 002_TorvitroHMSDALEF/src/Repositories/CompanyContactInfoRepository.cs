@@ -1,0 +1,20 @@
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Company contact info storage; everything is inherited from TorvitroRepository, with the
+    /// constructor passing its services through unchanged.
+    /// </summary>
+    public class CompanyContactInfoRepository : TorvitroRepository<CompanyContactInfo>, ICompanyContactInfoRepository
+    {
+        public CompanyContactInfoRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

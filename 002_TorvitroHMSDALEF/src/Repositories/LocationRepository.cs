@@ -1,0 +1,31 @@
+using Torvitro.HMS.BL.Contracts.Reports;
+using Torvitro.HMS.Contracts.Repositories;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Enums;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.Dictionaries;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    public class LocationRepository : ReadonlyPropertySpecificDictionaryRepository<Location>, ILocationRepository
+    {
+        /// <summary>
+        /// Child locations are included so each cached location carries its children without
+        /// further queries.
+        /// </summary>
+        protected override IEnumerable<Location> GetAllInternal()
+        {
+            return Data.OrderBy(d => d.SortOrder).Include(a => a.ChildLocations).ToList();
+        }
+        public LocationRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Quota item package storage; it adds no queries of its own, and all behaviour comes from
+    /// TorvitroRepository.
+    /// </summary>
+    public class QuotaItemPackageRepository : TorvitroRepository<QuotaItemPackage>, IQuotaItemPackageRepository
+    {
+        public QuotaItemPackageRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using Torvitro.HMS.BL.Contracts.Rates;
+using Torvitro.HMS.BL.Contracts.Reports;
+using Torvitro.HMS.Contracts.Repositories;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities.Dictionaries;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Jalbebex.Common.DAL.Repositories.Helpers;
+using Jalbebex.Common.Infrastructure.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.DAL.Repositories.EF.DbContexts;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    public class RateRepository : ReadonlyPropertySpecificDictionaryRepository<Rate>, IRateRepository
+    {
+        /// <summary>
+        /// Loading these sets into the same context lets Entity Framework fill in the navigation
+        /// properties of the rates read below, without a separate query per rate.
+        /// </summary>
+        protected override IEnumerable<Rate> GetAllInternal()
+        {
+            var context = ((TorvitroContext) Context);
+            context.RateApplicablePackages.ToList(); // ovime se pakuju direktno
+            context.RateApplicableRoomTypes.ToList();
+            context.RateVariants.Iterate();
+            return Data.OrderBy(a=>a.SortOrder).ToList();
+        }
+        /// <summary>
+        /// The active rate with the lowest SortOrder, or null if the property has no active rate.
+        /// </summary>
+        public Rate GetDefaultRate(long propertyId)
+        {
+            return GetAllActive(propertyId).FirstOrDefault();
+            }
+
+        /// <summary>
+        /// Wait time of one minute given to the base class for its cache updates.
+        /// </summary>
+        protected override TimeSpan CacheUpdateWaitTime()
+        {
+            return TimeSpan.FromMinutes(1);
+        }
+
+        public RateRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

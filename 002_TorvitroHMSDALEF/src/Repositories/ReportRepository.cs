@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities.Dictionaries;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Jalbebex.Common.Entities.Logging;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    [DontLogChanges]
+    public class ReportRepository : TorvitroDictionaryRepository<Report>, IReportRepository
+    {
+        protected override IEnumerable<Report> GetAllInternal()
+        {
+            // Child reports are loaded with each report, so callers can walk the hierarchy without
+            // further queries.
+            return Data.Include(a => a.ChildReports).ToList();
+        }
+
+        public ReportRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.DAL.Repositories.Unity;
+using Torvitro.HMS.DAL.EF.Contexts;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Microsoft.Practices.Unity;
+using Torvitro.HMS.BL.Contracts.Processing;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+using Torvitro.HMS.Entities.Tasks;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Repository for consumable materials attached to individual tasks. It uses the general
+    /// TorvitroRepository base with no overrides.
+    /// </summary>
+    public class TaskConsumableMaterialRepository : TorvitroRepository<TaskConsumableMaterial>, ITaskConsumableMaterialRepository
+    {
+        #region Конструкторы
+
+        /// <summary>
+        /// Dependencies go to the base constructor unchanged, with no local state.
+        /// </summary>
+        public TaskConsumableMaterialRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,32 @@
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.DAL.Repositories.Unity;
+using Torvitro.HMS.DAL.EF.Contexts;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Microsoft.Practices.Unity;
+using Torvitro.HMS.BL.Contracts.Processing;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// The type is fully qualified for the same reason as in the subscriber repository: the Tasks
+    /// namespace is not imported.
+    /// </summary>
+    public class TaskReaderRepository : TorvitroRepository<Torvitro.HMS.Entities.Tasks.TaskReader>, ITaskReaderRepository
+    {
+        #region Конструкторы
+
+        /// <summary>
+        /// Dependencies go to the base constructor unchanged.
+        /// </summary>
+        public TaskReaderRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,33 @@
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.DAL.Repositories.Unity;
+using Torvitro.HMS.DAL.EF.Contexts;
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Microsoft.Practices.Unity;
+using Torvitro.HMS.BL.Contracts.Processing;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// The entity type is fully qualified because only the Dictionaries namespace is imported, not
+    /// Tasks. Import Tasks if the short name is wanted.
+    /// </summary>
+    public class TaskSubscriberRepository : TorvitroRepository<Torvitro.HMS.Entities.Tasks.TaskSubscriber>, ITaskSubscriberRepository
+    {
+        #region Конструкторы
+
+        /// <summary>
+        /// All dependencies are passed unchanged to TorvitroRepository.
+        /// </summary>
+        public TaskSubscriberRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,21 @@
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Repository for the link rows between transaction codes and group booking statuses, using
+    /// only base repository behaviour.
+    /// </summary>
+    public class TransactionCodeGroupBookingStatusRepository : TorvitroRepository<TransactionCodeGroupBookingStatus>, ITransactionCodeGroupBookingStatusRepository
+    {
+        public TransactionCodeGroupBookingStatusRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Repository for transaction type groups, relying entirely on the dictionary base class for
+    /// reads and ordering.
+    /// </summary>
+    public class TransactionTypeGroupRepository : ReadonlyPropertySpecificDictionaryRepository<TransactionTypeGroup>, ITransactionTypeGroupRepository
+    {
+        public TransactionTypeGroupRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Jalbebex.Common.DAL;
+using Jalbebex.Common.DAL.EF;
+using Jalbebex.Common.DAL.Merging;
+using Torvitro.HMS.DAL.Repositories;
+using Torvitro.HMS.Entities.Dictionaries;
+using System.Data.Entity;
+
+namespace Torvitro.HMS.DAL.EF.Repositories
+{
+    /// <summary>
+    /// Repository for visit purposes, relying entirely on the dictionary base class for reads.
+    /// </summary>
+    public class VisitPurposeRepository : ReadonlyPropertySpecificDictionaryRepository<VisitPurpose>, IVisitPurposeRepository
+    {
+        public VisitPurposeRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)
+            : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
+using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
+{
+    /// <summary>
+    /// This is a row wrapper for one Exposure. It adds the administration service to the shared
+    /// ExposureViewModel.
+    /// </summary>
+    public class ExposureAdminViewModel : ExposureViewModel
+    {
+        #region properties
+
+        protected IAdministrationServiceAsync AdministrationService;
+
+        #endregion properties
+
+        #region constructors
+
+        /// <summary>
+        /// Services are attached before UpdateModel runs, so anything it reads from them is already
+        /// set. Keep this order.
+        /// </summary>
+        public ExposureAdminViewModel(Exposure model, ViewModelContext context, IAdministrationServiceAsync administrationService, IInfrastructureServiceAsync infrastructureService)
+            : base(model, context)
+        {
+            this.WithInfrastructureService(infrastructureService);
+            this.AdministrationService = administrationService;
+            this.UpdateModel(model);
+        }
+
+        #endregion constructors
+    }
+}

@@ -1,0 +1,25 @@
+using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
+using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Torvitro.HMS.Entities.Dictionaries;
+
+
+namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
+{
+    public class ManualRateChangeReasonAdminViewModel : ManualRateChangeReasonViewModel
+    {
+        protected IAdministrationServiceAsync AdministrationService;
+        public ManualRateChangeReasonAdminViewModel(ManualRateChangeReason model, ViewModelContext context,
+            IAdministrationServiceAsync administrationService,
+            IInfrastructureServiceAsync infrastructureService)
+            : base(model, context)
+        {
+            this
+                .WithInfrastructureService(infrastructureService);
+            AdministrationService = administrationService;
+            // Runs only after the infrastructure service is attached and the field is set, so
+            // anything UpdateModel reads from them is already in place here.
+            UpdateModel(model);
+        }
+    }
+}

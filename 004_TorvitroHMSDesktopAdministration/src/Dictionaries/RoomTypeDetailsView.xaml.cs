@@ -1,0 +1,50 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Desktop.AdministrationModule.Properties;
+using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
+using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Shared;
+using Microsoft.Practices.Unity;
+using Jalbebex.Common.Events;
+using Jalbebex.Common.Infrastructure.Exceptions;
+using Jalbebex.Common.Infrastructure.Operations;
+using Jalbebex.Common.Mvvm.Dialogs;
+using Jalbebex.Common.Prism.Navigation;
+using Jalbebex.Common.Prism.Navigation.Base;
+using Jalbebex.Common.Prism.Navigation.Controls;
+using Jalbebex.Common.Prism.Navigation.Dialogs;
+using Jalbebex.Common.Prism.Navigation.Manager;
+using Jalbebex.SimpleLocalizer;
+using Telerik.Windows.Controls;
+
+namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
+{
+    /// <summary>
+    /// Interaction logic for RoomTypeDetailsView.xaml
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public partial class RoomTypeDetailsView : CardUserControl
+    {
+        /// <summary>
+        /// Code-behind for the room type card; the XAML wires the grid's ItemsSourceChanged event
+        /// to the handler below.
+        /// </summary>
+        public RoomTypeDetailsView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Runs every time the grid gets a new items source, so each newly bound list is sorted by
+        /// the Day column again; the cast assumes the sender is a GridControl.
+        /// </summary>
+        private void DataControlBase_OnItemsSourceChanged(object sender, ItemsSourceChangedEventArgs e)
+        {
+            ((GridControl) sender).SortBy("Day");
+        }
+    }
+}

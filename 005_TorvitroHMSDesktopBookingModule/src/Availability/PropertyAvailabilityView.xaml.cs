@@ -1,0 +1,21 @@
+using System.Windows;
+using Torvitro.HMS.Entities.Dictionaries;
+using Jalbebex.Common.Prism.Navigation.Controls;
+using Jalbebex.SimpleLocalizer;
+
+namespace Torvitro.HMS.Desktop.BookingModule.Availability
+{
+    /// <summary>
+    /// Interaction logic for PropertyAvailabilityView.xaml
+    /// </summary>
+    public partial class PropertyAvailabilityView : ActivatableUserControl
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; the markup declares no content.
+        /// </summary>
+        public PropertyAvailabilityView()
+        {
+            InitializeComponent();
+        }
+    }
+}

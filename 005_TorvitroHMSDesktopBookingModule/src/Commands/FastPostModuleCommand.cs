@@ -1,0 +1,43 @@
+using Torvitro.HMS.Desktop.BookingModule.Booking;
+using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
+using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
+using Torvitro.HMS.Desktop.BookingModule.Commands;
+using Torvitro.HMS.Desktop.Common.Booking;
+using Jalbebex.Common.Entities.Security;
+using Jalbebex.Common.Infrastructure.ExceptionService;
+using Jalbebex.Common.Prism.Navigation;
+using Jalbebex.Common.Prism.Navigation.Base;
+using Jalbebex.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
+using Jalbebex.SimpleLocalizer;
+using System;
+
+namespace Torvitro.HMS.Desktop.BookingModule.Commands
+{
+    /// <summary>
+    /// Navigation command that opens the fast posting card.
+    /// </summary>
+    public class FastPostModuleCommand : CardActivationModuleCommand
+    {
+        public FastPostModuleCommand(IModuleNavigationManager navigationModel) :
+          base(navigationModel)
+        {
+        }
+
+        public override CardActivationIntent CreateIntent()
+        {
+            // The card is created without a view model or a factory, so the "FastPostItemView"
+            // view has to supply its own data context.
+            return new CardActivationIntent(
+                NavigationModel,
+                Name,
+                "FastPostItemView",
+                (Func<object>)null
+                );
+        }
+
+        protected override string Icon { get { return ")"; } }
+
+        public override string Name => "Fast posting".Loc();
+
+     }
+}

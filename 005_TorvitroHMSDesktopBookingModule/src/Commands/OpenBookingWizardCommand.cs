@@ -1,0 +1,56 @@
+using Torvitro.HMS.Desktop.BookingModule.Booking;
+using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
+using Torvitro.HMS.Desktop.Common.Booking;
+using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
+using Jalbebex.Common.Entities.Security;
+using Jalbebex.Common.Infrastructure.ExceptionService;
+using Jalbebex.Common.Prism.Navigation;
+using Jalbebex.Common.Prism.Navigation.Base;
+using Jalbebex.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
+using Jalbebex.SimpleLocalizer;
+using System;
+using Torvitro.HMS.BL.Contracts.Booking;
+using Torvitro.HMS.Entities.Booking;
+
+namespace Torvitro.HMS.Desktop.BookingModule.Commands
+{
+    /// <summary>
+    /// Navigation command that opens the booking wizard, optionally with a model built in advance.
+    /// </summary>
+    public class OpenBookingWizardCommand : CardActivationModuleCommand
+    {
+        private readonly BookingModuleViewModelContext _context;
+        private readonly Func<BookingModel> _modelBuilder;
+        public OpenBookingWizardCommand(
+            IModuleNavigationManager navigationModel,
+            BookingModuleViewModelContext context,
+            Func<BookingModel> modelBuilder = null) :
+          base(navigationModel)
+        {
+            _context = context;
+            _modelBuilder = modelBuilder;
+        }
+
+        protected override string Icon { get { return "C"; } }
+
+        public override string Name
+        {
+            get
+            {
+                return "Create booking".Loc();
+            }
+
+
+        }
+
+        public override CardActivationIntent CreateIntent()
+        {
+            return new CardActivationIntent(
+                NavigationModel,
+                Name,
+                "BookingWizard",
+                new BookingWizardViewModel((BookingModuleViewModel)NavigationModel, _context, _modelBuilder == null ? null : _modelBuilder())
+                );
+        }
+    }
+}

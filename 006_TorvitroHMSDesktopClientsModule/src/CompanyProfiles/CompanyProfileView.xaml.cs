@@ -1,0 +1,19 @@
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.WPF;
+using Quirco.Common.WPF.Navigation;
+
+
+namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
+{
+    public partial class CompanyProfileView
+    {
+        /// <summary>
+        /// The profile card layout lives entirely in its XAML.
+        /// </summary>
+        public CompanyProfileView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.WPF.Navigation;
+
+
+namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
+{
+    public partial class CompanyProfilesListView
+    {
+        /// <summary>
+        /// The list view layout lives entirely in its XAML.
+        /// </summary>
+        public CompanyProfilesListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

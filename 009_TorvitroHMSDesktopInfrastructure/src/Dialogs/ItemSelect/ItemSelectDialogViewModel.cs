@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.SimpleLocalizer;
+
+namespace Torvitro.HMS.Desktop.Infrastructure.Dialogs.ItemSelect
+{
+    /// <summary>
+    /// Dialog that closes as soon as an item is picked. Only Cancel is offered as a button.
+    /// </summary>
+    public class ItemSelectDialogViewModel : BaseModalDialogViewModel<bool?>
+    {
+        private DialogItemViewModel _selectedItem;
+
+        public ObservableCollection<DialogItemViewModel> Items { get; }
+
+        public DialogItemViewModel SelectedItem
+        {
+            get => _selectedItem;
+            set
+            {
+                _selectedItem = value;
+                OnPropertyChanged(nameof(SelectedItem));
+                // Every assignment closes the dialog with a true result, even null.
+                CmdCloseDialogExecute(true);
+            }
+        }
+
+        public ItemSelectDialogViewModel(string title, IEnumerable<DialogItemViewModel> items) : base(title)
+        {
+            Items = new ObservableCollection<DialogItemViewModel>(items);
+            // This assignment goes through the setter too, so it already calls the close command
+            // with true during construction.
+            SelectedItem = null;
+            WithButton(SimpleLocalizerMixin.Loc("Cancel"), false, CommandKind.Cancel, true, false);
+            WithMessage("Укажите тип вложения");
+        }
+
+    }
+}

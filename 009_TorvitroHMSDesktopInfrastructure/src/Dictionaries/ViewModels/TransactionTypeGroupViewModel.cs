@@ -1,0 +1,16 @@
+using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
+using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
+{
+    public class TransactionTypeGroupViewModel : PropertySpecificDictionaryViewModel<TransactionTypeGroup>
+    {
+        public TransactionTypeGroupViewModel(TransactionTypeGroup model, ViewModelContext context)
+            : base(model, context)
+        {
+            UpdateModel(model);
+        }
+
+    }
+}

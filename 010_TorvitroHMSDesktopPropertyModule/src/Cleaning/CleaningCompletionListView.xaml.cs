@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
+
+namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
+{
+	public partial class CleaningCompletionListView
+	{
+		/// <summary>
+		/// Empty completion list view; content is bound elsewhere.
+		/// </summary>
+		public CleaningCompletionListView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using Torvitro.HMS.BL.Contracts.Cleaning;
+using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Torvitro.HMS.Entities.Dictionaries;
+using Jalbebex.Common.Infrastructure.Operations;
+using Jalbebex.Common.Mvvm.ViewModels;
+using DevExpress.Xpf.Grid;
+using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
+
+namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
+{
+	public partial class CleaningsListView
+	{
+		/// <summary>
+		/// Grid of cleanings with arrival, departure, start and completion columns.
+		/// </summary>
+		public CleaningsListView()
+		{
+			InitializeComponent();
+		}
+	}
+}
