@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.BL.Contracts
 {

@@ -1,9 +1,9 @@
 using System.ServiceModel;
 using Torvitro.HMS.BL.Contracts.Security;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Infrastructure.WCF;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Infrastructure.WCF;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts
 {
@@ -13,7 +13,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// </summary>
     [ServiceContract(Namespace = "http://services.example")]
     [FaultContractBehavior]
-    [ServiceKnownType(typeof(JalbebexIdentity))]
+    [ServiceKnownType(typeof(QuircoIdentity))]
     public interface IAuthenticationService
     {
         [OperationContract]

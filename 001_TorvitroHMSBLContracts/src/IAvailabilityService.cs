@@ -5,9 +5,9 @@ using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.WCF;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.WCF;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts
 {

@@ -7,11 +7,11 @@ using Torvitro.HMS.BL.Contracts.Booking.Shared;
 using Torvitro.HMS.BL.Contracts.Rates;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Exceptions;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.WCF;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Exceptions;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.WCF;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts {
 

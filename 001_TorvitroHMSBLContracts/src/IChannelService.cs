@@ -3,7 +3,7 @@ using System.ServiceModel;
 using Torvitro.HMS.BL.Contracts.Availability;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Channels;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts {
     /// <summary>

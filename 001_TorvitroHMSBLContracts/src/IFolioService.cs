@@ -9,11 +9,11 @@ using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.BL.Contracts.Services;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Exceptions;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.WCF;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Exceptions;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.WCF;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts
 {
@@ -25,7 +25,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// needs an explicit Name on its OperationContract.
     /// </summary>
     [ServiceContract(Namespace = "http://jalbebex.com")]
-    [Jalbebex.Common.Infrastructure.WCF.FaultContractBehavior]
+    [Quirco.Common.Infrastructure.WCF.FaultContractBehavior]
     public interface IFolioService : IServicesService, IExternalServicesService
     {
         /// <summary>

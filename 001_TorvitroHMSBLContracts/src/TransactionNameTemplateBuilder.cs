@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.BL.Contracts
 {

@@ -8,9 +8,9 @@ using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Tasks;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.EF.Security;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.EF.Security;
+using Quirco.Common.Entities.Security;
 
 #endregion
 

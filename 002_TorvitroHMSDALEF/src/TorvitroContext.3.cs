@@ -8,10 +8,10 @@ namespace Torvitro.HMS.DAL.EF
     using Torvitro.HMS.Entities.Configurations.Enums;
     using Torvitro.HMS.Entities.Configurations.Maps;
     using Torvitro.HMS.Entities.Enums;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Data.Entity;
-    using Jalbebex.Common.DAL.EF;
-    using Jalbebex.Common.DAL.EF.Security;
+    using Quirco.Common.DAL.EF;
+    using Quirco.Common.DAL.EF.Security;
 
     #endregion
 

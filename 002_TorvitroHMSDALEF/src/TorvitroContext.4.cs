@@ -1,8 +1,8 @@
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Shared;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.Entities;
+using Unity;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.DAL.EF
 {

@@ -17,7 +17,7 @@ using System.Data.Entity.Infrastructure;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using Quirco.Common.DAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using ILogger = Quirco.Common.DAL.MongoLog.ILogger;
 using Logger = Quirco.Common.DAL.MongoLog.Logger;
 using Torvitro.HMS.Entities;

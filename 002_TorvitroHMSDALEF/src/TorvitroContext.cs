@@ -8,15 +8,15 @@ using Torvitro.HMS.Entities.Cache;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.Entities.Store;
 using Torvitro.HMS.Entities.Tasks;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.EF.Security;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.EF.Security;
+using Quirco.Common.Entities.Logging;
 using UserProfile = Torvitro.HMS.Entities.UserProfile;
 
 namespace Torvitro.HMS.DAL.EF
 {
-    using Jalbebex.Common.Entities.Security;
+    using Quirco.Common.Entities.Security;
     using System.Data.Entity;
 
     public partial class TorvitroContext : RepositoryContext, ITorvitroUnitOfWork, ISecurityDbContext

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Behaviors;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Infrastructure.Cache;
-using Jalbebex.Common.Infrastructure.Security;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Behaviors;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Infrastructure.Cache;
+using Quirco.Common.Infrastructure.Security;
 
 namespace Torvitro.HMS.DAL.EF
 {

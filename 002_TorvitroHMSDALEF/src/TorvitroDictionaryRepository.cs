@@ -1,9 +1,9 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.EF;
-using Jalbebex.Common.DAL.EF.Dictionaries;
-using Jalbebex.Common.Entities.Dictionaries;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.EF;
+using Quirco.Common.DAL.EF.Dictionaries;
+using Quirco.Common.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.EF
 {

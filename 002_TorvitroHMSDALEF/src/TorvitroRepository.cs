@@ -1,9 +1,9 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.EF.ConflictResolver;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.Security;
-using Jalbebex.Common.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.EF.ConflictResolver;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.Security;
+using Quirco.Common.EF;
 
 namespace Torvitro.HMS.DAL.EF
 {

@@ -1,8 +1,8 @@
 using System.Transactions;
 using Torvitro.HMS.DAL.Repositories;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Security;
+using Unity;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Security;
 
 namespace Torvitro.HMS.DAL.EF
 {

@@ -1,6 +1,6 @@
 using System.Transactions;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL;
+using Unity;
+using Quirco.Common.DAL;
 
 namespace Torvitro.HMS.DAL.EF
 {

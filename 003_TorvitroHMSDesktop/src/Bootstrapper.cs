@@ -16,7 +16,7 @@ using Torvitro.HMS.Desktop.TasksModule;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.ReportingModule;
 using Microsoft.Extensions.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Modularity;
 using Prism.Unity;

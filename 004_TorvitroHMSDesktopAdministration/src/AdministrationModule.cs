@@ -11,7 +11,7 @@ using Torvitro.HMS.Desktop.AdministrationModule.InvoiceBlanks;
 using Torvitro.HMS.Desktop.AdministrationModule.Miscellaneous;
 using Torvitro.HMS.Desktop.AdministrationModule.Support;
 using Torvitro.HMS.Desktop.AdministrationModule.User;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Modularity;
 using Prism.Regions;
 using Quirco.Common.Prism.Navigation.Links;

@@ -10,7 +10,7 @@ namespace Torvitro.HMS.Desktop.BookingModule
     using Availability.Diagnostics;
     using Availability.Overbooking;
     using BookingList;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Modularity;
     using Prism.Regions;
     using Quirco.Common.Prism.Navigation.Links;

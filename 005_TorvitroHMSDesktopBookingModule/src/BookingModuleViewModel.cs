@@ -11,7 +11,7 @@ using Torvitro.HMS.Desktop.BookingModule.Availability;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.Desktop.BookingModule.BookingList;
 using Torvitro.HMS.Desktop.BookingModule.Booking;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
@@ -29,18 +29,18 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Shared;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Prism;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.Common.Reporting;
-using Jalbebex.Common.WPF.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Prism;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.Common.Reporting;
+using Quirco.Common.WPF.Navigation;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Events;
-using Jalbebex.Common.Prism.Navigation.Filters;
+using Quirco.Common.Prism.Navigation.Filters;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {
@@ -90,7 +90,7 @@ namespace Torvitro.HMS.Desktop.BookingModule
                 .WithHotKey(Key.N, modifiers: ModifierKeys.Control));
             // Shared bookings can be created only when the permission check returns Permit; any
             // other result leaves the command out of the list.
-            if (Context.SecurityContext.CurrentPrincipal.CheckPermission(TorvitroPermission.Booking_CreateNewShared) == Jalbebex.Common.Entities.Permissions.PermissionEvaluationResult.Permit)
+            if (Context.SecurityContext.CurrentPrincipal.CheckPermission(TorvitroPermission.Booking_CreateNewShared) == Quirco.Common.Entities.Permissions.PermissionEvaluationResult.Permit)
             {
                 res.Add(new OpenSharedBookingWizardCommand(this, Context));
             }

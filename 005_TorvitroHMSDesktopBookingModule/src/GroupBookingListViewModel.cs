@@ -1,7 +1,7 @@
 using Torvitro.HMS.BL.Contracts.Booking.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
 using Torvitro.HMS.Desktop.Common.Booking;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {

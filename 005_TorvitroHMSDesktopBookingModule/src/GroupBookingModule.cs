@@ -2,11 +2,11 @@ using System.Diagnostics.CodeAnalysis;
 using Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineView;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Modularity;
 using Prism.Regions;
-using Jalbebex.Common.Prism.Navigation.Links;
-using Jalbebex.Common.WPF.HotKeys;
+using Quirco.Common.Prism.Navigation.Links;
+using Quirco.Common.WPF.HotKeys;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {

@@ -13,13 +13,13 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Security;
 using Prism.Events;
 using Prism.Regions;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.Common.Reporting;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.Common.Reporting;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {

@@ -8,11 +8,11 @@ using Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport;
 using Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Modularity;
 using Prism.Regions;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Infrastructure.Security;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Infrastructure.Security;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {
@@ -71,9 +71,9 @@ namespace Torvitro.HMS.Desktop.ClientsModule
 
 			// The factory hands back the shared view model rather than a new one, so links reach
 			// the same instance whose navigation methods they call.
-			_container.RegisterType<Jalbebex.Common.Prism.Navigation.Links.IHyperlinkHandler, ClientsModuleViewModel>("ClientsModuleViewModel", new InjectionFactory(c => c.Resolve<ClientsModuleViewModel>()));
+			_container.RegisterType<Quirco.Common.Prism.Navigation.Links.IHyperlinkHandler, ClientsModuleViewModel>("ClientsModuleViewModel", new InjectionFactory(c => c.Resolve<ClientsModuleViewModel>()));
 
-			var hotKeyRegistry = _container.Resolve<Jalbebex.Common.WPF.HotKeys.HotKeyGlobalRegistry>();
+			var hotKeyRegistry = _container.Resolve<Quirco.Common.WPF.HotKeys.HotKeyGlobalRegistry>();
 			var viewModel = _container.Resolve<ClientsModuleViewModel>();
 			// MainCommands is read here, after the view model is resolved, so hotkeys bind to the
 			// commands that view model built.

@@ -8,14 +8,14 @@ using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Common.Booking.Shared;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.WPF.Behaviours;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.WPF.Behaviours;
+using Quirco.Common.Mvvm.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Shared;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

@@ -1,7 +1,7 @@
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Mvvm.Confirmations;
-using Jalbebex.Common.Mvvm.Operations;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.Mvvm.Operations;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

@@ -5,14 +5,14 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Regions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation.Links;
-using Jalbebex.Common.Reporting;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation.Links;
+using Quirco.Common.Reporting;
 using SharpWcf.Configuration;
 
 namespace Torvitro.HMS.Desktop.ClientsModule

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Mvvm.Confirmations;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

@@ -3,10 +3,10 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Mvvm.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Mvvm.Confirmations;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

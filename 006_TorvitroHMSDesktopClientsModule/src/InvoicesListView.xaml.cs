@@ -1,7 +1,7 @@
-using Jalbebex.Common.Prism.Navigation.Controls;
+using Quirco.Common.Prism.Navigation.Controls;
 using Torvitro.HMS.Desktop.Infrastructure.Layouts.Contracts;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
-using Jalbebex.Common.WPF.Constants;
+using Quirco.Common.WPF.Constants;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

@@ -5,7 +5,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting {
   using Torvitro.HMS.Desktop.Common.Accounting.Plugins;
   using Torvitro.HMS.Desktop.Common.Accounting.Search;
 
-  using Microsoft.Practices.Unity;
+  using Unity;
   using Prism.Modularity;
   using SmartFormat;
   using SmartFormat.Core.Settings;

@@ -8,14 +8,14 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Prism.Events;
 using Prism.Regions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Annotations;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation.Links;
-using Jalbebex.Common.Reporting;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Annotations;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation.Links;
+using Quirco.Common.Reporting;
 using SharpWcf.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Torvitro.HMS.Desktop.Common.Booking
 {

@@ -13,11 +13,11 @@ namespace Torvitro.HMS.Desktop.Common.Booking
   using Torvitro.HMS.Entities;
   using Torvitro.HMS.Entities.Dictionaries;
   using Torvitro.HMS.Entities.Shared;
-  using Jalbebex.Common.Entities;
-  using Jalbebex.Common.Entities.Security;
-  using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-  using Jalbebex.Common.Prism.Navigation;
-  using Jalbebex.SimpleLocalizer;
+  using Quirco.Common.Entities;
+  using Quirco.Common.Entities.Security;
+  using Quirco.Common.Mvvm.ViewModels.Attributes;
+  using Quirco.Common.Prism.Navigation;
+  using Quirco.SimpleLocalizer;
 
   public class ReservationDtoViewModel : ContextAwareViewModel<ReservationDto>, IHasDisplayName, IHasAllocationInfo
   {

@@ -6,7 +6,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Properties;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Unity;
 using Quirco.Common.DeviceIntergration;

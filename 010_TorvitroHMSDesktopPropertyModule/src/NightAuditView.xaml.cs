@@ -1,4 +1,4 @@
-using Jalbebex.Common.Prism.Navigation.Controls;
+using Quirco.Common.Prism.Navigation.Controls;
 
 namespace Torvitro.HMS.Desktop.PropertyModule
 {

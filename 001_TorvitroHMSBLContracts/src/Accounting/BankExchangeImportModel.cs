@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Runtime.Serialization;
 using Torvitro.HMS.BL.Contracts.Folio;
-using Jalbebex.Common.Infrastructure._1cParser;
+using Quirco.Common.Infrastructure._1cParser;
 
 namespace Torvitro.HMS.BL.Contracts.Accounting
 {

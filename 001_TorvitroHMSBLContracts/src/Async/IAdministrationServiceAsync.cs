@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using Torvitro.HMS.BL.Contracts.Rates;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 using Torvitro.HMS.BL.Contracts.Shared;
 using Torvitro.HMS.BL.Contracts.Invoice;
 

@@ -1,6 +1,6 @@
 using System.ServiceModel;
 using System.Threading.Tasks;
-using Jalbebex.Common.Launcher.Shared;
+using Quirco.Common.Launcher.Shared;
 
 namespace Torvitro.HMS.BL.Contracts.Async
 {

@@ -4,7 +4,7 @@ using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading.Tasks;

@@ -9,7 +9,7 @@ using Torvitro.HMS.BL.Contracts.Quotas;
 using Torvitro.HMS.BL.Contracts.Rates;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Async
 {

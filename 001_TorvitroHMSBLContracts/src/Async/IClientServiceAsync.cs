@@ -1,7 +1,7 @@
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Channels;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading.Tasks;

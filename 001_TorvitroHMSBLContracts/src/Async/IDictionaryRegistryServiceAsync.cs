@@ -1,6 +1,6 @@
 using System.ServiceModel;
 using System.Threading.Tasks;
-using Jalbebex.Common.Infrastructure.DictionaryRegistry;
+using Quirco.Common.Infrastructure.DictionaryRegistry;
 
 namespace Torvitro.HMS.BL.Contracts.Async {
     /// <summary>
@@ -10,7 +10,7 @@ namespace Torvitro.HMS.BL.Contracts.Async {
     /// here without the server changes it into an operation the server does not answer.
     /// </summary>
     [ServiceContract]
-    public interface IDictionaryRegistryServiceAsync : IDictionaryRegistryService, IDictionaryRegistryService<Jalbebex.Common.EF.IEntity<long>> {
+    public interface IDictionaryRegistryServiceAsync : IDictionaryRegistryService, IDictionaryRegistryService<Quirco.Common.EF.IEntity<long>> {
         /// <summary>
         /// The Action uses the plural "GetAccessAreasById" while the return type is a single
         /// AccessArea. The string must match the server's operation name as written, not the method
@@ -232,7 +232,7 @@ namespace Torvitro.HMS.BL.Contracts.Async {
         /// deserialize.
         /// </summary>
         [OperationContract(Action = "http://jalbebex.com/IDictionaryRegistryService/GetDictionaries", ReplyAction = "http://jalbebex.com/IDictionaryRegistryService/GetDictionariesResponse")]
-        Task<DictionaryDefinition<Jalbebex.Common.EF.IEntity<long>>[]> GetDictionariesAsync(
+        Task<DictionaryDefinition<Quirco.Common.EF.IEntity<long>>[]> GetDictionariesAsync(
             string[] dictionaryTypes);
         /// <summary>
         /// The generic counterpart of the typed by-id calls above. The type name picks the
@@ -240,14 +240,14 @@ namespace Torvitro.HMS.BL.Contracts.Async {
         /// callers cast to the concrete entity.
         /// </summary>
         [OperationContract(Action = "http://jalbebex.com/IDictionaryRegistryService/GetDictionaryValue", ReplyAction = "http://jalbebex.com/IDictionaryRegistryService/GetDictionaryValueResponse")]
-        Task<Jalbebex.Common.EF.IEntity<long>> GetDictionaryValueAsync(string dictionaryType, long id);
+        Task<Quirco.Common.EF.IEntity<long>> GetDictionaryValueAsync(string dictionaryType, long id);
         /// <summary>
         /// Looks an entry up by its code instead of its numeric id. Whether codes are unique within
         /// a dictionary, and how case is compared, is decided by the server; this contract only
         /// carries the two strings.
         /// </summary>
         [OperationContract(Action = "http://jalbebex.com/IDictionaryRegistryService/GetDictionaryValueByCode", ReplyAction = "http://jalbebex.com/IDictionaryRegistryService/GetDictionaryValueByCodeResponse")]
-        Task<Jalbebex.Common.EF.IEntity<long>> GetDictionaryValueByCodeAsync(
+        Task<Quirco.Common.EF.IEntity<long>> GetDictionaryValueByCodeAsync(
             string dictionaryType,
             string code);
     }

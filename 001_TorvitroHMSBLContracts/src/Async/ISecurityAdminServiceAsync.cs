@@ -4,7 +4,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using Torvitro.HMS.BL.Contracts.Security;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.BL.Contracts.Async
 {

@@ -5,25 +5,25 @@ namespace Torvitro.HMS.BL.Contracts.Booking
     using Torvitro.HMS.Entities.Security;
     using Torvitro.HMS.Entities.Shared;
     using Torvitro.HMS.HiLevelLog;
-    using Jalbebex.Common.Workflow;
+    using Quirco.Common.Workflow;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
     using System.Linq;
     using System.Runtime.Serialization;
-    using Jalbebex.Common.Entities;    
-    using Jalbebex.Common.Entities.DataAnnotations;
-    using Jalbebex.Common.Entities.Security;
+    using Quirco.Common.Entities;    
+    using Quirco.Common.Entities.DataAnnotations;
+    using Quirco.Common.Entities.Security;
     using System.Text;    
-    using Jalbebex.Common.EF;
-    using Jalbebex.Common.Entities.Validation;
-    using Jalbebex.SimpleLocalizer;
-    using Jalbebex.Common.Entities.Permissions;
+    using Quirco.Common.EF;
+    using Quirco.Common.Entities.Validation;
+    using Quirco.SimpleLocalizer;
+    using Quirco.Common.Entities.Permissions;
     using Torvitro.HMS.Entities.Dictionaries.Interfaces;
     using Torvitro.HMS.BL.Contracts.Booking.Availability;
     using Torvitro.HMS.BL.Contracts.Channels;
-    using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+    using Quirco.Common.Mvvm.ViewModels.Attributes;
 
     [DataContract, KnownType(typeof(GuestsLayout)), KnownType(typeof(PermissionEvaluationResult)), KnownType (typeof (GuestCheckoutPostingMode))]
     [DisplayName("Booking"), WrapsEntityOfType(typeof(Reservation))]

@@ -1,6 +1,6 @@
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Validation;
-using Jalbebex.Common.Workflow;
+using Quirco.Common.Entities.Validation;
+using Quirco.Common.Workflow;
 
 namespace Torvitro.HMS.BL.Contracts.Booking
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities.Formulas;
+using Quirco.Common.Entities.Formulas;
 
 namespace Torvitro.HMS.BL.Contracts.Booking
 {

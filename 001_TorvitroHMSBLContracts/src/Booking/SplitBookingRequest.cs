@@ -3,8 +3,8 @@ using System.Xml.Serialization;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Exceptions;
-using Jalbebex.Common.Entities.Validation;
+using Quirco.Common.Entities.Exceptions;
+using Quirco.Common.Entities.Validation;
 
 namespace Torvitro.HMS.BL.Contracts.Booking
 {

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using Torvitro.HMS.BL.Contracts.Groups;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Booking
 {

@@ -4,9 +4,9 @@ using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities.DataAnnotations;
-using Jalbebex.Common.Entities.Validation;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Entities.DataAnnotations;
+using Quirco.Common.Entities.Validation;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.BL.Contracts.Folio
 {
@@ -18,7 +18,7 @@ namespace Torvitro.HMS.BL.Contracts.Folio
         public long TransactionCodeId{ get; set; }
 
         [DataMember]
-        [Jalbebex.Common.Entities.DataAnnotations.Required(ErrorMessage = "AddPaymentRequest_PaymentName_Название_платежа_должно_быть_задано")]
+        [Quirco.Common.Entities.DataAnnotations.Required(ErrorMessage = "AddPaymentRequest_PaymentName_Название_платежа_должно_быть_задано")]
         public string PaymentName { get; set; }
 
         [DataMember]

@@ -1,7 +1,7 @@
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities.Validation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Validation;
+using Quirco.SimpleLocalizer;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

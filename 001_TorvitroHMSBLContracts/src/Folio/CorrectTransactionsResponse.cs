@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
-using Jalbebex.Common.Entities.Validation;
+using Quirco.Common.Entities.Validation;
 
 namespace Torvitro.HMS.BL.Contracts.Folio
 {

@@ -1,5 +1,5 @@
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities.Validation;
+using Quirco.Common.Entities.Validation;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Groups {
     [DataContract]

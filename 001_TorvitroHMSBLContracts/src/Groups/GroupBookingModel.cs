@@ -1,10 +1,10 @@
-using Jalbebex.Common.Entities.Annotations;
-using Jalbebex.Common.Entities.DataAnnotations;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Entities.Validation;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Workflow;
+using Quirco.Common.Entities.Annotations;
+using Quirco.Common.Entities.DataAnnotations;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Entities.Validation;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Workflow;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
@@ -13,10 +13,10 @@ using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
-using Jalbebex.Common.Entities;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Entities;
 using System.ComponentModel.DataAnnotations.Schema;
-using Jalbebex.Common.EF;
+using Quirco.Common.EF;
 using Newtonsoft.Json;
 
 namespace Torvitro.HMS.BL.Contracts.Groups

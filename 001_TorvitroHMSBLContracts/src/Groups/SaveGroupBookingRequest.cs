@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 using Torvitro.HMS.Entities.ConstraintOverrides;
 
 namespace Torvitro.HMS.BL.Contracts.Groups

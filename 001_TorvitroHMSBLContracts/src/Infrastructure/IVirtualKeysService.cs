@@ -1,6 +1,6 @@
 using System.ServiceModel;
-using Jalbebex.Common.DeviceIntergration.KeyCard;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.DeviceIntergration.KeyCard;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts.Infrastructure
 {

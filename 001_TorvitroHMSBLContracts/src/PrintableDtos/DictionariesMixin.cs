@@ -1,6 +1,6 @@
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities.Dictionaries;
+using Quirco.Common.Entities.Dictionaries;
 
 namespace Torvitro.HMS.BL.Contracts.PrintableDtos
 {

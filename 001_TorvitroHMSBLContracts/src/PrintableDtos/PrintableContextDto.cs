@@ -1,6 +1,6 @@
 using System;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities.Dictionaries;
+using Quirco.Common.Entities.Dictionaries;
 
 namespace Torvitro.HMS.BL.Contracts.PrintableDtos
 {

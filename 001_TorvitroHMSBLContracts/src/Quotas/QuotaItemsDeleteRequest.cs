@@ -1,7 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using Torvitro.HMS.Entities;
 using System.Runtime.Serialization;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Quotas
 {

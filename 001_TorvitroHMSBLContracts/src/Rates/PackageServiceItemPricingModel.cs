@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Formulas;
+using Quirco.Common.Entities.Formulas;
 
 namespace Torvitro.HMS.BL.Contracts.Rates
 {

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Runtime.Serialization;
 using Torvitro.HMS.BL.Contracts.Booking.Services;
 using Torvitro.HMS.BL.Contracts.Enums;
-using Jalbebex.Common.Entities.Formulas;
+using Quirco.Common.Entities.Formulas;
 using StayDateRange = Torvitro.HMS.Entities.Shared.StayDateRange;
 
 namespace Torvitro.HMS.BL.Contracts.Rates

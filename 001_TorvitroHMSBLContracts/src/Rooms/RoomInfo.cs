@@ -2,8 +2,8 @@ using System;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Formatting;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Formatting;
 
 namespace Torvitro.HMS.BL.Contracts.Rooms
 {

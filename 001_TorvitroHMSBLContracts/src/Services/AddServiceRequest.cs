@@ -1,11 +1,11 @@
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Annotations;
+using Quirco.Common.Entities.Annotations;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.BL.Contracts.Services
 {

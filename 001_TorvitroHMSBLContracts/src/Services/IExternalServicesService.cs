@@ -5,7 +5,7 @@ using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.BL.Contracts.Groups;
 using Torvitro.HMS.ExternalServices.Shared.Models;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Infrastructure.WCF.Logging;
+using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts.Services
 {

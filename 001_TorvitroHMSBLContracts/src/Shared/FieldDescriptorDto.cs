@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
-using Jalbebex.Common.EF;
+using Quirco.Common.EF;
 
 namespace Torvitro.HMS.BL.Contracts.Shared
 {

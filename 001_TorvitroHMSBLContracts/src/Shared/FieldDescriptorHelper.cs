@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.EF;
-using Jalbebex.Common.Entities.DataAnnotations;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.EF;
+using Quirco.Common.Entities.DataAnnotations;
+using Quirco.Common.Infrastructure;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.BL.Contracts.Shared
 {

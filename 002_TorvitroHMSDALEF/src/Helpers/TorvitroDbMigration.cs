@@ -1,5 +1,5 @@
 using System.Data.Entity.Migrations;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.DAL.EF.Helpers
 {

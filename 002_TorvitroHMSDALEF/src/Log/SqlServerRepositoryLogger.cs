@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL.Logging;
-using Jalbebex.Common.Entities.Logging;
-using Jalbebex.Common.EF;
+using Unity;
+using Quirco.Common.DAL.Logging;
+using Quirco.Common.Entities.Logging;
+using Quirco.Common.EF;
 using System.Data.Entity.Infrastructure;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Security;
+using Quirco.Common.Infrastructure.Security;
 
 namespace Torvitro.HMS.DAL.EF.Log
 {
@@ -121,9 +121,9 @@ namespace Torvitro.HMS.DAL.EF.Log
         /// <param name="actionKind">Die Aktion welche mit dem Speichern des Eintrags verbunden ist.</param>
         public void PutEntity<T>(T entity, string comment, ActionKind actionKind = ActionKind.Update) where T : IEntity<long>
         {
-            // Without a JalbebexPrincipal the identity name is used as author, so
+            // Without a QuircoPrincipal the identity name is used as author, so
             // Thread.CurrentPrincipal must be set.
-            var principal = Thread.CurrentPrincipal as JalbebexPrincipal;
+            var principal = Thread.CurrentPrincipal as QuircoPrincipal;
             // Date is local server time, and the DateFrom/DateTo filters compare against it
             // unchanged.
             var entry = new EntityChangeLogEntry

@@ -1,6 +1,6 @@
 using MongoDB.Driver;
-using Jalbebex.Common.DAL.MongoLog;
-using Jalbebex.Common.EF;
+using Quirco.Common.DAL.MongoLog;
+using Quirco.Common.EF;
 using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.DAL.EF.Log

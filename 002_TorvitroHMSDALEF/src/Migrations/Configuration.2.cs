@@ -4,7 +4,7 @@ using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Migrations;
 using System.IO;
 using Torvitro.HMS.DAL.EF.Seeding;
-using Jalbebex.Common.Infrastructure.Configuration;
+using Quirco.Common.Infrastructure.Configuration;
 
 namespace Torvitro.HMS.DAL.EF.Migrations
 {

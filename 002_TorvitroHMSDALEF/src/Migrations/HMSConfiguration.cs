@@ -3,14 +3,14 @@
 using System.Data.Entity.Migrations;
 
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Utility;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.EF.Migrations;
+using Quirco.Common.Utility;
+using Unity;
+using Quirco.Common.Entities;
+using Quirco.Common.EF.Migrations;
 using Torvitro.HMS.Entities.Trade;
 using System.Data.Entity.Infrastructure;
 using Torvitro.HMS.Entities.Printing;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL.EF;
 using Torvitro.HMS.Entities.Report;
 using Torvitro.HMS.Entities.Scanning;
 

@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
 using System.Data.Entity;
-using Jalbebex.Common.DAL;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

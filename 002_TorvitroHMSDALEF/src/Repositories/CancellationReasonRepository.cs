@@ -2,9 +2,9 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 {
 	using Torvitro.HMS.DAL.Repositories;
 	using Torvitro.HMS.Entities.Dictionaries;
-	using Jalbebex.Common.DAL;
-	using Jalbebex.Common.DAL.EF;
-	using Jalbebex.Common.DAL.Merging;
+	using Quirco.Common.DAL;
+	using Quirco.Common.DAL.EF;
+	using Quirco.Common.DAL.Merging;
 
 	/// <summary>
 	/// Cancellation reasons form a property-specific reference list; all behaviour comes from the

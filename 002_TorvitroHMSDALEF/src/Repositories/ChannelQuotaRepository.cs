@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;
-using Jalbebex.Common.DAL;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.BL.Contracts.Channels;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -1,9 +1,9 @@
 using System.Data.Entity;
-using Jalbebex.Common.DAL;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 using System.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

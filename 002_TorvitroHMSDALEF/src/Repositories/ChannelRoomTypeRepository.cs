@@ -2,9 +2,9 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 {
   using DAL.Repositories;
   using Entities.Channels;
-  using Jalbebex.Common.DAL;
-  using Jalbebex.Common.DAL.EF;
-  using Jalbebex.Common.DAL.Merging;
+  using Quirco.Common.DAL;
+  using Quirco.Common.DAL.EF;
+  using Quirco.Common.DAL.Merging;
 
   /// <summary>
   /// Repository for ChannelRoomType mappings, relying wholly on TorvitroRepository for data access.

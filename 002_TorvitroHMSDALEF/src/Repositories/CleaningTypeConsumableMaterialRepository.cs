@@ -2,9 +2,9 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 {
 	using DAL.Repositories;
 	using Entities.Dictionaries;
-	using Jalbebex.Common.DAL;
-	using Jalbebex.Common.DAL.EF;
-	using Jalbebex.Common.DAL.Merging;
+	using Quirco.Common.DAL;
+	using Quirco.Common.DAL.EF;
+	using Quirco.Common.DAL.Merging;
 
 	/// <summary>
 	/// CleaningTypeConsumableMaterial repository implementation.

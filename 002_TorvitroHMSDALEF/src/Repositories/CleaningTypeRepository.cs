@@ -2,15 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Cleaning;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 using Torvitro.HMS.DAL.EF.Repositories.Base;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.Infrastructure.Linq;
 using Torvitro.HMS.Shared.Enums;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -6,9 +6,9 @@ using Torvitro.HMS.DAL.EF.Repositories.Base;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Microsoft.Practices.ObjectBuilder2;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -8,7 +8,7 @@ using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Jalbebex.Common.DAL;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

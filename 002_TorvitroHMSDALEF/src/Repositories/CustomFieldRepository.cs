@@ -5,11 +5,11 @@ using Common.Logging;
 using Torvitro.HMS.DAL.EF.Mappings;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Dictionaries;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Dictionaries;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Dictionaries.Interfaces;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -4,10 +4,10 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.Entities;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -4,9 +4,9 @@ using Torvitro.HMS.Entities;
 using System.Data.Entity;
 using System.Threading.Tasks;
 using Torvitro.HMS.BL.Contracts.Folio;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

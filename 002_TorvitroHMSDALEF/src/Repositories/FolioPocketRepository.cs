@@ -1,11 +1,11 @@
 using System.Linq;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.Infrastructure.Linq;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.Infrastructure.Linq;
+using Quirco.Common.Entities.Logging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

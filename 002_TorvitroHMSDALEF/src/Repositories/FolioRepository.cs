@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Search;
 using System.Data.Entity;
@@ -10,9 +10,9 @@ using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.BL.Contracts.Revenue;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Shared;
-using Jalbebex.Common.Entities.Logging;
-using Jalbebex.Common.Infrastructure.Linq;
-using Jalbebex.Common.Entities.QueryObjects;
+using Quirco.Common.Entities.Logging;
+using Quirco.Common.Infrastructure.Linq;
+using Quirco.Common.Entities.QueryObjects;
 using System.Linq.Expressions;
 using Torvitro.HMS.Entities.Base;
 
@@ -21,7 +21,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
     [DontLogChanges]
     public class FolioRepository : TorvitroRepository<Folio>, IFolioRepository
     {
-        public FolioRepository(IUnitOfWork repositoryContext, Jalbebex.Common.DAL.Merging.IEntityMerger merger, 
+        public FolioRepository(IUnitOfWork repositoryContext, Quirco.Common.DAL.Merging.IEntityMerger merger, 
             IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) 
             : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
         {

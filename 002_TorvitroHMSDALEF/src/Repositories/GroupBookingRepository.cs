@@ -7,12 +7,12 @@ using Torvitro.HMS.BL.Contracts.Booking.Groups;
 using Torvitro.HMS.DAL.EF.Mappings;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Logging;
-using Microsoft.Practices.Unity;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Logging;
+using Unity;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.Requests;
-using Jalbebex.Common.Infrastructure.PhoneticSearch;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.Requests;
+using Quirco.Common.Infrastructure.PhoneticSearch;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.DAL.Repositories;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -6,9 +6,9 @@ using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Model.Shared.Scripting;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -1,9 +1,9 @@
 using System.Linq;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
 using System.Collections.Generic;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -5,10 +5,10 @@ using Torvitro.HMS.BL.Contracts.QuotaService;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Shared.SpecialFunctionResultDTOs;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Logging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -1,11 +1,11 @@
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL;
+using Quirco.Common.DAL;
 using System.Data.Entity;
 using System.Linq;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Logging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -1,10 +1,10 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
 using Torvitro.HMS.BL.Contracts.RevenueManagement;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Logging;
 using System.Collections.Generic;
 using System.Linq;
 

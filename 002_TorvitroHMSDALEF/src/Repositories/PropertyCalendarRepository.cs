@@ -1,10 +1,10 @@
 using Torvitro.HMS.Contracts.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Enums;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Logging;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

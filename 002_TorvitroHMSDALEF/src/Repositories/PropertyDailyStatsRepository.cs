@@ -1,10 +1,10 @@
 using System.Linq;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Cache;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Logging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -1,8 +1,8 @@
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

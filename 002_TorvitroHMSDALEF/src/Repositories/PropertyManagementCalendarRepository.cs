@@ -4,10 +4,10 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyCalendars;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.BLOperations.Filters;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.BLOperations.Filters;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

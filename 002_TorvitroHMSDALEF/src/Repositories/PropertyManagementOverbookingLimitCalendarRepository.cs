@@ -1,7 +1,7 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL.Merging;
 using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Entities.Shared;

@@ -6,11 +6,11 @@ using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Shared.SearchPartnerDTOs;
-using Jalbebex.Common.BLOperations.Filters;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Dictionaries;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.BLOperations.Filters;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Dictionaries;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -6,12 +6,12 @@ using Torvitro.HMS.BL.Contracts.Bookings;
 using Torvitro.HMS.BL.Contracts.Reports;
 using Torvitro.HMS.Contracts.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.Infrastructure.Linq;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.BL.Contracts.Clients;
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Infrastructure.Cache;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Infrastructure.Cache;
+using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

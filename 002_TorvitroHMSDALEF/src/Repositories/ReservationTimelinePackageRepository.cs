@@ -9,7 +9,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 	/// </summary>
 	public class ReservationTimelinePackageRepository : TorvitroRepository<ReservationTimelinePackage>, IReservationTimelinePackageRepository
 	{
-		public ReservationTimelinePackageRepository(Jalbebex.Common.DAL.IUnitOfWork repositoryContext, Jalbebex.Common.DAL.Merging.IEntityMerger merger, Jalbebex.Common.DAL.EF.IDbContextFactory contextFactory, Jalbebex.Common.DAL.IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+		public ReservationTimelinePackageRepository(Quirco.Common.DAL.IUnitOfWork repositoryContext, Quirco.Common.DAL.Merging.IEntityMerger merger, Quirco.Common.DAL.EF.IDbContextFactory contextFactory, Quirco.Common.DAL.IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
 		{
 		}
 	}

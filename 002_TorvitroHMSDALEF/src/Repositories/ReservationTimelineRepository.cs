@@ -9,10 +9,10 @@ using Torvitro.HMS.BL.Contracts.Rooms;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities;
 using Torvitro.HMS.Shared.Infrastructure;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -7,13 +7,13 @@ using Torvitro.HMS.BL.Contracts.Rooms;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Infrastructure.Helpers;
-using Jalbebex.Common.Infrastructure.Linq;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Infrastructure.Helpers;
+using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

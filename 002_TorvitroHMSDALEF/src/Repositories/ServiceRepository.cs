@@ -9,7 +9,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 	/// </summary>
 	public class ServiceRepository : TorvitroRepository<Service>, IServiceRepository
 	{
-		public ServiceRepository(Jalbebex.Common.DAL.IUnitOfWork repositoryContext, Jalbebex.Common.DAL.Merging.IEntityMerger merger, Jalbebex.Common.DAL.EF.IDbContextFactory contextFactory, Jalbebex.Common.DAL.IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
+		public ServiceRepository(Quirco.Common.DAL.IUnitOfWork repositoryContext, Quirco.Common.DAL.Merging.IEntityMerger merger, Quirco.Common.DAL.EF.IDbContextFactory contextFactory, Quirco.Common.DAL.IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
 		{
 		}
 	}

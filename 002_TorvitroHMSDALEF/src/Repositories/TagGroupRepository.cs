@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
 using System.Data.Entity;

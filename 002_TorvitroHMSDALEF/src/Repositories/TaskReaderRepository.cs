@@ -1,10 +1,10 @@
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.DAL.Repositories.Unity;
 using Torvitro.HMS.DAL.EF.Contexts;
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.DAL.Merging;
-using Microsoft.Practices.Unity;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.DAL.Merging;
+using Unity;
 using Torvitro.HMS.BL.Contracts.Processing;
 using Torvitro.HMS.Entities.Dictionaries;
 using System.Data.Entity;

@@ -8,10 +8,10 @@ namespace Torvitro.HMS.DAL.EF.Repositories
   using DAL.Repositories;
   using Entities;
   using Torvitro.HMS.BL.Contracts.Clients;
-  using Jalbebex.Common.Entities.Security;
-  using Jalbebex.Common.DAL;
-  using Jalbebex.Common.DAL.EF;
-  using Jalbebex.Common.DAL.Merging;
+  using Quirco.Common.Entities.Security;
+  using Quirco.Common.DAL;
+  using Quirco.Common.DAL.EF;
+  using Quirco.Common.DAL.Merging;
 
   public class UserProfileRepository : TorvitroRepository<UserProfile>, IUserProfileRepository
   {

@@ -1,7 +1,7 @@
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {

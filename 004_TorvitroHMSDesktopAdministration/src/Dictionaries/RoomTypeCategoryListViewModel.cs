@@ -3,11 +3,11 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Manager;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Manager;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {

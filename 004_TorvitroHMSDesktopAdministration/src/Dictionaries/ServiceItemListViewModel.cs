@@ -7,15 +7,15 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Microsoft.Win32;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.SimpleLocalizer;
 using Prism.Commands;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {

@@ -2,10 +2,10 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.SimpleLocalizer;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -13,7 +13,7 @@ using System.Linq;
 using System.Reflection;
 using Prism.Commands;
 using System.Windows.Input;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {
@@ -99,12 +99,12 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
                         }
                     }
 
-                    Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Success,
+                    Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Success,
                         Loc("Loaded successfully"), LocFormat("Assemblies for module '{0}' were loaded successfully", component.DeviceInterfaceName));
                 }
                 catch (ReflectionTypeLoadException ex)
                 {
-                    Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error, Loc("Error loading module"),
+                    Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error, Loc("Error loading module"),
                         LocFormat("Errors occurred while loading module '{0}' (assembly {1})", component.DeviceInterfaceName, assemblyName),
                         String.Join(";",ex.LoaderExceptions.Select(e=>e.Message)), true);
                     hasErrors = true;
@@ -116,7 +116,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
                 }
                 catch (Exception ex)
                 {
-                    Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error, Loc("Error loading module"),
+                    Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error, Loc("Error loading module"),
                         LocFormat("An error occurred while loading the module '{0}' (assembly {1})", component.DeviceInterfaceName, assemblyName),
                         ex.Message, true);
                     // One failing module does not stop the loop; the others are still checked.
@@ -128,7 +128,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
             }
             // The overall success message appears only when no module failed.
             if (!hasErrors)
-                Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Success,
+                Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Success,
                     Loc("Modules check"), Loc("Checking the loading of external modules was successful"));
         }
 
@@ -147,7 +147,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
         protected override void OnModelSaved(Workstation model)
         {
             base.OnModelSaved(model);
-            Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Info,
+            Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Info,
                 Loc("Saving the paramentres of the workstation"), Loc("Saving complete. Restart Torvitro to apply parameters") + " " + DisplayName);
         }
 

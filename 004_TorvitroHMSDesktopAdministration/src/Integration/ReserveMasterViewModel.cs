@@ -4,13 +4,13 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Integration.ReserveMaster.Shared;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation;
+using Quirco.SimpleLocalizer;
 using System.Collections.Generic;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Integration {

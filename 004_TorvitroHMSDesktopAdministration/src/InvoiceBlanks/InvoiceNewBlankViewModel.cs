@@ -6,11 +6,11 @@ using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Prism.Commands;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.InvoiceBlanks
 {

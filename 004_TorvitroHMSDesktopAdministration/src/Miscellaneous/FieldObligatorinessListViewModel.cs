@@ -4,8 +4,8 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Shared;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Miscellaneous
 {

@@ -2,8 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.ModuleViews
 {
@@ -86,7 +86,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.ModuleViews
         private object BuildContext()
         {
             var wrappedContext = _viewModelResolver();
-            var selectedAware = wrappedContext as Jalbebex.Common.Mvvm.Collections.ISelectionAware;
+            var selectedAware = wrappedContext as Quirco.Common.Mvvm.Collections.ISelectionAware;
 
             if (selectedAware != null)
             {

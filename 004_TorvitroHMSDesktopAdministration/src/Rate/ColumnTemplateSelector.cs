@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm;
+using Quirco.Common.Mvvm;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
 {
@@ -12,7 +12,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
         {            
             // The item must be a ColumnDefinition; any other item throws an invalid cast
             // exception.
-            var o = (Jalbebex.Common.Mvvm.ColumnDefinition)item;
+            var o = (Quirco.Common.Mvvm.ColumnDefinition)item;
             
             // These three headers have their own templates, named after the header plus
             // "ColumnTemplate".

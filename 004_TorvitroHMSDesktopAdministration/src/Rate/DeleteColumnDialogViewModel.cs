@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Dialogs;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate {
     /// <summary>

@@ -5,7 +5,7 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Events;
 
 using Torvitro.HMS.Desktop.Infrastructure.Events;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
 {

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Collections;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate {
     /// <summary>

@@ -6,7 +6,7 @@ using System.Windows.Controls.Primitives;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using System.Windows.Interactivity;
 
-using Jalbebex.Common.Mvvm;
+using Quirco.Common.Mvvm;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
 {

@@ -4,13 +4,13 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prism.Commands;
 using Prism.Events;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Common;
@@ -22,7 +22,7 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Entities.Dictionaries;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
 {

@@ -6,10 +6,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using ReportViewModel = Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.ReportViewModel;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Role
@@ -18,14 +18,14 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Role
     /// Wraps a Role for the admin screen: general permissions and per-report view rights are all
     /// stored in Model.Permissions and told apart by EntityType and EntityId.
     /// </summary>
-    public sealed class RoleAdminViewModel : DictionariesAwareViewModel<Jalbebex.Common.Entities.Security.Role>, Jalbebex.Common.Entities.IHasDisplayName
+    public sealed class RoleAdminViewModel : DictionariesAwareViewModel<Quirco.Common.Entities.Security.Role>, Quirco.Common.Entities.IHasDisplayName
     {
         private List<ITreeNode> _allPermissionNodes;
         private ObservableCollectionEx<object> _selectedPermissionNodes;
         private NestedObservableCollection<RolePermission, RolePermissionViewModel> _rolePermissions;
         private ObservableCollectionEx<object> _selectedReportPermissionNodes;
 
-        public RoleAdminViewModel(Jalbebex.Common.Entities.Security.Role model, DictionaryRegistry dictionaryRegistry)
+        public RoleAdminViewModel(Quirco.Common.Entities.Security.Role model, DictionaryRegistry dictionaryRegistry)
             : base(dictionaryRegistry)
         {
             UpdateModel(model);
@@ -232,7 +232,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Role
             return permission1.Id == permission2.Id;
         }
 
-        string Jalbebex.Common.Entities.IHasDisplayName.DisplayName
+        string Quirco.Common.Entities.IHasDisplayName.DisplayName
         {
             get
             {

@@ -2,8 +2,8 @@ using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

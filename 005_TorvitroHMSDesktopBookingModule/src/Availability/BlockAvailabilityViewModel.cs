@@ -6,11 +6,11 @@ using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Reporting;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Reporting;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

@@ -5,13 +5,13 @@ using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Commands;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Reporting;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Reporting;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

@@ -4,8 +4,8 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Prism.Navigation.Controls;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Prism.Navigation.Controls;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

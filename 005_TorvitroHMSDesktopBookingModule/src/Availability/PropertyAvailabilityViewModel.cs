@@ -22,17 +22,17 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Prism.Navigation;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Prism.Navigation;
 
-using Jalbebex.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Operations;
 
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Availability
 {

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Quirco.Common.Prism.Navigation.Controls;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -20,7 +20,7 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.BL.Contracts.Guests;
 using Torvitro.HMS.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using Quirco.Common.Entities;
 using Quirco.Common.Entities.Security;

@@ -25,24 +25,24 @@ using Prism.Commands;
 using Prism.Events;
 using Torvitro.HMS.Desktop.BookingModule.EntityExtensions;
 
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Dictionaries;
-using Jalbebex.Common.Infrastructure.Extensions;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Confirmations;
-using Jalbebex.Common.Mvvm.EntityHistory;
-using Jalbebex.Common.Mvvm.Extensions;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Prism.Events;
-using Jalbebex.Common.WPF.Dialogs;
+using Unity;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Dictionaries;
+using Quirco.Common.Infrastructure.Extensions;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.Mvvm.EntityHistory;
+using Quirco.Common.Mvvm.Extensions;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Prism.Events;
+using Quirco.Common.WPF.Dialogs;
 
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
     public class BaseSearchListViewModel : SearchableListViewModelCollection<ReservationDtoViewModel, ReservationDto, BookingFilterViewModel>, INotifyableOperationsStepsBuilder {

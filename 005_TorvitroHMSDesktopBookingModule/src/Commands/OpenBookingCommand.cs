@@ -3,12 +3,12 @@ using Torvitro.HMS.Desktop.BookingModule.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupView;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Resources;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.ExceptionService;
-using Jalbebex.Common.Infrastructure.HotKeys;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.ExceptionService;
+using Quirco.Common.Infrastructure.HotKeys;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Commands
 {

@@ -3,12 +3,12 @@ using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
 using Torvitro.HMS.Desktop.BookingModule.Commands;
 using Torvitro.HMS.Desktop.Common.Booking;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.ExceptionService;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.ExceptionService;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Commands
 {

@@ -2,17 +2,17 @@ using Torvitro.HMS.Desktop.BookingModule.Booking;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.ExceptionService;
-using Jalbebex.Common.Prism;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.ExceptionService;
+using Quirco.Common.Prism;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
+using Quirco.SimpleLocalizer;
 using System;
 using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Booking;
-using Jalbebex.Common.Infrastructure.HotKeys;
-using Jalbebex.Common.Prism.Navigation;
+using Quirco.Common.Infrastructure.HotKeys;
+using Quirco.Common.Prism.Navigation;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Commands
 {

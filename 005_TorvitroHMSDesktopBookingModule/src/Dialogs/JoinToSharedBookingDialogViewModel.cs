@@ -9,19 +9,19 @@ using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Common.DataService;
 using Torvitro.HMS.Desktop.ClientsModule.Clients.ClientsList;
 using Torvitro.HMS.Entities.Roles;
-using Jalbebex.Common.Infrastructure.ExceptionService;
-using Jalbebex.Common.Infrastructure.Loggers;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.ExceptionService;
+using Quirco.Common.Infrastructure.Loggers;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.SimpleLocalizer;
 using System.Windows.Input;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Entities;
 using Microsoft.Practices.ObjectBuilder2;
 using Torvitro.HMS.Desktop.Common.Filter;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Prism;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Prism;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Dialogs
 {

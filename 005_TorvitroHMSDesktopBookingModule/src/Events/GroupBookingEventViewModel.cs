@@ -21,13 +21,13 @@ using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Shared;
 using Prism.Commands;
 using Prism.Events;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
-using NamedCommand = Jalbebex.Common.Mvvm.Commands.NamedCommand;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
+using NamedCommand = Quirco.Common.Mvvm.Commands.NamedCommand;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Events
 {

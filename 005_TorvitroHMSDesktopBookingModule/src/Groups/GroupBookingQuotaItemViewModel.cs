@@ -11,7 +11,7 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Attributes;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups
 {

@@ -3,8 +3,8 @@ using Torvitro.HMS.BL.Contracts.Groups;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Prism.Navigation;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Prism.Navigation;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Quotas
 {

@@ -12,12 +12,12 @@ using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Infrastructure.Utils;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Search;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Search;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Shared
 {

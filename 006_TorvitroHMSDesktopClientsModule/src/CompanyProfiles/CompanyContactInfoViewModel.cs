@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
 {

@@ -2,7 +2,7 @@ using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Filters;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
 {

@@ -1,7 +1,7 @@
 using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Channels;
-using Jalbebex.Common.Infrastructure;
+using Quirco.Common.Infrastructure;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
 {

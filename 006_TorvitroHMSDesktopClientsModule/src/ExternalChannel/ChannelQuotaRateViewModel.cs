@@ -2,7 +2,7 @@ using System.Text;
 using Torvitro.HMS.Desktop.ClientsModule.QuotaRates;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Channels;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
 {

@@ -15,16 +15,16 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
 
     using Prism.Commands;
 
-    using Jalbebex.Common.Infrastructure;
-    using Jalbebex.Common.Infrastructure.Faults;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Mvvm;
-    using Jalbebex.Common.Mvvm.Collections;
-    using Jalbebex.Common.Mvvm.Commands;
-    using Jalbebex.Common.Mvvm.ViewModels;
-    using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+    using Quirco.Common.Infrastructure;
+    using Quirco.Common.Infrastructure.Faults;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Mvvm;
+    using Quirco.Common.Mvvm.Collections;
+    using Quirco.Common.Mvvm.Commands;
+    using Quirco.Common.Mvvm.ViewModels;
+    using Quirco.Common.Mvvm.ViewModels.Attributes;
 
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.SimpleLocalizer;
 
     /// <summary>
     /// View model for one quota row of a channel: its activity flag, booking horizon, external

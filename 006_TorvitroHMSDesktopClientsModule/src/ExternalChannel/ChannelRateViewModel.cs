@@ -4,7 +4,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
     using Torvitro.HMS.Desktop.Infrastructure.Services;
     using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
     using Torvitro.HMS.Entities.Channels;
-    using Jalbebex.Common.Entities;
+    using Quirco.Common.Entities;
 
     /// <summary>
     /// View model for one channel rate row: the internal rate, an optional package and the

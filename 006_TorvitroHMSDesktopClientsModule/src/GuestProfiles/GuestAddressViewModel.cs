@@ -1,6 +1,6 @@
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

@@ -6,9 +6,9 @@ using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Configuration;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

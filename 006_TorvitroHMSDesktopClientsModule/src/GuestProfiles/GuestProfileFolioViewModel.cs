@@ -15,9 +15,9 @@ using Torvitro.HMS.Desktop.Infrastructure.PrintableForm;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Reporting;
-using Operation=Jalbebex.Common.Infrastructure.Operations.Operation;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Reporting;
+using Operation=Quirco.Common.Infrastructure.Operations.Operation;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

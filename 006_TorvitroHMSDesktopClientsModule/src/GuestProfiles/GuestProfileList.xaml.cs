@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Jalbebex.Common.Prism.Navigation.Base;
+using Quirco.Common.Prism.Navigation.Base;
 using DevExpress.Xpf.Grid;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
 using Torvitro.HMS.Desktop.Common.Booking.GuestInfo;

@@ -12,15 +12,15 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Documents;
 using Torvitro.HMS.Entities.Reports;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Operation=Jalbebex.Common.Infrastructure.Operations.Operation;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Confirmations;
+using Operation=Quirco.Common.Infrastructure.Operations.Operation;
+using Quirco.Common.Mvvm.Dialogs;
 using Torvitro.HMS.BL.Contracts.Clients;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {
@@ -49,10 +49,10 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 			get { return _clientsModuleAutoCompleteBoxRegistry ?? (_clientsModuleAutoCompleteBoxRegistry = new ClientsModuleAutoCompleteBoxRegistry(Context)); }
 		}
 
-        protected override Jalbebex.Common.Infrastructure.Operations.Operation<List<GuestProfileDto>> GetAllTask()
+        protected override Quirco.Common.Infrastructure.Operations.Operation<List<GuestProfileDto>> GetAllTask()
         {
             // The false flag is passed to the operation together with the filter-based load.
-            return new Jalbebex.Common.Infrastructure.Operations.Operation<List<GuestProfileDto>>(
+            return new Quirco.Common.Infrastructure.Operations.Operation<List<GuestProfileDto>>(
                 "Load guest profiles".Loc(), Context.ClientService.GetGuestProfilesDtosByFilterAsync(Filter.Model), false);
         }
 

@@ -18,19 +18,19 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Folio;
 using Torvitro.HMS.Events;
 using Prism.Commands;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Infrastructure.MVVM.Validation;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Confirmations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Prism.Exceptions;
-using Jalbebex.Common.Prism.ViewModels;
-using Jalbebex.Common.WPF.Validation;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Infrastructure.MVVM.Validation;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Prism.Exceptions;
+using Quirco.Common.Prism.ViewModels;
+using Quirco.Common.WPF.Validation;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

@@ -7,11 +7,11 @@ using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
 using Prism.Commands;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

@@ -10,7 +10,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
     /// <summary>
     /// Interaction logic for MergeGuestProfilesView.xaml
     /// </summary>
-    public class MergeGuestProfilesView : Jalbebex.Common.WPF.Controls.CardViewControl, IComponentConnector
+    public class MergeGuestProfilesView : Quirco.Common.WPF.Controls.CardViewControl, IComponentConnector
     {
         private bool _contentLoaded;
 

@@ -7,12 +7,12 @@ using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Shared;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.WPF.Controls;
-using Jalbebex.SimpleLocalizer;
-using Jalbebex.Common.Mvvm.Notifications;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.WPF.Controls;
+using Quirco.SimpleLocalizer;
+using Quirco.Common.Mvvm.Notifications;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
 {

@@ -1,6 +1,6 @@
-using Jalbebex.Common.Mvvm.Validation;
-using Jalbebex.Common.Validation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Validation;
+using Quirco.Common.Validation;
+using Quirco.SimpleLocalizer;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,14 +13,14 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF.Behaviours;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF.Behaviours;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Entities;
 using Torvitro.HMS.BL.Contracts.Folio;
-using Jalbebex.Common.WPF;
+using Quirco.Common.WPF;
 using Torvitro.HMS.BL.Contracts.Async;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer

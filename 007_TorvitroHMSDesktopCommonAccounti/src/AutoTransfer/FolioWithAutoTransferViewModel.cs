@@ -23,17 +23,17 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Extensions;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Reporting;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Reporting;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 using Torvitro.HMS.Desktop.Common.Accounting.Models;
 using Prism.Commands;
 
@@ -323,7 +323,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
                     if (owner?.History == null || !owner.History.HistoryModeActive)
                     {
                         Context.TaskManager.Execute(
-                            new Jalbebex.Common.Infrastructure.Operations.Operation<Entities.Folio>(Loc("Load autotransfer transactions")
+                            new Quirco.Common.Infrastructure.Operations.Operation<Entities.Folio>(Loc("Load autotransfer transactions")
                                 , FolioService.DryRunAutoTransferAsync(Owner.PropertyId, Model))
                             ,
                             OnDryRunComplete,

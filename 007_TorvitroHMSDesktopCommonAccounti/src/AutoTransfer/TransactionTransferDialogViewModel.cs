@@ -4,7 +4,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
     using System.Collections.Generic;
     using Torvitro.HMS.Desktop.Common.Accounting.Folio;
     using Torvitro.HMS.Entities;
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.SimpleLocalizer;
     /// <summary>
     /// One-off transfer of selected transactions. It reuses the instruction editor but hides the
     /// date range.

@@ -7,10 +7,10 @@ using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Shared;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF.Behaviours;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF.Behaviours;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport {
 
@@ -21,7 +21,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport {
     public class BankExchangeImportItemViewModel : ViewModel<BankExchangeImportItem> {
 
         private readonly IFolioServiceAsync _folioServiceAsync;
-        private readonly Jalbebex.Common.Infrastructure.Operations.ITaskManager _taskManager;
+        private readonly Quirco.Common.Infrastructure.Operations.ITaskManager _taskManager;
         private readonly ViewModelContext _context;
 
         /// <summary>
@@ -232,13 +232,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport {
 
         private AutoCompleteBoxItemsViewModel _companyFolioLookupItemsViewModel;
 
-        private Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>
+        private Quirco.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>
             FolioLookupOperationBuilder(string arg) {
             SearchFolioFilter filter;
             filter = new SearchFolioFilter { Query = arg, MaxRows = 15 };
             // The task is created unstarted; running it is left to the task manager, and Result
             // blocks that worker thread until the search completes.
-            return new Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>("Поиск связанных счетов...",
+            return new Quirco.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>("Поиск связанных счетов...",
                 new System.Threading.Tasks.Task<System.Collections.IEnumerable>(
                     () => _folioServiceAsync.SearchFoliosAsync(filter).Result.AsEnumerable()));
         }
@@ -264,13 +264,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport {
 
         private AutoCompleteBoxItemsViewModel _bookingFolioLookupItemsViewModel;
 
-        private Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>
+        private Quirco.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>
             BookingFolioLookupOperationBuilder(string arg) {
             SearchFolioFilter filter;
             // Same as the company lookup but restricted to booking folios.
             filter = new SearchFolioFilter { Query = arg, MaxRows = 15, FolioType = FolioType.Booking };
 
-            return new Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>("Поиск связанных счетов...",
+            return new Quirco.Common.Infrastructure.Operations.Operation<System.Collections.IEnumerable>("Поиск связанных счетов...",
                 new System.Threading.Tasks.Task<System.Collections.IEnumerable>(
                     () => _folioServiceAsync.SearchFoliosAsync(filter).Result.AsEnumerable()));
         }

@@ -1,6 +1,6 @@
 using System.Windows;
 using Microsoft.Win32;
-using Jalbebex.Common.Prism.Navigation.Controls;
+using Quirco.Common.Prism.Navigation.Controls;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport {
 

@@ -6,8 +6,8 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.Commands;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.Commands;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Contracts {
 

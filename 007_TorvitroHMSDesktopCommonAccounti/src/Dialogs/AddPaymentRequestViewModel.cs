@@ -10,8 +10,8 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.BL.Contracts.Folio.Preauthorization;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 #pragma warning disable 1591
 

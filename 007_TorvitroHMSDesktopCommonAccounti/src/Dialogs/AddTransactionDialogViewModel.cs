@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Windows.Input;
-using Microsoft.Practices.Unity;
+using Unity;
 using Quirco.Common.Events;
 using Quirco.Common.Infrastructure.Faults;
 using Quirco.Common.Mvvm.Commands;

@@ -10,9 +10,9 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
 {
@@ -270,7 +270,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
             // only their own department's services.
             var allowAllDepartmentPosting =
                 ((TorvitroPrincipal)Thread.CurrentPrincipal).CheckPermission(TorvitroPermission.Folio_AllowPostingForeignGroups) ==
-                Jalbebex.Common.Entities.Permissions.PermissionEvaluationResult.Allow;
+                Quirco.Common.Entities.Permissions.PermissionEvaluationResult.Allow;
 
             var servCodes = AvailableServiceItems.Where(
             s => { return (allowAllDepartmentPosting || VerifyDepartment(s)) && VerifyApplicableFolioTypes(s); });

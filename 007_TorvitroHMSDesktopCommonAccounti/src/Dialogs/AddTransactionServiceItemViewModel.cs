@@ -9,9 +9,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
 	using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 
 	using Prism.Commands;
-	using Jalbebex.Common.Mvvm.Commands;
-	using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-	using Jalbebex.SimpleLocalizer;
+	using Quirco.Common.Mvvm.Commands;
+	using Quirco.Common.Mvvm.ViewModels.Attributes;
+	using Quirco.SimpleLocalizer;
 
 	/// <summary>
 	/// Edits a TransactionDetails model for one service charge; quantity, price and variant live on

@@ -4,11 +4,11 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
 
 	using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
 
-	using Jalbebex.Common.DeviceIntergration;
-	using Jalbebex.Common.DeviceIntergration.Fiscals;
-	using Jalbebex.Common.Mvvm.Commands;
-	using Jalbebex.Common.Mvvm.Dialogs;
-	using Jalbebex.SimpleLocalizer;
+	using Quirco.Common.DeviceIntergration;
+	using Quirco.Common.DeviceIntergration.Fiscals;
+	using Quirco.Common.Mvvm.Commands;
+	using Quirco.Common.Mvvm.Dialogs;
+	using Quirco.SimpleLocalizer;
 
 	/// <summary>
 	/// Confirmation before sending a receipt to the fiscal printer; all edits are written straight

@@ -9,9 +9,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
 	using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 	using Torvitro.HMS.Entities.Dictionaries;
 
-	using Jalbebex.Common.Mvvm.Dialogs;
-	using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-	using Jalbebex.SimpleLocalizer;
+	using Quirco.Common.Mvvm.Dialogs;
+	using Quirco.Common.Mvvm.ViewModels.Attributes;
+	using Quirco.SimpleLocalizer;
 
 	/// <summary>
 	/// Collects printing options for a folio; the chosen transactions are only computed when the

@@ -1,6 +1,6 @@
 using System;
-using Jalbebex.Common.DeviceIntergration.CreditCard;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.DeviceIntergration.CreditCard;
+using Quirco.SimpleLocalizer;
 using System.Linq;
 
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
@@ -9,7 +9,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

@@ -1,4 +1,4 @@
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

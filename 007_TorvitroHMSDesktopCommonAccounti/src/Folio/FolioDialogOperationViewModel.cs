@@ -7,9 +7,9 @@ using Prism.Commands;
 
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

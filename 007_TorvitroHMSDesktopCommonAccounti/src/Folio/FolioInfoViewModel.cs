@@ -5,12 +5,12 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Shared;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Prism.Navigation;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

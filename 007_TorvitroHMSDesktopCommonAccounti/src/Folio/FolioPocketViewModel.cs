@@ -10,9 +10,9 @@ using Torvitro.HMS.Desktop.Common.Accounting.Shared.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF.Behaviours;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF.Behaviours;
 
 using System.Windows;
 using System.Collections.ObjectModel;

@@ -1,6 +1,6 @@
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {
-    using Jalbebex.Common.Mvvm.ViewModels;
+    using Quirco.Common.Mvvm.ViewModels;
 
     public class FolioViewMode : ViewModel
     {

@@ -32,24 +32,24 @@ using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
 using Prism.Events;
-using Jalbebex.Common.DeviceIntergration;
-using Jalbebex.Common.DeviceIntergration.Fiscals;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Reporting;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.DeviceIntergration;
+using Quirco.Common.DeviceIntergration.Fiscals;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Reporting;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {
@@ -449,7 +449,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         {
             // Lets the "installer" account fiscalize any selected entry while holding Left Alt;
             // the keyboard check only runs on an STA (UI) thread.
-            var superUser = ((JalbebexPrincipal) Context.SecurityContext.CurrentPrincipal).Identity.Name == "installer" &&
+            var superUser = ((QuircoPrincipal) Context.SecurityContext.CurrentPrincipal).Identity.Name == "installer" &&
                       Thread.CurrentThread.GetApartmentState() == ApartmentState.STA &&
                       Keyboard.IsKeyDown(Key.LeftAlt);
             return SelectedTransactions.Any(a => a.HasPermission(TorvitroPermission.Folio_FiscalizeTransaction) | superUser);
@@ -457,7 +457,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 
         private void CmdFiscalizeExecute()
         {
-            var superUser = ((JalbebexPrincipal) Context.SecurityContext.CurrentPrincipal).Identity.Name == "installer" &&
+            var superUser = ((QuircoPrincipal) Context.SecurityContext.CurrentPrincipal).Identity.Name == "installer" &&
                       Thread.CurrentThread.GetApartmentState() == ApartmentState.STA &&
                       Keyboard.IsKeyDown(Key.LeftAlt);
             var tran = SelectedTransactions.First(a => a.HasPermission(TorvitroPermission.Folio_FiscalizeTransaction) | superUser);

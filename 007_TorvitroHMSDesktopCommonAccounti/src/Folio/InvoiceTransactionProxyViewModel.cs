@@ -3,7 +3,7 @@ using Torvitro.HMS.Desktop.Common.Accounting.Invoice;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

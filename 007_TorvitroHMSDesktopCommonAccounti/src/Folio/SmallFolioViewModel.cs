@@ -2,10 +2,10 @@ using System;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.EF;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.EF;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 {

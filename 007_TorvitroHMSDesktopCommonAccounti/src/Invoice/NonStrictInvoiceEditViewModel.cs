@@ -10,13 +10,13 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Commands;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Exceptions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Exceptions;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
 {
@@ -150,7 +150,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
             return true;
         }
 
-        public NonStrictInvoiceEditViewModel(FolioViewModel folio, Entities.Invoice model, ViewModelContext context, Jalbebex.Common.Infrastructure.ModelMap modelMap)
+        public NonStrictInvoiceEditViewModel(FolioViewModel folio, Entities.Invoice model, ViewModelContext context, Quirco.Common.Infrastructure.ModelMap modelMap)
             : base(folio, model, context, modelMap)
         {
             // Line view models publish this event when their amount changes; the decimal payload

@@ -5,10 +5,10 @@ using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.PrintableForm;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Reporting;
-using Jalbebex.Common.Reporting.Stimulsoft;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Reporting;
+using Quirco.Common.Reporting.Stimulsoft;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
 {
@@ -137,7 +137,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
             // Mails the PDF to the folio owner's address with the current user as sender. This
             // depends on the thread principal being a TorvitroPrincipal, otherwise the cast
             // throws.
-            EmailReportParameters.SetEmailReportParameters(dto, _invoice.Folio.Owner.GetRecipientEmail(), PrintableFormViewModel.Name, _invoice.GenericNo + " " + PrintableFormViewModel.Name + ".pdf", ((JalbebexPrincipal)((TorvitroPrincipal)System.Threading.Thread.CurrentPrincipal)).User.Email);
+            EmailReportParameters.SetEmailReportParameters(dto, _invoice.Folio.Owner.GetRecipientEmail(), PrintableFormViewModel.Name, _invoice.GenericNo + " " + PrintableFormViewModel.Name + ".pdf", ((QuircoPrincipal)((TorvitroPrincipal)System.Threading.Thread.CurrentPrincipal)).User.Email);
 
             return dto;
         }

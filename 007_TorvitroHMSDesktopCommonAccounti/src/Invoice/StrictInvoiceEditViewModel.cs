@@ -3,9 +3,9 @@ using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
 {
@@ -15,7 +15,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
     /// </summary>
     public class StrictInvoiceEditViewModel : InvoiceEditViewModel
     {
-        public StrictInvoiceEditViewModel(FolioViewModel folio, Entities.Invoice model, ViewModelContext context, Jalbebex.Common.Infrastructure.ModelMap modelMap)
+        public StrictInvoiceEditViewModel(FolioViewModel folio, Entities.Invoice model, ViewModelContext context, Quirco.Common.Infrastructure.ModelMap modelMap)
             : base(folio, model, context, modelMap)
         {
         }

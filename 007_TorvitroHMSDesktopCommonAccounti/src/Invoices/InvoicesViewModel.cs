@@ -3,9 +3,9 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.Desktop.Common.Accounting.Invoice;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Invoices
 {

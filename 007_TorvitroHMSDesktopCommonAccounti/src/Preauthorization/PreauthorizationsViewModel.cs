@@ -9,7 +9,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Preauthorization {
   using Torvitro.HMS.Entities;
   using Torvitro.HMS.Entities.Dictionaries;
 
-  using Jalbebex.Common.Mvvm.ViewModels;
+  using Quirco.Common.Mvvm.ViewModels;
 
   public class PreauthorizationsViewModel: ViewModel {
     private readonly ViewModelContext _context;

@@ -10,13 +10,13 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Taxes;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Reporting.Stimulsoft;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Reporting.Stimulsoft;
 using System.Collections.ObjectModel;
 using System.Threading;
 using Torvitro.HMS.BL.Contracts.PrintableDtos.Folio;
 using Torvitro.HMS.BL.Contracts.Security;
-using Jalbebex.Common.Reporting;
+using Quirco.Common.Reporting;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.PrintableForm
 {

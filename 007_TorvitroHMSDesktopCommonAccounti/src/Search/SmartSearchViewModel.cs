@@ -12,12 +12,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Search {
   using Torvitro.HMS.Desktop.Common.Accounting.Folio;
   using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 
-  using Jalbebex.Common.Infrastructure.HotKeys;
-  using Jalbebex.Common.Infrastructure.Operations;
-  using Jalbebex.Common.Mvvm.ViewModels;
-  using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-  using Jalbebex.Common.WPF.Behaviours;
-  using Jalbebex.SimpleLocalizer;
+  using Quirco.Common.Infrastructure.HotKeys;
+  using Quirco.Common.Infrastructure.Operations;
+  using Quirco.Common.Mvvm.ViewModels;
+  using Quirco.Common.Mvvm.ViewModels.Attributes;
+  using Quirco.Common.WPF.Behaviours;
+  using Quirco.SimpleLocalizer;
 
   public class SmartSearchViewModel: ViewModel, IHasHotKey {
     private string _query;

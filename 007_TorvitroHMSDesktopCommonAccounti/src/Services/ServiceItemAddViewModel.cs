@@ -23,15 +23,15 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF;
-using Jalbebex.SimpleLocalizer;
-using Jalbebex.SimpleLocalizer.Commands;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF;
+using Quirco.SimpleLocalizer;
+using Quirco.SimpleLocalizer.Commands;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Services
 {

@@ -7,7 +7,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Services {
   using Torvitro.HMS.Entities;
   using Torvitro.HMS.Entities.Shared;
 
-  using Jalbebex.SimpleLocalizer;
+  using Quirco.SimpleLocalizer;
 
   public class ServiceViewModel: ContextAwareViewModel<Service> {
     private ServiceItemVariantViewModel _serviceVariant;

@@ -12,10 +12,10 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Services {
 
   using Prism.Commands;
 
-  using Jalbebex.Common.Infrastructure.Operations;
-  using Jalbebex.Common.Mvvm.Commands;
-  using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-  using Jalbebex.SimpleLocalizer;
+  using Quirco.Common.Infrastructure.Operations;
+  using Quirco.Common.Mvvm.Commands;
+  using Quirco.Common.Mvvm.ViewModels.Attributes;
+  using Quirco.SimpleLocalizer;
 
   public class ServicesListViewModel: ContextAwareViewModel<FolioViewModel> {
     private ObservableCollection<ServiceViewModel> _items;

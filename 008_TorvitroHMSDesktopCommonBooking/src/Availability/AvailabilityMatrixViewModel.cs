@@ -15,14 +15,14 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Prism.Navigation.Links;
-using Jalbebex.Common.Reporting.Logging;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Prism.Navigation.Links;
+using Quirco.Common.Reporting.Logging;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.Availability
 {

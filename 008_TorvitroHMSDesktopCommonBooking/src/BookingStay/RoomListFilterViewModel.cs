@@ -5,10 +5,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
 using System.Collections.Specialized;
-using Jalbebex.Common.Prism;
+using Quirco.Common.Prism;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
 {

@@ -7,8 +7,8 @@ using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Prism.Commands;
 using Torvitro.HMS.Entities;
 

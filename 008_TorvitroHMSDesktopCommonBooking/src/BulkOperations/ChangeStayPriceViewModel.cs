@@ -6,12 +6,12 @@ using Torvitro.HMS.Desktop.Common.Accounting.Shared;
 using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
 using Prism.Commands;
 using Common.Logging;
 using Torvitro.HMS.BL.Contracts.Booking.Requests;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.BulkOperations
 {

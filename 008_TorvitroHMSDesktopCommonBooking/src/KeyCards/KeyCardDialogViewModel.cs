@@ -5,25 +5,25 @@ using System.Linq;
 using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Booking;
-using Jalbebex.Common.DeviceIntergration.KeyCard;
+using Quirco.Common.DeviceIntergration.KeyCard;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas.Bookings;
-using Jalbebex.Common.Entities.Permissions;
+using Quirco.Common.Entities.Permissions;
 using Prism.Commands;
 using Prism.Events;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
 using Torvitro.HMS.Desktop.Common.Booking.KeyCards.MiniGuids;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
 {
@@ -268,10 +268,10 @@ namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
             if (ReservationDto == null)
                 return false;
 
-            var canCreateKey = ((JalbebexPrincipal)Context.SecurityContext.CurrentPrincipal).CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservations) == PermissionEvaluationResult.Allowed;
+            var canCreateKey = ((QuircoPrincipal)Context.SecurityContext.CurrentPrincipal).CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservations) == PermissionEvaluationResult.Allowed;
             // The exemption from a paid guarantee can come from the user's permission or from the
             // reservation's business-rule permission.
-            var canIssueWithoutPayedGuarantee = ((JalbebexPrincipal)Context.SecurityContext.CurrentPrincipal).CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservationsWithoutPayedGuarantee) == PermissionEvaluationResult.Allowed || CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservationsWithoutPayedGuaranteeBusinessRule) == PermissionEvaluationResult.Allowed;
+            var canIssueWithoutPayedGuarantee = ((QuircoPrincipal)Context.SecurityContext.CurrentPrincipal).CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservationsWithoutPayedGuarantee) == PermissionEvaluationResult.Allowed || CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservationsWithoutPayedGuaranteeBusinessRule) == PermissionEvaluationResult.Allowed;
             // Without that exemption writing is never allowed. With it, the workstation must be
             // able to issue for this room, and the guest must be in house or the user must hold
             // the general create permission.

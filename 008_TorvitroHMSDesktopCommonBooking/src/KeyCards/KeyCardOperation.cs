@@ -8,14 +8,14 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Prism.Commands;
 using Prism.Events;
 
-using Jalbebex.Common.DeviceIntergration.KeyCard;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.DeviceIntergration.KeyCard;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
 {
@@ -161,8 +161,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
         private void CreateKey()
         {
             // The cast throws InvalidCastException unless the current principal is a
-            // JalbebexPrincipal; the login is written with the card.
-            _device.WriteCard(_keyCard, ((JalbebexPrincipal)_context.SecurityContext.CurrentPrincipal).User.Login, _creationMode);
+            // QuircoPrincipal; the login is written with the card.
+            _device.WriteCard(_keyCard, ((QuircoPrincipal)_context.SecurityContext.CurrentPrincipal).User.Login, _creationMode);
             StateString = Loc("Successfully");
         }
 

@@ -11,16 +11,16 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Prism.Events;
-using Jalbebex.Common.DeviceIntergration.KeyCard;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.DeviceIntergration.KeyCard;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards;
 
@@ -47,7 +47,7 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
         _propertyService = propertyService;
         _bookingService = bookingService;
         _context = context;
-        var qp = (JalbebexPrincipal)context.SecurityContext.CurrentPrincipal;
+        var qp = (QuircoPrincipal)context.SecurityContext.CurrentPrincipal;
         // Without the broad permission, only reservations whose full record passes the
         // business-rule check stay in the list.
         if (qp.CheckPermission(TorvitroPermission.Booking_CreateKeyCardForReservationsWithoutPayedGuarantee) == PermissionEvaluationResult.Allowed) {

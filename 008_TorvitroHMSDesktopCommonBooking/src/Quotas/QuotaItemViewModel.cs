@@ -7,7 +7,7 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Events;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,9 +13,9 @@ using Torvitro.HMS.Desktop.Common.Booking.BookingStay;
 using Torvitro.HMS.Desktop.Common.Booking.Events;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Events;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
 {

@@ -6,7 +6,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
 {

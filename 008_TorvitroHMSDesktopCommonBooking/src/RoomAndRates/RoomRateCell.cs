@@ -1,8 +1,8 @@
 using Torvitro.HMS.BL.Contracts.Rates;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using ReasonKind = Torvitro.HMS.BL.Contracts.Rates.UnavailabilityReason;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates

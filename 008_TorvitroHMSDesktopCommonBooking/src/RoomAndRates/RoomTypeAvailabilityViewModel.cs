@@ -1,8 +1,8 @@
 using System.Security.Permissions;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Converters
 {

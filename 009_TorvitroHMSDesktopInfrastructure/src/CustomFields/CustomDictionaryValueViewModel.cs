@@ -1,5 +1,5 @@
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.CustomFields

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using System.Linq;

@@ -7,15 +7,15 @@ using System.Windows.Input;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Base;
 using Prism.Regions;
-using Jalbebex.Common.EF;
-using Jalbebex.Common.Infrastructure.Faults;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Operations.Async;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.EF;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Operations.Async;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Prism.Navigation;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
@@ -26,7 +26,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
     public abstract class DictionaryListViewModel<TViewModel, TModel> :
         ListViewModelCollection<TViewModel, TModel>,
         IConfirmNavigationRequest
-        where TViewModel : Jalbebex.Common.Mvvm.ViewModels.ViewModel<TModel>
+        where TViewModel : Quirco.Common.Mvvm.ViewModels.ViewModel<TModel>
         where TModel : class, IHasDeletedFlag, new()
     {
         protected readonly IModuleNavigationManager NavigationManager;

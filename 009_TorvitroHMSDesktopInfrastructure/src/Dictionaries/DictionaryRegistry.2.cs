@@ -17,7 +17,7 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
-using Microsoft.Practices.Unity;
+using Unity;
 using Quirco.Common.Entities;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.EF;

@@ -12,7 +12,7 @@ using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
-    public partial class DictionaryRegistry : Jalbebex.Common.Mvvm.ViewModels.ViewModel, BL.Contracts.IDictionaryRegistry
+    public partial class DictionaryRegistry : Quirco.Common.Mvvm.ViewModels.ViewModel, BL.Contracts.IDictionaryRegistry
     {
         #region Repairmen
 
@@ -201,12 +201,12 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
         /// Option lists below are built once on first access and then cached; later changes to the
         /// enum labels are not reflected until the registry is recreated.
         /// </summary>
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<PaymentDistributionMode, string>> DistributionMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<PaymentDistributionMode, string>> DistributionMode
         {
             get { return _distributionMode ?? (_distributionMode = DictionaryRegistryHelper.GetEnumValuePairs<PaymentDistributionMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<ConsumableMultiplier, string>> ConsumableMultiplier
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<ConsumableMultiplier, string>> ConsumableMultiplier
         {
             get { return _consumableMultiplier ?? (_consumableMultiplier = DictionaryRegistryHelper.GetEnumValuePairs<ConsumableMultiplier>()); }
         }
@@ -216,20 +216,20 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
         /// </summary>
         public IEnumerable<InvoiceBlankStatus> InvoiceBlankStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<InvoiceBlankStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<InvoiceBlankStatus>.AllValues; }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<DateInterval, string>> DateIntervals
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<DateInterval, string>> DateIntervals
         {
             get { return _dateIntervals ?? (_dateIntervals = DictionaryRegistryHelper.GetEnumValuePairs<DateInterval>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<FiscalizationQueueStatus, string>> FiscalizationQueueStatus
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<FiscalizationQueueStatus, string>> FiscalizationQueueStatus
         {
             get { return _fiscalizationQueueStatus ?? (_fiscalizationQueueStatus = DictionaryRegistryHelper.GetEnumValuePairs<FiscalizationQueueStatus>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<LoadSegmentType, string>> LoadSegmentTypes
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<LoadSegmentType, string>> LoadSegmentTypes
         {
             get { return _loadSegmentTypes ?? (_loadSegmentTypes = DictionaryRegistryHelper.GetEnumValuePairs<LoadSegmentType>()); }
         }
@@ -248,17 +248,17 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         public IEnumerable<InvoiceStatus> InvoiceStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<InvoiceStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<InvoiceStatus>.AllValues; }
         }
 
         public IEnumerable<ProfileStatus> ProfileStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<ProfileStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<ProfileStatus>.AllValues; }
         }
 
         public IEnumerable<ReservationStatus> ReservationStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<ReservationStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<ReservationStatus>.AllValues; }
         }
 
         /// <summary>
@@ -276,86 +276,86 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         public IEnumerable<GroupBookingStatus> GroupBookingStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<GroupBookingStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<GroupBookingStatus>.AllValues; }
         }
 
         public IEnumerable<Entities.Tasks.TaskStatus> TaskStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<Entities.Tasks.TaskStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<Entities.Tasks.TaskStatus>.AllValues; }
         }
         
         public IEnumerable<RateCategory> RateCategory
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<RateCategory>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<RateCategory>.AllValues; }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<AutoGroupTransactionsType, string>> AutoGroupTransactionsType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<AutoGroupTransactionsType, string>> AutoGroupTransactionsType
         {
             get { return _autoGroupTransactionsType ?? (_autoGroupTransactionsType = DictionaryRegistryHelper.GetEnumValuePairs<AutoGroupTransactionsType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<AutoTransferTargetType, string>> AutoTransferTarget
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<AutoTransferTargetType, string>> AutoTransferTarget
         {
             get { return _autoTransferTarget ?? (_autoTransferTarget = DictionaryRegistryHelper.GetEnumValuePairs<AutoTransferTargetType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<PrintableFormGenerationMode, string>> PrintableFormGenerationMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<PrintableFormGenerationMode, string>> PrintableFormGenerationMode
         {
             get { return _printableFormGenerationMode ?? (_printableFormGenerationMode = DictionaryRegistryHelper.GetEnumValuePairs<PrintableFormGenerationMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<CustomFieldType, string>> CustomFieldType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<CustomFieldType, string>> CustomFieldType
         {
             get { return _customFieldType ?? (_customFieldType = DictionaryRegistryHelper.GetEnumValuePairs<CustomFieldType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<CustomFieldPlacement, string>> CustomFieldPlacement
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<CustomFieldPlacement, string>> CustomFieldPlacement
         {
             get
             {
                 return _customFieldPlacement ?? (_customFieldPlacement = DictionaryRegistryHelper.GetEnumValuePairs<CustomFieldPlacement>());
             }
         }
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<DashboardIndicatorType, string>> DashboardIndictorType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<DashboardIndicatorType, string>> DashboardIndictorType
         {
             get
             {
                 return _dashboardIndictorType ?? (_dashboardIndictorType = DictionaryRegistryHelper.GetEnumValuePairs<DashboardIndicatorType>());
             }
         }
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<BalanceTransferTargetType, string>> BalanceTransferTargetType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<BalanceTransferTargetType, string>> BalanceTransferTargetType
         {
             get { return _balanceTransferTargetType ?? (_balanceTransferTargetType = DictionaryRegistryHelper.GetEnumValuePairs<BalanceTransferTargetType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<GuaranteeDateOriginPoint, string>> GuaranteeOriginPoints
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<GuaranteeDateOriginPoint, string>> GuaranteeOriginPoints
         {
             get { return _guaranteeOriginPoints ?? (_guaranteeOriginPoints = DictionaryRegistryHelper.GetEnumValuePairs<GuaranteeDateOriginPoint>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<RoomTypeStructure, string>> RoomTypeStructures
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<RoomTypeStructure, string>> RoomTypeStructures
         {
             get { return _roomTypeStructures ?? (_roomTypeStructures = DictionaryRegistryHelper.GetEnumValuePairs<RoomTypeStructure>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<RepairRequestPriority, string>> RepairRequestPriorities
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<RepairRequestPriority, string>> RepairRequestPriorities
         {
             get { return _repairRequestPriorities ?? (_repairRequestPriorities = DictionaryRegistryHelper.GetEnumValuePairs<RepairRequestPriority>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<Torvitro.HMS.Entities.Tasks.TaskPriority, string>> TaskPriorities
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<Torvitro.HMS.Entities.Tasks.TaskPriority, string>> TaskPriorities
         {
             get { return _taskPriorities ?? (_taskPriorities = DictionaryRegistryHelper.GetEnumValuePairs<Torvitro.HMS.Entities.Tasks.TaskPriority>()); }
         }
 
         public IEnumerable<CleaningStatus> CleaningStatus
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<CleaningStatus>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<CleaningStatus>.AllValues; }
         }
 
         public IEnumerable<AccountType> AccountTypes
         {
-            get { return Jalbebex.Common.Entities.EntityEnum<AccountType>.AllValues; }
+            get { return Quirco.Common.Entities.EntityEnum<AccountType>.AllValues; }
         }
 
         /// <summary>
@@ -371,22 +371,22 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
             }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<MonthlyPostingMode, string>> MonthlyPostingModes
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<MonthlyPostingMode, string>> MonthlyPostingModes
         {
             get { return _monthlyPostingMode ?? (_monthlyPostingMode = DictionaryRegistryHelper.GetEnumValuePairs<MonthlyPostingMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<PackageItemChargeType, string>> PackageItemChargeType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<PackageItemChargeType, string>> PackageItemChargeType
         {
             get { return _packageItemChargeType ?? (_packageItemChargeType = DictionaryRegistryHelper.GetEnumValuePairs<PackageItemChargeType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<ServiceItemApplicationType, string>> ServiceItemApplicationType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<ServiceItemApplicationType, string>> ServiceItemApplicationType
         {
             get { return _serviceItemApplicationType ?? (_serviceItemApplicationType = DictionaryRegistryHelper.GetEnumValuePairs<ServiceItemApplicationType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<RoomState, string>> RoomState
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<RoomState, string>> RoomState
         {
             get
             {
@@ -396,12 +396,12 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
             }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<TransferDivisionMode, string>> TransferDivisionMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<TransferDivisionMode, string>> TransferDivisionMode
         {
             get { return _transferDivisionMode ?? (_transferDivisionMode = DictionaryRegistryHelper.GetEnumValuePairs<TransferDivisionMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<int, string>> FolioType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<int, string>> FolioType
         {
             // Unlike the other lists, keys are the integer values of FolioType rather than the
             // enum itself.
@@ -409,32 +409,32 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<ServiceItemVariantPostingSchema, string>> ServiceItemVariantPostingSchema
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<ServiceItemVariantPostingSchema, string>> ServiceItemVariantPostingSchema
         {
             get { return _serviceItemVariantPostingSchema ?? (_serviceItemVariantPostingSchema = DictionaryRegistryHelper.GetEnumValuePairs<ServiceItemVariantPostingSchema>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<CurrencyConvertionMode, string>> CurrencyConvertionMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<CurrencyConvertionMode, string>> CurrencyConvertionMode
         {
             get { return _currencyConvertionMode ?? (_currencyConvertionMode = DictionaryRegistryHelper.GetEnumValuePairs<CurrencyConvertionMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<ReservationGuestAutomaticSynchronizationMode, string>> ReservationGuestAutomaticSynchronizationMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<ReservationGuestAutomaticSynchronizationMode, string>> ReservationGuestAutomaticSynchronizationMode
         {
             get { return _reservationGuestAutomaticSynchronizationMode ?? (_reservationGuestAutomaticSynchronizationMode = DictionaryRegistryHelper.GetEnumValuePairs<ReservationGuestAutomaticSynchronizationMode>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<TagGroupType, string>> TagGroupType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<TagGroupType, string>> TagGroupType
         {
             get { return _tagGroupType ?? (_tagGroupType = DictionaryRegistryHelper.GetEnumValuePairs<TagGroupType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<PaymentType, string>> PaymentType
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<PaymentType, string>> PaymentType
         {
             get { return _paymentType ?? (_paymentType = DictionaryRegistryHelper.GetEnumValuePairs<PaymentType>()); }
         }
 
-        public List<Jalbebex.Common.Mvvm.ViewModels.DictionaryEnumItem<GuestCheckoutPostingMode, string>> CheckoutPostingMode
+        public List<Quirco.Common.Mvvm.ViewModels.DictionaryEnumItem<GuestCheckoutPostingMode, string>> CheckoutPostingMode
         {
             get { return _checkoutPostingMode ?? (_checkoutPostingMode = DictionaryRegistryHelper.GetEnumValuePairs<GuestCheckoutPostingMode>()); }
         }

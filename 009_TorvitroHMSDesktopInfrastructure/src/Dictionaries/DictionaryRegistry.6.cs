@@ -5,7 +5,7 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Quirco.Common.EF;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.Commands;

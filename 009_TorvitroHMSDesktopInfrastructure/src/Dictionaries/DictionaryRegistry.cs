@@ -1,14 +1,14 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Dictionaries;
-using Jalbebex.Common.Entities.Formulas;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Events;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Dictionaries;
+using Quirco.Common.Entities.Formulas;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Events;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.ViewModels;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Accounting;
 using Torvitro.HMS.BL.Contracts.Async;
@@ -35,11 +35,11 @@ using Torvitro.HMS.Entities.Services;
 using Torvitro.HMS.Entities.Tasks;
 using SharpWcf.Configuration;
 using Torvitro.HMS.BL.Contracts.InventoryManagement;
-using Jalbebex.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Collections;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.QueryExecutors;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Prism.Navigation.Links;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Prism.Navigation.Links;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {

@@ -6,8 +6,8 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
-using Jalbebex.Common.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.Collections;
+using Quirco.Common.Entities.Dictionaries;
+using Quirco.Common.Mvvm.Collections;
 using System.Windows.Data;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries

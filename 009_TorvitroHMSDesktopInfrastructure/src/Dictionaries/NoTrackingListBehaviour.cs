@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.Collections;
 using Torvitro.HMS.BL.Contracts.Async;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
-    public class TrackingListBehaviour : Jalbebex.Common.Mvvm.ViewModels.ViewModel, ITrackingListBehaviour
+    public class TrackingListBehaviour : Quirco.Common.Mvvm.ViewModels.ViewModel, ITrackingListBehaviour
     {
         private readonly ISupportChangeTrackingCollection _trackingCollection;
 

@@ -1,5 +1,5 @@
 using Prism.Events;
-using Jalbebex.Common.Theming;
+using Quirco.Common.Theming;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Events
 {

@@ -7,7 +7,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Quirco.Common.DeviceIntergration.DocumentRecognition;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Notifications;

@@ -11,7 +11,7 @@ using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.SimpleLocalizer;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 using Quirco.Common.DeviceIntergration;
 using Quirco.Common.DeviceIntergration.Common;

@@ -6,7 +6,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Cashbox;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Quirco.Common.DeviceIntergration;
 using Quirco.Common.DeviceIntergration.Common;

@@ -12,14 +12,14 @@ namespace Torvitro.HMS.Desktop.Infrastructure.HiLevelLog
     using Torvitro.HMS.Entities.Security;
     using Torvitro.HMS.HiLevelLog;
 
-    using Jalbebex.Common.EF;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Infrastructure.Security;
-    using Jalbebex.Common.Mvvm.Commands;
-    using Jalbebex.Common.Mvvm.Dialogs;
-    using Jalbebex.Common.Mvvm.ViewModels;
-    using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.Common.EF;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Infrastructure.Security;
+    using Quirco.Common.Mvvm.Commands;
+    using Quirco.Common.Mvvm.Dialogs;
+    using Quirco.Common.Mvvm.ViewModels;
+    using Quirco.Common.Mvvm.ViewModels.Attributes;
+    using Quirco.SimpleLocalizer;
 
     using Torvitro.HMS.Desktop.Infrastructure.KeyValue;
 
@@ -240,7 +240,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.HiLevelLog
             {
                 EntityType = _entityType,
                 EntityId = _entityId,
-                UserLogin = ((JalbebexPrincipal)_context.SecurityContext.CurrentPrincipal).Identity.Name
+                UserLogin = ((QuircoPrincipal)_context.SecurityContext.CurrentPrincipal).Identity.Name
             };
 
             if (_sessionId.HasValue)

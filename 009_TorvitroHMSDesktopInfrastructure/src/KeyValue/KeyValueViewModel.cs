@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.KeyValue
 {

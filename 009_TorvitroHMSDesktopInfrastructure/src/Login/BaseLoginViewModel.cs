@@ -14,13 +14,13 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Login
     using Torvitro.HMS.Desktop.Infrastructure.Security;
     using Torvitro.HMS.Events;
 
-    using Jalbebex.Common.Infrastructure.Configuration;
-    using Jalbebex.Common.Infrastructure.Faults;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Infrastructure.ServiceClient;
-    using Jalbebex.Common.Mvvm.Notifications;
-    using Jalbebex.SimpleLocalizer;
-    using Jalbebex.Common.Mvvm.ViewModels;
+    using Quirco.Common.Infrastructure.Configuration;
+    using Quirco.Common.Infrastructure.Faults;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Infrastructure.ServiceClient;
+    using Quirco.Common.Mvvm.Notifications;
+    using Quirco.SimpleLocalizer;
+    using Quirco.Common.Mvvm.ViewModels;
 
     /// <summary>
     /// Shared base for the sign-in and lock screens: it holds the entered credentials, runs the

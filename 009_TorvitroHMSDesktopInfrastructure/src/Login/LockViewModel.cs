@@ -9,10 +9,10 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Login
     using Torvitro.HMS.BL.Contracts.Async;
     using Torvitro.HMS.Desktop.Infrastructure.Events;
 
-    using Jalbebex.Common.Infrastructure.Configuration;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Infrastructure.ServiceClient;
-    using Jalbebex.Common.Mvvm.Notifications;
+    using Quirco.Common.Infrastructure.Configuration;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Infrastructure.ServiceClient;
+    using Quirco.Common.Mvvm.Notifications;
 
     /// <summary>
     /// Screen-lock prompt that re-authenticates the current user without restarting the session.

@@ -9,11 +9,11 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Login
     using Torvitro.HMS.BL.Contracts.Async;
     using Torvitro.HMS.Desktop.Infrastructure.Events;
 
-    using Jalbebex.Common.Infrastructure.Configuration;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Infrastructure.ServiceClient;
-    using Jalbebex.Common.Mvvm.Notifications;
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.Common.Infrastructure.Configuration;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Infrastructure.ServiceClient;
+    using Quirco.Common.Mvvm.Notifications;
+    using Quirco.SimpleLocalizer;
 
     /// <summary>
     /// Sign-in screen. In Windows or Certificate mode it tries to log in straight away with the

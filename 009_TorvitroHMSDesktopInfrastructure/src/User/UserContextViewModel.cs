@@ -2,39 +2,39 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using System.Threading;
-using Jalbebex.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Commands;
 using Torvitro.HMS.Entities;
 using Prism.Events;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using System;
-using Jalbebex.Common.Entities;
+using Quirco.Common.Entities;
 using System.Windows;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.Host;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Theming;
-using Jalbebex.Common.Launcher;
+using Quirco.Common.Infrastructure.Configuration;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Theming;
+using Quirco.Common.Launcher;
 using System.Windows.Forms;
 using Torvitro.HMS.Desktop.Infrastructure.Login;
 using Torvitro.HMS.Desktop.Infrastructure.Kinds;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.UserTask;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.BL.Contracts.Async;
 using DevExpress.Xpf.Grid;
 using System.Reflection;
 using System.Windows.Controls;
-using Jalbebex.Common.Mvvm.Customization;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.Customization;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.ViewModels;
 using System.Linq.Expressions;
-using Jalbebex.Common.Entities.Logging;
+using Quirco.Common.Entities.Logging;
 using Torvitro.HMS.HiLevelLog;
-using LogObjectType = Jalbebex.Common.Entities.History.LogObjectType;
+using LogObjectType = Quirco.Common.Entities.History.LogObjectType;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.User
 {
@@ -86,7 +86,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.User
 
 				_languages = new List<CultureViewModel>();
 
-				foreach (CultureInfo culture in Jalbebex.SimpleLocalizer.SimpleLocalizer.Instance.LocalizationProvider.AvailableCultures)
+				foreach (CultureInfo culture in Quirco.SimpleLocalizer.SimpleLocalizer.Instance.LocalizationProvider.AvailableCultures)
 				{
 					// Cultures with the two-letter name "iv" are listed as a single Russian
 					// ("ru-RU") entry, added only once.

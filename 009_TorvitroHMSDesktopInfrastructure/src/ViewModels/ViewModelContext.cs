@@ -11,7 +11,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
     using Torvitro.HMS.Desktop.Infrastructure.Security;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using Prism.Events;
     using Prism.Regions;

@@ -11,13 +11,13 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Events;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Helpers;
-using Jalbebex.Common.Infrastructure;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Helpers;
+using Quirco.Common.Infrastructure;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

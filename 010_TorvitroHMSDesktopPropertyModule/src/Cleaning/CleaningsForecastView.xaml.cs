@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Jalbebex.Common.Prism.Navigation.Controls;
+using Quirco.Common.Prism.Navigation.Controls;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

@@ -10,12 +10,12 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.PropertyModule.Cleaning.Forecast;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {
@@ -182,7 +182,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 							// "All" stays selected.
 							TagViewModel presetFilter =
 								roomTypeFilter.AllTags.FirstOrDefault(
-									t => ((JalbebexPrincipal)Context.SecurityContext.CurrentPrincipal).User.SerializedTags?.Contains($"/{t.Id}/")==true);
+									t => ((QuircoPrincipal)Context.SecurityContext.CurrentPrincipal).User.SerializedTags?.Contains($"/{t.Id}/")==true);
 
 							if (presetFilter != null)
 							{

@@ -1,8 +1,8 @@
 using Torvitro.HMS.BL.Contracts.Cleaning;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.ViewModels;
 using DevExpress.Xpf.Grid;
 using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
 

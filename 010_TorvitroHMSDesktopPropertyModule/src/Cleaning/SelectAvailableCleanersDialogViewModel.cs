@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Dialogs;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

@@ -1,8 +1,8 @@
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation;
 using Torvitro.HMS.Desktop.PropertyModule.RepairRequests;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Commands
 {

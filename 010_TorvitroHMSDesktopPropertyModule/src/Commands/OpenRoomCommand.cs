@@ -3,11 +3,11 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Desktop.PropertyModule.RoomDetailsReadOnly;
 using Torvitro.HMS.Desktop.Infrastructure;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Base;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Base;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Commands
 {

@@ -2,14 +2,14 @@ using System;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Infrastructure.Operations;
 using System.Collections.ObjectModel;
-using Jalbebex.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Commands;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using System.Threading;
 using System.Globalization;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 using Prism.Commands;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit

@@ -12,15 +12,15 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Prism.Commands;
 using Prism.Events;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Prism.Navigation;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.BL.Contracts.Audit;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
-using Jalbebex.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Notifications;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {
@@ -230,7 +230,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 				// A KnownFault shows only its message; any other exception shows its full text.
 				// The property is then re-announced and the status reloaded, because a failed run
 				// may still have changed the stored audit state.
-				var faultMessage = (arg as System.ServiceModel.FaultException<Jalbebex.Common.Infrastructure.Faults.KnownFault>)?.Message ?? arg.ToString();
+				var faultMessage = (arg as System.ServiceModel.FaultException<Quirco.Common.Infrastructure.Faults.KnownFault>)?.Message ?? arg.ToString();
 				_context.NotificationsManager.Show(NotificationLevel.Error, "Problems detected during night audit".Loc(), faultMessage);
 				_context.EventAggregator.GetEvent<CurrentPropertyChanged>().Publish(_context.SecurityContext.CurrentPropertyId);
 				RefreshAuditStatus();

@@ -7,9 +7,9 @@ using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Booking.Checkout;
 using Torvitro.HMS.Entities.Booking.Checkout.Transactions;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.Utils;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Utils;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {

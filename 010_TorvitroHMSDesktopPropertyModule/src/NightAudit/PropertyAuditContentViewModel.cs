@@ -4,10 +4,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities.Helpers;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Helpers;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {

@@ -1,7 +1,7 @@
 using System;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {

@@ -4,7 +4,7 @@ using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {

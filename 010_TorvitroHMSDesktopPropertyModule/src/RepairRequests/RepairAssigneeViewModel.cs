@@ -1,7 +1,7 @@
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
-using LocServ = Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
+using LocServ = Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 {

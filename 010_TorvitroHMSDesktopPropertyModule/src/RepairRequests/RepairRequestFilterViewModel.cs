@@ -6,12 +6,12 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Interfaces;
-using Jalbebex.Common.Mvvm.Validation;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Interfaces;
+using Quirco.Common.Mvvm.Validation;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 {

@@ -4,10 +4,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Navigation;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.PropertyModule.Screens;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Prism.Events;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.Common.Prism.Navigation.Controls;
-using QNav = Jalbebex.Common.Prism.Navigation.Navigation;
+using Quirco.Common.Prism.Events;
+using Quirco.Common.Prism.Navigation;
+using Quirco.Common.Prism.Navigation.Controls;
+using QNav = Quirco.Common.Prism.Navigation.Navigation;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 {

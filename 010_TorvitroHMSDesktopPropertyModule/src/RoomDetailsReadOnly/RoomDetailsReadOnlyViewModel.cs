@@ -11,9 +11,9 @@ using Torvitro.HMS.Desktop.Infrastructure.Helpers;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.PropertyModule.Cleaning;
 using Torvitro.HMS.Desktop.PropertyModule.Screens;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using System;
 using System.Windows;
 using Torvitro.HMS.Desktop.Common.Booking.Controls.EditBookingCard;
@@ -22,14 +22,14 @@ using Torvitro.HMS.Desktop.Infrastructure.EditableGrid;
 using Torvitro.HMS.Desktop.Infrastructure.Helpers.Grid;
 using Torvitro.HMS.Desktop.Infrastructure.Localization;
 using Torvitro.HMS.Desktop.Infrastructure.Widgets.DetailsCard;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Prism.Controls.Dialog;
-using Jalbebex.Common.Prism.Events;
-using Jalbebex.Common.WPF.Navigation;
-using Jalbebex.Common.WPF.Security;
-using Jalbebex.SimpleLocalizer;
-using LocServ = Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Prism.Controls.Dialog;
+using Quirco.Common.Prism.Events;
+using Quirco.Common.WPF.Navigation;
+using Quirco.Common.WPF.Security;
+using Quirco.SimpleLocalizer;
+using LocServ = Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RoomDetailsReadOnly
 {

@@ -14,15 +14,15 @@ using Torvitro.HMS.Desktop.PropertyModule.RoomsTimeLine;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Prism.Navigation;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Prism.Navigation;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Search;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Search;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RoomGrid
 {

@@ -4,10 +4,10 @@ using Torvitro.HMS.BL.Contracts.Rooms;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Helpers;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Helpers;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RoomGrid
 {

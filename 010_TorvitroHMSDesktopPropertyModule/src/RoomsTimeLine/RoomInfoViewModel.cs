@@ -10,8 +10,8 @@ using Torvitro.HMS.Desktop.PropertyModule.TimeLine;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine.Events;
 using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Events;
-using Jalbebex.Common.Events;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Events;
+using Quirco.Common.Mvvm.ViewModels;
 
 using System;
 using System.Runtime.CompilerServices;

@@ -4,8 +4,8 @@ using Torvitro.HMS.Desktop.BookingScheduler;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
 {

@@ -12,24 +12,24 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Security;
 using Prism.Commands;
-using Jalbebex.Common.Entities.Dictionaries;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.CollectionViewModels.Helpers;
-using Jalbebex.Common.Mvvm.Commands;
+using Quirco.Common.Entities.Dictionaries;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Configuration;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.CollectionViewModels.Helpers;
+using Quirco.Common.Mvvm.Commands;
 using Torvitro.HMS.Desktop.Infrastructure.Grid.Helpers;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Services;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.DeviceIntergration.HidScards;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Services;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.DeviceIntergration.HidScards;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Operations;
-using Jalbebex.Common.Reporting.Infrastructure.Processor;
-using Jalbebex.Common.Reporting.Infrastructure.ViewModels;
+using Quirco.Common.Reporting.Infrastructure.Processor;
+using Quirco.Common.Reporting.Infrastructure.ViewModels;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
 {
@@ -487,12 +487,12 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
                 Refresh(true);
         }
 
-        protected override Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.Generic.List<Torvitro.HMS.BL.Contracts.ServiceItems.ServiceItemReleaseFactDto>> GetAllTask()
+        protected override Quirco.Common.Infrastructure.Operations.Operation<System.Collections.Generic.List<Torvitro.HMS.BL.Contracts.ServiceItems.ServiceItemReleaseFactDto>> GetAllTask()
         {   
             return new Operation<List<ServiceItemReleaseFactDto>>(Loc("Loading list of services"), _propertyServiceAsync.GetServiceItemsReleaseInfoAsync(Filter.Model), false);
         }
 
-        protected override Jalbebex.Common.Infrastructure.Operations.Operation<System.Collections.Generic.List<Torvitro.HMS.BL.Contracts.ServiceItems.ServiceItemReleaseFactDto>> SaveTask()
+        protected override Quirco.Common.Infrastructure.Operations.Operation<System.Collections.Generic.List<Torvitro.HMS.BL.Contracts.ServiceItems.ServiceItemReleaseFactDto>> SaveTask()
         {
             throw new NotSupportedException();
         }

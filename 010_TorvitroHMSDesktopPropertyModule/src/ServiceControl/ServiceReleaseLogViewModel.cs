@@ -1,5 +1,5 @@
 using System;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
 {

@@ -1,6 +1,6 @@
 using System;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 using System.Runtime.CompilerServices;
 namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine

@@ -5,9 +5,9 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Prism.Navigation;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Prism.Navigation;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine
 {

@@ -1,6 +1,6 @@
 namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine
 {
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Quirco.Common.Entities;
     using Torvitro.HMS.Desktop.Infrastructure;
     using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

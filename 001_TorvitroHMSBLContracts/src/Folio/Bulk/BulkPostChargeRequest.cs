@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Folio.Bulk
 {

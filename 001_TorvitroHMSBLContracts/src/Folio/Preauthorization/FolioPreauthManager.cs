@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.DeviceIntergration.CreditCard;
+using Quirco.Common.DeviceIntergration.CreditCard;
 
 namespace Torvitro.HMS.BL.Contracts.Folio.Preauthorization
 {

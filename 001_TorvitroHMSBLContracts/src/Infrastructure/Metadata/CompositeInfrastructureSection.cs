@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using Jalbebex.Metrics;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Metrics;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.BL.Contracts.Infrastructure.Metadata
 {

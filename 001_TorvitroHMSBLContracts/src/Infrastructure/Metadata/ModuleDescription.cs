@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.BL.Contracts.Infrastructure.Metadata
 {

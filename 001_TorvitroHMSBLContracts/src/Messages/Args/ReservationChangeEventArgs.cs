@@ -1,5 +1,5 @@
 using Torvitro.HMS.BL.Contracts.Booking;
-using Jalbebex.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Confirmations;
 
 namespace Torvitro.HMS.BL.Contracts.Messages.Args
 {

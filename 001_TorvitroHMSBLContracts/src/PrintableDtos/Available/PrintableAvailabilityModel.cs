@@ -1,7 +1,7 @@
 using Checkpoint.Crm.Core.Common;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Infrastructure.Reporting;
+using Quirco.Common.Infrastructure.Reporting;
 
 namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Available
 {

@@ -1,7 +1,7 @@
 using Torvitro.HMS.BL.Contracts.PrintableDtos.Shared;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Infrastructure.Tags;
+using Quirco.Common.Infrastructure.Tags;
 
 namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Clients
 {

@@ -5,7 +5,7 @@ using Torvitro.HMS.BL.Contracts.PrintableDtos.Shared;
 using Torvitro.HMS.BL.Contracts.PrintableDtos.User;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.BL.Contracts.PrintableDtos.RepairRequests
 {
@@ -42,17 +42,17 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.RepairRequests
 				this.RepairType = dictionary.GetDto<RepairType>(repair.RepairTypeId ?? 0);
 				if (repair.CreatedUserId != null)
 				{
-					this.CreatedUser = new UserDto(dictionary.GetById<Jalbebex.Common.Entities.Security.User>(repair.CreatedUserId.Value));
+					this.CreatedUser = new UserDto(dictionary.GetById<Quirco.Common.Entities.Security.User>(repair.CreatedUserId.Value));
 				}
 
 				if (repair.AssignedUserId.HasValue)
 				{
-					this.Assignee = new UserDto(dictionary.GetById<Jalbebex.Common.Entities.Security.User>(repair.AssignedUserId.Value));
+					this.Assignee = new UserDto(dictionary.GetById<Quirco.Common.Entities.Security.User>(repair.AssignedUserId.Value));
 				}
 
 				if (repair.CoAssignedUserId.HasValue)
 				{
-					this.CoAssignee = new UserDto(dictionary.GetById<Jalbebex.Common.Entities.Security.User>(repair.CoAssignedUserId.Value));
+					this.CoAssignee = new UserDto(dictionary.GetById<Quirco.Common.Entities.Security.User>(repair.CoAssignedUserId.Value));
 				}
 
 				if (repair.AfterCleaningTypeId.HasValue)

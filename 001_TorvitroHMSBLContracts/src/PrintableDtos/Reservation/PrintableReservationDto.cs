@@ -11,9 +11,9 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Reservation
     using Torvitro.HMS.Entities;
     using Torvitro.HMS.Entities.Dictionaries;
 
-    using Jalbebex.Common.Entities;
-    using Jalbebex.Common.Entities.Dictionaries;
-    using Jalbebex.Common.Infrastructure.Tags;
+    using Quirco.Common.Entities;
+    using Quirco.Common.Entities.Dictionaries;
+    using Quirco.Common.Infrastructure.Tags;
 
     /// <summary>
     /// Reservation snapshot plus the other reservations of the same booking and its online payment

@@ -40,7 +40,7 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Tasks
                     // A non-null assignee id that is missing from the registry is passed to
                     // UserDto as null.
                     this.Assignee = new User.UserDto(
-                        dictionary.GetById<Jalbebex.Common.Entities.Security.User>(task.AssignedUserId.Value));
+                        dictionary.GetById<Quirco.Common.Entities.Security.User>(task.AssignedUserId.Value));
                 }
             }
         }

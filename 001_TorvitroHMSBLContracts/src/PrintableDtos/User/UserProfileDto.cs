@@ -11,7 +11,7 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.User
         private UserProfileDto(){}
 
         public UserProfileDto(UserProfile user, IDictionaryRegistry dictionaryRegistry)
-            :base(dictionaryRegistry.GetById<Jalbebex.Common.Entities.Security.User>(user.UserId))
+            :base(dictionaryRegistry.GetById<Quirco.Common.Entities.Security.User>(user.UserId))
         {
             this.Id = user.Id;
             this.Phone = user.PhoneNumber;

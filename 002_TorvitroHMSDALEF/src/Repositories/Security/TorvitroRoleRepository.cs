@@ -1,11 +1,11 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.DAL.EF;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.DAL.EF;
+using Quirco.Common.Entities.Security;
 using Torvitro.HMS.DAL.Repositories.Security;
 using Torvitro.HMS.DAL.EF.Repositories.Unity;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL.EF.Security;
+using Unity;
+using Quirco.Common.DAL.EF.Security;
 
 namespace Torvitro.HMS.DAL.EF.Repositories.Security
 {

@@ -1,13 +1,13 @@
-using Jalbebex.Common.DAL;
-using Jalbebex.Common.DAL.Merging;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.DAL;
+using Quirco.Common.DAL.Merging;
+using Quirco.Common.Entities.Security;
 using System.Linq.Expressions;
-using Jalbebex.Common.DAL.EF;
+using Quirco.Common.DAL.EF;
 using System.Data.Entity;
 using Torvitro.HMS.DAL.Repositories.Security;
 using Torvitro.HMS.DAL.EF.Repositories.Unity;
-using Microsoft.Practices.Unity;
-using Jalbebex.Common.DAL.EF.Security;
+using Unity;
+using Quirco.Common.DAL.EF.Security;
 
 namespace Torvitro.HMS.DAL.EF.Repositories.Security
 {

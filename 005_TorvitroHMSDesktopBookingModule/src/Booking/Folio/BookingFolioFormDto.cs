@@ -4,7 +4,7 @@ using Torvitro.HMS.Desktop.BookingModule.Booking.PrintableForms;
 using Torvitro.HMS.Desktop.Common.Accounting.Dialogs;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Reporting;
+using Quirco.Common.Reporting;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
 {

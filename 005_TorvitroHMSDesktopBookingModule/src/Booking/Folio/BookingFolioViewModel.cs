@@ -13,7 +13,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
     using Common.Booking.Shared;
     using Common.Logging;
     using DaData.Client.Data;
-    using Jalbebex.Common.DeviceIntergration.Fiscals;
+    using Quirco.Common.DeviceIntergration.Fiscals;
 
     using DevExpress.Mvvm.POCO;
 
@@ -50,18 +50,18 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
     using Torvitro.HMS.Entities.Security;
     using Torvitro.HMS.Entities.Shared;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
-    using Jalbebex.Common.Infrastructure.Configuration;
-    using Jalbebex.Common.Infrastructure.Exceptions;
-    using Jalbebex.Common.Infrastructure.Faults;
-    using Jalbebex.Common.Infrastructure.HotKeys;
-    using Jalbebex.Common.Infrastructure.Operations;
-    using Jalbebex.Common.Mvvm.Operations;
-    using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-    using Jalbebex.Common.Reporting;
-    using Jalbebex.Common.WPF.HotKeys;
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.Common.Infrastructure.Configuration;
+    using Quirco.Common.Infrastructure.Exceptions;
+    using Quirco.Common.Infrastructure.Faults;
+    using Quirco.Common.Infrastructure.HotKeys;
+    using Quirco.Common.Infrastructure.Operations;
+    using Quirco.Common.Mvvm.Operations;
+    using Quirco.Common.Mvvm.ViewModels.Attributes;
+    using Quirco.Common.Reporting;
+    using Quirco.Common.WPF.HotKeys;
+    using Quirco.SimpleLocalizer;
 
     using EnumExtensions = Torvitro.HMS.Entities.Dictionaries.EnumExtensions;
 
@@ -384,7 +384,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
             {
                 Owner.UpdateModel(exception.Detail.Entities.First());
                 Context.NotificationsManager.Show(
-                    Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error,
+                    Quirco.Common.Mvvm.Notifications.NotificationLevel.Error,
                     "ValidationError".Loc(),
                     exception.Message);
                 return true;

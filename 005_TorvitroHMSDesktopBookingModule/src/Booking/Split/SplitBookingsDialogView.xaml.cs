@@ -9,9 +9,9 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.WPF.DevExpress;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.WPF.DevExpress;
 using System.Diagnostics;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split

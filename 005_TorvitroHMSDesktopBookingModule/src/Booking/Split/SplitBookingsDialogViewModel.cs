@@ -14,11 +14,11 @@ using Torvitro.HMS.Entities.Room;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
 using Prism.Events;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 using Torvitro.HMS.Desktop.BookingModule.Booking.Split.Events;
 using Torvitro.HMS.Entities;
 

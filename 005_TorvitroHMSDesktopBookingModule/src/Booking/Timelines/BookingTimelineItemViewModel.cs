@@ -16,10 +16,10 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Timelines
 {
@@ -482,7 +482,7 @@ public sealed class BookingTimelineItemViewModel : ContextAwareViewModel<Reserva
                 // The booking is replaced with the returned model only on success, and then marked
                 // as changed; on failure it is left as it was and the error is passed to the
                 // booking.
-                Context.TaskManager.Execute(new Jalbebex.Common.Infrastructure.Operations.Operation<BookingModel>(
+                Context.TaskManager.Execute(new Quirco.Common.Infrastructure.Operations.Operation<BookingModel>(
                     "Change amount".Loc(), _booking.BookingService.SetStayPriceAsync(viewModel.Model), true),
                     m =>
                     {

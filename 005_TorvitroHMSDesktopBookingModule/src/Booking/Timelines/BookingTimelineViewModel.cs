@@ -18,18 +18,18 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Shared;
 using Prism.Commands;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF.Controls.Interfaces;
-using Jalbebex.Common.Infrastructure.Dialogs;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.WPF.Utils;
-using Jalbebex.Common.Entities.Formulas;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF.Controls.Interfaces;
+using Quirco.Common.Infrastructure.Dialogs;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.WPF.Utils;
+using Quirco.Common.Entities.Formulas;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Timelines
 {

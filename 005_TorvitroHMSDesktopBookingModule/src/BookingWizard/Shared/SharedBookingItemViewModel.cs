@@ -16,16 +16,16 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Events;
-using Jalbebex.Common.Entities.Formulas;
-using Jalbebex.Common.Entities.Permissions;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Confirmations;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities.Formulas;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Confirmations;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared
 {
@@ -393,7 +393,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared
 			{
 				// The principal is cast directly, so a principal of another type throws here.
 				return
-					((JalbebexPrincipal)_context.SecurityContext.CurrentPrincipal).CheckPermission(
+					((QuircoPrincipal)_context.SecurityContext.CurrentPrincipal).CheckPermission(
 						TorvitroPermission.Clients_Module_GuestProfileCreate) == PermissionEvaluationResult.Granted;
 			}
 		}

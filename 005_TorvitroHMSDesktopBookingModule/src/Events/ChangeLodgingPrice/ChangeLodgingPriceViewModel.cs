@@ -6,10 +6,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
 using Prism.Commands;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Events.ChangeLodgingPrice
 {

@@ -30,14 +30,14 @@ using Torvitro.HMS.Entities.Security;
 using Microsoft.Win32;
 using Prism;
 using Prism.Commands;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Workflow;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Workflow;
+using Quirco.SimpleLocalizer;
 
 #endregion
 
@@ -287,7 +287,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 // The container is given to the request only when the operation starts, which is
                 // after confirmation.
                 request.Container = c;
-                return new Jalbebex.Common.Infrastructure.Operations.Operation<BulkOperationResponse>(
+                return new Quirco.Common.Infrastructure.Operations.Operation<BulkOperationResponse>(
                     "Batch change reservations".Loc(), 
                     _groupBooking.Context.BookingService.PerformBulkOperationAsync(request));
             }, BulkOperationComplete, ex => OnError(null, ex));
@@ -353,7 +353,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 opsManager.ExecuteConfirmableOperationWithNoPayload(c =>
                 {
                     request.Container = c;
-                    return new Jalbebex.Common.Infrastructure.Operations.Operation<BulkOperationResponse>(
+                    return new Quirco.Common.Infrastructure.Operations.Operation<BulkOperationResponse>(
                         "Batch change reservations".Loc(), 
                          _groupBooking.Context.BookingService.PerformBulkOperationAsync(request));
                 }, BulkOperationComplete,
@@ -378,7 +378,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 opsManager.ExecuteConfirmableOperationWithNoPayload(c =>
                     {
                         request.Container = c;
-                        return new Jalbebex.Common.Infrastructure.Operations.Operation<BulkPostChargeResponse>(
+                        return new Quirco.Common.Infrastructure.Operations.Operation<BulkPostChargeResponse>(
                             "Bulk post charge to folios".Loc(), 
                             _groupBooking.Context.FolioService.PerformBulkPostChargeOperationAsync(request));
                     }, 
@@ -420,7 +420,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
         {
             var opsManager = new NotifyableOperationsManager<GroupBookingModel>(Context.TaskManager, Context.ModalDialogService, container: _groupBooking);
             opsManager.ExecuteConfirmableOperation(
-                container => new Jalbebex.Common.Infrastructure.Operations.Operation<GroupBookingModel>(
+                container => new Quirco.Common.Infrastructure.Operations.Operation<GroupBookingModel>(
                     "CmdCreateBookingsExecute".Loc(), 
                     _groupBooking.Context.GroupBookingService.CreateBookingsInQuotaAsync(_groupBooking.Model, container), isMain: true),
                 mdl =>
@@ -444,7 +444,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 "Successfully processed {0} of {1} reservation(s)".LocFormat(response.TotalCount - response.ErrorBookingIds.Length, response.TotalCount));
         }
 
-        protected override bool OnError(Jalbebex.Common.Infrastructure.Operations.Operation operation, Exception error)
+        protected override bool OnError(Quirco.Common.Infrastructure.Operations.Operation operation, Exception error)
         {
             return _groupBooking.OnError(operation, error);
         }
@@ -585,7 +585,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                     }
                 }, container: _groupBooking);
                 opsManager.ExecuteConfirmableOperation( 
-                container => new Jalbebex.Common.Infrastructure.Operations.Operation<GroupBookingModel>( 
+                container => new Quirco.Common.Infrastructure.Operations.Operation<GroupBookingModel>( 
                     "Change reservation status".Loc(), 
                     _groupBooking.Context.GroupBookingService.ChangeIndividualBookingsStatusAsync( 
                         new ChangeGroupBookingStatusRequest(_groupBooking.Model, obj.TransitionId, container), 

@@ -1,6 +1,6 @@
 using System;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas.Bookings;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 {

@@ -8,7 +8,7 @@ using Torvitro.HMS.Entities;
 using Microsoft.Practices.ObjectBuilder2;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.ExportImport
 {

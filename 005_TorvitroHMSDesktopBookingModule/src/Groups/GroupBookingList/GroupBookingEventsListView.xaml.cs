@@ -1,5 +1,5 @@
 using System.Windows;
-using Jalbebex.Common.Prism.Navigation.Controls;
+using Quirco.Common.Prism.Navigation.Controls;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList
 {

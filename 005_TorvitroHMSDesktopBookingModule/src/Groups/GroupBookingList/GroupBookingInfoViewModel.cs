@@ -7,7 +7,7 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities.Formulas;
+using Quirco.Common.Entities.Formulas;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList
 {

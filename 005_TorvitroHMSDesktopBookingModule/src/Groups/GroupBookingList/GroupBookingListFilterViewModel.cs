@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Torvitro.HMS.BL.Contracts.Booking.Groups;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList
 {

@@ -7,7 +7,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.ClientsModule.Common;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Reporting;
+using Quirco.Common.Reporting;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles.PrintableForms
 {

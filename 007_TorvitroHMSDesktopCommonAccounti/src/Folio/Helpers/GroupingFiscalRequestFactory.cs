@@ -6,7 +6,7 @@ using Torvitro.HMS.BL.Contracts.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 
-using Jalbebex.Common.DeviceIntergration;
+using Quirco.Common.DeviceIntergration;
 
 using SmartFormat;
 

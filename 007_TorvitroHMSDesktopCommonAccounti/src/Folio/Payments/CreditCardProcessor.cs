@@ -6,13 +6,13 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.EquiringObject.Constants;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Interfaces;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.DeviceIntergration.CreditCard;
-using Jalbebex.Common.DeviceIntergration.CreditCard.Constants;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Interfaces;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.DeviceIntergration.CreditCard;
+using Quirco.Common.DeviceIntergration.CreditCard.Constants;
+using Quirco.SimpleLocalizer;
 
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
@@ -92,7 +92,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
             // is told and no transaction is refunded.
             if (Workstation.GetTerminal(_transactions.First().TransactionCodeId) == null)
             {
-                _context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error,
+                _context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error,
                     SimpleLocalizerMixin.Loc("Processing is not available"),
                     SimpleLocalizerMixin.Loc("A refund is not completed via processing, there is no an available processing hardware for credit cards. To make the refund via processing, close an account withou saving, than correct the transaction of the machine with the processing settled"));
                 return;

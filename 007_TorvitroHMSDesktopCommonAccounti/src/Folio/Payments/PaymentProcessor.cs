@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.Logging;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Extensions;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Types;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Operations;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Extensions;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Types;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Operations;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
 {
@@ -43,7 +43,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
 
         public abstract void PostCorrectionAction<TOwnerViewModel, TOwnerModel>(FolioViewModel<TOwnerViewModel, TOwnerModel> folio, Transaction tran, NotificationContainer<TOwnerModel> confirmations,
             Action<IHasFolio> successCallback, Func<Exception, bool> errorCallback)
-            where TOwnerViewModel : Jalbebex.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
+            where TOwnerViewModel : Quirco.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
             where TOwnerModel : IHasFolio;
 
         public virtual void Initialize(IPaymentProcessingContext paymentContext)
@@ -57,7 +57,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
         /// </summary>
         public void Process<TOwnerViewModel, TOwnerModel>(FolioViewModel<TOwnerViewModel, TOwnerModel> folio, PaymentRequest paymentRequest, NotificationContainer<TOwnerModel> confirmations,
             Func<NotificationContainer<TOwnerModel>, Task<FolioOperationResponse>> addPaymentServerTask, Action<FolioOperationResponse> successCallback, Func<Exception, bool> errorCallback)
-            where TOwnerViewModel : Jalbebex.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
+            where TOwnerViewModel : Quirco.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
             where TOwnerModel : IHasFolio
         {
             try
@@ -73,7 +73,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
 
         protected virtual void ProcessInternal<TOwnerViewModel, TOwnerModel>(FolioViewModel<TOwnerViewModel, TOwnerModel> folio, PaymentRequest paymentRequest, NotificationContainer<TOwnerModel> confirmations,
             Func<NotificationContainer<TOwnerModel>, Task<FolioOperationResponse>> addPaymentServerTask, Action<FolioOperationResponse> successCallback, Func<Exception, bool> errorCallback)
-            where TOwnerViewModel : Jalbebex.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
+            where TOwnerViewModel : Quirco.Common.Mvvm.ViewModels.ViewModel<TOwnerModel>, IFolioOwnerViewModel<FolioViewModel>
             where TOwnerModel : IHasFolio
         {
             Log.Info("Сохранение транзакций оплаты на счёте...");
@@ -134,7 +134,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
         /// A slip printing failure is logged and shown as a notification but not rethrown, because
         /// the payment is already saved at this point.
         /// </summary>
-        protected void ProcessPrintSlips(long? transactionCodeId, Jalbebex.Common.DeviceIntergration.CreditCard.CardAuthorizationResult result, FolioViewModel folioViewModel)
+        protected void ProcessPrintSlips(long? transactionCodeId, Quirco.Common.DeviceIntergration.CreditCard.CardAuthorizationResult result, FolioViewModel folioViewModel)
         {
             Log.Info("Looking for slip-checks...");
 
@@ -149,7 +149,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
                 {
                     Log.Warn("Error while slips printing", ex);
 
-                    folioViewModel.Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error_Red,
+                    folioViewModel.Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error_Red,
                                                                      "Error printing slip".Loc(),
                                                                      "Payment was successful but error occured on slip printing, retry printing later".Loc(),
                                                                      ex.Message,

@@ -1,12 +1,12 @@
 using System;
 using Common.Logging;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Dialogs;
+using Quirco.Common.Infrastructure.Configuration;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Dialogs;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Microsoft.Practices.Unity;
+using Unity;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments

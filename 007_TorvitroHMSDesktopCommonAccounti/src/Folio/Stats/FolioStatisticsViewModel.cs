@@ -4,7 +4,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Stats
     using Entities.Dictionaries;
     using Infrastructure.Dictionaries;
     using Infrastructure.ViewModels;
-    using Jalbebex.Common.Mvvm.ViewModels;
+    using Quirco.Common.Mvvm.ViewModels;
     using System.Collections.Generic;
     using System.Linq;
 

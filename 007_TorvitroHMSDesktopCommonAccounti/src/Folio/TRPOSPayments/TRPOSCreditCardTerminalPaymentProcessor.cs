@@ -15,17 +15,17 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
 using Torvitro.HMS.EquiringObject;
 using Torvitro.HMS.EquiringObject.Constants;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.EF;
-using Jalbebex.Common.Infrastructure.Confirmations;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Infrastructure.Exceptions;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.Operations;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.DeviceIntergration.CreditCard;
-using Jalbebex.Common.DeviceIntergration.CreditCard.Constants;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.EF;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Exceptions;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Operations;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.DeviceIntergration.CreditCard;
+using Quirco.Common.DeviceIntergration.CreditCard.Constants;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Shared.Extensions;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
@@ -155,7 +155,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                             catch (Exception ex)
                             {
                                 Log.Warn("Error while slips printing", ex);
-                                folio.Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Warning,
+                                folio.Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Warning,
                                     SimpleLocalizerMixin.Loc("Error printing slip"),
                                     SimpleLocalizerMixin.Loc("Payment was successful but error occured on slip printing, retry printing later"),
                                     ex.Message, true);
@@ -178,7 +178,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                             catch (Exception ex)
                             {
                                 Log.Warn("Error while slips printing", ex);
-                                folio.Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Warning,
+                                folio.Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Warning,
                                     SimpleLocalizerMixin.Loc("Error printing slip"),
                                     SimpleLocalizerMixin.Loc("Payment was successful but error occured on slip printing, retry printing later"),
                                     ex.Message, true);

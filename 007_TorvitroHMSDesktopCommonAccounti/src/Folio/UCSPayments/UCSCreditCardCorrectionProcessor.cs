@@ -5,11 +5,11 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
     using Entities.Dictionaries;
     using BL.Contracts.Folio;
     using Infrastructure.ViewModels;
-    using Jalbebex.Common.Infrastructure.Confirmations;
+    using Quirco.Common.Infrastructure.Confirmations;
     using System.Collections.Generic;
     using System.Linq;
-    using Jalbebex.SimpleLocalizer;
-    using Jalbebex.Common.Mvvm.Notifications;
+    using Quirco.SimpleLocalizer;
+    using Quirco.Common.Mvvm.Notifications;
 
     /// <summary>
     /// Sends card reversals through the terminal for corrected transactions and gathers the
@@ -115,7 +115,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
             }
             // A refund is reversed as a sale; every other operation type is reversed as a summary
             // correction.
-            var operationType = creditCardOperation.OperationType == Jalbebex.Common.DeviceIntergration.CreditCard.CreditCardOperationType.Refund ? EquiringOperation.Sale : EquiringOperation.CorrectSummary;
+            var operationType = creditCardOperation.OperationType == Quirco.Common.DeviceIntergration.CreditCard.CreditCardOperationType.Refund ? EquiringOperation.Sale : EquiringOperation.CorrectSummary;
 
             var result = AuthorizeCreditCardOperation(
                 _folio.Model,

@@ -7,9 +7,9 @@ using Torvitro.HMS.Desktop.Infrastructure.Enums;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.DeviceIntergration.CreditCard;
-using Jalbebex.Common.Mvvm.Notifications;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.DeviceIntergration.CreditCard;
+using Quirco.Common.Mvvm.Notifications;
+using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
 using Torvitro.HMS.Desktop.Infrastructure.Utility;
 

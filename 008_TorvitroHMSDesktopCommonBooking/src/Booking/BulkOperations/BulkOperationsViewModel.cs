@@ -7,15 +7,15 @@ using Torvitro.HMS.Desktop.Common.Booking.Shared;
 using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Operations;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.Common.WPF.Behaviours;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.WPF.Behaviours;
 using Torvitro.HMS.BL.Contracts.Booking.Requests;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.SimpleLocalizer;
-using static Jalbebex.SimpleLocalizer.SimpleLocalizerMixin;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.SimpleLocalizer;
+using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 using Torvitro.HMS.BL.Contracts.Availability;
 using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.Desktop.AdministrationModule.InvoiceBlanks;
@@ -57,9 +57,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Booking.BulkOperations
             // request and the ones shown in the dialog are the same list.
             Reservations = new NestedObservableCollection<BL.Contracts.Booking.ReservationDto, ReservationDtoViewModel>(model.Reservations, m => new ReservationDtoViewModel(m, context), () => new BL.Contracts.Booking.ReservationDto());
 
-            WithButton(Loc("Apply"), Jalbebex.Common.Mvvm.Commands.CommandKind.Ok, isDefault: true, isCancel: false,
+            WithButton(Loc("Apply"), Quirco.Common.Mvvm.Commands.CommandKind.Ok, isDefault: true, isCancel: false,
                 result: true);
-            WithButton(Loc("Close"), Jalbebex.Common.Mvvm.Commands.CommandKind.Cancel, isDefault: false, isCancel: true,
+            WithButton(Loc("Close"), Quirco.Common.Mvvm.Commands.CommandKind.Cancel, isDefault: false, isCancel: true,
                 result: false);
         }
 

@@ -5,7 +5,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
     /// <summary>
     /// One named child-category entry whose count can be changed after creation.
     /// </summary>
-    public class ChildClassViewModel : Jalbebex.Common.Mvvm.ViewModels.ViewModel
+    public class ChildClassViewModel : Quirco.Common.Mvvm.ViewModels.ViewModel
     {
         private readonly string _name;
         private readonly float _sortOrder;

@@ -6,10 +6,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Entities;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
 {

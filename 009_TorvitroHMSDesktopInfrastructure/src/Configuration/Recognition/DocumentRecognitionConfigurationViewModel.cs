@@ -6,7 +6,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Quirco.Common.DeviceIntergration.DocumentRecognition;

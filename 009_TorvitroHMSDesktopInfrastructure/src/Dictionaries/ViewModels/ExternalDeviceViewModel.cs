@@ -6,10 +6,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.VirtualKeys;
 using Torvitro.HMS.Entities.Dictionaries;
 
-using Jalbebex.Common.DeviceIntergration;
-using Jalbebex.Common.DeviceIntergration.KeyCard;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Microsoft.Practices.ServiceLocation;
+using Quirco.Common.DeviceIntergration;
+using Quirco.Common.DeviceIntergration.KeyCard;
+using Quirco.Common.Infrastructure.Configuration;
+using CommonServiceLocator;
 
 using ViewModelContext = Torvitro.HMS.Desktop.Infrastructure.ViewModels.ViewModelContext;
 
@@ -97,7 +97,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 // The device is wrapped only when the VirtualKeys:Enabled setting is true, which
                 // defaults to false, and the device implements IKeyCardDeviceEx. The wrapper also
                 // receives this entry's PropertyId.
-                if (Jalbebex.Common.Infrastructure.Configuration.ConfigurationManager.Get("VirtualKeys:Enabled", false)
+                if (Quirco.Common.Infrastructure.Configuration.ConfigurationManager.Get("VirtualKeys:Enabled", false)
                     && jalbebexDevice is IKeyCardDeviceEx)
                     jalbebexDevice = new VirtualKeysDevice(ServiceLocator.Current.GetInstance<VirtualKeysClient>(), jalbebexDevice as IKeyCardDeviceEx, this.PropertyId);
 
@@ -110,7 +110,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
             {
                 // A failure at any step is reported to the user instead of thrown. Callers must
                 // handle the default(T) result, which is null for interface types.
-                Context.NotificationsManager.Show(Jalbebex.Common.Mvvm.Notifications.NotificationLevel.Error,
+                Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error,
                                                 "Ошибка внешнего интерфейса " + ExternalDeviceInterface.DisplayName,
                                                 "При инициализации внешнего интерфейса (" + Name + ") произошла ошибка. Обратитесь к администратору.",
                                                 ex.Message);

@@ -2,10 +2,10 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 
-using Jalbebex.Common.DeviceIntergration;
-using Jalbebex.Common.Infrastructure.Configuration;
-using Jalbebex.Common.Mvvm.Notifications;
-using Microsoft.Practices.ServiceLocation;
+using Quirco.Common.DeviceIntergration;
+using Quirco.Common.Infrastructure.Configuration;
+using Quirco.Common.Mvvm.Notifications;
+using CommonServiceLocator;
 
 using ViewModelContext = Torvitro.HMS.Desktop.Infrastructure.ViewModels.ViewModelContext;
 

@@ -3,8 +3,8 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Shared;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.SimpleLocalizer;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

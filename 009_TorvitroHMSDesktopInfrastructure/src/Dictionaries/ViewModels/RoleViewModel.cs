@@ -4,8 +4,8 @@ using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Security;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Security;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

@@ -2,8 +2,8 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Mvvm.Commands;
+using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Commands;
 using Prism.Commands;
 using Prism.Events;
 

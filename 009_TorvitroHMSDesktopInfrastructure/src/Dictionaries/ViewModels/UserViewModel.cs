@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Security;
-using Jalbebex.Common.Infrastructure.Formatting;
-using Jalbebex.Common.Infrastructure.Security;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Formatting;
+using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

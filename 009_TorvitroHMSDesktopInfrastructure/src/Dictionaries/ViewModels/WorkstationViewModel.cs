@@ -4,8 +4,8 @@ using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Jalbebex.Common.Mvvm.Collections;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.Collections;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Common.Logging;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels

@@ -3,10 +3,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.DAL.EF.ObjectComparers;
-using Jalbebex.Common.Entities.Logging;
-using Jalbebex.Common.Infrastructure.ObjectCompare;
-using Jalbebex.Common.Mvvm.ViewModels;
+using Quirco.Common.DAL.EF.ObjectComparers;
+using Quirco.Common.Entities.Logging;
+using Quirco.Common.Infrastructure.ObjectCompare;
+using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog
 {

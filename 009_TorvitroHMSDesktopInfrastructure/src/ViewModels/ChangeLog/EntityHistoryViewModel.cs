@@ -3,29 +3,29 @@ using System.Collections.Generic;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.UserTask;
 using Torvitro.HMS.Entities;
-using Jalbebex.Common.Entities;
-using Jalbebex.Common.Entities.Logging;
-using Jalbebex.Common.EF;
+using Quirco.Common.Entities;
+using Quirco.Common.Entities.Logging;
+using Quirco.Common.EF;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
-using Jalbebex.Common.Mvvm.Commands;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Prism.Events;
-using Jalbebex.Common.DAL.EF.History.Models;
+using Quirco.Common.DAL.EF.History.Models;
 using System.Collections;
-using Jalbebex.Common.DAL.EF.History;
-using Jalbebex.Common.DAL.EF.ObjectComparers;
-using Jalbebex.Common.DAL.EF.Helpers;
+using Quirco.Common.DAL.EF.History;
+using Quirco.Common.DAL.EF.ObjectComparers;
+using Quirco.Common.DAL.EF.Helpers;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Host;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Mvvm.Dialogs;
-using Jalbebex.Common.Infrastructure.Configuration;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Infrastructure.Configuration;
 using Torvitro.HMS.Desktop.Infrastructure.Selectors;
 using Torvitro.HMS.Desktop.Infrastructure.Kinds;
-using Jalbebex.SimpleLocalizer;
+using Quirco.SimpleLocalizer;
 using System.Windows.Threading;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog
@@ -241,7 +241,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog
             if (force | !_historyInitialized)
             {
                 _context.TaskManager.Execute(
-                    new Jalbebex.Common.Infrastructure.Operations.Operation<List<BaseEntityChangeLogEntry>>(
+                    new Quirco.Common.Infrastructure.Operations.Operation<List<BaseEntityChangeLogEntry>>(
                         "Loading the history of changes".Loc(),
                         _infrastructureService.GetEntityChangeLogAsync(BuildChangeLogQuery())),
                     OnChangeLogReceived);

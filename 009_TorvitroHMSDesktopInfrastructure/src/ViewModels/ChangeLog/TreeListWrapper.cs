@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Jalbebex.Common.Infrastructure.ObjectCompare;
+using Quirco.Common.Infrastructure.ObjectCompare;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog
 {

@@ -15,9 +15,9 @@ using Torvitro.HMS.Entities.Core.Money;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Events;
-using Jalbebex.Common.Mvvm;
-using Jalbebex.Common.Mvvm.ViewModels;
-using Jalbebex.Common.Mvvm.ViewModels.Attributes;
+using Quirco.Common.Mvvm;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
 {

@@ -4,8 +4,8 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Views.Behaviors
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.Grid.DragDrop;
     using Entities;
-    using Jalbebex.Common.Mvvm.Notifications;
-    using Jalbebex.SimpleLocalizer;
+    using Quirco.Common.Mvvm.Notifications;
+    using Quirco.SimpleLocalizer;
     using System.Linq;
 
     /// <summary>
