@@ -1,6 +1,5 @@
 using System;
 using Torvitro.HMS.Entities.Base;
-using Torvitro.HMS.Entities.Infrastructure;
 
 namespace Torvitro.HMS.BL.Contracts
 {

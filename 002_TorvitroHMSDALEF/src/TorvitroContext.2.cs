@@ -2,7 +2,6 @@
 
 using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration.Conventions;
-using Torvitro.HMS.DAL.Extensions;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Channels;

@@ -4,9 +4,6 @@ namespace Torvitro.HMS.DAL.EF
     #region Using Directives
 
     using Torvitro.HMS.DAL.Repositories;
-    using Torvitro.HMS.Entities.Configurations;
-    using Torvitro.HMS.Entities.Configurations.Enums;
-    using Torvitro.HMS.Entities.Configurations.Maps;
     using Torvitro.HMS.Entities.Enums;
     using Unity;
     using System.Data.Entity;

@@ -18,5 +18,10 @@ namespace Torvitro.HMS.DAL.EF
 			: base(context, merger, contextFactory, genericNumberGenerator)
 		{
 		}
+
+		/// <summary>
+		/// The unit of work as the hotel context, so repositories reach its sets directly.
+		/// </summary>
+		protected new TorvitroContext Context => (TorvitroContext)base.Context;
 	}
 }

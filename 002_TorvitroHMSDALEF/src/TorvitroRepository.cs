@@ -2,7 +2,6 @@ using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.EF.ConflictResolver;
 using Quirco.Common.DAL.Merging;
-using Quirco.Common.DAL.Security;
 using Quirco.Common.EF;
 
 namespace Torvitro.HMS.DAL.EF
@@ -18,5 +17,10 @@ namespace Torvitro.HMS.DAL.EF
             : base(context, merger, contextFactory, genericNumberGenerator)
         {
         }
+
+        /// <summary>
+        /// The unit of work as the hotel context, so repositories reach its sets directly.
+        /// </summary>
+        protected new TorvitroContext Context => (TorvitroContext)base.Context;
     }
 }

@@ -2,7 +2,6 @@ using System.Transactions;
 using Torvitro.HMS.DAL.Repositories;
 using Unity;
 using Quirco.Common.DAL;
-using Quirco.Common.DAL.Security;
 
 namespace Torvitro.HMS.DAL.EF
 {

@@ -7,6 +7,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure
     public class RegionNames
     {
         public const string MainNavigationRegion = "MainNavigationRegion";
+        public const string MainContentRegion = "MainContentRegion";
         public const string BottomRightRegion = "BottomRightRegion";
         public const string BusyIndicatorRegion = "BusyIndicatorRegion";
         public const string BusyBlockingIndicatorRegion = "BusyBlockingIndicatorRegion";

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Messaging;
 using System.ServiceModel;
 using System.Windows;
 using System.Windows.Threading;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.BL.Contracts.Reporting;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;

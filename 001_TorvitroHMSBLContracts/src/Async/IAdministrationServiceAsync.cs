@@ -1574,7 +1574,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// Сервизен метод за вмъкване на нови бланки, колкото е нужно да се запълнят липсващите номера.
         /// </summary>
         [OperationContract(Action = "http://services.example/IAdministrationService/InsertNewBlanks", ReplyAction = "http://services.example/IAdministrationService/InsertNewBlanksResponse")]
-        Task InsertNewBlanksAsync(InvoiceNewBlanksRequest request);
+        System.Threading.Tasks.Task InsertNewBlanksAsync(InvoiceNewBlanksRequest request);
 
         /// <summary>
         /// Fetches a single rate by its identifier. The Action and ReplyAction strings are the same

@@ -23,7 +23,6 @@ namespace Torvitro.HMS.BL.Contracts.Booking
     using Torvitro.HMS.Entities.Dictionaries.Interfaces;
     using Torvitro.HMS.BL.Contracts.Booking.Availability;
     using Torvitro.HMS.BL.Contracts.Channels;
-    using Quirco.Common.Mvvm.ViewModels.Attributes;
 
     [DataContract, KnownType(typeof(GuestsLayout)), KnownType(typeof(PermissionEvaluationResult)), KnownType (typeof (GuestCheckoutPostingMode))]
     [DisplayName("Booking"), WrapsEntityOfType(typeof(Reservation))]
@@ -532,7 +531,7 @@ namespace Torvitro.HMS.BL.Contracts.Booking
         {
             // Sums local-currency amounts across the folios of all split reservations. An empty
             // list gives 0.
-            return SplitReservations.SelectMany(sr => sr.Reservation.Folio.AllTransactions).Sum(t => t.LocalCurrencyAmount);
+            return SplitReservations.SelectMany(sr => sr.Reservation.Folio.AllTransactions()).Sum(t => t.LocalCurrencyAmount);
         }
 
         public GuestsLayout GetTotalLayout()

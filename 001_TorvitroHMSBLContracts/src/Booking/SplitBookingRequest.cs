@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Shared;
-using Quirco.Common.Entities.Exceptions;
 using Quirco.Common.Entities.Validation;
 
 namespace Torvitro.HMS.BL.Contracts.Booking

@@ -63,7 +63,7 @@ namespace Torvitro.HMS.BL.Contracts.Folio
         public string CardHash { get; set; }
 
         [DataMember]
-        public Invoice Invoice { get; set; }
+        public Entities.Invoice Invoice { get; set; }
 
         [DataMember]
         public Transaction[] DetailedTransactions { get; set; }

@@ -11,9 +11,9 @@ namespace Torvitro.HMS.BL.Contracts.Folio
     public class CreateInvoiceResponse : FolioOperationResponse
     {
         [DataMember]
-        public Invoice Invoice { get; set; }
+        public Entities.Invoice Invoice { get; set; }
 
-        public CreateInvoiceResponse(IHasFolio model, Invoice invoice, bool dataSaved = false, params Transaction[] transactions) : base(model, dataSaved, transactions)
+        public CreateInvoiceResponse(IHasFolio model, Entities.Invoice invoice, bool dataSaved = false, params Transaction[] transactions) : base(model, dataSaved, transactions)
         {
             Invoice = invoice;
         }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Runtime.Serialization;
 
 using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
 

@@ -145,7 +145,7 @@ namespace Torvitro.HMS.BL.Contracts.Folio
     public class GroupInvoiceTransactionsRequest
     {
         [DataMember]
-        public Invoice Invoice { get; set; }
+        public Entities.Invoice Invoice { get; set; }
 
         [DataMember]
         public bool GroupByCodeAndName { get; set; }

@@ -1,9 +1,7 @@
-using Quirco.Common.Entities.Annotations;
 using Quirco.Common.Entities.DataAnnotations;
 using Quirco.Common.Entities.Permissions;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.Entities.Validation;
-using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Workflow;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.Entities;
@@ -70,12 +68,12 @@ namespace Torvitro.HMS.BL.Contracts.Groups
         public long? FolioId => GroupBooking.FolioId;
 
         [DataMember]
-        public Folio[] ReservationFolios { get; set; }
+        public Entities.Folio[] ReservationFolios { get; set; }
 
         [DataMember]
         public string GroupBookingHyperlink { get; set; }
 
-        public Folio Folio => GroupBooking.Folio;
+        public Entities.Folio Folio => GroupBooking.Folio;
         
         /// <summary>
         /// The model takes its Id and TempId from the booking, so both refer to the same record.

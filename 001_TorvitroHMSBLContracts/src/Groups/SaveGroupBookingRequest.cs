@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using Quirco.Common.Infrastructure.Confirmations;
-using Torvitro.HMS.Entities.ConstraintOverrides;
 
 namespace Torvitro.HMS.BL.Contracts.Groups
 {

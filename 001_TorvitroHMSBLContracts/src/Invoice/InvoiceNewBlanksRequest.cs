@@ -1,6 +1,5 @@
 using Torvitro.HMS.Entities;
 using Quirco.Common.Entities.Validation;
-using Quirco.Common.Mvvm;
 using Quirco.SimpleLocalizer;
 using System;
 using System.Collections.Generic;

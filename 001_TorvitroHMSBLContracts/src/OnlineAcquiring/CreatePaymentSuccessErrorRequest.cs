@@ -1,4 +1,3 @@
-using Quirco.Common.Mvvm;
 
 namespace Torvitro.HMS.BL.Contracts.OnlineAcquiring
 {

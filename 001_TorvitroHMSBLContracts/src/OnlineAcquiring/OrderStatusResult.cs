@@ -1,4 +1,3 @@
-using Quirco.Common.Mvvm;
 using System.Runtime.Serialization;
 
 namespace Torvitro.HMS.BL.Contracts.OnlineAcquiring

@@ -1,7 +1,6 @@
 using Torvitro.HMS.Entities;
 using Quirco.Common.Entities.DataAnnotations;
 using Quirco.Common.Entities.Validation;
-using Quirco.Common.Mvvm;
 using Quirco.SimpleLocalizer;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

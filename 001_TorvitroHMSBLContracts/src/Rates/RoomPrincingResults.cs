@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using Torvitro.HMS.BL.Contracts.Booking.Services;
-using Torvitro.HMS.BL.Contracts.Enums;
 using Quirco.Common.Entities.Formulas;
 using StayDateRange = Torvitro.HMS.Entities.Shared.StayDateRange;
 

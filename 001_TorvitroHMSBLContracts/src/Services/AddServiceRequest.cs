@@ -1,6 +1,5 @@
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Quirco.Common.Entities.Annotations;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

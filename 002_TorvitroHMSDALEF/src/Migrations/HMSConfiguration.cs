@@ -3,16 +3,10 @@
 using System.Data.Entity.Migrations;
 
 using Torvitro.HMS.Entities;
-using Quirco.Common.Utility;
 using Unity;
 using Quirco.Common.Entities;
-using Quirco.Common.EF.Migrations;
-using Torvitro.HMS.Entities.Trade;
 using System.Data.Entity.Infrastructure;
-using Torvitro.HMS.Entities.Printing;
 using Quirco.Common.DAL.EF;
-using Torvitro.HMS.Entities.Report;
-using Torvitro.HMS.Entities.Scanning;
 
 
 
@@ -20,13 +14,13 @@ using Torvitro.HMS.Entities.Scanning;
 
 namespace Torvitro.HMS.DAL.EF.Migrations
 {
-	public partial class HMSConfiguration : DbMigrationsConfiguration<TorvitroHMSContext>
+	public partial class HMSConfiguration : DbMigrationsConfiguration<TorvitroContext>
 	{
 
 		/// <summary>
 		/// Runs after migrations are applied, on this context instance only.
 		/// </summary>
-		protected override void Seed(TorvitroHMSContext context)
+		protected override void Seed(TorvitroContext context)
 		{						
 			// With lazy loading off, navigation properties read during seeding stay unloaded
 			// unless they are loaded explicitly. This avoids extra queries fired implicitly during

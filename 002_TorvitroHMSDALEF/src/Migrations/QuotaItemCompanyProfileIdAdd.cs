@@ -2,7 +2,6 @@ namespace Torvitro.HMS.DAL.EF.Migrations
 {
     using System.Data.Entity.Migrations;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.2.0-61023")]
     public sealed partial class QuotaItemCompanyProfileIdAdd : DbMigration
     {
         public override void Up()

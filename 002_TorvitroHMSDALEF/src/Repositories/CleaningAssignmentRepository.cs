@@ -7,26 +7,18 @@ using Torvitro.HMS.BL.Contracts.Cleaning;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Torvitro.HMS.DAL.EF.Repositories.Base;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.QuickViews;
-using Torvitro.HMS.Entities.QuickViews.Planning;
-using Torvitro.HMS.Entities.Reservation;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
 using Quirco.Common.Entities.Logging;
 using Quirco.Common.Entities.Settings;
 using Quirco.Common.Infrastructure.Linq;
-using Torvitro.HMS.Shared.Enums;
-using Torvitro.HMS.Shared.Filters;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {
-    using Contracts;
     using Shared;
-    using Dictionaries;
     using Entities;
 
     /// <summary>

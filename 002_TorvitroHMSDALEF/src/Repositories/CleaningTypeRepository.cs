@@ -5,17 +5,14 @@ using Torvitro.HMS.BL.Contracts.Cleaning;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Torvitro.HMS.DAL.EF.Repositories.Base;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Infrastructure.Linq;
-using Torvitro.HMS.Shared.Enums;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {
-    using Dictionaries;
 
     public class CleaningTypeRepository: ReadonlyPropertySpecificDictionaryRepository<CleaningType>, ICleaningTypeRepository
     {

@@ -1,18 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using Torvitro.HMS.BL.Contracts.Documents;
-using Torvitro.HMS.BL.Contracts.Reservations;
-using Torvitro.HMS.DAL.EF.Repositories.Base;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Microsoft.Practices.ObjectBuilder2;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {
-    using Contracts;
     using Entities;
 
     public class CompanyComissionRepository : TorvitroRepository<CompanyComission>, ICompanyComissionRepository

@@ -7,7 +7,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Torvitro.HMS.DAL.EF.Mappings;
 using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -4,15 +4,12 @@ using System.Collections.Generic;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Search;
 using System.Data.Entity;
 using Torvitro.HMS.BL.Contracts.Folio;
-using Torvitro.HMS.BL.Contracts.Revenue;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Shared;
 using Quirco.Common.Entities.Logging;
 using Quirco.Common.Infrastructure.Linq;
-using Quirco.Common.Entities.QueryObjects;
 using System.Linq.Expressions;
 using Torvitro.HMS.Entities.Base;
 

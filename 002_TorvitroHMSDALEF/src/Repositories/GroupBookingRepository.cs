@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using Common.Logging;
 using Torvitro.HMS.BL.Contracts.Booking.Groups;
-using Torvitro.HMS.DAL.EF.Mappings;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Quirco.Common.DAL;

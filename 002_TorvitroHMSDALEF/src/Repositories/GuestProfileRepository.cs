@@ -5,7 +5,6 @@ using System.Linq;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Quirco.Common.DAL.Requests;
 using Quirco.Common.Infrastructure.PhoneticSearch;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;

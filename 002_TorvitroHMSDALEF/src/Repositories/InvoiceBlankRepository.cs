@@ -1,6 +1,5 @@
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Model.Shared.Scripting;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.DAL.EF;

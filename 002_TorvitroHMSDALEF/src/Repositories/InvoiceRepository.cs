@@ -5,7 +5,6 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Model.Shared.Scripting;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.DAL.EF;

@@ -1,11 +1,8 @@
-using Torvitro.HMS.BL.Contracts.Reports;
-using Torvitro.HMS.Contracts.Repositories;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Enums;
 using Quirco.Common.DAL;
-using Quirco.Common.DAL.Dictionaries;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using Torvitro.HMS.BL.Contracts.QuotaService;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Availability;
-using Torvitro.HMS.Shared.SpecialFunctionResultDTOs;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;

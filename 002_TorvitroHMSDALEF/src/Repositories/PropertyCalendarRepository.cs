@@ -1,4 +1,3 @@
-using Torvitro.HMS.Contracts.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Enums;
 using Quirco.Common.DAL;
@@ -11,7 +10,6 @@ using System.Data.Entity;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyCalendars;
 using Torvitro.HMS.DAL.Repositories;
-using Torvitro.HMS.DAL.Repositories.EF.DbContexts;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

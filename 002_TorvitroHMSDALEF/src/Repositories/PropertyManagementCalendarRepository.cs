@@ -4,7 +4,6 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyCalendars;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities;
-using Quirco.Common.BLOperations.Filters;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;

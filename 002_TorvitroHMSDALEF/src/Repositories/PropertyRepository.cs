@@ -5,10 +5,7 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Shared.SearchPartnerDTOs;
-using Quirco.Common.BLOperations.Filters;
 using Quirco.Common.DAL;
-using Quirco.Common.DAL.Dictionaries;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 

@@ -1,17 +1,13 @@
 using Torvitro.HMS.BL.Contracts.Rates;
-using Torvitro.HMS.BL.Contracts.Reports;
-using Torvitro.HMS.Contracts.Repositories;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Quirco.Common.DAL.Repositories.Helpers;
 using Quirco.Common.Infrastructure.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torvitro.HMS.DAL.Repositories.EF.DbContexts;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -13,7 +13,6 @@ using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.Entities;
-using Torvitro.HMS.Shared.Infrastructure;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

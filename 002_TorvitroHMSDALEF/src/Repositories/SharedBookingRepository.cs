@@ -7,7 +7,6 @@ using Torvitro.HMS.Entities.Availability;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
-using Quirco.Common.DAL.MongoLog.Entities;
 using Quirco.Common.Entities.Logging;
 using Quirco.Common.Infrastructure.Extensions;
 using Torvitro.HMS.Shared.Extensions;

@@ -1,11 +1,8 @@
 using Torvitro.HMS.DAL.Repositories;
-using Torvitro.HMS.DAL.Repositories.Unity;
-using Torvitro.HMS.DAL.EF.Contexts;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 using Unity;
-using Torvitro.HMS.BL.Contracts.Processing;
 using Torvitro.HMS.Entities.Dictionaries;
 using System.Data.Entity;
 using Torvitro.HMS.Entities.Store;

@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using Torvitro.HMS.DAL.Repositories;
 using Torvitro.HMS.Entities.Tasks;
-using Torvitro.HMS.Entities.Tasks.Filtering;
-using Torvitro.HMS.Entities.Tasks.Results;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
@@ -15,7 +13,6 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
     using Torvitro.HMS.Entities;
     using Torvitro.HMS.Entities.Enums;
-    using Torvitro.HMS.Entities.Tasks.Results.Workload;
 
     using Quirco.Common.Entities.Logging;
     using Quirco.Common.Infrastructure.Exceptions;

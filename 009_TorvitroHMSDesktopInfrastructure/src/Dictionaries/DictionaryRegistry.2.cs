@@ -13,7 +13,6 @@ using System.Reflection;
 using System.Windows.Data;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
@@ -241,7 +240,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
         /// the first. The sources for TransactionCode, ExternalDeviceInterface, Rate and User are
         /// therefore kept separate.
         /// </summary>
-        private CollectionViewSource _stayTransactionCodeViewSource;
 
         private CollectionViewSource StayTransactionCodeViewSource
         {
@@ -278,7 +276,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region CreditCardTerminals
 
-        private CollectionViewSource _creditCardTerminalsViewSource;
 
         private CollectionViewSource CreditCardTerminalsViewSource
         {
@@ -309,7 +306,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region RoomHalls
 
-        private CollectionViewSource _roomHallsViewSource;
 
         private CollectionViewSource RoomHallsViewSource
         {
@@ -332,7 +328,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
                         var trans = (RoomViewModel)tc;
 
                         return trans.IsActive && !trans.DeletedDate.HasValue &&
-                               trans.RoomType.RoomTypeClass.SystemCode == RoomTypeClass.SysLodging;
+                               trans.RoomType.RoomTypeClass.SystemCode == Entities.Dictionaries.RoomTypeClass.SysLodging;
                     };
                 }
                 return _roomHalls;
@@ -343,7 +339,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region ForeignCurrencies
 
-        private CollectionViewSource _currenciesViewSource;
 
         private CollectionViewSource CurrenciesViewSource => _currenciesViewSource ?? (_currenciesViewSource = new CollectionViewSource { Source = Currency });
 
@@ -376,7 +371,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region ActiveRoles
 
-        private CollectionViewSource _activeRolesViewSource;
 
         private CollectionViewSource ActiveRolesViewSource
         {
@@ -402,7 +396,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region FiscalInterfaces
 
-        private CollectionViewSource _fiscalInterfacesViewSource;
 
         private CollectionViewSource FiscalInterfacesViewSource
         {
@@ -429,7 +422,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region ReservableRoomType
 
-        private CollectionViewSource _reservableRoomTypeViewSource;
 
         private CollectionViewSource ReservableRoomTypeViewSource
         {
@@ -455,7 +447,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region RevenueTransactionCode
 
-        private CollectionViewSource _revenueTransactionCodeViewSource;
 
         private CollectionViewSource RevenueTransactionCodeViewSource
         {
@@ -486,7 +477,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region PaymentTransactionCode
 
-        private CollectionViewSource _paymentTransactionCodeViewSource;
 
         private CollectionViewSource PaymentTransactionCodeViewSource
         {
@@ -511,7 +501,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region HourlyRates
 
-        private CollectionViewSource _hourlyRatesViewSource;
 
         private CollectionViewSource HourlyRatesViewSource 
         {
@@ -527,7 +516,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
                     _hourlyRates = HourlyRatesViewSource.View;
                     // Hourly rates are selected by charge unit alone. NonHourlyRates additionally
                     // drops deleted and inactive rates.
-                    _hourlyRates.Filter = a => ((RateViewModel)a).StayChargeUnit == StayChargeUnit.Hour;
+                    _hourlyRates.Filter = a => ((RateViewModel)a).StayChargeUnit == Entities.Dictionaries.StayChargeUnit.Hour;
                 }
                 return _hourlyRates;
             }
@@ -537,7 +526,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region NonHourlyRates
 
-        private CollectionViewSource _nonHourlyRatesViewSource;
 
         private CollectionViewSource NonHourlyRatesViewSource 
         {
@@ -554,7 +542,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
                     _nonHourlyRates.Filter = a =>
                     {
                         var rvm = (RateViewModel)a;
-                        return (rvm.StayChargeUnit != StayChargeUnit.Hour && !rvm.DeletedDate.HasValue && rvm.IsActive);
+                        return (rvm.StayChargeUnit != Entities.Dictionaries.StayChargeUnit.Hour && !rvm.DeletedDate.HasValue && rvm.IsActive);
                     };
                 }
                 return _nonHourlyRates;
@@ -565,7 +553,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region CleanerMen Collection of users, who can be assigned to cleaning
 
-        private CollectionViewSource _cleanerMenViewSource;
 
         private CollectionViewSource CleanerMenViewSource => _cleanerMenViewSource ?? (_cleanerMenViewSource = new CollectionViewSource { Source = User });
 
@@ -594,7 +581,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region ProfileManagers List of users, who can be Profile managers
 
-        private CollectionViewSource _profileManagersViewSource;
 
         private CollectionViewSource ProfileManagersViewSource => _profileManagersViewSource ?? (_profileManagersViewSource = new CollectionViewSource { Source = User });
 
@@ -621,7 +607,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region FolioChangeUsers List of users, who can change folios
 
-        private CollectionViewSource _folioChangeUsersViewSource;
 
         private CollectionViewSource FolioChangeUsersViewSource => _folioChangeUsersViewSource ?? (_folioChangeUsersViewSource = new CollectionViewSource { Source = User });
 
@@ -648,7 +633,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region Location root (without parent)
 
-        private CollectionViewSource _rootLocationViewSource;
 
         private CollectionViewSource RootLocationViewSource => _rootLocationViewSource ?? (_rootLocationViewSource = new CollectionViewSource { Source = Location });
 
@@ -674,7 +658,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 
         #region Reports root (without parent)
 
-        private CollectionViewSource _rootReportViewSource;
 
         private CollectionViewSource RootReportViewSource => _rootReportViewSource ?? (_rootReportViewSource = new CollectionViewSource { Source = Report});
 

@@ -188,7 +188,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
             view.Filter = a =>
             {
                 var rate = (RateViewModel)a;
-                return rate.StayChargeUnit == stayChargeUnit || rate.StayChargeUnit == StayChargeUnit.Hour;
+                return rate.StayChargeUnit == stayChargeUnit || rate.StayChargeUnit == Entities.Dictionaries.StayChargeUnit.Hour;
             };
             return view;
         }

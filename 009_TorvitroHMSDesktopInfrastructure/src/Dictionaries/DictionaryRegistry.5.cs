@@ -8,6 +8,8 @@ using Quirco.Common.Mvvm.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
+    using Currency = Torvitro.HMS.Entities.Dictionaries.Currency;
+
     // ReSharper disable UnusedAutoPropertyAccessor.Global
     public partial class DictionaryRegistry : ViewModel, IDictionaryRegistry
     {

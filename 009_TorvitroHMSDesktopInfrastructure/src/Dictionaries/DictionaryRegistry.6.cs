@@ -10,11 +10,12 @@ using Quirco.Common.EF;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.Commands;
 
-using Quirco.Common.WPF.Events;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
+    using PrintableForm = Torvitro.HMS.Entities.Dictionaries.PrintableForm;
+
     public partial class DictionaryRegistry : ViewModel, IDictionaryRegistry
     {
         #region ---- Locations ----

@@ -14,6 +14,10 @@ using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
+    using Currency = Torvitro.HMS.Entities.Dictionaries.Currency;
+    using PrintableForm = Torvitro.HMS.Entities.Dictionaries.PrintableForm;
+    using User = Quirco.Common.Entities.Security.User;
+
     public partial class DictionaryRegistry : ViewModel, IDictionaryRegistry
     {
         #region Constructor

@@ -18,7 +18,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Rooming;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Store;
@@ -36,13 +35,16 @@ using Torvitro.HMS.Entities.Tasks;
 using SharpWcf.Configuration;
 using Torvitro.HMS.BL.Contracts.InventoryManagement;
 using Quirco.Common.Mvvm.Collections;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.QueryExecutors;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation.Links;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
 {
+    using Currency = Torvitro.HMS.Entities.Dictionaries.Currency;
+    using PrintableForm = Torvitro.HMS.Entities.Dictionaries.PrintableForm;
+    using User = Quirco.Common.Entities.Security.User;
+
     public partial class DictionaryRegistry : ViewModel, IDictionaryRegistry
     {
         #region Поля

@@ -294,7 +294,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ExternalDevices
 		/// <param name="folio">Лицевой счёт (не обязательно)</param>
 		/// <param name="transactionCodeId">Аналитика операции (не обязательно)</param>
 		/// <returns></returns>
-		public WorkstationFiscalPrinter SelectFiscalPrinter(Folio folio, long? transactionCodeId = null)
+		public WorkstationFiscalPrinter SelectFiscalPrinter(Folio folio = null, long? transactionCodeId = null)
 		{
 			var printers = FiscalPrinters;
 

@@ -2,6 +2,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Login
 {
     using System;
     using System.Configuration;
+    using ConfigurationManager = System.Configuration.ConfigurationManager;
     using System.ServiceModel;
     using System.ServiceModel.Security;
 

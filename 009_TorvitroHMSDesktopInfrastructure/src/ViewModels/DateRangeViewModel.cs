@@ -2,7 +2,6 @@ using System;
 using Quirco.Common.Infrastructure.Formatting;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using ObservableObject = Quirco.Common.Mvvm.ViewModels.Model.ObservableObject;
 using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels

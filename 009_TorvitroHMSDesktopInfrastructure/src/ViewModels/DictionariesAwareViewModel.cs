@@ -1,5 +1,4 @@
 using Torvitro.HMS.BL.Dictionaries;
-using Torvitro.HMS.BL.Filters;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Quirco.Common.Mvvm.Operations;

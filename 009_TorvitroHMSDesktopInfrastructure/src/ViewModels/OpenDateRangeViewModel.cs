@@ -1,7 +1,6 @@
 using System;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using ObservableObject = Quirco.Common.Mvvm.ViewModels.Model.ObservableObject;
 using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels

@@ -4,9 +4,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Prism.Navigation.Controls;
-using Quirco.Common.Prism.Navigation.Regions;
-using Quirco.Common.Prism.Navigation.Views;
-using Quirco.Common.Prism.UnitOfWork;
 using Quirco.Common.Mvvm.Operations;
 using Telerik.Windows.Controls;
 

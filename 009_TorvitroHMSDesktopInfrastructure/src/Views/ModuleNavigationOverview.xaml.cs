@@ -2,16 +2,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using Torvitro.HMS.BL.Contracts.Async;
-using Torvitro.HMS.BL.Filters;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Prism.Navigation.Controls;
-using Quirco.Common.Prism.Navigation.Regions;
-using Quirco.Common.Prism.Navigation.Views;
-using Quirco.Common.Prism.UnitOfWork;
-using Quirco.Common.Mvvm.Filters.Model;
 
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Views

@@ -3,12 +3,8 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Prism.Navigation.Controls;
-using Quirco.Common.Prism.Navigation.Regions;
-using Quirco.Common.Prism.Navigation.Views;
-using Quirco.Common.Prism.UnitOfWork;
 using Prism.Regions;
 using Quirco.Common.Infrastructure.Configuration;
-using Quirco.Common.Mvvm.ViewModels.Model;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Views
 {

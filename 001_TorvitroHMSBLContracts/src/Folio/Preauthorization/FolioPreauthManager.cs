@@ -41,9 +41,9 @@ namespace Torvitro.HMS.BL.Contracts.Folio.Preauthorization
         /// </summary>
         private PreauthorizationStatus GetPreauthStatus(IGrouping<string, Transaction> preauthGroup)
         {
-            if (preauthGroup.All(t => t.CorrectionKind != TransactionCorrectionKind.None))
+            if (preauthGroup.All(t => t.CorrectionKind != CorrectionKind.None))
                 return PreauthorizationStatus.Cancelled;
-            if (preauthGroup.Any(t => t.CorrectionKind != TransactionCorrectionKind.None))
+            if (preauthGroup.Any(t => t.CorrectionKind != CorrectionKind.None))
                 return PreauthorizationStatus.Closed;
             return PreauthorizationStatus.Created;
         }

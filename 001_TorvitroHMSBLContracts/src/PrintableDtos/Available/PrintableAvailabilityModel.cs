@@ -1,4 +1,3 @@
-using Checkpoint.Crm.Core.Common;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Infrastructure.Reporting;

@@ -177,7 +177,7 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Clients
 		/// A passed reservation takes priority over guest.Reservation, for a reservation the guest
 		/// is not linked to yet.
 		/// </summary>
-		public PrintableGuestDto(IDictionaryRegistry dictionaries, ReservationGuest guest, Reservation reservation = null)
+		public PrintableGuestDto(IDictionaryRegistry dictionaries, ReservationGuest guest, Entities.Reservation reservation = null)
 		{
 			InitGuest(dictionaries, guest);
 

@@ -17,7 +17,7 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Clients
 
 		public PrintableGuestDto LegalRepresentative { get; set; }
 
-		public PrintableGuestExtDto(IDictionaryRegistry dictionaries, ReservationGuest guest, Reservation reservation = null) : base(dictionaries, guest, reservation)
+		public PrintableGuestExtDto(IDictionaryRegistry dictionaries, ReservationGuest guest, Entities.Reservation reservation = null) : base(dictionaries, guest, reservation)
 		{
 			// Built with the basic constructor, so the representative carries no stay dates. It is
 			// null when the guest has none.

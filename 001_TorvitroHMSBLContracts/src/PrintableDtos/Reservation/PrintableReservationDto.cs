@@ -10,6 +10,7 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Reservation
     using Torvitro.HMS.BL.Contracts.PrintableDtos.Shared;
     using Torvitro.HMS.Entities;
     using Torvitro.HMS.Entities.Dictionaries;
+    using Torvitro.HMS.Entities.Shared;
 
     using Quirco.Common.Entities;
     using Quirco.Common.Entities.Dictionaries;

@@ -2,8 +2,6 @@ using Quirco.Common.DAL;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.Entities.Security;
-using Torvitro.HMS.DAL.Repositories.Security;
-using Torvitro.HMS.DAL.EF.Repositories.Unity;
 using Unity;
 using Quirco.Common.DAL.EF.Security;
 

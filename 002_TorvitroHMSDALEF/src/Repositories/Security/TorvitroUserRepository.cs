@@ -4,8 +4,6 @@ using Quirco.Common.Entities.Security;
 using System.Linq.Expressions;
 using Quirco.Common.DAL.EF;
 using System.Data.Entity;
-using Torvitro.HMS.DAL.Repositories.Security;
-using Torvitro.HMS.DAL.EF.Repositories.Unity;
 using Unity;
 using Quirco.Common.DAL.EF.Security;
 

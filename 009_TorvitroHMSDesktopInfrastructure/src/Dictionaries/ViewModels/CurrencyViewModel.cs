@@ -8,6 +8,8 @@ using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {
+    using Currency = Torvitro.HMS.Entities.Dictionaries.Currency;
+
     /// <summary>
     /// Currency wrapper that adds formatting by the currency's culture.
     /// </summary>

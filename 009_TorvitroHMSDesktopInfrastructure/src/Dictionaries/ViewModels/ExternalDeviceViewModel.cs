@@ -87,13 +87,13 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
         /// <typeparam name="T">Тип интерфейса</typeparam>
         /// <returns></returns>
         public T BuildInterface<T>()
-            where T : IJalbebexDevice
+            where T : IQuircoDevice
         {
             try
             {
                 // The implementation is resolved by the named registration that matches the
                 // interface's DeviceInterfaceName.
-                IJalbebexDevice jalbebexDevice = (IJalbebexDevice)ServiceLocator.Current.GetInstance<T>(ExternalDeviceInterface.DeviceInterfaceName);
+                IQuircoDevice jalbebexDevice = (IQuircoDevice)ServiceLocator.Current.GetInstance<T>(ExternalDeviceInterface.DeviceInterfaceName);
                 // The device is wrapped only when the VirtualKeys:Enabled setting is true, which
                 // defaults to false, and the device implements IKeyCardDeviceEx. The wrapper also
                 // receives this entry's PropertyId.

@@ -5,8 +5,6 @@ using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Attributes;
 using Quirco.Common.Mvvm.Collections;
-using Quirco.Common.Mvvm.Validation;
-using Quirco.Common.Mvvm.ValueConverters;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.SimpleLocalizer;

@@ -4,6 +4,8 @@ using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {
+    using PrintableForm = Torvitro.HMS.Entities.Dictionaries.PrintableForm;
+
     /// <summary>
     /// Printable form that describes a report: the kind of DTO it receives, where it is located,
     /// and whether it opens in Word.

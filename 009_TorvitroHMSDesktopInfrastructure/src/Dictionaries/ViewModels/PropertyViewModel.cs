@@ -1,16 +1,13 @@
 using System;
 using System.Xml.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
-using Torvitro.HMS.Desktop.Infrastructure.Utils;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.Mvvm.ValueConverters;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Attributes;
-using Quirco.Common.Mvvm.Validation;
 using System.Collections.Generic;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels

@@ -11,6 +11,8 @@ using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {
+    using User = Quirco.Common.Entities.Security.User;
+
     public class UserViewModel : DictionarySimpleEntityViewModel<User>, IHasActiveFlag
     {
         private NestedObservableCollection<UserPermission, UserPermissionViewModel> _userPermissions;

@@ -48,6 +48,29 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base
         }
 
         /// <summary>
+        /// Reference entries keep IsActive and DeletedDate under these names without a shared
+        /// interface, so both are read from the model by name; an entry without IsActive counts as
+        /// active, one without DeletedDate as not deleted.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return (bool?)Model?.GetType().GetProperty(nameof(IsActive))?.GetValue(Model) ?? true; }
+            set
+            {
+                var property = Model.GetType().GetProperty(nameof(IsActive));
+                if (property == null || Equals(property.GetValue(Model), value))
+                    return;
+                property.SetValue(Model, value);
+                OnPropertyChanged(nameof(IsActive));
+            }
+        }
+
+        public System.DateTime? DeletedDate
+        {
+            get { return (System.DateTime?)Model?.GetType().GetProperty(nameof(DeletedDate))?.GetValue(Model); }
+        }
+
+        /// <summary>
         /// Reference entries are never loaded on their own, so asking for a load operation throws.
         /// </summary>
         protected override Operation<T> GetLoadOperation()

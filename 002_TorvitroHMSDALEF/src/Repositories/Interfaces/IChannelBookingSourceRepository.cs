@@ -1,0 +1,9 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities.Channels;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IChannelBookingSourceRepository : IRepository<ChannelBookingSource>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using System.Linq;
+using Torvitro.HMS.Entities.Channels;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IChannelRepository : IRepository<Channel>
+    {
+    }
+}

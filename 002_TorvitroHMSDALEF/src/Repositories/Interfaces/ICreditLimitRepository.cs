@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using System.Collections.Generic;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ICreditLimitRepository : IReadonlyPropertySpecificDictionaryRepository<CreditLimit>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Quirco.Common.DAL;
+using System.Linq;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IDiscountRepository : IReadonlyPropertySpecificDictionaryRepository<Discount>
+    {
+        Discount GetDiscountByDiscountAmount(decimal amount);
+    }
+}

@@ -1,0 +1,12 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System.Linq;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IFolioPocketRepository : IRepository<FolioPocket>
+    {
+        System.Collections.Generic.List<FolioPocket> GetByPocketId(long standartFolioPocketId);
+    }
+}

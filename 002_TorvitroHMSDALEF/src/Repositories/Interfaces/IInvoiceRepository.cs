@@ -1,0 +1,14 @@
+using Quirco.Common.DAL;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.BL.Contracts.Invoice;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IInvoiceRepository : IRepository<Invoice>
+    {
+        List<InvoiceDto> GetInvoiceDtos(InvoiceFilter filter);
+    }
+}

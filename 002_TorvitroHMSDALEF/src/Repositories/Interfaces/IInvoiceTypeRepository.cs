@@ -1,0 +1,11 @@
+using Quirco.Common.DAL;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IInvoiceTypeRepository : IRepository<InvoiceType>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Quirco.Common.DAL;
+using System.Linq;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IMarketingDataRepository : IRepository<MarketingData>
+    {
+        MarketingData GetByAccountId(long accountId, AccountType type);
+    }
+}

@@ -1,0 +1,16 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IPropertyAuditContentRepository : IRepository<PropertyAuditContent>
+    {
+        System.Collections.Generic.List<PropertyAuditContent> GetByDate(long propertyId, System.DateTime auditDate);
+
+        System.Collections.Generic.List<PropertyAuditContent> GetWithLogByDate(long propertyId, DateTime auditDate, bool errorsOnly);
+    }
+}

@@ -1,0 +1,12 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System.Linq;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IPropertyAuditLogRepository : IRepository<PropertyAuditLog>
+    {
+        PropertyAuditLog GetLastAuditLog(long propertyId, System.DateTime? date = null);
+    }
+}

@@ -1,0 +1,14 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.BL.Contracts.RevenueManagement;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IPropertyCalendarLoadSegmentRepository : IRepository<PropertyCalendarLoadSegment>
+    {
+        List<PropertyCalendarLoadSegment> FindLoadSegments(PropertyCalendarLoadSegmentsFilter filter);
+    }
+}

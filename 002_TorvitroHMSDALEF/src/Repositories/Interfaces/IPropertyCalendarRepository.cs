@@ -1,0 +1,18 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.BL.Contracts.PropertyCalendars;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Enums;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IPropertyCalendarRepository : IRepository<PropertyCalendar>
+    {
+        List<PropertyCalendar> GetByFilter(long propertyId, DateTime? dateFrom, DateTime? dateTo);
+
+        List<PropertyCalendar> GetByFilter(PropertyCalendarFilter filter);
+    }
+}

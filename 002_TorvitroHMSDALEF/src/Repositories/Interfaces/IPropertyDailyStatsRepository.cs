@@ -1,0 +1,12 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System.Linq;
+using Torvitro.HMS.Entities.Cache;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IPropertyDailyStatsRepository : IRepository<PropertyDailyStats>
+    {
+        System.Collections.Generic.List<PropertyDailyStats> GetLastStats(long propertyId);
+    }
+}

@@ -1,0 +1,9 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IQuotaItemRepository : IRepository<QuotaItem>
+    {
+    }
+}

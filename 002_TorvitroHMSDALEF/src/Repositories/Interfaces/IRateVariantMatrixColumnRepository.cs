@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IRateVariantMatrixColumnRepository : IRepository<RateVariantMatrixColumn>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using System.Linq.Expressions;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IRoomAccessAreaRepository : IRepository<RoomAccessArea>
+    {
+    }
+}

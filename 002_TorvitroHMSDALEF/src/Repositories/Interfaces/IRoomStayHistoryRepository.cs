@@ -1,0 +1,11 @@
+using Quirco.Common.DAL;
+using System.Linq;
+using Torvitro.HMS.Entities;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IRoomStayHistoryRepository : IRepository<RoomStayHistory>
+    {
+        RoomStayHistory Get(long roomId, long? sharedBookingId);
+    }
+}

@@ -1,0 +1,16 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IRoomTypeRepository : IReadonlyPropertySpecificDictionaryRepository<RoomType>
+    {
+        List<RoomType> GetByIds(List<long> roomTypeIds, bool? canHaveRepairRequest);
+
+        List<RoomType> GetReservableRoomTypes(long propertyId);
+    }
+}

@@ -1,0 +1,11 @@
+using Quirco.Common.DAL;
+using System.Linq.Expressions;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ISeasonCodeRepository : IReadonlyPropertySpecificDictionaryRepository<SeasonCode>
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Availability;
+using Torvitro.HMS.Shared.Extensions;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ISharedBookingRepository : IRepository<SharedBooking>
+    {
+        bool Exists(long sharedBookingId);
+
+        void UnbindFromQuota(long quotaItemId);
+
+        List<OccupationMatrix> GetOccupationMatricesNotInQuotaRange(long quotaId, DateTime dateTimeFrom, DateTime dateTimeTo);
+    }
+}

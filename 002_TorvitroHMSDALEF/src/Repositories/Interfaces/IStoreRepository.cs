@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Store;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface IStoreRepository : IReadonlyPropertySpecificDictionaryRepository<Store>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Quirco.Common.DAL;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ITagGroupRepository : IReadonlyPropertySpecificDictionaryRepository<TagGroup>
+    {
+        List<TagGroup> GetByEntityTypeIds(IEnumerable<long> entityTypeIds);
+    }
+}

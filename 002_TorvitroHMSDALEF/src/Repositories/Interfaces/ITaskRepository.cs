@@ -1,0 +1,15 @@
+using Quirco.Common.DAL;
+using Quirco.Common.Entities.Logging;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Enums;
+using Torvitro.HMS.Entities.Tasks;
+using Torvitro.HMS.Shared.Extensions;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ITaskRepository : IRepository<Task>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Tasks;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ITaskTypeConsumableMaterialRepository : IRepository<TaskTypeConsumableMaterial>
+    {
+    }
+}

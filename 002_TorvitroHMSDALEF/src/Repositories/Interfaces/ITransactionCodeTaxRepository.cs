@@ -1,0 +1,9 @@
+using Quirco.Common.DAL;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.DAL.Repositories
+{
+    public interface ITransactionCodeTaxRepository : IRepository<TransactionCodeTax>
+    {
+    }
+}

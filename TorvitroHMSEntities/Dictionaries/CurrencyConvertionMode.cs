@@ -1,0 +1,11 @@
+namespace Torvitro.HMS.Entities.Dictionaries
+{
+    /// <summary>
+    /// Date whose exchange rate converts prices of a reservation.
+    /// </summary>
+    public enum CurrencyConvertionMode
+    {
+        CreationDateCurrency,
+        ArrivalDateCurrency
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+
+namespace Torvitro.HMS.Entities.Dictionaries
+{
+    [DataContract(IsReference = true)]
+    public class Department : PropertySpecificDictionary
+    {
+        public const string SysSystem = "SYSTEM";
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+
+namespace Torvitro.HMS.Entities.Dictionaries
+{
+    [DataContract(IsReference = true)]
+    public class Discount : PropertySpecificDictionary
+    {
+        [DataMember]
+        public decimal DiscountAmount { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+
+namespace Torvitro.HMS.Entities.Dictionaries
+{
+    [DataContract(IsReference = true)]
+    public class ManualRateChangeReason : PropertySpecificDictionary
+    {
+        public const string SysExternalSystem = "EXTSYS";
+
+        public const string SysLoyaltySystem = "LOYALTY";
+    }
+}

@@ -1,0 +1,12 @@
+namespace Torvitro.HMS.Entities.Dictionaries
+{
+    /// <summary>
+    /// When a service item is charged.
+    /// </summary>
+    public enum ServiceItemApplicationType
+    {
+        Once,
+        Daily,
+        ServiceItem
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Torvitro.HMS.Entities.Availability;
+
+namespace Torvitro.HMS.Entities
+{
+    [DataContract(IsReference = true)]
+    public class GroupBookingStatusChangeLog : StatusChangeLog
+    {
+        [DataMember]
+        public long GroupBookingId { get; set; }
+
+        [DataMember]
+        public GroupBooking GroupBooking { get; set; }
+    }
+}

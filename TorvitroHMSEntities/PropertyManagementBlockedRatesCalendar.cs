@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Quirco.Common.Entities.Security;
+
+namespace Torvitro.HMS.Entities
+{
+    [DataContract(IsReference = true)]
+    public class PropertyManagementBlockedRatesCalendar : PropertyManagementCalendar
+    {
+        [DataMember]
+        public string RateIds { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Quirco.Common.Entities.Security;
+
+namespace Torvitro.HMS.Entities
+{
+    [DataContract(IsReference = true)]
+    public class PropertyManagementCalendar : TaggedEntity, IPropertySpecificEntity
+    {
+        [DataMember]
+        public long PropertyId { get; set; }
+
+        [DataMember]
+        public Property Property { get; set; }
+
+        [DataMember]
+        public DateRange DateRange { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Torvitro.HMS.Entities.Availability;
+
+namespace Torvitro.HMS.Entities
+{
+    [DataContract(IsReference = true)]
+    public class QuotaItemPackage : TaggedEntity
+    {
+        [DataMember]
+        public long QuotaItemId { get; set; }
+
+        [DataMember]
+        public QuotaItem QuotaItem { get; set; }
+
+        [DataMember]
+        public long PackageId { get; set; }
+
+        [DataMember]
+        public Package Package { get; set; }
+
+        [DataMember]
+        public int? DayNo { get; set; }
+
+        [DataMember]
+        public int? Count { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.Serialization;
+using Quirco.Common.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
+
+namespace Torvitro.HMS.Entities.Shared
+{
+    /// <summary>
+    /// Stay dates together with the unit the stay is charged by (code of <see cref="Dictionaries.StayChargeUnit"/>).
+    /// </summary>
+    [DataContract]
+    public class BookingDateRange : DateRange
+    {
+        public BookingDateRange()
+        {
+        }
+
+        public BookingDateRange(DateTime dateTimeFrom, DateTime dateTimeTo, StayChargeUnit stayChargeUnit)
+            : base(dateTimeFrom, dateTimeTo)
+        {
+            StayChargeUnit = (string)(EntityEnum<StayChargeUnit>)stayChargeUnit;
+        }
+
+        public BookingDateRange(DateRange range, StayChargeUnit stayChargeUnit)
+            : this(range.DateTimeFrom, range.DateTimeTo, stayChargeUnit)
+        {
+        }
+
+        [DataMember]
+        public string StayChargeUnit { get; set; }
+
+        public override bool Equals(object obj)
+        {
+            return base.Equals(obj) && ((BookingDateRange)obj).StayChargeUnit == StayChargeUnit;
+        }
+
+        public override int GetHashCode()
+        {
+            return (base.GetHashCode() * 397) ^ (StayChargeUnit != null ? StayChargeUnit.GetHashCode() : 0);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Base;
+using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Quirco.Common.Entities.Security;
+
+namespace Torvitro.HMS.Entities
+{
+    [DataContract(IsReference = true)]
+    public class UserProfileProperty : TaggedEntity
+    {
+        [DataMember]
+        public long UserProfileId { get; set; }
+
+        [DataMember]
+        public UserProfile UserProfile { get; set; }
+
+        [DataMember]
+        public long PropertyId { get; set; }
+
+        [DataMember]
+        public Property Property { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the DevExpress WPF grid's GridCellData (commercial control): what a cell template
+// is given, with the row it belongs to.
+namespace DevExpress.Xpf.Grid
+{
+    public class GridCellData
+    {
+        public GridCellData(RowData rowData)
+        {
+            RowData = rowData;
+        }
+
+        public RowData RowData { get; }
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the DevExpress WPF GridColumn (commercial control): the settings of one grid column.
+using System.Windows;
+using System.Windows.Data;
+
+namespace DevExpress.Xpf.Grid
+{
+    public class GridColumn : FrameworkContentElement
+    {
+        public static readonly DependencyProperty FieldNameProperty =
+            DependencyProperty.Register("FieldName", typeof(string), typeof(GridColumn), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty HeaderProperty =
+            DependencyProperty.Register("Header", typeof(object), typeof(GridColumn), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty VisibleProperty =
+            DependencyProperty.Register("Visible", typeof(bool), typeof(GridColumn), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty VisibleIndexProperty =
+            DependencyProperty.Register("VisibleIndex", typeof(int), typeof(GridColumn), new PropertyMetadata(-1));
+
+        public string FieldName
+        {
+            get { return (string)GetValue(FieldNameProperty); }
+            set { SetValue(FieldNameProperty, value); }
+        }
+
+        public object Header
+        {
+            get { return GetValue(HeaderProperty); }
+            set { SetValue(HeaderProperty, value); }
+        }
+
+        public bool Visible
+        {
+            get { return (bool)GetValue(VisibleProperty); }
+            set { SetValue(VisibleProperty, value); }
+        }
+
+        public int VisibleIndex
+        {
+            get { return (int)GetValue(VisibleIndexProperty); }
+            set { SetValue(VisibleIndexProperty, value); }
+        }
+
+        public BindingBase Binding { get; set; }
+    }
+}

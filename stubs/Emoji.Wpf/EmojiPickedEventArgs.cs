@@ -1,0 +1,15 @@
+// Stand-in for the Emoji.Wpf EmojiPickedEventArgs: the emoji the user picked.
+using System;
+
+namespace Emoji.Wpf
+{
+    public class EmojiPickedEventArgs : EventArgs
+    {
+        public EmojiPickedEventArgs(string emoji)
+        {
+            Emoji = emoji;
+        }
+
+        public string Emoji { get; }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Prism 6 (Prism.Unity): the CommonServiceLocator view of a Unity container.
+using System;
+using System.Collections.Generic;
+using CommonServiceLocator;
+using Unity;
+
+namespace Prism.Unity
+{
+    public class UnityServiceLocatorAdapter : ServiceLocatorImplBase
+    {
+        private readonly IUnityContainer _container;
+
+        public UnityServiceLocatorAdapter(IUnityContainer container)
+        {
+            _container = container;
+        }
+
+        protected override object DoGetInstance(Type serviceType, string key)
+        {
+            return _container.Resolve(serviceType, key);
+        }
+
+        protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+        {
+            return _container.ResolveAll(serviceType);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for Prism 6 (Prism.Wpf): a region, the place in the UI that shows views.
+using System;
+
+namespace Prism.Regions
+{
+    public interface IRegion
+    {
+        string Name { get; set; }
+
+        IViewsCollection Views { get; }
+
+        IViewsCollection ActiveViews { get; }
+
+        object Context { get; set; }
+
+        IRegionManager RegionManager { get; set; }
+
+        IRegionNavigationService NavigationService { get; set; }
+
+        IRegionManager Add(object view);
+
+        IRegionManager Add(object view, string viewName);
+
+        void Remove(object view);
+
+        void Activate(object view);
+
+        void Deactivate(object view);
+
+        object GetView(string viewName);
+
+        void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback);
+    }
+}

@@ -1,0 +1,226 @@
+// Stand-in for the Quirco MVVM framework: observable collection of view models kept in step with
+// a collection of models (adding, deleting and selection included).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using Prism.Commands;
+using Quirco.Common.EF;
+using Quirco.Common.Mvvm.ViewModels;
+
+namespace Quirco.Common.Mvvm.Collections
+{
+    public class NestedObservableCollectionEx<TModel, TViewModel> : ObservableCollection<TViewModel>, ISupportChangeTrackingCollection
+        where TViewModel : IHasModel<TModel>
+    {
+        private TViewModel _selectedItem;
+        private DelegateCommand _cmdAddItem;
+        private DelegateCommand<TViewModel> _cmdDeleteItem;
+        private DelegateCommand _cmdDeleteSelectedItem;
+        private bool _synchronizing;
+
+        protected NestedObservableCollectionEx(ICollection<TModel> models, bool lazyInitialization = false)
+        {
+            ManagedCollection = models ?? new List<TModel>();
+            SelectedItems = new ObservableCollection<TViewModel>();
+            SelectedItems.CollectionChanged += OnSelectedItemsChanged;
+            if (!lazyInitialization)
+                Rebuild();
+        }
+
+        /// <summary>
+        /// The models behind the view models; deleted-flag models stay here after their view model
+        /// is removed, so a save sends them as deleted.
+        /// </summary>
+        public ICollection<TModel> ManagedCollection { get; private set; }
+
+        public ObservableCollection<TViewModel> SelectedItems { get; }
+
+        public TViewModel SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                if (Equals(_selectedItem, value))
+                    return;
+                _selectedItem = value;
+                OnPropertyChanged(nameof(SelectedItem));
+                SelectedItemChanged?.Invoke(this, EventArgs.Empty);
+                _cmdDeleteSelectedItem?.RaiseCanExecuteChanged();
+            }
+        }
+
+        public event EventHandler SelectedItemChanged;
+
+        public DelegateCommand CmdAddItem => _cmdAddItem ?? (_cmdAddItem = new DelegateCommand(() => AddNewItem(), CmdAddItemCanExecute));
+
+        public DelegateCommand<TViewModel> CmdDeleteItem => _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(DeleteItem, vm => vm != null));
+
+        public DelegateCommand CmdDeleteSelectedItem => _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => DeleteItem(SelectedItem), CmdDeleteSelectedItemCanExecute));
+
+        protected virtual bool CmdAddItemCanExecute()
+        {
+            return true;
+        }
+
+        protected virtual bool CmdDeleteSelectedItemCanExecute()
+        {
+            return SelectedItem != null;
+        }
+
+        protected virtual TViewModel BuildViewModel(TModel model)
+        {
+            throw new NotSupportedException("No view model builder for " + typeof(TViewModel).Name);
+        }
+
+        protected virtual TModel CreateModel()
+        {
+            return Activator.CreateInstance<TModel>();
+        }
+
+        protected virtual void OnModelCreated(TModel model)
+        {
+        }
+
+        /// <summary>
+        /// Adds a new (or the given) model and its view model, and selects it.
+        /// </summary>
+        public virtual TViewModel AddNewItem(TModel model = default(TModel))
+        {
+            if (model == null)
+            {
+                model = CreateModel();
+                OnModelCreated(model);
+            }
+            var vm = BuildViewModel(model);
+            Add(vm);
+            SelectedItem = vm;
+            return vm;
+        }
+
+        protected virtual void DeleteItem(TViewModel vm)
+        {
+            if (vm == null)
+                return;
+            var deletable = vm.Model as IHasDeletedFlag;
+            if (deletable != null)
+            {
+                deletable.IsDeleted = true;
+                _synchronizing = true;
+                try
+                {
+                    Remove(vm);
+                }
+                finally
+                {
+                    _synchronizing = false;
+                }
+            }
+            else
+            {
+                Remove(vm);
+            }
+            if (Equals(SelectedItem, vm))
+                SelectedItem = default(TViewModel);
+        }
+
+        /// <summary>
+        /// Replaces the models and rebuilds the view models.
+        /// </summary>
+        protected void SetCollection(ICollection<TModel> models)
+        {
+            ManagedCollection = models ?? new List<TModel>();
+            Rebuild();
+        }
+
+        protected void AddViewModelFromModelIfNeeded(TModel model)
+        {
+            if (this.Any(vm => Equals(vm.Model, model)))
+                return;
+            if (!ManagedCollection.Contains(model))
+                ManagedCollection.Add(model);
+            AddWithoutSync(BuildViewModel(model));
+        }
+
+        protected virtual bool IsVisible(TModel model)
+        {
+            return !(model is IHasDeletedFlag deleted && deleted.IsDeleted);
+        }
+
+        protected void Rebuild()
+        {
+            _synchronizing = true;
+            try
+            {
+                SelectedItems.Clear();
+                SelectedItem = default(TViewModel);
+                ClearItems();
+                foreach (var model in ManagedCollection.Where(IsVisible).ToList())
+                    Add(BuildViewModel(model));
+            }
+            finally
+            {
+                _synchronizing = false;
+            }
+        }
+
+        private void AddWithoutSync(TViewModel vm)
+        {
+            _synchronizing = true;
+            try
+            {
+                Add(vm);
+            }
+            finally
+            {
+                _synchronizing = false;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the items matching the predicate, as CmdDeleteItem does.
+        /// </summary>
+        public void RemoveAll(Func<TViewModel, bool> predicate)
+        {
+            foreach (var vm in this.Where(predicate).ToList())
+                DeleteItem(vm);
+        }
+
+        public void Sort<TKey>(Func<TViewModel, TKey> keySelector)
+        {
+            var sorted = this.OrderBy(keySelector).ToList();
+            for (int i = 0; i < sorted.Count; i++)
+            {
+                var current = IndexOf(sorted[i]);
+                if (current != i)
+                    Move(current, i);
+            }
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (!_synchronizing)
+            {
+                if (e.OldItems != null)
+                    foreach (TViewModel vm in e.OldItems)
+                        ManagedCollection.Remove(vm.Model);
+                if (e.NewItems != null)
+                    foreach (TViewModel vm in e.NewItems)
+                        if (!ManagedCollection.Contains(vm.Model))
+                            ManagedCollection.Add(vm.Model);
+            }
+            base.OnCollectionChanged(e);
+        }
+
+        protected virtual void OnSelectedItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for the Quirco MVVM framework: observable collection that calls an action for each
+// item added or removed once initialization is finished.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+
+namespace Quirco.Common.Mvvm.Collections
+{
+    public class ObservableCollectionEx<T> : ObservableCollection<T>
+    {
+        private readonly Action<T> _addAction;
+        private readonly Action<T> _removeAction;
+        private bool _initialized;
+
+        public ObservableCollectionEx()
+        {
+            _initialized = true;
+        }
+
+        public ObservableCollectionEx(IEnumerable<T> items)
+            : base(items ?? Enumerable.Empty<T>())
+        {
+            _initialized = true;
+        }
+
+        /// <summary>
+        /// The actions run only after FinishInitialization, so the initial fill does not call them.
+        /// </summary>
+        public ObservableCollectionEx(Action<T> addAction, Action<T> removeAction)
+        {
+            _addAction = addAction;
+            _removeAction = removeAction;
+        }
+
+        public void FinishInitialization()
+        {
+            _initialized = true;
+        }
+
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                Add(item);
+        }
+
+        public void RemoveAll(Func<T, bool> predicate)
+        {
+            foreach (var item in this.Where(predicate).ToList())
+                Remove(item);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this.ToList())
+                Remove(item);
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (_initialized)
+            {
+                if (e.OldItems != null && _removeAction != null)
+                    foreach (T item in e.OldItems)
+                        _removeAction(item);
+                if (e.NewItems != null && _addAction != null)
+                    foreach (T item in e.NewItems)
+                        _addAction(item);
+            }
+            base.OnCollectionChanged(e);
+        }
+    }
+}

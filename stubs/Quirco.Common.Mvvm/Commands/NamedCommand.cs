@@ -1,0 +1,158 @@
+// Stand-in for the Quirco MVVM framework: a command with a caption, icon, tool tip, kind, hot key
+// and the permissions needed to see or run it, wrapping the command that does the work.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Input;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Security;
+
+namespace Quirco.Common.Mvvm.Commands
+{
+    public class NamedCommand : ICommand
+    {
+        private readonly ICommand _command;
+        private readonly List<Permission> _executePermissions = new List<Permission>();
+        private readonly List<List<Permission>> _executePermissionGroups = new List<List<Permission>>();
+        private readonly List<Permission> _viewPermissions = new List<Permission>();
+
+        public NamedCommand(string name, ICommand command)
+        {
+            Name = name;
+            _command = command;
+            if (_command != null)
+                _command.CanExecuteChanged += (s, e) => RaiseCanExecuteChanged();
+        }
+
+        public string Name { get; set; }
+
+        public string Icon { get; private set; }
+
+        public bool IsIconOnly { get; private set; }
+
+        public bool NameForClipboard { get; private set; } = true;
+
+        public string ToolTip { get; set; }
+
+        public CommandKind Kind { get; private set; }
+
+        public bool IsDefault { get; private set; }
+
+        public Key? HotKey { get; private set; }
+
+        public IList<ModifierKeys> HotKeyModifiers { get; private set; } = new List<ModifierKeys>();
+
+        public ICommand Command => _command;
+
+        /// <summary>
+        /// False when the current user lacks a permission needed to see the command.
+        /// </summary>
+        public bool IsVisible => _viewPermissions.All(IsPermitted);
+
+        public event EventHandler CanExecuteChanged;
+
+        public NamedCommand WithIcon(string icon, bool nameForClipboard = true)
+        {
+            Icon = icon;
+            NameForClipboard = nameForClipboard;
+            return this;
+        }
+
+        public NamedCommand WithIconOnly()
+        {
+            IsIconOnly = true;
+            return this;
+        }
+
+        public NamedCommand WithToolTip(string toolTip)
+        {
+            ToolTip = toolTip;
+            return this;
+        }
+
+        public NamedCommand WithKind(CommandKind kind)
+        {
+            Kind = kind;
+            return this;
+        }
+
+        public NamedCommand WithDefaultFlag(bool isDefault = true)
+        {
+            IsDefault = isDefault;
+            return this;
+        }
+
+        public NamedCommand WithHotKey(Key key, ModifierKeys modifiers = ModifierKeys.None)
+        {
+            return WithHotKey(key, new[] { modifiers });
+        }
+
+        public NamedCommand WithHotKey(Key key, ModifierKeys[] modifiers)
+        {
+            HotKey = key;
+            HotKeyModifiers = modifiers.ToList();
+            return this;
+        }
+
+        /// <summary>
+        /// Every permission given is required to run the command.
+        /// </summary>
+        public NamedCommand WithExecutePermissions(params Permission[] permissions)
+        {
+            _executePermissions.AddRange(permissions);
+            RaiseCanExecuteChanged();
+            return this;
+        }
+
+        /// <summary>
+        /// At least one permission of the group is required to run the command.
+        /// </summary>
+        public NamedCommand WithExecutePermissionGroups(IEnumerable<Permission> permissions)
+        {
+            _executePermissionGroups.Add(permissions.ToList());
+            RaiseCanExecuteChanged();
+            return this;
+        }
+
+        public NamedCommand WithViewPermissions(params Permission[] permissions)
+        {
+            _viewPermissions.AddRange(permissions);
+            return this;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return _command != null && _command.CanExecute(parameter)
+                && _executePermissions.All(IsPermitted)
+                && _executePermissionGroups.All(g => g.Any(IsPermitted));
+        }
+
+        public void Execute(object parameter)
+        {
+            if (CanExecute(parameter))
+                _command.Execute(parameter);
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Asks the current principal whether the permission is granted; with no principal
+        /// signed in nothing is granted.
+        /// </summary>
+        private static bool IsPermitted(Permission permission)
+        {
+            var principal = Thread.CurrentPrincipal as QuircoPrincipal;
+            return principal != null && principal.CheckPermission(permission) == PermissionEvaluationResult.Allow;
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

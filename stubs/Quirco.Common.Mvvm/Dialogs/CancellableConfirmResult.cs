@@ -1,0 +1,10 @@
+// Stand-in for the Quirco MVVM framework: answer of a yes/no/cancel question.
+namespace Quirco.Common.Mvvm.Dialogs
+{
+    public enum CancellableConfirmResult
+    {
+        Cancel,
+        Yes,
+        No
+    }
+}

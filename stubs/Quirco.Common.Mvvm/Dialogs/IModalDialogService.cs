@@ -1,0 +1,11 @@
+// Stand-in for the Quirco MVVM framework: shows dialog view models modally.
+namespace Quirco.Common.Mvvm.Dialogs
+{
+    public interface IModalDialogService
+    {
+        /// <summary>
+        /// Shows the dialog and returns its result once it is closed.
+        /// </summary>
+        TResult ShowDialog<TResult>(IBaseModalDialogViewModel<TResult> dialog);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Quirco MVVM framework: an entry deleted softly at a date.
+using System;
+
+namespace Quirco.Common.Mvvm.ViewModels
+{
+    public interface IHasDeletedDate
+    {
+        DateTime? DeletedDate { get; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Quirco MVVM framework: an entry that can be switched off.
+namespace Quirco.Common.Mvvm.ViewModels
+{
+    public interface IIsActiveAware
+    {
+        bool IsActive { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the Quirco MVVM framework: view model that wraps a model object.
+using System;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+
+namespace Quirco.Common.Mvvm.ViewModels
+{
+    public abstract class ViewModel<T> : ViewModel, IHasModel<T>
+    {
+        private T _model;
+
+        [UiAspect]
+        public virtual T Model
+        {
+            get { return _model; }
+            protected set { _model = value; }
+        }
+
+        /// <summary>
+        /// Replaces the model and raises every property, since all of them read through it.
+        /// </summary>
+        public virtual void UpdateModel(T model)
+        {
+            _model = model;
+            OnModelUpdated();
+            OnPropertyChanged((string)null);
+        }
+
+        protected virtual void OnModelUpdated()
+        {
+            ModelUpdated?.Invoke(this, EventArgs.Empty);
+        }
+
+        public event EventHandler ModelUpdated;
+    }
+}

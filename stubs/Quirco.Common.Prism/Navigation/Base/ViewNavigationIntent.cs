@@ -1,0 +1,58 @@
+// Stand-in for the Quirco Prism extensions: a section of a module shown as a view in the main
+// region, with its view model built when first navigated to.
+using System;
+using System.Linq;
+using System.Windows;
+using Prism.Regions;
+
+namespace Quirco.Common.Prism.Navigation.Base
+{
+    public class ViewNavigationIntent : NavigationIntent
+    {
+        private readonly Func<object> _viewModelFactory;
+        private object _viewModel;
+        private int? _counter;
+
+        public ViewNavigationIntent(ModuleViewModel owner, string title, string viewName, Func<object> viewModelFactory = null)
+            : base(title)
+        {
+            Owner = owner;
+            ViewName = viewName;
+            _viewModelFactory = viewModelFactory;
+        }
+
+        public ModuleViewModel Owner { get; }
+
+        public string ViewName { get; }
+
+        /// <summary>
+        /// Built once, on first use.
+        /// </summary>
+        public object ViewModel => _viewModel ?? (_viewModel = _viewModelFactory?.Invoke());
+
+        /// <summary>
+        /// Number shown beside the title (for example the count of entries), or null.
+        /// </summary>
+        public int? Counter
+        {
+            get { return _counter; }
+            set
+            {
+                _counter = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public override void Navigate()
+        {
+            var region = Owner.RegionManager.Regions[ModuleViewModel.ContentRegionName];
+            Owner.RegionManager.RequestNavigate(ModuleViewModel.ContentRegionName, ViewName, result =>
+            {
+                // The navigated view shows this section's view model.
+                if (result.Result == true && ViewModel != null)
+                    foreach (var view in region.ActiveViews.OfType<FrameworkElement>())
+                        view.DataContext = ViewModel;
+            });
+        }
+    }
+}

@@ -1,0 +1,257 @@
+// Stand-in for the Quirco Prism extensions: base of card (single object editor) view models:
+// loads the model on activation, saves it, and turns service faults into validation,
+// concurrency and error handling.
+using System;
+using System.Collections.ObjectModel;
+using System.ServiceModel;
+using System.Windows.Input;
+using Prism;
+using Prism.Commands;
+using Quirco.Common.Infrastructure.Confirmations;
+using Quirco.Common.Infrastructure.Faults;
+using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
+using Quirco.SimpleLocalizer;
+
+namespace Quirco.Common.Prism.Navigation
+{
+    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, IHasCommands
+    {
+        private readonly bool _loadModelOnActivation;
+        private bool _isActive;
+        private bool _isBusy;
+        private bool _isModelLoaded;
+        private NamedCommand _cmdSave;
+        private ObservableCollection<ICommand> _commands;
+
+        protected CardViewModel(ITaskManager taskManager, IModalDialogService modalDialogService, bool loadModelOnActivation = false)
+        {
+            TaskManager = taskManager;
+            ModalDialogService = modalDialogService;
+            _loadModelOnActivation = loadModelOnActivation;
+        }
+
+        [UiAspect]
+        public ITaskManager TaskManager { get; }
+
+        [UiAspect]
+        public IModalDialogService ModalDialogService { get; }
+
+        [UiAspect]
+        public virtual string DisplayName => Model?.ToString();
+
+        [UiAspect]
+        public virtual string Title => DisplayName;
+
+        [UiAspect]
+        public virtual bool IsHistorySupported => false;
+
+        [UiAspect]
+        public virtual bool AreTagsSupported => false;
+
+        [UiAspect]
+        public bool IsModelLoaded
+        {
+            get { return _isModelLoaded; }
+            private set
+            {
+                _isModelLoaded = value;
+                OnPropertyChanged();
+            }
+        }
+
+        [UiAspect]
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            protected set
+            {
+                _isBusy = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Prism activation (the card's view shown or hidden); the name IsActive is left to the
+        /// model's flag of the cards that have one.
+        /// </summary>
+        bool IActiveAware.IsActive
+        {
+            get { return _isActive; }
+            set
+            {
+                if (_isActive == value)
+                    return;
+                _isActive = value;
+                IsActiveChanged?.Invoke(this, EventArgs.Empty);
+                if (value)
+                    OnActivated();
+                else
+                    OnDeactivated();
+            }
+        }
+
+        public event EventHandler IsActiveChanged;
+
+        /// <summary>
+        /// Raised after the model was saved.
+        /// </summary>
+        public event EventHandler Saved;
+
+        public ObservableCollection<ICommand> Commands => _commands ?? (_commands = InitializeCommands(new ObservableCollection<ICommand>()));
+
+        protected virtual ObservableCollection<ICommand> InitializeCommands(ObservableCollection<ICommand> commands)
+        {
+            commands.Add(CmdSave);
+            return commands;
+        }
+
+        public NamedCommand CmdSave => _cmdSave ?? (_cmdSave = new NamedCommand(GetSaveCommandName(), new DelegateCommand(CmdSaveExecute, CmdSaveCanExecute))
+            .WithKind(CommandKind.Save)
+            .WithIcon("\uF00C", false)
+            .WithDefaultFlag()
+            .WithHotKey(Key.S, ModifierKeys.Control));
+
+        protected virtual string GetSaveCommandName()
+        {
+            return "CmdSave".Loc();
+        }
+
+        protected virtual void CmdSaveExecute()
+        {
+            SaveModel();
+        }
+
+        protected virtual bool CmdSaveCanExecute()
+        {
+            return Model != null && !IsBusy && !HasErrors;
+        }
+
+        public override void InvalidateCommands()
+        {
+            base.InvalidateCommands();
+            _cmdSave?.RaiseCanExecuteChanged();
+        }
+
+        protected virtual void OnActivated()
+        {
+            if (_loadModelOnActivation)
+                ReloadModel(true);
+        }
+
+        protected virtual void OnDeactivated()
+        {
+        }
+
+        protected virtual Operation<TModel> GetLoadOperation()
+        {
+            throw new NotSupportedException();
+        }
+
+        protected virtual Operation<TModel> GetSaveOperation(NotificationContainer confirmations)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Loads the model through the task manager and shows it; without force a model already
+        /// loaded is kept.
+        /// </summary>
+        public virtual void ReloadModel(bool force = false)
+        {
+            if (!force && IsModelLoaded)
+                return;
+            var operation = GetLoadOperation();
+            IsBusy = true;
+            TaskManager.Execute(operation, model =>
+            {
+                IsBusy = false;
+                UpdateModel(model);
+                HasChanges = false;
+                IsModelLoaded = true;
+                OnModelLoaded(model);
+            }, ex =>
+            {
+                IsBusy = false;
+                return HandleError(operation, ex);
+            });
+        }
+
+        protected virtual void OnModelLoaded(TModel model)
+        {
+        }
+
+        /// <summary>
+        /// Saves the model through the task manager; the saved model replaces the shown one.
+        /// </summary>
+        public virtual void SaveModel()
+        {
+            var operation = GetSaveOperation(new NotificationContainer());
+            IsBusy = true;
+            TaskManager.Execute(operation, model =>
+            {
+                IsBusy = false;
+                OnModelSaved(model);
+            }, ex =>
+            {
+                IsBusy = false;
+                return HandleError(operation, ex);
+            });
+        }
+
+        protected virtual void OnModelSaved(TModel model)
+        {
+            UpdateModel(model);
+            HasChanges = false;
+            InvalidateCommands();
+            Saved?.Invoke(this, EventArgs.Empty);
+        }
+
+        private bool HandleError(Operation operation, Exception ex)
+        {
+            var validation = ex as FaultException<ValidationFault<TModel>>;
+            if (validation != null)
+            {
+                OnValidationError(operation, validation);
+                return true;
+            }
+            var concurrency = ex as FaultException<ConcurrencyViolation<TModel>>;
+            if (concurrency != null)
+            {
+                OnConcurrencyError(concurrency.Detail);
+                return true;
+            }
+            return OnError(operation, ex);
+        }
+
+        /// <summary>
+        /// Returns true when the error was handled.
+        /// </summary>
+        public virtual bool OnError(Operation operation, Exception ex)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The entity sent back with the fault carries the server's validation state.
+        /// </summary>
+        protected virtual void OnValidationError(Operation operation, FaultException<ValidationFault<TModel>> validationError)
+        {
+            var entities = validationError.Detail.Entities;
+            if (entities != null && entities.Count > 0)
+                UpdateModel(entities[0]);
+        }
+
+        /// <summary>
+        /// The server's merged model is shown so the user can check it and save again.
+        /// </summary>
+        protected virtual void OnConcurrencyError(ConcurrencyViolation<TModel> concurrencyViolation)
+        {
+            if (concurrencyViolation.Entity != null)
+                UpdateModel(concurrencyViolation.Entity);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Quirco reporting UI: named values report filters can default to ("today",
+// "monthStart"...).
+namespace Quirco.Common.Reporting.Wpf.Filters.Contracts
+{
+    public interface IFilterRepository
+    {
+        bool TryGetKnownValue(string name, out object value);
+    }
+}

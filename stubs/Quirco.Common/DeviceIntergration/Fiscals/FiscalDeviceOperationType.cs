@@ -1,0 +1,19 @@
+// Stand-in for the Quirco device integration library: what a fiscal printer is asked to do.
+namespace Quirco.Common.DeviceIntergration.Fiscals
+{
+    public enum FiscalDeviceOperationType
+    {
+        Payment,
+        Refund,
+        SALE,
+        PrintFiscalCheck,
+        PrintRawString,
+        OpenShift,
+        XReport,
+        ZReport,
+        StatusInformation,
+        GetCashboxAmount,
+        PutCash,
+        TakeCash
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Quirco common library: an in-program link ("torvitro://..."), opened by the
+// desktop's hyperlink manager.
+using System;
+
+namespace Quirco.Common.Entities
+{
+    public class HyperlinkUri : Uri
+    {
+        public const string cTorvitroUriScheme = "torvitro";
+
+        public HyperlinkUri(string uriString)
+            : base(uriString)
+        {
+        }
+    }
+}

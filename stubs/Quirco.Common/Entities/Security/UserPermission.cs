@@ -1,0 +1,39 @@
+// Stand-in for the Quirco framework (Quirco.Common): a permission granted to or revoked from one
+// user, either in general or (with EntityType and EntityId) for one object only.
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Runtime.Serialization;
+using Quirco.Common.EF;
+
+namespace Quirco.Common.Entities.Security
+{
+    [DataContract(IsReference = true)]
+    [Table("UserPermission", Schema = "security")]
+    public class UserPermission : IEntity<long>
+    {
+        [DataMember]
+        public long Id { get; set; }
+
+        [DataMember]
+        public long UserId { get; set; }
+
+        [DataMember]
+        public virtual User User { get; set; }
+
+        [DataMember]
+        public long PermissionId { get; set; }
+
+        [DataMember]
+        public PermissionStatus PermissionStatus { get; set; }
+
+        [DataMember]
+        [MaxLength(200)]
+        public string EntityType { get; set; }
+
+        [DataMember]
+        public long? EntityId { get; set; }
+
+        [NotMapped]
+        public bool IsNew => Id == 0;
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Quirco framework (Quirco.Common): a validation failure that sends back the
+// entities as the server saw them, with the failed rules.
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Quirco.Common.Infrastructure.Faults
+{
+    [DataContract]
+    public class ValidationFault<T> : KnownFault
+    {
+        public ValidationFault()
+        {
+            Entities = new List<T>();
+        }
+
+        public ValidationFault(string message, params T[] entities)
+        {
+            Message = message;
+            Entities = new List<T>(entities);
+        }
+
+        [DataMember]
+        public List<T> Entities { get; set; }
+
+        /// <summary>The failed rules, one a line; null when there is no such list.</summary>
+        [DataMember]
+        public string ValidationErrorSummary { get; set; }
+    }
+}

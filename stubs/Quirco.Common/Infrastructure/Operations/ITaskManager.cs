@@ -1,0 +1,18 @@
+// Stand-in for the Quirco common library: runs operations and reports their end, success or
+// error, back to the caller's thread.
+using System;
+using System.Threading.Tasks;
+
+namespace Quirco.Common.Infrastructure.Operations
+{
+    public interface ITaskManager
+    {
+        /// <summary>
+        /// onError returns true when it handled the error. The task returned ends after the
+        /// callbacks ran.
+        /// </summary>
+        Task Execute(Operation operation, Action onSuccess = null, Func<Exception, bool> onError = null);
+
+        Task Execute<T>(Operation<T> operation, Action<T> onSuccess, Func<Exception, bool> onError = null);
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Quirco common library: an operation with a result.
+using System.Threading.Tasks;
+
+namespace Quirco.Common.Infrastructure.Operations
+{
+    public class Operation<T> : Operation
+    {
+        public Operation(string name, Task<T> task, bool isBlocking = false)
+            : base(name, task, isBlocking)
+        {
+        }
+
+        public new Task<T> Task => (Task<T>)base.Task;
+    }
+}
