@@ -15,5 +15,10 @@ namespace Torvitro.HMS.BL.Contracts
             // is subscribed.
             notificationService.Subscribe(new[] {typeof (T).FullName});
         }
+
+        public static void Subscribe(this INotificationService notificationService, params string[] eventTypeFullNames)
+        {
+            notificationService.Subscribe(eventTypeFullNames);
+        }
     }
 }

@@ -4,7 +4,6 @@ namespace Torvitro.HMS.DAL.EF
     #region Using Directives
 
     using Torvitro.HMS.DAL.Repositories;
-    using Torvitro.HMS.Entities.Enums;
     using Unity;
     using System.Data.Entity;
     using Quirco.Common.DAL.EF;

@@ -26,7 +26,6 @@ using Torvitro.HMS.DAL.EF.Repositories.Security;
 using Torvitro.HMS.DAL.EF.Repositories;
 using Prometheus;
 using System.Data.Entity.Validation;
-using Torvitro.HMS.Entities.Constants;
 
 namespace Torvitro.HMS.DAL.EF
 {

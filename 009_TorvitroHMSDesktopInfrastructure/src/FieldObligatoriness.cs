@@ -9,7 +9,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Controls;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Quirco.Common.Entities.Settings;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.WPF.Forms;
 using Telerik.Windows.Controls;

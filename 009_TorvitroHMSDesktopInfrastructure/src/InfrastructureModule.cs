@@ -38,7 +38,6 @@ using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Launcher;
 using Quirco.Common.Launcher.Events;
-using Quirco.Common.Mvvm.Events;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Prism.Modules;
 using Quirco.Common.Prism.Navigation;

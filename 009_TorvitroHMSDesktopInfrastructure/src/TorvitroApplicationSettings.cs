@@ -2,7 +2,6 @@ using System.Configuration;
 using JetBrains.Annotations;
 using Quirco.Common.Infrastructure;
 using Quirco.Common.WPF.TelerikExtensions;
-using Quirco.Common.WPF.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Infrastructure
 {

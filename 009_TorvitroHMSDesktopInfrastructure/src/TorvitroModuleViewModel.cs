@@ -10,7 +10,6 @@ using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
-using Quirco.Common.Prism.Events;
 
 namespace Torvitro.HMS.Desktop.Infrastructure
 {

@@ -40,7 +40,7 @@ namespace Torvitro.HMS.Entities.Base
         [NotMapped]
         public bool IsDeleted { get; set; }
 
-        public void MarkDeleted(bool isDeleted)
+        public void MarkDeleted(bool isDeleted = true)
         {
             IsDeleted = isDeleted;
         }

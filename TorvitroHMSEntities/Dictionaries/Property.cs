@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
@@ -125,6 +126,23 @@ namespace Torvitro.HMS.Entities.Dictionaries
         public bool AllowPastDataChanges()
         {
             return Configuration?.BookingSettings?.AllowPastDataChanges == true;
+        }
+
+        /// <summary>
+        /// Repairs of the loaded rooms that are under way at the given moment (started, not ended,
+        /// not completed, not deleted), by room id.
+        /// </summary>
+        public Dictionary<long, RepairRequest> GetCurrentActiveRepairRooms(DateTime dateTime)
+        {
+            var result = new Dictionary<long, RepairRequest>();
+            foreach (var repair in (Rooms ?? new List<Room>()).SelectMany(r => r.RepairRequests ?? new List<RepairRequest>()))
+            {
+                if (repair.DeletedDate == null && repair.CompleteDate == null && repair.StartDate <= dateTime && dateTime < repair.EndDate)
+                {
+                    result[repair.RoomId] = repair;
+                }
+            }
+            return result;
         }
     }
 }

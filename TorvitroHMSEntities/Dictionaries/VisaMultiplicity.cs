@@ -1,4 +1,4 @@
-namespace Torvitro.HMS.Entities.Dictionaries
+namespace Torvitro.HMS.Entities
 {
     /// <summary>
     /// Number of entries a visa allows.

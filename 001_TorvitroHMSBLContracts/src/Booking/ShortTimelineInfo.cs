@@ -1,3 +1,4 @@
+using System;
 using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.BL.Contracts.Booking
@@ -10,5 +11,10 @@ namespace Torvitro.HMS.BL.Contracts.Booking
         public DateRange DateRange { get; set; }
         public long ReservationId { get; set; }
         public long RoomId { get; set; }
+        public DateTime DateTimeFrom { get; set; }
+        public DateTime DateTimeTo { get; set; }
+        public bool IsClean { get; set; }
+        public string[] CleaningStatuses { get; set; }
+        public long[] TagIds { get; set; }
     }
 }

@@ -60,6 +60,9 @@ namespace Torvitro.HMS.BL.Contracts.Rooms
 		[DataMember]
 		public bool LoadReservationDetails { get; set; } = false;
 
+		[DataMember]
+		public bool? ReturnTags { get; set; }
+
 		public object Clone()
 		{
 			// MemberwiseClone shares reference fields, so the lists are copied below to keep the

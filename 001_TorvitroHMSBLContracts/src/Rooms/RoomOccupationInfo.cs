@@ -62,6 +62,15 @@ namespace Torvitro.HMS.BL.Contracts.Rooms
         public long RoomTypeId { get; set; }
 
         [DataMember]
+        public DateTime Date { get; set; }
+
+        [DataMember]
+        public bool IsCleaned { get; set; }
+
+        [DataMember]
+        public bool IsRepaired { get; set; }
+
+        [DataMember]
         public Booking.ReservationDto ReservationInfo { get; set; }
 
         [DataMember]

@@ -46,5 +46,41 @@ namespace Torvitro.HMS.BL.Contracts.ServiceItems
         /// Not a DataMember, so this filter value never crosses the service boundary.
         /// </summary>
         public KeyValuePair<long, string>? CustomFieldValue { get; set; }
+
+        [DataMember]
+        public DateTime? DateFrom { get; set; }
+
+        [DataMember]
+        public DateTime? DateTo { get; set; }
+
+        [DataMember]
+        public DateTime? ReferenceDate { get; set; }
+
+        [DataMember]
+        public DateRangeMode DateRangeMode { get; set; }
+
+        [DataMember]
+        public List<string> FolioNumbers { get; set; }
+
+        [DataMember]
+        public bool IncludeCancelled { get; set; }
+
+        [DataMember]
+        public long? ReservationId { get; set; }
+
+        [DataMember]
+        public long? ServiceItemVariantId { get; set; }
+
+        [DataMember]
+        public OpenDateRange SupplementDateTimeRange { get; set; }
+
+        [DataMember]
+        public decimal? Quantity { get; set; }
+
+        [DataMember]
+        public OrderedServicesDatesType OrderedServicesDatesType { get; set; }
+
+        [DataMember]
+        public bool? HasNoTimeline { get; set; }
 	}
 }

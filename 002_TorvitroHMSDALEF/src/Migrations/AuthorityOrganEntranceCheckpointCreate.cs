@@ -132,7 +132,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations {
 
         private static IEnumerable<FmsDictionaryCsvRecord> GetFmsRecords(string path)
         {
-            var config = new Configuration { Delimiter = ";" };
+            var config = new CsvHelper.Configuration.Configuration { Delimiter = ";" };
             using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(path))
             using (var reader = new StreamReader((stream != null)
                   ? stream

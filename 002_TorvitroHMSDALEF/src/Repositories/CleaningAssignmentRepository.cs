@@ -13,7 +13,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
 using Quirco.Common.Entities.Logging;
-using Quirco.Common.Entities.Settings;
 using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories

@@ -13,6 +13,7 @@ using Unity;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
+using Channels = Torvitro.HMS.Entities.Channels;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

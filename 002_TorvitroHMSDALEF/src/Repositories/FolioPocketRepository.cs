@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Data.Entity;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;

@@ -26,7 +26,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
         {
             // With errorsOnly false every row is kept. With true, only rows whose status is not Ok
             // remain. Log items are loaded with each row.
-            return Data.Where(a => a.Property.Id == propertyId && a.AuditDate == auditDate.Date && (!errorsOnly || a.PropertyAuditStatus != PropertyAuditStatusEnum.Ok)).Include(a => a.LogItems).ToList();
+            return Data.Where(a => a.Property.Id == propertyId && a.AuditDate == auditDate.Date && (!errorsOnly || a.PropertyAuditStatus != PropertyAuditStatus.Ok)).Include(a => a.LogItems).ToList();
         }
 
         public PropertyAuditContentRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)

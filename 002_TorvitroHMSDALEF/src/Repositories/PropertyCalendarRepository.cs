@@ -1,5 +1,4 @@
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Enums;
 using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;

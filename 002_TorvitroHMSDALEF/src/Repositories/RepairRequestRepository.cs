@@ -29,15 +29,15 @@ namespace Torvitro.HMS.DAL.EF.Repositories
             {
                 query = query.Where(r => r.PropertyId == filter.PropertyId);
             }
-            // StartDateFrom is inclusive and StartDateTo exclusive, so consecutive ranges such as
+            // StartRepairOnDateFrom is inclusive and StartRepairOnDateTo exclusive, so consecutive ranges such as
             // 1-10 and 10-20 never return the same request twice.
-            if (filter.StartDateFrom != null)
+            if (filter.StartRepairOnDateFrom != null)
             {
-                query = query.Where(r => r.StartDate >= filter.StartDateFrom.Value);
+                query = query.Where(r => r.StartDate >= filter.StartRepairOnDateFrom.Value);
             }
-            if (filter.StartDateTo != null)
+            if (filter.StartRepairOnDateTo != null)
             {
-                query = query.Where(r => r.StartDate < filter.StartDateTo.Value);
+                query = query.Where(r => r.StartDate < filter.StartRepairOnDateTo.Value);
             }
             // These two checks keep requests whose span touches the day range: one that ends on
             // the 5th still matches From = 5th, because the time part is cut off before comparing.

@@ -132,7 +132,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
         public DashboardIndicator GetDashboardIndicator(long propertyId, DateTime dateTime, DashboardIndicatorType indicatorType)
         {
-            return GetDashboardIndicator(propertyId, dateTime, indicatorType, DashboardSlice.None);
+            return GetDashboardIndicator(propertyId, dateTime, indicatorType, DashboardSlice.NoSlice);
         }
 
         /// <summary>

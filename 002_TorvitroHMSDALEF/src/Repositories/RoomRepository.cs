@@ -12,7 +12,6 @@ using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.Entities;
 using Quirco.Common.Infrastructure.Formatting;
-using Quirco.Common.Infrastructure.Helpers;
 using Quirco.Common.Infrastructure.Linq;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
@@ -231,7 +230,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
             // Cleaning status, state and tag filters run in memory after states are computed,
             // since RoomState is not stored.
-            if (filter.CleaningStatuses != null && filter.CleaningStatuses.Length > 0)
+            if (filter.CleaningStatuses != null && filter.CleaningStatuses.Count > 0)
             {
                 string[] cleaningStatuses = filter.CleaningStatuses.Select(s => s.Code).ToArray();
                 roomList = roomList.Where(r => cleaningStatuses.Any(s => r.CleaningStatus == s)).ToList();
@@ -240,11 +239,11 @@ namespace Torvitro.HMS.DAL.EF.Repositories
             {
                 roomList = roomList.Where(r => r.RoomState == filter.RoomState).ToList();
             }
-            if (filter.Tags != null && filter.Tags.Any())
+            if (filter.TagIds != null && filter.TagIds.Any())
             {
                 // Tags appear in the serialized string wrapped in slashes, so matching "/5/"
                 // avoids tag 5 also hitting tag 15 or 51.
-                var strings = filter.Tags.Select(tagId => "/" + tagId + "/").ToArray();
+                var strings = filter.TagIds.Select(tagId => "/" + tagId + "/").ToArray();
                 // A room with null SerializedTags would throw here.
                 return roomList.Where(a => strings.Any(s => a.SerializedTags.Contains(s))).ToList();
             }

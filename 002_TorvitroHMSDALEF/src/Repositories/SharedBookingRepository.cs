@@ -8,8 +8,6 @@ using Quirco.Common.DAL;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.Merging;
 using Quirco.Common.Entities.Logging;
-using Quirco.Common.Infrastructure.Extensions;
-using Torvitro.HMS.Shared.Extensions;
 
 namespace Torvitro.HMS.DAL.EF.Repositories
 {

@@ -12,12 +12,10 @@ namespace Torvitro.HMS.DAL.EF.Repositories
     using System.Collections.Generic;
 
     using Torvitro.HMS.Entities;
-    using Torvitro.HMS.Entities.Enums;
 
     using Quirco.Common.Entities.Logging;
     using Quirco.Common.Infrastructure.Exceptions;
 
-    using Torvitro.HMS.Shared.Extensions;
 
     /// <summary>
     /// Task repository. Its overrides only delegate, so its reads behave as the base repository's

@@ -10,7 +10,6 @@ using Prism.Regions;
 using Quirco.Common.EF;
 using Quirco.Common.Infrastructure.Faults;
 using Quirco.Common.Infrastructure.Operations;
-using Quirco.Common.Infrastructure.Operations.Async;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.ViewModels;

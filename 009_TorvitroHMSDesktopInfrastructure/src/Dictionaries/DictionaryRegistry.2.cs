@@ -25,7 +25,6 @@ using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Launcher;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Security;
 using Quirco.SimpleLocalizer;
 using Quirco.Common.Reporting.Stimulsoft;
 using TransactionTypeEntity = Torvitro.HMS.Entities.Dictionaries.TransactionType;

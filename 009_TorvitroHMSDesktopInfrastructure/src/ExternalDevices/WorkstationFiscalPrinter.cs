@@ -13,7 +13,6 @@ using Quirco.Common.DeviceIntergration.Common;
 using Quirco.Common.DeviceIntergration.Fiscals;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Infrastructure.Security;
-using Quirco.Common.Mvvm.ModelInterfaces;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.SimpleLocalizer;

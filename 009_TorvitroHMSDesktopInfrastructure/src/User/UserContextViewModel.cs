@@ -26,13 +26,11 @@ using Torvitro.HMS.BL.Contracts.Async;
 using DevExpress.Xpf.Grid;
 using System.Reflection;
 using System.Windows.Controls;
-using Quirco.Common.Mvvm.Customization;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.ViewModels;
 using System.Linq.Expressions;
 using Quirco.Common.Entities.Logging;
 using Torvitro.HMS.HiLevelLog;
-using LogObjectType = Quirco.Common.Entities.History.LogObjectType;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.User
 {

@@ -1,4 +1,3 @@
-using Torvitro.HMS.BL.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Quirco.Common.Mvvm.Operations;

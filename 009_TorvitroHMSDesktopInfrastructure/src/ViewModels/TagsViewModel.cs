@@ -13,7 +13,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     using Quirco.Common.Entities.DataAnnotations;
     using Quirco.Common.Infrastructure.Tags;
     using Quirco.Common.Mvvm.Commands;
-    using Quirco.Common.Mvvm.DataAnnotations;
     using Quirco.Common.Mvvm.ViewModels;
     using Quirco.Common.Mvvm.ViewModels.Attributes;
     using Quirco.SimpleLocalizer;

@@ -3,13 +3,11 @@ using System.Linq;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.Dictionaries.Base;
 using Torvitro.HMS.Events;
 using Torvitro.HMS.Shared;
 using Prism.Events;
 using CommonServiceLocator;
 using Unity;
-using Quirco.Common.Infrastructure.Notifications.Simple;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Events;
 using Quirco.SimpleLocalizer;
@@ -19,11 +17,9 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Mvvm;
 using Quirco.Common.Mvvm.Commands;
-using Quirco.Common.Mvvm.Converters;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.Mvvm.ViewModels.Base;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Views
 {

@@ -71,7 +71,7 @@ namespace Prism.Regions
             if (viewName != null && _items.Any(i => i.Name == viewName))
                 throw new InvalidOperationException($"A view with the name '{viewName}' is already in the region.");
 
-            if (view is DependencyObject dependencyObject)
+            if (view is DependencyObject dependencyObject && RegionManager != null)
                 Regions.RegionManager.SetRegionManager(dependencyObject, RegionManager);
             PassContext(view);
             _items.Add(new ItemMetadata(view, viewName));

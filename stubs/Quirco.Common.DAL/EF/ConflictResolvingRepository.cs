@@ -45,6 +45,12 @@ namespace Quirco.Common.DAL.EF.ConflictResolver
             return Data.FirstOrDefaultAsync(e => e.Id == id);
         }
 
+        /// <summary>The stored entity of another type with this key; throws when there is none.</summary>
+        protected Task<TEntity> GetOneActiveAsync<TEntity>(long id) where TEntity : class, IEntity<long>
+        {
+            return Context.Set<TEntity>().SingleAsync(e => e.Id == id);
+        }
+
         public virtual IEnumerable<T> GetAll()
         {
             return Data.ToList();

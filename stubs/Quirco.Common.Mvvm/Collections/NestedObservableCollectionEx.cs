@@ -16,7 +16,7 @@ namespace Quirco.Common.Mvvm.Collections
         where TViewModel : IHasModel<TModel>
     {
         private TViewModel _selectedItem;
-        private DelegateCommand _cmdAddItem;
+        private DelegateCommand<object> _cmdAddItem;
         private DelegateCommand<TViewModel> _cmdDeleteItem;
         private DelegateCommand _cmdDeleteSelectedItem;
         private bool _synchronizing;
@@ -54,7 +54,7 @@ namespace Quirco.Common.Mvvm.Collections
 
         public event EventHandler SelectedItemChanged;
 
-        public DelegateCommand CmdAddItem => _cmdAddItem ?? (_cmdAddItem = new DelegateCommand(() => AddNewItem(), CmdAddItemCanExecute));
+        public DelegateCommand<object> CmdAddItem => _cmdAddItem ?? (_cmdAddItem = new DelegateCommand<object>(o => AddNewItem(), o => CmdAddItemCanExecute()));
 
         public DelegateCommand<TViewModel> CmdDeleteItem => _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(DeleteItem, vm => vm != null));
 
@@ -180,11 +180,11 @@ namespace Quirco.Common.Mvvm.Collections
         }
 
         /// <summary>
-        /// Deletes the items matching the predicate, as CmdDeleteItem does.
+        /// Deletes the items matching the predicate (all without one), as CmdDeleteItem does.
         /// </summary>
-        public void RemoveAll(Func<TViewModel, bool> predicate)
+        public void RemoveAll(Func<TViewModel, bool> predicate = null)
         {
-            foreach (var vm in this.Where(predicate).ToList())
+            foreach (var vm in this.Where(predicate ?? (vm => true)).ToList())
                 DeleteItem(vm);
         }
 

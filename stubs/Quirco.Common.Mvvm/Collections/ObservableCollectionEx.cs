@@ -45,9 +45,13 @@ namespace Quirco.Common.Mvvm.Collections
                 Add(item);
         }
 
-        public void RemoveAll(Func<T, bool> predicate)
+        /// <summary>
+        /// Removes the items matching the predicate (all without one), one by one so the remove
+        /// action runs for each.
+        /// </summary>
+        public void RemoveAll(Func<T, bool> predicate = null)
         {
-            foreach (var item in this.Where(predicate).ToList())
+            foreach (var item in this.Where(predicate ?? (i => true)).ToList())
                 Remove(item);
         }
 

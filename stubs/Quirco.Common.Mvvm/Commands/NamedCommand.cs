@@ -42,6 +42,17 @@ namespace Quirco.Common.Mvvm.Commands
 
         public Key? HotKey { get; private set; }
 
+        /// <summary>
+        /// Shown as the button that opens more options (extended search...).
+        /// </summary>
+        public bool IsExtender { get; private set; }
+
+        public bool IsCollapsed { get; private set; }
+
+        public bool IsNarrow { get; private set; }
+
+        public bool IsCompact { get; private set; }
+
         public IList<ModifierKeys> HotKeyModifiers { get; private set; } = new List<ModifierKeys>();
 
         public ICommand Command => _command;
@@ -63,6 +74,30 @@ namespace Quirco.Common.Mvvm.Commands
         public NamedCommand WithIconOnly()
         {
             IsIconOnly = true;
+            return this;
+        }
+
+        public NamedCommand AsExtender()
+        {
+            IsExtender = true;
+            return this;
+        }
+
+        public NamedCommand AsCollapsed(bool isCollapsed = true)
+        {
+            IsCollapsed = isCollapsed;
+            return this;
+        }
+
+        public NamedCommand AsNarrow()
+        {
+            IsNarrow = true;
+            return this;
+        }
+
+        public NamedCommand AsCompact()
+        {
+            IsCompact = true;
             return this;
         }
 

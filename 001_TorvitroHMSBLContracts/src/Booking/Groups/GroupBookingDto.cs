@@ -133,6 +133,9 @@ namespace Torvitro.HMS.BL.Contracts.Booking.Groups
         [DataMember] 
         public DateTime ModifiedDate { get; set; }
 
+        [DataMember]
+        public long? TaxSchemaId { get; set; }
+
         /// <summary>
         /// Display text built from Name; empty name leaves just the prefix.
         /// </summary>

@@ -1,6 +1,5 @@
 using Quirco.Common.DAL;
 using Quirco.Common.Entities.Logging;
-using Quirco.Common.Entities.Settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

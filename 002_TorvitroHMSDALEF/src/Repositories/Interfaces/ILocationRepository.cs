@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.Enums;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyCalendars;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Enums;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

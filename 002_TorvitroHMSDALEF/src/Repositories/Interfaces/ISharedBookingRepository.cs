@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
-using Torvitro.HMS.Shared.Extensions;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

@@ -3,9 +3,7 @@ using Quirco.Common.Entities.Logging;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Enums;
 using Torvitro.HMS.Entities.Tasks;
-using Torvitro.HMS.Shared.Extensions;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

@@ -10,7 +10,6 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.DAL.EF;
-using Quirco.Common.Entities.Attributes;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Property = Torvitro.HMS.Entities.Dictionaries.Property;
 

@@ -2,7 +2,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
-using Quirco.Common.Infrastructure.Extensions;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

@@ -7,7 +7,6 @@ using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.Collections;
-using Quirco.Common.Attributes;
 using System.Collections.Generic;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels

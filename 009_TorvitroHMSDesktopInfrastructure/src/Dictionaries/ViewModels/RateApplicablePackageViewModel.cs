@@ -1,5 +1,4 @@
 using Torvitro.HMS.Entities.Dictionaries;
-using Quirco.Common.Attributes;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Quirco.Common.Entities;

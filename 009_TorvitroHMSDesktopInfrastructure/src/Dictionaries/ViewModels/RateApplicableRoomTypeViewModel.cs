@@ -1,6 +1,5 @@
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Quirco.Common.Attributes;
 using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels

@@ -1,9 +1,7 @@
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.Facts;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Entities;
-using Quirco.Common.Infrastructure.Extensions;
 using Quirco.Common.Mvvm;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels

@@ -2,7 +2,6 @@ using System;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Prism.Events;
-using Quirco.Common.Attributes;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

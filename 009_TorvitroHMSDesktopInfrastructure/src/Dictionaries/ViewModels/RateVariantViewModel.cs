@@ -7,7 +7,6 @@ using Prism.Events;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.Mvvm.ViewModels.Validation;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

@@ -14,7 +14,6 @@ using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Prism.Events;
-using Quirco.Common.Prism.ViewModels;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Shared.Commands;
 using Prism.Commands;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.ViewModels.Attributes;

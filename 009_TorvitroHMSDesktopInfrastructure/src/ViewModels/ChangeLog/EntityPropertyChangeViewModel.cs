@@ -5,7 +5,6 @@ using Quirco.Common.Entities.Logging;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.Commands;
 using Torvitro.HMS.BL.Contracts.Async;
-using DevExpress.Xpf.Grid.TreeList;
 using Torvitro.HMS.Entities;
 using Prism.Events;
 using Torvitro.HMS.Desktop.Infrastructure.Events;

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using SharpWcf;
+using Torvitro.HMS.BL.Contracts;
+using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Events;
+
+namespace Torvitro.HMS.BL.Clients
+{
+    /// <summary>
+    /// Duplex session with the notification service. Remembers the events subscribed to, so a new
+    /// session (after a server restart) can subscribe to them again.
+    /// </summary>
+    public class NotificationServiceClient : INotificationServiceAsync
+    {
+        private readonly ClientFactory _clientFactory;
+        private readonly INotificationServiceCallback _callback;
+        private readonly HashSet<string> _subscriptions = new HashSet<string>();
+        private readonly object _locker = new object();
+        private INotificationServiceAsync _channel;
+
+        public NotificationServiceClient(ClientFactory clientFactory, INotificationServiceCallback callback)
+        {
+            _clientFactory = clientFactory;
+            _callback = callback;
+        }
+
+        private INotificationServiceAsync Channel
+        {
+            get
+            {
+                lock (_locker)
+                {
+                    var communicationObject = _channel as ICommunicationObject;
+                    if (_channel == null || communicationObject.State == CommunicationState.Faulted || communicationObject.State == CommunicationState.Closed)
+                        _channel = _clientFactory.CreateDuplexChannelFactory<INotificationServiceAsync>(_callback).CreateChannel();
+                    return _channel;
+                }
+            }
+        }
+
+        public void Publish(IEvent @event)
+        {
+            Channel.Publish(@event);
+        }
+
+        public Task PublishAsync(IEvent @event)
+        {
+            return Channel.PublishAsync(@event);
+        }
+
+        public void Subscribe(string[] eventTypeFullNames)
+        {
+            lock (_locker)
+            {
+                foreach (var name in eventTypeFullNames)
+                    _subscriptions.Add(name);
+            }
+            Channel.Subscribe(eventTypeFullNames);
+        }
+
+        /// <summary>
+        /// The session id of the server; a different id means the server has restarted.
+        /// </summary>
+        public string Ping()
+        {
+            return Channel.Ping();
+        }
+
+        /// <summary>
+        /// Opens a new session and subscribes again to every event subscribed so far.
+        /// </summary>
+        public void ReSubscribeToEvents()
+        {
+            string[] names;
+            lock (_locker)
+            {
+                (_channel as ICommunicationObject)?.Abort();
+                _channel = null;
+                names = _subscriptions.ToArray();
+            }
+            if (names.Length > 0)
+                Channel.Subscribe(names);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Reflection;
+using Prism.Events;
+using Quirco.Common.Events;
+using Torvitro.HMS.BL.Contracts;
+using Torvitro.HMS.Events;
+
+namespace Torvitro.HMS.BL.Clients
+{
+    /// <summary>
+    /// Receives server events and publishes each in the client's event aggregator as
+    /// ServerEvent&lt;event type&gt;; a dictionary change is published as DictionariesChangedOnServer
+    /// too.
+    /// </summary>
+    public class NotificationServiceClientCallback : INotificationServiceCallback
+    {
+        private static readonly MethodInfo PublishMethod = typeof(NotificationServiceClientCallback).GetMethod(nameof(Publish), BindingFlags.NonPublic | BindingFlags.Instance);
+        private readonly IEventAggregator _eventAggregator;
+
+        public NotificationServiceClientCallback(IEventAggregator eventAggregator)
+        {
+            _eventAggregator = eventAggregator;
+        }
+
+        public void OnEvent(IEvent @event)
+        {
+            if (@event == null)
+                return;
+            PublishMethod.MakeGenericMethod(@event.GetType()).Invoke(this, new object[] { @event });
+            // A changed dictionary entity also tells the client which dictionary to reload.
+            var dictionaryChange = @event as DictionaryEntityChangedEvent;
+            if (dictionaryChange != null)
+                _eventAggregator.GetEvent<DictionariesChangedOnServer>().Publish(new[] { dictionaryChange.EntityTypeName });
+        }
+
+        private void Publish<TEvent>(TEvent @event)
+        {
+            _eventAggregator.GetEvent<ServerEvent<TEvent>>().Publish(@event);
+        }
+    }
+}

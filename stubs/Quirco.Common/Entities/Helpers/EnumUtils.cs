@@ -1,0 +1,22 @@
+// Stand-in for the Quirco common library: display text of enum members.
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using Quirco.SimpleLocalizer;
+
+namespace Quirco.Common.Entities.Helpers
+{
+    public static class EnumUtils
+    {
+        /// <summary>
+        /// The member's [Description] (the localization key), localized; the member name when it
+        /// has none.
+        /// </summary>
+        public static string GetEnumFieldDescription(this Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var description = field?.GetCustomAttribute<DescriptionAttribute>(false)?.Description;
+            return description != null ? description.Loc() : value.ToString();
+        }
+    }
+}
