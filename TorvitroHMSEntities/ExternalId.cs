@@ -25,5 +25,11 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public string Value { get; set; }
+
+        /// <summary>
+        /// Link to the entity in the external system.
+        /// </summary>
+        [DataMember]
+        public string Url { get; set; }
     }
 }

@@ -9,7 +9,7 @@ using Quirco.Common.Entities.Security;
 namespace Torvitro.HMS.Entities
 {
     [DataContract(IsReference = true)]
-    public class UserProfile : TaggedEntity
+    public class UserProfile : TaggedEntity, Dictionaries.Interfaces.IHasCustomFieldValues
     {
         [DataMember]
         public Guid Guid { get; set; }
@@ -21,7 +21,7 @@ namespace Torvitro.HMS.Entities
         public User User { get; set; }
 
         [DataMember]
-        public long? DepartmentId { get; set; }
+        public long DepartmentId { get; set; }
 
         [DataMember]
         public Department Department { get; set; }

@@ -79,6 +79,13 @@ namespace Torvitro.HMS.Entities.Dictionaries
         [DataMember]
         public bool IsHolded { get; set; }
 
+        /// <summary>
+        /// Who put the room on hold, when and why; null while it is not held.
+        /// </summary>
+        [DataMember]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public RoomHoldStatus CurrentHoldStatus { get; set; }
+
         [DataMember]
         public bool? IsVisuallyOccupied { get; set; }
 

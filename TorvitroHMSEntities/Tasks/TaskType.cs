@@ -11,6 +11,10 @@ namespace Torvitro.HMS.Entities.Tasks
     [DataContract(IsReference = true)]
     public class TaskType : PropertySpecificDictionary
     {
+        /// <summary>Расходовать материалы</summary>
+        [DataMember]
+        public bool ConsumeMaterials { get; set; }
+
         [DataMember]
         public long? DepartmentId { get; set; }
 

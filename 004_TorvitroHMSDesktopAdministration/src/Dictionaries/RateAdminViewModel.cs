@@ -44,6 +44,7 @@ using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {
+	using Rate = Torvitro.HMS.Entities.Dictionaries.Rate;
 	public class RateAdminViewModel : RateViewModel
 	{
 		protected static readonly ILog Log = LogManager.GetLogger(typeof (RateAdminViewModel));

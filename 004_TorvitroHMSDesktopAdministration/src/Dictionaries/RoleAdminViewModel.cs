@@ -5,6 +5,7 @@ using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {
+    using Role = Quirco.Common.Entities.Security.Role;
     /// <summary>
     /// Admin row for a role, adding the administration service to the shared role view model.
     /// </summary>

@@ -13,6 +13,7 @@ using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {
+    using User = Quirco.Common.Entities.Security.User;
     /// <summary>
     /// Admin-side row for a user. It keeps the administration service next to the base user view
     /// model.

@@ -57,7 +57,11 @@ namespace Torvitro.HMS.Tests.DALEF
 
         public override DbSet<T> Set<T>()
         {
-            return (DbSet<T>)_sets[typeof(T)];
+            if (!_sets.TryGetValue(typeof(T), out var set))
+            {
+                _sets[typeof(T)] = set = new ListDbSet<T>();
+            }
+            return (DbSet<T>)set;
         }
     }
 }

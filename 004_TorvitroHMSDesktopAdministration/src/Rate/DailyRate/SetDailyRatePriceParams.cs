@@ -6,6 +6,7 @@ using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 {
+	using Rate = Torvitro.HMS.Entities.Dictionaries.Rate;
 	public class SetDailyRatePriceParams
 	{
 		/// <summary>
