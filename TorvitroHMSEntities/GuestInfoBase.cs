@@ -118,7 +118,7 @@ namespace Torvitro.HMS.Entities
         public string Email { get; set; }
 
         [DataMember]
-        public bool ReceiveSmsNotifications { get; set; }
+        public bool? ReceiveSmsNotifications { get; set; }
 
         [DataMember]
         public string Notes { get; set; }

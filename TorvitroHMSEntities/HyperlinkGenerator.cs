@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 
 namespace Torvitro.HMS.Entities
 {
@@ -69,6 +70,30 @@ namespace Torvitro.HMS.Entities
         public static string OpenEntity(string entityType, string entityId)
         {
             return string.Format("{0}://Entity/Open?type={1}&id={2}", Scheme, Uri.EscapeDataString(entityType ?? string.Empty), Uri.EscapeDataString(entityId ?? string.Empty));
+        }
+
+        /// <summary>
+        /// Opens the booking list with the filter of BookingListViewModel.SetFilter; null arguments
+        /// are left out of the link.
+        /// </summary>
+        public static string BookingListViewModel_SetFilter(DateTime? bookingDateFrom = null, DateTime? bookingDateTo = null,
+            DateTime? arrivalDateFrom = null, DateTime? arrivalDateTo = null, DateTime? departureDateFrom = null, DateTime? departureDateTo = null,
+            bool? showEachGuestInReservation = null, string status = null, string query = null)
+        {
+            var args = new[]
+            {
+                ("bookingDateFrom", bookingDateFrom?.ToString("o", CultureInfo.InvariantCulture)),
+                ("bookingDateTo", bookingDateTo?.ToString("o", CultureInfo.InvariantCulture)),
+                ("arrivalDateFrom", arrivalDateFrom?.ToString("o", CultureInfo.InvariantCulture)),
+                ("arrivalDateTo", arrivalDateTo?.ToString("o", CultureInfo.InvariantCulture)),
+                ("departureDateFrom", departureDateFrom?.ToString("o", CultureInfo.InvariantCulture)),
+                ("departureDateTo", departureDateTo?.ToString("o", CultureInfo.InvariantCulture)),
+                ("showEachGuestInReservation", showEachGuestInReservation?.ToString()),
+                ("status", status),
+                ("query", query)
+            };
+            return string.Format("{0}://BookingListViewModel/SetFilter?{1}", Scheme,
+                string.Join("&", args.Where(a => a.Item2 != null).Select(a => a.Item1 + "=" + Uri.EscapeDataString(a.Item2))));
         }
 
         private static string Build(string module, string action, string key, string value, string anchor)

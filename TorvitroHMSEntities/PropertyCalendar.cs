@@ -18,7 +18,7 @@ namespace Torvitro.HMS.Entities
         public Property Property { get; set; }
 
         [DataMember]
-        public long RoomTypeId { get; set; }
+        public long? RoomTypeId { get; set; }
 
         [DataMember]
         public RoomType RoomType { get; set; }

@@ -59,6 +59,18 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public string StayChargeUnit { get; set; }
 
+        /// <summary>
+        /// Number of the contract or group the quota belongs to.
+        /// </summary>
+        [DataMember]
+        public string GenericNo { get; set; }
+
+        [DataMember]
+        public long? DailyRateId { get; set; }
+
+        [DataMember]
+        public DailyRate DailyRate { get; set; }
+
         [DataMember]
         public List<QuotaItem> QuotaItems { get; set; }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -9,7 +10,7 @@ using Torvitro.HMS.Entities.Availability;
 namespace Torvitro.HMS.Entities
 {
     [DataContract(IsReference = true)]
-    public class QuotaItem : TaggedEntity
+    public class QuotaItem : TaggedEntity, ICloneable
     {
         [DataMember]
         public long QuotaId { get; set; }
@@ -57,7 +58,7 @@ namespace Torvitro.HMS.Entities
         public string StayChargeUnit { get; set; }
 
         [DataMember]
-        public decimal? Price { get; set; }
+        public decimal Price { get; set; }
 
         [DataMember]
         public long? PriceCurrencyId { get; set; }
@@ -94,5 +95,24 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public string Name { get; set; }
+
+        /// <summary>
+        /// A copy as a new item of the same quota (no Id), with its own range, layout and package
+        /// lines; blocks and occupation are not copied.
+        /// </summary>
+        public object Clone()
+        {
+            var clone = (QuotaItem)MemberwiseClone();
+            clone.Id = 0;
+            clone.RowVersion = null;
+            clone.RoomBlockId = null;
+            clone.RoomBlock = null;
+            clone.OccupationItems = null;
+            clone.Range = Range?.Clone();
+            clone.Layout = Layout?.Clone();
+            clone.Packages = Packages?.Select(p => new QuotaItemPackage { QuotaItem = clone, PackageId = p.PackageId, DayNo = p.DayNo, Count = p.Count }).ToList();
+            clone.ServiceItemVariants = ServiceItemVariants?.Select(v => new QuotaItemServiceItemVariant { QuotaItem = clone, ServiceItemVariantId = v.ServiceItemVariantId, Count = v.Count }).ToList();
+            return clone;
+        }
     }
 }

@@ -53,10 +53,10 @@ namespace Torvitro.HMS.Entities
         public string AccessAreas { get; set; }
 
         [DataMember]
-        public DateTime DateTimeFrom { get; set; }
+        public DateTime StartDateTime { get; set; }
 
         [DataMember]
-        public DateTime DateTimeTo { get; set; }
+        public DateTime EndDateTime { get; set; }
 
         [DataMember]
         public bool IsActive { get; set; }

@@ -62,7 +62,7 @@ namespace Torvitro.HMS.Entities
         public DateTime? VisaBeginDate { get; set; }
 
         [DataMember]
-        public VisaMultiplicity? VisaMultiplicity { get; set; }
+        public VisaMultiplicity VisaMultiplicity { get; set; }
 
         [DataMember]
         public string Notes { get; set; }

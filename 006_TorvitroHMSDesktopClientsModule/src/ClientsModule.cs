@@ -9,6 +9,8 @@ using Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Events;
 using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 using Prism.Modularity;
 using Prism.Regions;
 using Quirco.Common.Entities.Permissions;

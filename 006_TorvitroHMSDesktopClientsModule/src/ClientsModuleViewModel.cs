@@ -7,7 +7,6 @@ using Torvitro.HMS.Desktop.Common.Accounting.Invoices;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Filters;
 using Quirco.Common.Infrastructure.Security;
 using Unity;
 using Quirco.Common.Mvvm.Dialogs;

@@ -1,7 +1,5 @@
 using Quirco.Common.Prism.Navigation.Controls;
-using Torvitro.HMS.Desktop.Infrastructure.Layouts.Contracts;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
-using Quirco.Common.WPF.Constants;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {

@@ -1,4 +1,3 @@
-using Torvitro.HMS.Contracts;
 using System;
 using System.Data.Services.Client;
 using System.CodeDom.Compiler;

@@ -25,7 +25,7 @@ namespace Torvitro.HMS.Entities.Cache
         public DateTime StartDate { get; set; }
 
         [DataMember]
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
         [DataMember]
         public int StandardGuestCount { get; set; }

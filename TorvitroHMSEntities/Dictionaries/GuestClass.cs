@@ -46,6 +46,7 @@ namespace Torvitro.HMS.Entities.Dictionaries
             public static readonly Kind Child3 = new Kind("CHILD3", "Child 3");
             public static readonly Kind Child4 = new Kind("CHILD4", "Child 4");
             public static readonly Kind Child5 = new Kind("CHILD5", "Child 5");
+            public static readonly Kind Adults = new Kind("ADULTS", "Adults");
 
             public Kind()
             {

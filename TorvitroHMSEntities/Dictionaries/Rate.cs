@@ -108,6 +108,12 @@ namespace Torvitro.HMS.Entities.Dictionaries
         public bool UseDailyPrices { get; set; }
 
         [DataMember]
+        public long? DailyRateId { get; set; }
+
+        [DataMember]
+        public virtual DailyRate DailyRate { get; set; }
+
+        [DataMember]
         public bool IgnoreDayTypeChange { get; set; }
 
         [DataMember]

@@ -29,6 +29,18 @@ namespace Torvitro.HMS.Entities.Shared
         [DataMember]
         public string StayChargeUnit { get; set; }
 
+        /// <summary>
+        /// Whole months of the stay: the largest count that added to the arrival does not pass the
+        /// departure.
+        /// </summary>
+        public int GetTotalMonths()
+        {
+            var months = (DateTimeTo.Year - DateTimeFrom.Year) * 12 + DateTimeTo.Month - DateTimeFrom.Month;
+            if (DateTimeFrom.AddMonths(months) > DateTimeTo)
+                months--;
+            return months;
+        }
+
         public override bool Equals(object obj)
         {
             return base.Equals(obj) && ((BookingDateRange)obj).StayChargeUnit == StayChargeUnit;

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.Entities.Shared
 {
@@ -31,6 +32,18 @@ namespace Torvitro.HMS.Entities.Shared
 
         [DataMember]
         public StayDateRangeType Type { get; set; }
+
+        /// <summary>
+        /// The date the period is charged for. A night is dated by the day it starts on; a period
+        /// within one day (early check-in, late check-out) belongs to the night before it ends.
+        /// Other units take the day the period starts on.
+        /// </summary>
+        public DateTime GetEffectiveDate(StayChargeUnit stayChargeUnit)
+        {
+            if (stayChargeUnit == StayChargeUnit.Night && DateTimeTo.Date == DateTimeFrom.Date)
+                return DateTimeTo.Date.AddDays(-1);
+            return DateTimeFrom.Date;
+        }
 
         public override bool Equals(object obj)
         {

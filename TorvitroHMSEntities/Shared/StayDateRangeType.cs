@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Torvitro.HMS.Entities.Shared
+namespace Torvitro.HMS.Entities.Dictionaries
 {
     /// <summary>
     /// Kind of a stay period. The regular (full) period is 0 and goes by several names in the

@@ -36,6 +36,26 @@ namespace Torvitro.HMS.BL.Contracts.Rates
         /// The values are sent as numbers, so new reasons must be added at the end.
         /// </summary>
         [EnumMember]
-        Optimized = 8
+        Optimized = 8,
+
+        /// <summary>
+        /// No reason: the same value as Unspecified.
+        /// </summary>
+        None = Unspecified,
+
+        [EnumMember]
+        ExcludedByFilters = 9,
+
+        [EnumMember]
+        NoLimit = 10,
+
+        [EnumMember]
+        AvailabilityLimit = 11,
+
+        [EnumMember]
+        LossOfProfit = 12,
+
+        [EnumMember]
+        NotAllowed = 13
     }
 }

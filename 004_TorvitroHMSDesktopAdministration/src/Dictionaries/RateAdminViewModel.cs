@@ -18,6 +18,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Views;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Dictionaries;
+using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Unity;
@@ -561,7 +562,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 			// and its records cleared.
 			if ( UseDailyPrices )
 			{
-				var dailyRate = DailyRate ?? ( DailyRate = new DailyRateViewModel( new DailyRate { Rate = Model, RateId = Model.Id }, Context ) );
+				var dailyRate = DailyRate ?? ( DailyRate = new DailyRateViewModel( new DailyRate { Rate = Model, RateId = Model.Id }, Context, new DateRange( StartDate, EndDate ) ) );
 
 				Model.DailyRate = dailyRate.Model;
 				Model.DailyRateId = dailyRate.Model.IsNew ? dailyRate.Model.Id : dailyRate.Model.Id;

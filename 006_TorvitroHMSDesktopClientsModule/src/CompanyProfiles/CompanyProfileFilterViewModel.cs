@@ -1,6 +1,5 @@
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Filters;
 using Torvitro.HMS.Entities;
 using Quirco.Common.Mvvm.ViewModels;
 

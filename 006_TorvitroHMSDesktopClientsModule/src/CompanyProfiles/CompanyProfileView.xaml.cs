@@ -1,7 +1,6 @@
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.Confirmations;
 using Quirco.Common.WPF;
-using Quirco.Common.WPF.Navigation;
 
 
 namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles

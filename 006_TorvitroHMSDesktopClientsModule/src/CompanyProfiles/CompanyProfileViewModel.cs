@@ -33,7 +33,6 @@ using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Prism.Navigation;
-using Quirco.Common.Prism.Navigation.Attributes;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.SimpleLocalizer;
 

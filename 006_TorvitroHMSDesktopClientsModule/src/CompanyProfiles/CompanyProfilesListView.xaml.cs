@@ -1,5 +1,4 @@
 using Quirco.Common.Mvvm.Confirmations;
-using Quirco.Common.WPF.Navigation;
 
 
 namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles

@@ -9,8 +9,6 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Events;
-using Torvitro.HMS.Events.Clients;
-using Torvitro.SharpWcf.Adapter.Utils;
 using Quirco.Common.Infrastructure.Confirmations;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Collections;

@@ -18,7 +18,6 @@ using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Confirmations;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.WPF.Navigation;
 using Quirco.SimpleLocalizer;
 
 

@@ -1,5 +1,4 @@
 using System.Text;
-using Torvitro.HMS.Desktop.ClientsModule.QuotaRates;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Channels;
 using Quirco.Common.Entities;

@@ -8,7 +8,6 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
 
     using Torvitro.HMS.BL.Contracts;
     using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
-    using Torvitro.HMS.Desktop.Infrastructure.Services;
     using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
     using Torvitro.HMS.Entities;
     using Torvitro.HMS.Entities.Channels;

@@ -1,7 +1,6 @@
 namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
 {
     using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-    using Torvitro.HMS.Desktop.Infrastructure.Services;
     using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
     using Torvitro.HMS.Entities.Channels;
 

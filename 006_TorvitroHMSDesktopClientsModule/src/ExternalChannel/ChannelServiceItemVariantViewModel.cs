@@ -3,7 +3,6 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
     using System.Linq;
 
     using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-    using Torvitro.HMS.Desktop.Infrastructure.Services;
     using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
     using Torvitro.HMS.Entities.Channels;
 

@@ -29,7 +29,6 @@ using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Reporting;
-using Quirco.Common.WPF.Navigation;
 using Quirco.SimpleLocalizer;
 using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
 

@@ -31,6 +31,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Prism.Commands;
 using Quirco.Common.Infrastructure.Operations;
+using Quirco.SimpleLocalizer;
 using static System.String;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
@@ -1047,7 +1048,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
             {
                 // The first picked code wins; later entries in the list are never used for the
                 // mapping.
-                return Configuration.RecognitionConfiguration.GetMapping(SelectedDocumentTypeSystemCodes.Any() ? SelectedDocumentTypeSystemCodes[0] : DocumentData.DocumentType);
+                return SelectedDocumentTypeSystemCodes.Any() ? Configuration.RecognitionConfiguration.GetMapping(SelectedDocumentTypeSystemCodes[0]) : Configuration.RecognitionConfiguration.GetMapping(DocumentData.DocumentType);
             }
             return Configuration.RecognitionConfiguration.GetMapping(DocumentData.DocumentType);
         }

@@ -1,7 +1,6 @@
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.Helpers;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Quirco.Common.Entities.Helpers;
 using Quirco.Common.Mvvm.ViewModels;

@@ -62,7 +62,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
 
         private void OnKeyCardOperationComplete(KeyCardOperation obj)
         {
-            if (obj.OperationType == KeyCardOperation.KeyCardOperationType.CreateCard)
+            if (obj.OperationType == KeyCardOperation.KeyCardOperationType.WriteCard)
             {
                 if (obj.State == KeyCardOperationState.Error)
                 {

@@ -116,7 +116,7 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
     }
 
     private void OnKeyCardOperationComplete(KeyCardOperation obj) {
-        if (obj.OperationType == KeyCardOperationType.Write) {
+        if (obj.OperationType == KeyCardOperation.KeyCardOperationType.WriteCard) {
             if (obj.State == KeyCardOperationState.Error) {
                 _context.NotificationsManager.Show(NotificationLevel.Error, SimpleLocalizerMixin.Loc("Creating a key"),
                     SimpleLocalizerMixin.Loc("Key creation error") + obj.State);

@@ -14,7 +14,6 @@ using Torvitro.HMS.Desktop.Common.Booking.Quotas.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas.Bookings;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas.Events;
 using Torvitro.HMS.Desktop.Common.Booking.Shared;
-using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using Torvitro.HMS.Desktop.Infrastructure.Extensions;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

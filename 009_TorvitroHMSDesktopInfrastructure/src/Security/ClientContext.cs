@@ -18,6 +18,15 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Security
         private readonly IClientSecurityContext _securityContext;
         private readonly DictionaryRegistry _dictionaries;
 
+        /// <summary>
+        /// A context for one view model, not told of current property changes.
+        /// </summary>
+        public ClientContext(DictionaryRegistry dictionaries, IClientSecurityContext securityContext)
+        {
+            _securityContext = securityContext;
+            _dictionaries = dictionaries;
+        }
+
         public ClientContext(IClientSecurityContext securityContext, DictionaryRegistry dictionaries, IEventAggregator eventAggregator)
         {
             _securityContext = securityContext;

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Input;
 using Prism.Commands;
 using Quirco.Common.EF;
 using Quirco.Common.Mvvm.ViewModels;
@@ -16,7 +17,7 @@ namespace Quirco.Common.Mvvm.Collections
         where TViewModel : IHasModel<TModel>
     {
         private TViewModel _selectedItem;
-        private DelegateCommand<object> _cmdAddItem;
+        private ICommand _cmdAddItem;
         private DelegateCommand<TViewModel> _cmdDeleteItem;
         private DelegateCommand _cmdDeleteSelectedItem;
         private bool _synchronizing;
@@ -54,11 +55,18 @@ namespace Quirco.Common.Mvvm.Collections
 
         public event EventHandler SelectedItemChanged;
 
-        public DelegateCommand<object> CmdAddItem => _cmdAddItem ?? (_cmdAddItem = new DelegateCommand<object>(o => AddNewItem(), o => CmdAddItemCanExecute()));
+        /// <summary>
+        /// Adds a new item; an owner may put its own command (a named one, with permissions) here.
+        /// </summary>
+        public ICommand CmdAddItem
+        {
+            get { return _cmdAddItem ?? (_cmdAddItem = new DelegateCommand<object>(o => AddNewItem(), o => CmdAddItemCanExecute())); }
+            set { _cmdAddItem = value; }
+        }
 
-        public DelegateCommand<TViewModel> CmdDeleteItem => _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(DeleteItem, vm => vm != null));
+        public DelegateCommand<TViewModel> CmdDeleteItem => _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(CmdDeleteItemExecute, vm => vm != null));
 
-        public DelegateCommand CmdDeleteSelectedItem => _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => DeleteItem(SelectedItem), CmdDeleteSelectedItemCanExecute));
+        public DelegateCommand CmdDeleteSelectedItem => _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => CmdDeleteItemExecute(SelectedItem), CmdDeleteSelectedItemCanExecute));
 
         protected virtual bool CmdAddItemCanExecute()
         {
@@ -100,7 +108,22 @@ namespace Quirco.Common.Mvvm.Collections
             return vm;
         }
 
-        protected virtual void DeleteItem(TViewModel vm)
+        /// <summary>
+        /// Adds the given model's view model at the index (at the end for a negative one), and
+        /// selects it.
+        /// </summary>
+        public TViewModel AddNewItem(int index, TModel model)
+        {
+            var vm = BuildViewModel(model);
+            if (index < 0 || index > Count)
+                Add(vm);
+            else
+                Insert(index, vm);
+            SelectedItem = vm;
+            return vm;
+        }
+
+        protected virtual void CmdDeleteItemExecute(TViewModel vm)
         {
             if (vm == null)
                 return;
@@ -185,7 +208,7 @@ namespace Quirco.Common.Mvvm.Collections
         public void RemoveAll(Func<TViewModel, bool> predicate = null)
         {
             foreach (var vm in this.Where(predicate ?? (vm => true)).ToList())
-                DeleteItem(vm);
+                CmdDeleteItemExecute(vm);
         }
 
         public void Sort<TKey>(Func<TViewModel, TKey> keySelector)

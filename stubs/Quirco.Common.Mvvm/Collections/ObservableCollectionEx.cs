@@ -12,6 +12,7 @@ namespace Quirco.Common.Mvvm.Collections
     {
         private readonly Action<T> _addAction;
         private readonly Action<T> _removeAction;
+        private readonly Action _resetAction;
         private bool _initialized;
 
         public ObservableCollectionEx()
@@ -32,6 +33,15 @@ namespace Quirco.Common.Mvvm.Collections
         {
             _addAction = addAction;
             _removeAction = removeAction;
+        }
+
+        /// <summary>
+        /// With a reset action, Clear calls it once instead of the remove action for each item.
+        /// </summary>
+        public ObservableCollectionEx(Action<T> addAction, Action<T> removeAction, Action resetAction)
+            : this(addAction, removeAction)
+        {
+            _resetAction = resetAction;
         }
 
         public void FinishInitialization()
@@ -57,6 +67,11 @@ namespace Quirco.Common.Mvvm.Collections
 
         protected override void ClearItems()
         {
+            if (_resetAction != null)
+            {
+                base.ClearItems();
+                return;
+            }
             foreach (var item in this.ToList())
                 Remove(item);
         }
@@ -65,6 +80,8 @@ namespace Quirco.Common.Mvvm.Collections
         {
             if (_initialized)
             {
+                if (e.Action == NotifyCollectionChangedAction.Reset && _resetAction != null)
+                    _resetAction();
                 if (e.OldItems != null && _removeAction != null)
                     foreach (T item in e.OldItems)
                         _removeAction(item);

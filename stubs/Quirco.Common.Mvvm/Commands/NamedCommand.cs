@@ -170,6 +170,11 @@ namespace Quirco.Common.Mvvm.Commands
                 _command.Execute(parameter);
         }
 
+        public void Execute()
+        {
+            Execute(null);
+        }
+
         public void RaiseCanExecuteChanged()
         {
             CanExecuteChanged?.Invoke(this, EventArgs.Empty);

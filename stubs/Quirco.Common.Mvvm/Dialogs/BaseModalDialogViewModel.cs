@@ -1,7 +1,9 @@
 // Stand-in for the Quirco MVVM framework: base of modal dialog view models, with result buttons
 // and the close command.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Windows.Input;
 using Prism.Commands;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.ViewModels;
@@ -14,13 +16,12 @@ namespace Quirco.Common.Mvvm.Dialogs
         private string _title;
         private string _message;
         private TResult _result;
-        private TResult _cancelResult;
         private DelegateCommand<TResult> _cmdCloseDialog;
 
         protected BaseModalDialogViewModel(string title = null)
         {
             _title = title;
-            MainCommands = new ObservableCollection<NamedCommand>();
+            MainCommands = new ObservableCollection<ICommand>();
         }
 
         [UiAspect]
@@ -45,7 +46,9 @@ namespace Quirco.Common.Mvvm.Dialogs
             }
         }
 
-        public ObservableCollection<NamedCommand> MainCommands { get; }
+        public ObservableCollection<ICommand> MainCommands { get; }
+
+        IEnumerable<ICommand> IBaseModalDialogViewModel.MainCommands => MainCommands;
 
         [UiAspect]
         public string Message
@@ -64,13 +67,14 @@ namespace Quirco.Common.Mvvm.Dialogs
             return this;
         }
 
-        public event EventHandler CloseRequested;
+        public event EventHandler CmdClosedExecuted;
 
         public DelegateCommand<TResult> CmdCloseDialog =>
             _cmdCloseDialog ?? (_cmdCloseDialog = new DelegateCommand<TResult>(CmdCloseDialogExecute, CmdCloseDialogCanExecute));
 
         /// <summary>
-        /// Adds a button that closes the dialog with the given result.
+        /// Adds a button that closes the dialog with the given result; the result of the cancel
+        /// button is also the result when the user closes the window.
         /// </summary>
         public NamedCommand WithButton(string caption, TResult result, CommandKind kind, bool isCancel = false, bool isDefault = false)
         {
@@ -79,9 +83,14 @@ namespace Quirco.Common.Mvvm.Dialogs
                 .WithDefaultFlag(isDefault);
             CmdCloseDialog.CanExecuteChanged += (s, e) => button.RaiseCanExecuteChanged();
             if (isCancel)
-                _cancelResult = result;
+                _result = result;
             MainCommands.Add(button);
             return button;
+        }
+
+        public NamedCommand WithButton(string caption, CommandKind kind, bool isDefault = false, bool isCancel = false, TResult result = default(TResult))
+        {
+            return WithButton(caption, result, kind, isCancel, isDefault);
         }
 
         protected virtual bool CmdCloseDialogCanExecute(TResult result)
@@ -92,12 +101,7 @@ namespace Quirco.Common.Mvvm.Dialogs
         protected virtual void CmdCloseDialogExecute(TResult result)
         {
             Result = result;
-            CloseRequested?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void CloseByUser()
-        {
-            Result = _cancelResult;
+            CmdClosedExecuted?.Invoke(this, EventArgs.Empty);
         }
 
         public override void InvalidateCommands()

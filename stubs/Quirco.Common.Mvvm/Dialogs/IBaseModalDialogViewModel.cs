@@ -1,24 +1,16 @@
-// Stand-in for the Quirco MVVM framework: a view model shown in a modal dialog window.
+// Stand-in for the Quirco MVVM framework: a view model shown in a modal dialog window, with the
+// commands shown as its buttons; the dialog closes when CmdClosedExecuted is raised. A dialog that
+// has a Title property gives the window its caption.
 using System;
-using System.Collections.ObjectModel;
-using Quirco.Common.Mvvm.Commands;
+using System.Collections.Generic;
+using System.Windows.Input;
 
 namespace Quirco.Common.Mvvm.Dialogs
 {
     public interface IBaseModalDialogViewModel
     {
-        string Title { get; }
+        IEnumerable<ICommand> MainCommands { get; }
 
-        ObservableCollection<NamedCommand> MainCommands { get; }
-
-        /// <summary>
-        /// Raised when the dialog asks its window to close.
-        /// </summary>
-        event EventHandler CloseRequested;
-
-        /// <summary>
-        /// Called by the window when the user closes it without a button.
-        /// </summary>
-        void CloseByUser();
+        event EventHandler CmdClosedExecuted;
     }
 }

@@ -1,7 +1,11 @@
 // Stand-in for the Quirco MVVM framework: one message for the notification area.
+// Declared in Quirco.Common.Prism.Navigation, the namespace its users import, so that files
+// importing both Quirco.Common.Mvvm.Notifications and Quirco.Common.Infrastructure.Confirmations
+// see only the confirmation Notification.
 using System;
+using Quirco.Common.Mvvm.Notifications;
 
-namespace Quirco.Common.Mvvm.Notifications
+namespace Quirco.Common.Prism.Navigation
 {
     public class Notification
     {

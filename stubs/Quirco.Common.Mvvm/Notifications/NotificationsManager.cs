@@ -3,6 +3,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Common.Logging;
+using Quirco.Common.Prism.Navigation;
 
 namespace Quirco.Common.Mvvm.Notifications
 {

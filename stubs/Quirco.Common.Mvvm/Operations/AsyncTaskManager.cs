@@ -20,17 +20,17 @@ namespace Quirco.Common.Mvvm.Operations
 
         public Task Execute(Operation operation, Action onSuccess = null, Func<Exception, bool> onError = null)
         {
-            return Run(operation, () => onSuccess?.Invoke(), onError);
+            return Run<bool>(operation, () => { onSuccess?.Invoke(); return true; }, onError);
         }
 
-        public Task Execute<T>(Operation<T> operation, Action<T> onSuccess, Func<Exception, bool> onError = null)
+        public Task<T> Execute<T>(Operation<T> operation, Action<T> onSuccess = null, Func<Exception, bool> onError = null)
         {
-            return Run(operation, () => onSuccess?.Invoke(operation.Task.Result), onError);
+            return Run(operation, () => { onSuccess?.Invoke(operation.Task.Result); return operation.Task.Result; }, onError);
         }
 
-        private Task Run(Operation operation, Action onSuccess, Func<Exception, bool> onError)
+        private Task<T> Run<T>(Operation operation, Func<T> onSuccess, Func<Exception, bool> onError)
         {
-            var done = new TaskCompletionSource<bool>();
+            var done = new TaskCompletionSource<T>();
             var context = SynchronizationContext.Current;
             _operationsInfo.Started(operation);
             if (operation.Task.Status == TaskStatus.Created)
@@ -40,20 +40,26 @@ namespace Quirco.Common.Mvvm.Operations
                 SendOrPostCallback complete = state =>
                 {
                     _operationsInfo.Finished(operation);
+                    if (t.IsFaulted || t.IsCanceled)
+                    {
+                        var error = t.IsCanceled ? new OperationCanceledException(operation.Name) : t.Exception.GetBaseException();
+                        if (onError == null || !onError(error))
+                        {
+                            Log.Error("Operation '" + operation.Name + "' failed", error);
+                            done.TrySetException(new AggregateException(error));
+                        }
+                        else
+                            done.TrySetResult(default(T));
+                        return;
+                    }
                     try
                     {
-                        if (t.IsFaulted || t.IsCanceled)
-                        {
-                            var error = t.IsCanceled ? new OperationCanceledException(operation.Name) : t.Exception.GetBaseException();
-                            if (onError == null || !onError(error))
-                                Log.Error("Operation '" + operation.Name + "' failed", error);
-                            return;
-                        }
-                        onSuccess();
+                        done.TrySetResult(onSuccess());
                     }
-                    finally
+                    catch (Exception ex)
                     {
-                        done.TrySetResult(true);
+                        done.TrySetException(ex);
+                        throw;
                     }
                 };
                 if (context != null)

@@ -13,18 +13,38 @@ namespace Quirco.Common.Mvvm.Operations
 
         public Task Execute(Operation operation, Action onSuccess = null, Func<Exception, bool> onError = null)
         {
-            if (Wait(operation, onError))
-                onSuccess?.Invoke();
+            try
+            {
+                if (!Wait(operation, onError))
+                    return Task.CompletedTask;
+            }
+            catch (AggregateException ex)
+            {
+                return Task.FromException(ex);
+            }
+            onSuccess?.Invoke();
             return Task.CompletedTask;
         }
 
-        public Task Execute<T>(Operation<T> operation, Action<T> onSuccess, Func<Exception, bool> onError = null)
+        public Task<T> Execute<T>(Operation<T> operation, Action<T> onSuccess = null, Func<Exception, bool> onError = null)
         {
-            if (Wait(operation, onError))
-                onSuccess?.Invoke(operation.Task.Result);
-            return Task.CompletedTask;
+            try
+            {
+                if (!Wait(operation, onError))
+                    return Task.FromResult(default(T));
+            }
+            catch (AggregateException ex)
+            {
+                return Task.FromException<T>(ex);
+            }
+            onSuccess?.Invoke(operation.Task.Result);
+            return Task.FromResult(operation.Task.Result);
         }
 
+        /// <summary>
+        /// False when the operation failed and onError handled it; an error not handled is logged
+        /// and thrown as an AggregateException.
+        /// </summary>
         private static bool Wait(Operation operation, Func<Exception, bool> onError)
         {
             try
@@ -38,7 +58,10 @@ namespace Quirco.Common.Mvvm.Operations
             {
                 var error = ex is AggregateException aggregate ? aggregate.GetBaseException() : ex;
                 if (onError == null || !onError(error))
+                {
                     Log.Error("Operation '" + operation.Name + "' failed", error);
+                    throw new AggregateException(error);
+                }
                 return false;
             }
         }

@@ -9,6 +9,6 @@ namespace Quirco.Common.Mvvm.ViewModels
 
         IEnumerable<object> ChildNodes { get; }
 
-        string DisplayName { get; }
+        string Name { get; }
     }
 }

@@ -47,6 +47,8 @@ namespace Quirco.Common.Mvvm.ViewModels
 
         public string DisplayName => _displayName(ViewModel);
 
+        string ITreeNode.Name => DisplayName;
+
         public override string ToString()
         {
             return DisplayName;

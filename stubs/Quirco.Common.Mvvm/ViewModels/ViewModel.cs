@@ -104,6 +104,24 @@ namespace Quirco.Common.Mvvm.ViewModels
             OnPropertyChanged(nameof(HasErrors));
         }
 
+        /// <summary>
+        /// Passes on the errors change of a part of this view model (an error container).
+        /// </summary>
+        protected void OnErrorsChanged(object sender, DataErrorsChangedEventArgs e)
+        {
+            ErrorsChanged?.Invoke(sender, e);
+            OnPropertyChanged(nameof(HasErrors));
+        }
+
+        /// <summary>
+        /// The objects whose errors are shown as this view model's: itself, and what derived view
+        /// models add.
+        /// </summary>
+        protected virtual IEnumerable<INotifyDataErrorInfo> GetErrorContainers()
+        {
+            yield return this;
+        }
+
         protected virtual void OnHasChangesChanged()
         {
             HasChangesChanged?.Invoke(this, EventArgs.Empty);
@@ -116,7 +134,19 @@ namespace Quirco.Common.Mvvm.ViewModels
         /// </summary>
         public virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
+            // The tracker starts listening before the first change is raised, so that change
+            // counts too.
+            if (propertyName != null && _changesAndErrorsTracker == null)
+                _ = ChangesAndErrorsTracker;
             RaisePropertyChanged(propertyName, new HashSet<string>());
+        }
+
+        /// <summary>
+        /// Raises every property, for when the model was changed behind the setters.
+        /// </summary>
+        public void RaiseAllPropertiesChanged()
+        {
+            OnPropertyChanged((string)null);
         }
 
         public void OnPropertyChanged<T>(Expression<Func<T>> property)
@@ -195,11 +225,19 @@ namespace Quirco.Common.Mvvm.ViewModels
         }
 
         /// <summary>
-        /// Localized text of the key, looked up for the assembly of the view model.
+        /// Localized text of the key, looked up for the assembly of the calling view model; static,
+        /// so it can be used in constructor initializers too.
         /// </summary>
-        protected string Loc(string key)
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected static string Loc(string key)
         {
-            return SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(key, GetType().Assembly);
+            return SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(key, Assembly.GetCallingAssembly());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected static string Loc(string format, params object[] args)
+        {
+            return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
         }
 
         /// <summary>

@@ -2,14 +2,20 @@
 // loads the model on activation, saves it, and turns service faults into validation,
 // concurrency and error handling.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
 using System.ServiceModel;
 using System.Windows.Input;
 using Prism;
 using Prism.Commands;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Entities.Security;
 using Quirco.Common.Infrastructure.Confirmations;
 using Quirco.Common.Infrastructure.Faults;
 using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels;
@@ -18,14 +24,17 @@ using Quirco.SimpleLocalizer;
 
 namespace Quirco.Common.Prism.Navigation
 {
-    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, IHasCommands
+    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware
     {
         private readonly bool _loadModelOnActivation;
         private bool _isActive;
         private bool _isBusy;
         private bool _isModelLoaded;
         private NamedCommand _cmdSave;
-        private ObservableCollection<ICommand> _commands;
+        private NamedCommand _cmdCancel;
+        private ObservableCollection<ICommand> _mainCommands;
+        private ObservableCollection<ICommand> _contextCommands;
+        private ObservableCollection<ICommand> _secondaryCommands;
 
         protected CardViewModel(ITaskManager taskManager, IModalDialogService modalDialogService, bool loadModelOnActivation = false)
         {
@@ -101,29 +110,114 @@ namespace Quirco.Common.Prism.Navigation
         /// </summary>
         public event EventHandler Saved;
 
-        public ObservableCollection<ICommand> Commands => _commands ?? (_commands = InitializeCommands(new ObservableCollection<ICommand>()));
+        /// <summary>
+        /// Raised when the card is closed.
+        /// </summary>
+        public event EventHandler Closed;
 
-        protected virtual ObservableCollection<ICommand> InitializeCommands(ObservableCollection<ICommand> commands)
+        /// <summary>
+        /// Commands of the card's tool bar; saving and cancelling unless a card says otherwise.
+        /// </summary>
+        [UiAspect]
+        public ObservableCollection<ICommand> MainCommands => _mainCommands ?? (_mainCommands = BuildCommands(InitializeMainCommands));
+
+        /// <summary>
+        /// Commands of the card's context menu.
+        /// </summary>
+        [UiAspect]
+        public ObservableCollection<ICommand> ContextCommands => _contextCommands ?? (_contextCommands = BuildCommands(InitializeContextCommands));
+
+        [UiAspect]
+        public ObservableCollection<ICommand> SecondaryCommands => _secondaryCommands ?? (_secondaryCommands = BuildCommands(InitializeSecondaryCommands));
+
+        private static ObservableCollection<ICommand> BuildCommands(Action<ObservableCollection<ICommand>> initialize)
         {
-            commands.Add(CmdSave);
+            var commands = new ObservableCollection<ICommand>();
+            initialize(commands);
             return commands;
         }
 
-        public NamedCommand CmdSave => _cmdSave ?? (_cmdSave = new NamedCommand(GetSaveCommandName(), new DelegateCommand(CmdSaveExecute, CmdSaveCanExecute))
+        protected virtual void InitializeMainCommands(ObservableCollection<ICommand> mainCommands)
+        {
+            mainCommands.Add(CmdSave);
+            if (CmdCancel != null)
+                mainCommands.Add(CmdCancel);
+        }
+
+        protected virtual void InitializeContextCommands(ObservableCollection<ICommand> commands)
+        {
+        }
+
+        protected virtual void InitializeSecondaryCommands(ObservableCollection<ICommand> commands)
+        {
+        }
+
+        public NamedCommand CmdSave => _cmdSave ?? (_cmdSave = new NamedCommand(GetCmdSaveTitle(), new DelegateCommand(CmdSaveExecute, CmdSaveCanExecute))
             .WithKind(CommandKind.Save)
             .WithIcon("\uF00C", false)
             .WithDefaultFlag()
             .WithHotKey(Key.S, ModifierKeys.Control));
+
+        public virtual NamedCommand CmdCancel => _cmdCancel ?? (_cmdCancel = new NamedCommand("CmdCancel".Loc(), new DelegateCommand(CmdCancelExecute))
+            .WithKind(CommandKind.Cancel));
 
         protected virtual string GetSaveCommandName()
         {
             return "CmdSave".Loc();
         }
 
+        protected virtual string GetCmdSaveTitle()
+        {
+            return GetSaveCommandName();
+        }
+
         protected virtual void CmdSaveExecute()
         {
-            SaveModel();
+            SaveModel(true);
         }
+
+        protected virtual void CmdCancelExecute()
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Closes the card; unsaved changes are given up only when the user agrees (or with
+        /// force). closeParent asks the hosting view to close too.
+        /// </summary>
+        public virtual void Close(bool force = false, bool closeParent = false)
+        {
+            if (!force && HasChanges)
+            {
+                var confirm = new ConfirmDialogViewModel("Unsaved changes".Loc(), "There are unsaved changes. Close without saving?".Loc(), "Close".Loc(), "CmdCancel".Loc());
+                if (ModalDialogService.ShowDialog(confirm) != true)
+                    return;
+            }
+            CloseParent = closeParent;
+            Closed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Set by the last Close: whether the view hosting the card closes as well.
+        /// </summary>
+        [UiAspect]
+        public bool CloseParent { get; private set; }
+
+        /// <summary>
+        /// The signed-in user's right to the permission.
+        /// </summary>
+        public virtual PermissionEvaluationResult CheckPermission(Permission permission)
+        {
+            return SecurityContextExtension.CheckPermission(permission, null);
+        }
+
+        public bool HasPermission(Permission permission)
+        {
+            return CheckPermission(permission) == PermissionEvaluationResult.Allow;
+        }
+
+        [UiAspect]
+        public override bool HasErrors => base.HasErrors || GetErrorContainers().Any(c => c != this && c.HasErrors);
 
         protected virtual bool CmdSaveCanExecute()
         {
@@ -134,6 +228,7 @@ namespace Quirco.Common.Prism.Navigation
         {
             base.InvalidateCommands();
             _cmdSave?.RaiseCanExecuteChanged();
+            _cmdCancel?.RaiseCanExecuteChanged();
         }
 
         protected virtual void OnActivated()
@@ -173,6 +268,7 @@ namespace Quirco.Common.Prism.Navigation
                 HasChanges = false;
                 IsModelLoaded = true;
                 OnModelLoaded(model);
+                FinishInitialization();
             }, ex =>
             {
                 IsBusy = false;
@@ -185,9 +281,18 @@ namespace Quirco.Common.Prism.Navigation
         }
 
         /// <summary>
-        /// Saves the model through the task manager; the saved model replaces the shown one.
+        /// Called once the loaded model is shown, for work that needs the whole card ready.
         /// </summary>
-        public virtual void SaveModel()
+        public virtual void FinishInitialization()
+        {
+            InvalidateCommands();
+        }
+
+        /// <summary>
+        /// Saves the model through the task manager; the saved model replaces the shown one. The
+        /// card is closed after saving unless keepCardOpen.
+        /// </summary>
+        public virtual void SaveModel(bool keepCardOpen = false, Action successCallback = null)
         {
             var operation = GetSaveOperation(new NotificationContainer());
             IsBusy = true;
@@ -195,6 +300,9 @@ namespace Quirco.Common.Prism.Navigation
             {
                 IsBusy = false;
                 OnModelSaved(model);
+                successCallback?.Invoke();
+                if (!keepCardOpen)
+                    Close(true);
             }, ex =>
             {
                 IsBusy = false;

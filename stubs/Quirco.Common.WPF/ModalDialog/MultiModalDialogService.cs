@@ -22,13 +22,14 @@ namespace Quirco.Common.WPF.ModalDialog
         public TResult ShowDialog<TResult>(IBaseModalDialogViewModel<TResult> dialog)
         {
             var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
-            foreach (NamedCommand command in dialog.MainCommands)
+            foreach (var command in dialog.MainCommands)
             {
+                var named = command as NamedCommand;
                 buttons.Children.Add(new Button
                 {
-                    Content = command.Name,
+                    Content = named?.Name ?? command.ToString(),
                     Command = command,
-                    IsDefault = command.IsDefault,
+                    IsDefault = named?.IsDefault == true,
                     Margin = new Thickness(4, 0, 0, 0),
                     MinWidth = 80
                 });
@@ -41,7 +42,6 @@ namespace Quirco.Common.WPF.ModalDialog
             var owner = Application.Current?.Windows.OfType<Window>().LastOrDefault(w => w.IsActive) ?? Application.Current?.MainWindow;
             var window = new Window
             {
-                Title = dialog.Title,
                 Content = body,
                 DataContext = dialog,
                 SizeToContent = SizeToContent.WidthAndHeight,
@@ -49,22 +49,16 @@ namespace Quirco.Common.WPF.ModalDialog
                 ResizeMode = ResizeMode.NoResize,
                 ShowInTaskbar = false
             };
+            window.SetBinding(Window.TitleProperty, new System.Windows.Data.Binding("Title"));
             if (owner != null && owner != window)
                 window.Owner = owner;
 
-            bool closedByDialog = false;
-            void OnCloseRequested(object sender, System.EventArgs e)
+            void OnClosedExecuted(object sender, System.EventArgs e)
             {
-                closedByDialog = true;
                 window.Close();
             }
-            dialog.CloseRequested += OnCloseRequested;
-            window.Closed += (s, e) =>
-            {
-                dialog.CloseRequested -= OnCloseRequested;
-                if (!closedByDialog)
-                    dialog.CloseByUser();
-            };
+            dialog.CmdClosedExecuted += OnClosedExecuted;
+            window.Closed += (s, e) => dialog.CmdClosedExecuted -= OnClosedExecuted;
             OpenDialogs.Add(dialog);
             OnPropertyChanged(nameof(HasOpenDialogs));
             try

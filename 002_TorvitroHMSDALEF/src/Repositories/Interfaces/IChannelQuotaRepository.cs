@@ -1,6 +1,5 @@
-using Quirco.Common.DAL;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Channels;
 using Torvitro.HMS.Entities.Channels;
 

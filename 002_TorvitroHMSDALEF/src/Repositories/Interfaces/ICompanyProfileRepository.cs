@@ -1,10 +1,8 @@
-using Quirco.Common.DAL;
 using System.Collections.Generic;
-using System.Linq;
-using System.Linq.Expressions;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Clients;
-using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

@@ -1,5 +1,4 @@
 using Quirco.Common.DAL;
-using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Store;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,8 +1,6 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,7 +1,5 @@
-using Quirco.Common.DAL;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

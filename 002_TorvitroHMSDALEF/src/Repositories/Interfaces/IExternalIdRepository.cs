@@ -1,8 +1,6 @@
+using System.Collections.Generic;
 using Quirco.Common.DAL;
 using Quirco.Common.Entities;
-using System.Collections.Generic;
-using System.Linq;
-using Torvitro.HMS.BL.Contracts.Invoice;
 using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,6 +1,5 @@
-using Quirco.Common.DAL;
-using System.Linq;
 using System.Threading.Tasks;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Entities;
 

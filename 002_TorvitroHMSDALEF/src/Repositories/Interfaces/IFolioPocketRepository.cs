@@ -1,6 +1,4 @@
 using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
-using System.Linq;
 using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories

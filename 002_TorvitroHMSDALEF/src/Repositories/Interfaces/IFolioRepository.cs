@@ -1,12 +1,8 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Linq.Expressions;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Shared;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,9 +1,5 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities;
-using Quirco.Common.Entities.Logging;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Booking.Groups;
 using Torvitro.HMS.Entities;
 

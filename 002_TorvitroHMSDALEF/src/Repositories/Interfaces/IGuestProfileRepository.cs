@@ -1,7 +1,6 @@
-using Quirco.Common.DAL;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;
 

@@ -1,5 +1,4 @@
 using Quirco.Common.DAL;
-using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,5 +1,4 @@
 using Quirco.Common.DAL;
-using System.Linq;
 using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,7 +1,5 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.RevenueManagement;
 using Torvitro.HMS.Entities;
 

@@ -1,8 +1,6 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.PropertyCalendars;
 using Torvitro.HMS.Entities;
 

@@ -1,6 +1,4 @@
 using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
-using System.Linq;
 using Torvitro.HMS.Entities.Cache;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,8 +1,7 @@
-using Quirco.Common.DAL;
 using System.Collections.Generic;
-using System.Linq;
-using Torvitro.HMS.Entities;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Shared;
+using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

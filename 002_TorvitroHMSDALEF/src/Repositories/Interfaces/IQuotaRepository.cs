@@ -1,11 +1,8 @@
-using Quirco.Common.DAL;
-using System;
 using System.Collections.Generic;
-using System.Linq;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Base;
-using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

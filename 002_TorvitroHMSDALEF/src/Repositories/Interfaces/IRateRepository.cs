@@ -1,8 +1,4 @@
 using Quirco.Common.DAL;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using Torvitro.HMS.BL.Contracts.Rates;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,7 +1,5 @@
-using Quirco.Common.DAL;
 using System.Collections.Generic;
-using System.Linq;
-using System.Linq.Expressions;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.RepairRequests;
 using Torvitro.HMS.Entities;
 

@@ -1,7 +1,5 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,14 +1,12 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities;
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.BL.Contracts.Rooms;
-using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
+using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

@@ -1,11 +1,7 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities;
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Rooms;
-using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

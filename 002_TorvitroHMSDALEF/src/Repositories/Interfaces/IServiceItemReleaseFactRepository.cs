@@ -1,10 +1,7 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
 using System.Collections.Generic;
-using System.Linq;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.ServiceItems;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Shared;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

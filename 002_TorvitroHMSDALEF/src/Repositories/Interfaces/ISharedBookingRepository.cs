@@ -1,10 +1,8 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Logging;
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using Torvitro.HMS.Entities;
+using System;
+using Quirco.Common.DAL;
 using Torvitro.HMS.Entities.Availability;
+using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

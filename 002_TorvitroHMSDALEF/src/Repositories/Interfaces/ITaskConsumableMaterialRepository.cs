@@ -1,5 +1,4 @@
 using Quirco.Common.DAL;
-using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Tasks;
 
 namespace Torvitro.HMS.DAL.Repositories

@@ -1,7 +1,6 @@
 using Quirco.Common.DAL;
-using System.Linq;
-using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.DAL.Repositories
 {

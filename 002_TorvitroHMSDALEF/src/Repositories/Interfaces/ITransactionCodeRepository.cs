@@ -1,6 +1,4 @@
 using Quirco.Common.DAL;
-using System.Collections.Generic;
-using System.Linq;
 using Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.DAL.Repositories

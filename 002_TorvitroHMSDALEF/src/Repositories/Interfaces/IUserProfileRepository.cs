@@ -1,9 +1,5 @@
-using Quirco.Common.DAL;
-using Quirco.Common.Entities.Security;
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using Torvitro.HMS.BL.Contracts.Clients;
+using Quirco.Common.DAL;
 using Torvitro.HMS.BL.Contracts.Security;
 using Torvitro.HMS.Entities;
 

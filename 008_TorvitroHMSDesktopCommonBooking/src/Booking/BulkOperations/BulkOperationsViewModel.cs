@@ -336,9 +336,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Booking.BulkOperations
                                     Limit = 50,
                                     InvoiceTypeId = CreateInvoiceTypeId //Передаем тип инвойсов
                                 }).Result.AsEnumerable()), false),
-                        hasStarAbbreviations: true,
-                        selectFirstIfSingleItem: true,
-                        convertFromCardAndNamedIds: (models) => models.OfType<InvoiceBlank>()
+                        true,
+                        true,
+                        (models) => models.OfType<InvoiceBlank>()
                             .Select(ib => new InvoiceBlankViewModel(_context, ib)));
                 }
                 return _invoiceBlankAutoCompleteBoxItemsViewModel;

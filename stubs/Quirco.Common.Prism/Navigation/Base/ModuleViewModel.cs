@@ -1,14 +1,19 @@
 // Stand-in for the Quirco Prism extensions: base of a module's navigation view model: its
 // sections, main commands, hot key, and navigation to sections.
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Input;
 using Prism.Events;
 using Prism.Regions;
 using Quirco.Common.Entities;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels;
+using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Prism.Navigation.Links;
 
 namespace Quirco.Common.Prism.Navigation.Base
@@ -81,25 +86,64 @@ namespace Quirco.Common.Prism.Navigation.Base
         }
 
         /// <summary>
-        /// A link opens the section whose view is named by the link's host
-        /// (torvitro://ViewName/...).
+        /// Shows the card's view in the content region with the card's view model, and remembers
+        /// it among the recent items.
+        /// </summary>
+        public virtual void ActivateCard(CardActivationIntent intent)
+        {
+            var region = RegionManager.Regions[ContentRegionName];
+            RegionManager.RequestNavigate(ContentRegionName, intent.ViewName, result =>
+            {
+                if (result.Result != true)
+                    return;
+                foreach (var view in region.ActiveViews.OfType<System.Windows.FrameworkElement>())
+                    view.DataContext = intent.ViewModel;
+                Recent.Add(intent);
+            });
+        }
+
+        /// <summary>
+        /// A link is handled by the module named by its host (the view model's type name) when
+        /// the module has a [NavigationMethod] of the link's path name.
         /// </summary>
         public virtual bool CanHandleUri(HyperlinkUri uri)
         {
-            return FindSection(uri) != null;
+            return string.Equals(uri.Host, GetType().Name, StringComparison.OrdinalIgnoreCase) && FindNavigationMethod(uri) != null;
         }
 
+        /// <summary>
+        /// Calls the navigation method with the link's query values (converted to the parameter
+        /// types); parameters the link leaves out get their default values.
+        /// </summary>
         public virtual void Navigate(HyperlinkUri uri)
         {
-            var section = FindSection(uri);
-            if (section != null)
-                SelectedSection = section;
+            var method = FindNavigationMethod(uri);
+            if (method == null)
+                throw new InvalidOperationException("The link " + uri + " is not handled by " + GetType().Name);
+            var query = ParseQuery(uri.Query);
+            var arguments = method.GetParameters().Select(p =>
+            {
+                string value;
+                if (!query.TryGetValue(p.Name, out value))
+                    return p.HasDefaultValue ? p.DefaultValue : (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null);
+                var type = Nullable.GetUnderlyingType(p.ParameterType) ?? p.ParameterType;
+                return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(value);
+            }).ToArray();
+            method.Invoke(this, arguments);
         }
 
-        private ViewNavigationIntent FindSection(HyperlinkUri uri)
+        private MethodInfo FindNavigationMethod(HyperlinkUri uri)
         {
-            return Sections.SelectMany(s => s.EnumerateAll()).OfType<ViewNavigationIntent>()
-                .FirstOrDefault(i => string.Equals(i.ViewName, uri.Host, System.StringComparison.OrdinalIgnoreCase));
+            var name = uri.AbsolutePath.Trim('/');
+            return GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.IsDefined(typeof(NavigationMethodAttribute), true) && string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static Dictionary<string, string> ParseQuery(string query)
+        {
+            return query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(pair => pair.Split(new[] { '=' }, 2))
+                .ToDictionary(pair => Uri.UnescapeDataString(pair[0]), pair => pair.Length > 1 ? Uri.UnescapeDataString(pair[1]) : string.Empty, StringComparer.OrdinalIgnoreCase);
         }
     }
 }

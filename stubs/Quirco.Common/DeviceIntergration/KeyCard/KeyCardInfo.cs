@@ -25,10 +25,10 @@ namespace Quirco.Common.DeviceIntergration.KeyCard
         public string[] AccessAreas { get; set; }
 
         [DataMember]
-        public DateTime DateTimeFrom { get; set; }
+        public DateTime? DateTimeFrom { get; set; }
 
         [DataMember]
-        public DateTime DateTimeTo { get; set; }
+        public DateTime? DateTimeTo { get; set; }
 
         [DataMember]
         public string GuestName { get; set; }

@@ -13,6 +13,10 @@ namespace Quirco.Common.Infrastructure.Operations
         /// </summary>
         Task Execute(Operation operation, Action onSuccess = null, Func<Exception, bool> onError = null);
 
-        Task Execute<T>(Operation<T> operation, Action<T> onSuccess, Func<Exception, bool> onError = null);
+        /// <summary>
+        /// The task returned gives the result; it fails (with an AggregateException) only when the
+        /// error was not handled.
+        /// </summary>
+        Task<T> Execute<T>(Operation<T> operation, Action<T> onSuccess = null, Func<Exception, bool> onError = null);
     }
 }

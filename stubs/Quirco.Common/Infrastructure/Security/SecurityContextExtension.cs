@@ -15,7 +15,7 @@ namespace Quirco.Common.Infrastructure.Security
             return quircoPrincipal?.CheckPermission(permission) ?? PermissionEvaluationResult.Deny;
         }
 
-        public static bool IsPermissionAllowed(Permission permission, IPrincipal principal)
+        public static bool IsPermissionAllowed(this Permission permission, IPrincipal principal = null)
         {
             return CheckPermission(permission, principal) == PermissionEvaluationResult.Allow;
         }

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Torvitro.HMS.Desktop.BookingScheduler
+{
+    /// <summary>
+    /// The badges shown in the header of one day of the timeline.
+    /// </summary>
+    public interface IIndicatorsList
+    {
+        IEnumerable<object> Indicators { get; }
+    }
+}

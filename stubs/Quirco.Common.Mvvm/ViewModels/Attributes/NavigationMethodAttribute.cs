@@ -1,0 +1,11 @@
+// Stand-in for the Quirco MVVM framework: marks a method that in-program links can call
+// (hms://handler/method?parameter=value).
+using System;
+
+namespace Quirco.Common.Mvvm.ViewModels.Attributes
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class NavigationMethodAttribute : Attribute
+    {
+    }
+}
