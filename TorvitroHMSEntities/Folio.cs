@@ -23,6 +23,12 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public string Name { get; set; }
 
+        /// <summary>
+        /// Number and name of the folio, for example "1024-Main".
+        /// </summary>
+        [NotMapped]
+        public string FolioFullName => GenericNo + "-" + Name;
+
         [DataMember]
         public string Status { get; set; }
 

@@ -3,7 +3,6 @@ using Quirco.Common.Entities;
 using Quirco.Common.Mvvm.Collections;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Manager;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Torvitro.HMS.Entities.Shared
@@ -42,6 +43,18 @@ namespace Torvitro.HMS.Entities.Shared
 
         /// <summary>Number of calendar days between the dates of both ends.</summary>
         public int SpanDays => (int)(DateTimeTo.Date - DateTimeFrom.Date).TotalDays;
+
+        /// <summary>
+        /// The calendar days from the start day up to, not including, the end day (one per night).
+        /// </summary>
+        public IEnumerable<DateTime> Dates
+        {
+            get
+            {
+                for (var date = DateTimeFrom.Date; date < DateTimeTo.Date; date = date.AddDays(1))
+                    yield return date;
+            }
+        }
 
         public bool Contains(DateTime dateTime)
         {

@@ -25,7 +25,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="AccessArea"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllAccessAreas", ReplyAction = "http://services.example/IAdministrationService/GetAllAccessAreasResponse")]
-        Task<List<AccessArea>> GetAllAccessAreasAsync(long? propertyId);
+        Task<List<AccessArea>> GetAllAccessAreasAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от достъп области.
@@ -48,7 +48,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="BookingSource"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllBookingSources", ReplyAction = "http://services.example/IAdministrationService/GetAllBookingSourcesResponse")]
-        Task<List<BookingSource>> GetAllBookingSourcesAsync(long? propertyId);
+        Task<List<BookingSource>> GetAllBookingSourcesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от източници на резервации.
@@ -71,7 +71,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="BusinessUnit"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllBusinessUnits", ReplyAction = "http://services.example/IAdministrationService/GetAllBusinessUnitsResponse")]
-        Task<List<BusinessUnit>> GetAllBusinessUnitsAsync(long? propertyId);
+        Task<List<BusinessUnit>> GetAllBusinessUnitsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от бизнес едници.
@@ -94,7 +94,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CancellationReason"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCancellationReasons", ReplyAction = "http://services.example/IAdministrationService/GetAllCancellationReasonsResponse")]
-        Task<List<CancellationReason>> GetAllCancellationReasonsAsync(long? propertyId);
+        Task<List<CancellationReason>> GetAllCancellationReasonsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от причини за отказ на резервация.
@@ -117,7 +117,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CleaningRefusalType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCleaningRefusalTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllCleaningRefusalTypesResponse")]
-        Task<List<CleaningRefusalType>> GetAllCleaningRefusalTypesAsync(long? propertyId);
+        Task<List<CleaningRefusalType>> GetAllCleaningRefusalTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от причини за отказ на почистване.
@@ -140,7 +140,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CleaningType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCleaningTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllCleaningTypesResponse")]
-        Task<List<CleaningType>> GetAllCleaningTypesAsync(long? propertyId);
+        Task<List<CleaningType>> GetAllCleaningTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове почистване.
@@ -163,7 +163,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Country"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCountries", ReplyAction = "http://services.example/IAdministrationService/GetAllCountriesResponse")]
-        Task<List<Country>> GetAllCountriesAsync(long? propertyId);
+        Task<List<Country>> GetAllCountriesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от държави.
@@ -186,7 +186,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CountryType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCountryTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllCountryTypesResponse")]
-        Task<List<CountryType>> GetAllCountryTypesAsync(long? propertyId);
+        Task<List<CountryType>> GetAllCountryTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове държави.
@@ -209,7 +209,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CreditCardTerminal"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCreditCardTerminals", ReplyAction = "http://services.example/IAdministrationService/GetAllCreditCardTerminalsResponse")]
-        Task<List<CreditCardTerminal>> GetAllCreditCardTerminalsAsync(long? propertyId);
+        Task<List<CreditCardTerminal>> GetAllCreditCardTerminalsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кредитни карти терминали.
@@ -232,7 +232,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CreditCardType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCreditCardTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllCreditCardTypesResponse")]
-        Task<List<CreditCardType>> GetAllCreditCardTypesAsync(long? propertyId);
+        Task<List<CreditCardType>> GetAllCreditCardTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кредитни карти.
@@ -255,7 +255,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CreditLimit"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCreditLimits", ReplyAction = "http://services.example/IAdministrationService/GetAllCreditLimitsResponse")]
-        Task<List<CreditLimit>> GetAllCreditLimitsAsync(long? propertyId);
+        Task<List<CreditLimit>> GetAllCreditLimitsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кредитни лимити.
@@ -278,7 +278,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Currency"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCurrencies", ReplyAction = "http://services.example/IAdministrationService/GetAllCurrenciesResponse")]
-        Task<List<Currency>> GetAllCurrenciesAsync(long? propertyId);
+        Task<List<Currency>> GetAllCurrenciesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от валути.
@@ -301,7 +301,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="CustomField"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllCustomFields", ReplyAction = "http://services.example/IAdministrationService/GetAllCustomFieldsResponse")]
-        Task<List<CustomField>> GetAllCustomFieldsAsync(long? propertyId);
+        Task<List<CustomField>> GetAllCustomFieldsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив дефинирани полета.
@@ -324,7 +324,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="DayType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllDayTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllDayTypesResponse")]
-        Task<List<DayType>> GetAllDayTypesAsync(long? propertyId);
+        Task<List<DayType>> GetAllDayTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от типове дни.
@@ -347,7 +347,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Department"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllDepartments", ReplyAction = "http://services.example/IAdministrationService/GetAllDepartmentsResponse")]
-        Task<List<Department>> GetAllDepartmentsAsync(long? propertyId);
+        Task<List<Department>> GetAllDepartmentsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от отдели.
@@ -370,7 +370,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Discount"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllDiscounts", ReplyAction = "http://services.example/IAdministrationService/GetAllDiscountsResponse")]
-        Task<List<Discount>> GetAllDiscountsAsync(long? propertyId);
+        Task<List<Discount>> GetAllDiscountsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от отстъпки.
@@ -393,7 +393,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="DocumentType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllDocumentTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllDocumentTypesResponse")]
-        Task<List<DocumentType>> GetAllDocumentTypesAsync(long? propertyId);
+        Task<List<DocumentType>> GetAllDocumentTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове документи за самоличност.
@@ -416,7 +416,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="EntityType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllEntityTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllEntityTypesResponse")]
-        Task<List<EntityType>> GetAllEntityTypesAsync(long? propertyId);
+        Task<List<EntityType>> GetAllEntityTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове персони.
@@ -439,7 +439,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="EntryGoal"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllEntryGoals", ReplyAction = "http://services.example/IAdministrationService/GetAllEntryGoalsResponse")]
-        Task<List<EntryGoal>> GetAllEntryGoalsAsync(long? propertyId);
+        Task<List<EntryGoal>> GetAllEntryGoalsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от цели за влизане.
@@ -484,7 +484,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Exposure"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllExposures", ReplyAction = "http://services.example/IAdministrationService/GetAllExposuresResponse")]
-        Task<List<Exposure>> GetAllExposuresAsync(long? propertyId);
+        Task<List<Exposure>> GetAllExposuresAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от експозиции.
@@ -507,7 +507,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="ExternalDevice"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllExternalDevices", ReplyAction = "http://services.example/IAdministrationService/GetAllExternalDevicesResponse")]
-        Task<List<ExternalDevice>> GetAllExternalDevicesAsync(long? propertyId);
+        Task<List<ExternalDevice>> GetAllExternalDevicesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от втонни устройства.
@@ -552,7 +552,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="FiscalPrinter"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllFiscalPrinters", ReplyAction = "http://services.example/IAdministrationService/GetAllFiscalPrintersResponse")]
-        Task<List<FiscalPrinter>> GetAllFiscalPrintersAsync(long? propertyId);
+        Task<List<FiscalPrinter>> GetAllFiscalPrintersAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от фискални принтери.
@@ -575,7 +575,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="GeoCode"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllGeoCodes", ReplyAction = "http://services.example/IAdministrationService/GetAllGeoCodesResponse")]
-        Task<List<GeoCode>> GetAllGeoCodesAsync(long? propertyId);
+        Task<List<GeoCode>> GetAllGeoCodesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от геокодове.
@@ -598,7 +598,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="GuaranteeKind"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllGuaranteeKinds", ReplyAction = "http://services.example/IAdministrationService/GetAllGuaranteeKindsResponse")]
-        Task<List<GuaranteeKind>> GetAllGuaranteeKindsAsync(long? propertyId);
+        Task<List<GuaranteeKind>> GetAllGuaranteeKindsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове гаранция.
@@ -621,7 +621,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="GuestClass"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllGuestClasses", ReplyAction = "http://services.example/IAdministrationService/GetAllGuestClassesResponse")]
-        Task<List<GuestClass>> GetAllGuestClassesAsync(long? propertyId);
+        Task<List<GuestClass>> GetAllGuestClassesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от класове гости.
@@ -666,7 +666,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Language"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllLanguages", ReplyAction = "http://services.example/IAdministrationService/GetAllLanguagesResponse")]
-        Task<List<Language>> GetAllLanguagesAsync(long? propertyId);
+        Task<List<Language>> GetAllLanguagesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от езици.
@@ -689,7 +689,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="LoadSegment"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllLoadSegments", ReplyAction = "http://services.example/IAdministrationService/GetAllLoadSegmentsResponse")]
-        Task<List<LoadSegment>> GetAllLoadSegmentsAsync(long? propertyId);
+        Task<List<LoadSegment>> GetAllLoadSegmentsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от товарни сегменти.
@@ -712,7 +712,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Location"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllLocations", ReplyAction = "http://services.example/IAdministrationService/GetAllLocationsResponse")]
-        Task<List<Location>> GetAllLocationsAsync(long? propertyId);
+        Task<List<Location>> GetAllLocationsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от населени места.
@@ -735,7 +735,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="ManualRateChangeReason"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllManualRateChangeReasons", ReplyAction = "http://services.example/IAdministrationService/GetAllManualRateChangeReasonsResponse")]
-        Task<List<ManualRateChangeReason>> GetAllManualRateChangeReasonsAsync(long? propertyId);
+        Task<List<ManualRateChangeReason>> GetAllManualRateChangeReasonsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от причини за ръчна промяна на тарифа.
@@ -758,7 +758,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="MarketSegment"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllMarketSegments", ReplyAction = "http://services.example/IAdministrationService/GetAllMarketSegmentsResponse")]
-        Task<List<MarketSegment>> GetAllMarketSegmentsAsync(long? propertyId);
+        Task<List<MarketSegment>> GetAllMarketSegmentsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от пазарни сегменти.
@@ -781,7 +781,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="OpenCode"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllOpenCodes", ReplyAction = "http://services.example/IAdministrationService/GetAllOpenCodesResponse")]
-        Task<List<OpenCode>> GetAllOpenCodesAsync(long? propertyId);
+        Task<List<OpenCode>> GetAllOpenCodesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кодове към свободен изход.
@@ -804,7 +804,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Package"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllPackages", ReplyAction = "http://services.example/IAdministrationService/GetAllPackagesResponse")]
-        Task<List<Package>> GetAllPackagesAsync(long? propertyId);
+        Task<List<Package>> GetAllPackagesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от пакети.
@@ -827,7 +827,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="PointOfSale"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllPointOfSales", ReplyAction = "http://services.example/IAdministrationService/GetAllPointOfSalesResponse")]
-        Task<List<PointOfSale>> GetAllPointOfSalesAsync(long? propertyId);
+        Task<List<PointOfSale>> GetAllPointOfSalesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от каси.
@@ -850,7 +850,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="PrintableForm"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllPrintableForms", ReplyAction = "http://services.example/IAdministrationService/GetAllPrintableFormsResponse")]
-        Task<List<PrintableForm>> GetAllPrintableFormsAsync(long? propertyId);
+        Task<List<PrintableForm>> GetAllPrintableFormsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от печатни заготовки.
@@ -895,7 +895,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Rate"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRates", ReplyAction = "http://services.example/IAdministrationService/GetAllRatesResponse")]
-        Task<List<Rate>> GetAllRatesAsync(long? propertyId);
+        Task<List<Rate>> GetAllRatesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от тарифи.
@@ -918,7 +918,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="RepairType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRepairTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllRepairTypesResponse")]
-        Task<List<RepairType>> GetAllRepairTypesAsync(long? propertyId);
+        Task<List<RepairType>> GetAllRepairTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от какво е нанесеното увреждане от гостите.
@@ -963,7 +963,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="RevenueType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRevenueTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllRevenueTypesResponse")]
-        Task<List<RevenueType>> GetAllRevenueTypesAsync(long? propertyId);
+        Task<List<RevenueType>> GetAllRevenueTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове приходни операции.
@@ -986,7 +986,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Room"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRooms", ReplyAction = "http://services.example/IAdministrationService/GetAllRoomsResponse")]
-        Task<List<Room>> GetAllRoomsAsync(long? propertyId);
+        Task<List<Room>> GetAllRoomsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от стаи.
@@ -1009,7 +1009,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="RoomType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRoomTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllRoomTypesResponse")]
-        Task<List<RoomType>> GetAllRoomTypesAsync(long? propertyId);
+        Task<List<RoomType>> GetAllRoomTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове стаи.
@@ -1032,7 +1032,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="RoomTypeCategory"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRoomTypeCategories", ReplyAction = "http://services.example/IAdministrationService/GetAllRoomTypeCategoriesResponse")]
-        Task<List<RoomTypeCategory>> GetAllRoomTypeCategoriesAsync(long? propertyId);
+        Task<List<RoomTypeCategory>> GetAllRoomTypeCategoriesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от категории видове стаи.
@@ -1055,7 +1055,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="RoomTypeClass"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllRoomTypeClasses", ReplyAction = "http://services.example/IAdministrationService/GetAllRoomTypeClassesResponse")]
-        Task<List<RoomTypeClass>> GetAllRoomTypeClassesAsync(long? propertyId);
+        Task<List<RoomTypeClass>> GetAllRoomTypeClassesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от класове видове стаи.
@@ -1078,7 +1078,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="SeasonCode"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllSeasonCodes", ReplyAction = "http://services.example/IAdministrationService/GetAllSeasonCodesResponse")]
-        Task<List<SeasonCode>> GetAllSeasonCodesAsync(long? propertyId);
+        Task<List<SeasonCode>> GetAllSeasonCodesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от сезони.
@@ -1101,7 +1101,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="ServiceGroup"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllServiceGroups", ReplyAction = "http://services.example/IAdministrationService/GetAllServiceGroupsResponse")]
-        Task<List<ServiceGroup>> GetAllServiceGroupsAsync(long? propertyId);
+        Task<List<ServiceGroup>> GetAllServiceGroupsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от групи за услуги.
@@ -1124,7 +1124,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="ServiceItem"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllServiceItems", ReplyAction = "http://services.example/IAdministrationService/GetAllServiceItemsResponse")]
-        Task<List<ServiceItem>> GetAllServiceItemsAsync(long? propertyId);
+        Task<List<ServiceItem>> GetAllServiceItemsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от услуги.
@@ -1147,7 +1147,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="StandardFolioPocket"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllStandardFolioPockets", ReplyAction = "http://services.example/IAdministrationService/GetAllStandardFolioPocketsResponse")]
-        Task<List<StandardFolioPocket>> GetAllStandardFolioPocketsAsync(long? propertyId);
+        Task<List<StandardFolioPocket>> GetAllStandardFolioPocketsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от стандартни джобове.
@@ -1170,7 +1170,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Tag"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTags", ReplyAction = "http://services.example/IAdministrationService/GetAllTagsResponse")]
-        Task<List<Tag>> GetAllTagsAsync(long? propertyId);
+        Task<List<Tag>> GetAllTagsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от тагове.
@@ -1193,7 +1193,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TagGroup"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTagGroups", ReplyAction = "http://services.example/IAdministrationService/GetAllTagGroupsResponse")]
-        Task<List<TagGroup>> GetAllTagGroupsAsync(long? propertyId);
+        Task<List<TagGroup>> GetAllTagGroupsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от групи тагове.
@@ -1216,7 +1216,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TaxDefinition"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTaxDefinitions", ReplyAction = "http://services.example/IAdministrationService/GetAllTaxDefinitionsResponse")]
-        Task<List<TaxDefinition>> GetAllTaxDefinitionsAsync(long? propertyId);
+        Task<List<TaxDefinition>> GetAllTaxDefinitionsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от данъчни дефиниции.
@@ -1239,7 +1239,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TaxSchema"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTaxSchemas", ReplyAction = "http://services.example/IAdministrationService/GetAllTaxSchemasResponse")]
-        Task<List<TaxSchema>> GetAllTaxSchemasAsync(long? propertyId);
+        Task<List<TaxSchema>> GetAllTaxSchemasAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от данъчни схеми.
@@ -1262,7 +1262,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TrackCode"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTrackCodes", ReplyAction = "http://services.example/IAdministrationService/GetAllTrackCodesResponse")]
-        Task<List<TrackCode>> GetAllTrackCodesAsync(long? propertyId);
+        Task<List<TrackCode>> GetAllTrackCodesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кодове за проследяване на продажби.
@@ -1285,7 +1285,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TransactionCode"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTransactionCodes", ReplyAction = "http://services.example/IAdministrationService/GetAllTransactionCodesResponse")]
-        Task<List<TransactionCode>> GetAllTransactionCodesAsync(long? propertyId);
+        Task<List<TransactionCode>> GetAllTransactionCodesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от кодове транзакции.
@@ -1308,7 +1308,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TransactionType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTransactionTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllTransactionTypesResponse")]
-        Task<List<TransactionType>> GetAllTransactionTypesAsync(long? propertyId);
+        Task<List<TransactionType>> GetAllTransactionTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове транзакции.
@@ -1331,7 +1331,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="TransactionTypeGroup"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllTransactionTypeGroups", ReplyAction = "http://services.example/IAdministrationService/GetAllTransactionTypeGroupsResponse")]
-        Task<List<TransactionTypeGroup>> GetAllTransactionTypeGroupsAsync(long? propertyId);
+        Task<List<TransactionTypeGroup>> GetAllTransactionTypeGroupsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от групи видове транзакции.
@@ -1354,7 +1354,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="VisaType"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllVisaTypes", ReplyAction = "http://services.example/IAdministrationService/GetAllVisaTypesResponse")]
-        Task<List<VisaType>> GetAllVisaTypesAsync(long? propertyId);
+        Task<List<VisaType>> GetAllVisaTypesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от видове визи.
@@ -1377,7 +1377,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="VisitPurpose"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllVisitPurposes", ReplyAction = "http://services.example/IAdministrationService/GetAllVisitPurposesResponse")]
-        Task<List<VisitPurpose>> GetAllVisitPurposesAsync(long? propertyId);
+        Task<List<VisitPurpose>> GetAllVisitPurposesAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от цели на пътуване.
@@ -1400,7 +1400,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="WaitList"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllWaitLists", ReplyAction = "http://services.example/IAdministrationService/GetAllWaitListsResponse")]
-        Task<List<WaitList>> GetAllWaitListsAsync(long? propertyId);
+        Task<List<WaitList>> GetAllWaitListsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от Списъци за чакане.
@@ -1423,7 +1423,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Workstation"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllWorkstations", ReplyAction = "http://services.example/IAdministrationService/GetAllWorkstationsResponse")]
-        Task<List<Workstation>> GetAllWorkstationsAsync(long? propertyId);
+        Task<List<Workstation>> GetAllWorkstationsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от обслужващи място.
@@ -1446,7 +1446,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="ConsumableMaterial"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllConsumableMaterials", ReplyAction = "http://services.example/IAdministrationService/GetAllConsumableMaterialsResponse")]
-        Task<List<ConsumableMaterial>> GetAllConsumableMaterialsAsync(long? propertyId);
+        Task<List<ConsumableMaterial>> GetAllConsumableMaterialsAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от консумативни материали
@@ -1468,7 +1468,7 @@ namespace Torvitro.HMS.BL.Contracts.Async
         /// <param name="propertyId">Идентификатор на хотел.</param>
         /// <returns>Масив от <see cref="Store"/></returns>
         [OperationContract(Action = "http://services.example/IAdministrationService/GetAllStores", ReplyAction = "http://services.example/IAdministrationService/GetAllStoresResponse")]
-        Task<List<Store>> GetAllStoresAsync(long? propertyId);
+        Task<List<Store>> GetAllStoresAsync(long? propertyId = null);
 
         /// <summary>
         /// Зареждане на масив от скорадове

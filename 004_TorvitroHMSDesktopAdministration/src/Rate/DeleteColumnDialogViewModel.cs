@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
+using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
+using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Rate {
     /// <summary>
@@ -14,6 +16,27 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate {
         private readonly RateVariantViewModel _rateVariant;
         private RateVariantMatrixColumnViewModel _selectedMatrixColumn;
         private readonly GuestClassType[] _childrensOnMainPlace;
+
+        public DeleteColumnDialogViewModel(RateVariantViewModel rateVariant, Func<DeleteColumnDialogViewModel, bool> applyAction)
+            : base("Deleting the column".Loc())
+        {
+            WithButton("Apply".Loc(), true, CommandKind.Default, false, true);
+            WithButton("CmdCancel".Loc(), false, CommandKind.Cancel);
+
+            _rateVariant = rateVariant;
+            _applyAction = applyAction;
+            // Child columns on the main bed take no guests of their own, so they are offered too.
+            _childrensOnMainPlace = new[]
+            {
+                GuestClassType.ChildrenOnMainPlace,
+                GuestClassType.ChildrenWithNoMainPlaceService,
+                GuestClassType.ChildrenWith1MainPlaceService,
+                GuestClassType.ChildrenWith2MainPlaceService,
+                GuestClassType.ChildrenWith3MainPlaceService,
+                GuestClassType.ChildrenWith4MainPlaceService,
+                GuestClassType.ChildrenWithUndefinedMainPlaceService
+            };
+        }
 
         /// <summary>
         /// Offers columns that either take at least one guest or have a guest class in the

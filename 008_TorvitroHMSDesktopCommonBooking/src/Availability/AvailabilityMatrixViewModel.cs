@@ -21,7 +21,6 @@ using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Prism.Navigation.Links;
-using Quirco.Common.Reporting.Logging;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.Availability

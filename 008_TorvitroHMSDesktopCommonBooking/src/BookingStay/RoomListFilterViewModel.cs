@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Torvitro.HMS.BL.Contracts.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

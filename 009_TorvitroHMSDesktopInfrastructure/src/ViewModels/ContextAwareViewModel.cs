@@ -1,4 +1,8 @@
+using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
+using Quirco.Common.Entities.Permissions;
+using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Mvvm.Operations;
 using Quirco.Common.Mvvm.ViewModels;
 
@@ -35,5 +39,25 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 
 
         public CurrencyViewModel LocalCurrency => CurrentProperty.LocalCurrency;
+
+        /// <summary>
+        /// Whether the current user may do what the permission names with this object: a model that
+        /// carries its own permissions (set by the server) decides, otherwise the user's rights.
+        /// </summary>
+        public virtual bool HasPermission(Permission permission)
+        {
+            var entity = Model as IHasPermissions;
+            if (entity != null)
+                return entity.CheckPermission(permission) == PermissionEvaluationResult.Allow;
+            return SecurityContextExtension.CheckPermission(permission, _context.SecurityContext.CurrentPrincipal) == PermissionEvaluationResult.Allow;
+        }
+
+        /// <summary>
+        /// True when every given permission is held; no permissions given means none is needed.
+        /// </summary>
+        public bool HasAllPermissions(params Permission[] permissions)
+        {
+            return permissions == null || permissions.All(HasPermission);
+        }
     }
 }

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.Utils;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Commands;
 using Quirco.Common.Entities.Security;
-using Quirco.Common.Infrastructure.Validation;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.Dialogs;
@@ -17,13 +15,11 @@ using Quirco.Common.Mvvm.Operations;
 using Quirco.Common.Mvvm.ViewModels;
 using System;
 using Quirco.SimpleLocalizer;
-using Quirco.SimpleLocalizer.Message;
 using Quirco.Common.Infrastructure.Operations;
 using Torvitro.HMS.BL.Contracts.Async;
 using Quirco.Common.Infrastructure.Formatting;
 using Torvitro.HMS.Entities.Security;
 using System.ComponentModel;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Readers;
 using Torvitro.HMS.Entities;
 
 namespace Torvitro.HMS.Desktop.Common.Booking.Booking.Allocation

@@ -8,8 +8,10 @@ namespace Quirco.Common.Prism.Navigation.Base
         public CardGroupingIntent(string title, IEnumerable<NavigationIntent> children)
             : base(title)
         {
+            // Children left out (null, for example a card the user may not open) are skipped.
             foreach (var child in children)
-                Children.Add(child);
+                if (child != null)
+                    Children.Add(child);
         }
     }
 }

@@ -1,0 +1,13 @@
+using System.Diagnostics.CodeAnalysis;
+using Torvitro.HMS.Desktop.AdministrationModule.Dictionaries;
+
+namespace Torvitro.HMS.Desktop.AdministrationModule.User
+{
+    /// <summary>
+    /// The user list: the plain dictionary list, registered and navigated to under its own name.
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public class UserListView : DictionaryListView
+    {
+    }
+}
