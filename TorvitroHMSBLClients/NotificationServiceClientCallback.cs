@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Prism.Events;
 using Quirco.Common.Events;
+using Torvitro.HMS.BL.Clients.Events;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.Events;
 
@@ -10,7 +12,7 @@ namespace Torvitro.HMS.BL.Clients
     /// <summary>
     /// Receives server events and publishes each in the client's event aggregator as
     /// ServerEvent&lt;event type&gt;; a dictionary change is published as DictionariesChangedOnServer
-    /// too.
+    /// too, an exchange rate change as CurrencyExchangeRateChangedOnServer.
     /// </summary>
     public class NotificationServiceClientCallback : INotificationServiceCallback
     {
@@ -31,6 +33,9 @@ namespace Torvitro.HMS.BL.Clients
             var dictionaryChange = @event as DictionaryEntityChangedEvent;
             if (dictionaryChange != null)
                 _eventAggregator.GetEvent<DictionariesChangedOnServer>().Publish(new[] { dictionaryChange.EntityTypeName });
+            var rateChange = @event as CurrencyExchangeRateChangedEvent;
+            if (rateChange != null)
+                _eventAggregator.GetEvent<CurrencyExchangeRateChangedOnServer>().Publish(new List<long> { rateChange.CurrencyId });
         }
 
         private void Publish<TEvent>(TEvent @event)

@@ -48,10 +48,10 @@ namespace Torvitro.HMS.Entities
         public TransactionType TransactionType { get; set; }
 
         [DataMember]
-        public DateTime? DateFrom { get; set; }
+        public DateTime DateFrom { get; set; }
 
         [DataMember]
-        public DateTime? DateTo { get; set; }
+        public DateTime DateTo { get; set; }
 
         [DataMember]
         public bool TransferAll { get; set; }
@@ -66,12 +66,21 @@ namespace Torvitro.HMS.Entities
         public TransferDivisionMode TransferDivisionMode { get; set; }
 
         [DataMember]
-        public decimal? DivisionValue { get; set; }
+        public decimal DivisionValue { get; set; }
 
         [DataMember]
         public decimal? Limit { get; set; }
 
         [DataMember]
         public string Status { get; set; }
+
+        [DataMember]
+        public AutoTransferInstructionType InstructionType { get; set; }
+
+        /// <summary>
+        /// Amount the instruction has transferred so far, in local currency.
+        /// </summary>
+        [DataMember]
+        public decimal TotalAmountTransfered { get; set; }
     }
 }

@@ -64,10 +64,22 @@ namespace Torvitro.HMS.Entities
         public string CardIssuer { get; set; }
 
         [DataMember]
-        public int CardType { get; set; }
+        public CardType CardType { get; set; }
 
         [DataMember]
         public string ExtraTransactionId { get; set; }
+
+        /// <summary>
+        /// Hash of the card number the terminal reported, to recognise the same card later.
+        /// </summary>
+        [DataMember]
+        public string CardHash { get; set; }
+
+        /// <summary>
+        /// The terminal's code of a failed operation.
+        /// </summary>
+        [DataMember]
+        public string ErrorCode { get; set; }
 
         [DataMember]
         public string ExtraData { get; set; }

@@ -31,5 +31,20 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public string Error { get; set; }
+
+        /// <summary>
+        /// When the last fiscalization attempt was made.
+        /// </summary>
+        [DataMember]
+        public DateTime? ProcessedAt { get; set; }
+
+        [DataMember]
+        public int RetriesCount { get; set; }
+
+        /// <summary>
+        /// The fiscal device's answer to the last attempt.
+        /// </summary>
+        [DataMember]
+        public string Message { get; set; }
     }
 }

@@ -7,6 +7,7 @@ using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
+using Quirco.Common.DeviceIntergration.CreditCard;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.Entities.Permissions;
 using Quirco.Common.Workflow;
@@ -101,6 +102,13 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<AutoTransferInstruction> IncomingTransferInstructions { get; set; }
 
+        /// <summary>
+        /// Instructions of the owner's templates that apply to this folio; filled by the server.
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public List<AutoTransferInstruction> InheritedTransferInstructions { get; set; }
+
         [DataMember]
         public List<Service> Services { get; set; }
 
@@ -136,6 +144,40 @@ namespace Torvitro.HMS.Entities
                 .Where(p => p.Transactions != null)
                 .SelectMany(p => p.Transactions);
             return includeCorrections ? all : all.Where(t => t.CorrectionKind == CorrectionKind.None);
+        }
+
+        /// <summary>
+        /// This folio's instance of the given transaction (equal to it), or null.
+        /// </summary>
+        public Transaction GetMatchedTransaction(Transaction transaction)
+        {
+            return AllTransactions(true).FirstOrDefault(t => t.Equals(transaction));
+        }
+
+        /// <summary>
+        /// Amount held by the card preauthorizations of the pocket that are still open (not
+        /// consumed, closed or corrected), with the sign of their payment transactions; null when
+        /// the folio has no such pocket or its transactions are not loaded.
+        /// </summary>
+        public decimal? GetActivePreauthorizationsAmount(long folioPocketId)
+        {
+            var pocket = Pockets?.FirstOrDefault(p => p.Id == folioPocketId);
+            if (pocket?.Transactions == null)
+                return null;
+            var consumed = AllTransactions(true)
+                .Select(t => t.GetLastSuccessOperation())
+                .Where(o => o != null && (o.OperationType == CreditCardOperationType.PreauthorizationConsume || o.OperationType == CreditCardOperationType.PreauthorizationCompletion))
+                .Select(o => o.PreauthReferenceNumber)
+                .ToList();
+            return pocket.Transactions
+                .Where(t => !t.IsDeleted && t.CorrectionKind == CorrectionKind.None)
+                .Where(t =>
+                {
+                    var operation = t.GetLastSuccessOperation();
+                    return operation != null && operation.OperationType == CreditCardOperationType.Preauthorization &&
+                           !consumed.Contains(operation.PreauthReferenceNumber);
+                })
+                .Sum(t => t.LocalCurrencyAmount);
         }
     }
 }

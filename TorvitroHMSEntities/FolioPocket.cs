@@ -51,6 +51,27 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<Transaction> Transactions { get; set; }
 
+        /// <summary>
+        /// The pocket takes non-cash transfers (from its standard pocket).
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public bool IsNonCashTransfer { get; set; }
+
+        /// <summary>
+        /// Display order of the pocket (that of its standard pocket).
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public int SortOrder { get; set; }
+
+        /// <summary>
+        /// Display name of the paying account.
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public string PayerAccountName { get; set; }
+
         [DataMember]
         [NotMapped]
         public FolioPocketSummary Summary { get; set; }

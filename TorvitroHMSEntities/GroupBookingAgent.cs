@@ -9,7 +9,7 @@ using Torvitro.HMS.Entities.Availability;
 namespace Torvitro.HMS.Entities
 {
     [DataContract(IsReference = true)]
-    public class GroupBookingAgent : TaggedEntity
+    public class GroupBookingAgent : TaggedEntity, IBookingAgentEntity
     {
         [DataMember]
         public long GroupBookingId { get; set; }

@@ -88,5 +88,18 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public long? TaxSchemaId { get; set; }
+
+        /// <summary>
+        /// Orders invoices by creation: no invoice first, then saved ones by key, then unsaved ones
+        /// by creation time.
+        /// </summary>
+        public static IComparer<Invoice> InvoiceComparer { get; } = Comparer<Invoice>.Create((x, y) =>
+        {
+            if (ReferenceEquals(x, y)) return 0;
+            if (x == null) return -1;
+            if (y == null) return 1;
+            if (x.IsNew != y.IsNew) return x.IsNew ? 1 : -1;
+            return x.IsNew ? x.CreatedDate.CompareTo(y.CreatedDate) : x.Id.CompareTo(y.Id);
+        });
     }
 }

@@ -5,6 +5,7 @@ using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Shared;
+using Quirco.Common.Entities.Security;
 
 namespace Torvitro.HMS.Entities
 {
@@ -58,5 +59,11 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public long? TaxSchemaId { get; set; }
+
+        [DataMember]
+        public User CreatedUser { get; set; }
+
+        [DataMember]
+        public User ModifiedUser { get; set; }
     }
 }

@@ -43,5 +43,16 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public List<PropertyAuditLogItem> LogItems { get; set; }
+
+        /// <summary>The step, for a step that concerns no room, reservation or group.</summary>
+        [DataMember]
+        public AuditActionType AuditActionType { get; set; }
+
+        [DataMember]
+        public TimeSpan? Duration { get; set; }
+
+        /// <summary>Text of the step's latest log entry.</summary>
+        [DataMember]
+        public string LastMessage { get; set; }
     }
 }

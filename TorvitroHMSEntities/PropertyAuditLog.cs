@@ -31,5 +31,16 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public PropertyAuditStatus PropertyAuditStatus { get; set; }
+
+        /// <summary>Outcome text of the run, the error when it failed.</summary>
+        [DataMember]
+        public string Message { get; set; }
+
+        /// <summary>Which run for the hotel date this is, counting from 1.</summary>
+        [DataMember]
+        public int AttemptNo { get; set; }
+
+        [DataMember]
+        public TimeSpan? Duration { get; set; }
     }
 }

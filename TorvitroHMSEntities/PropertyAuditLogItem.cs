@@ -25,5 +25,8 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public PropertyAuditStatus PropertyAuditStatus { get; set; }
+
+        [DataMember]
+        public string Description { get; set; }
     }
 }

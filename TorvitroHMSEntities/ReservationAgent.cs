@@ -8,7 +8,7 @@ using Torvitro.HMS.Entities.Shared;
 namespace Torvitro.HMS.Entities
 {
     [DataContract(IsReference = true)]
-    public class ReservationAgent : TaggedEntity
+    public class ReservationAgent : TaggedEntity, IBookingAgentEntity
     {
         [DataMember]
         public long ReservationId { get; set; }

@@ -194,6 +194,19 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<CreditCardOperation> CreditCardOperations { get; set; }
 
+        /// <summary>
+        /// Marking codes scanned for a marked good; they go to the fiscal receipt.
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public List<TransactionMarkingData> MarkingData { get; set; }
+
+        [DataMember]
+        public User CreatedUser { get; set; }
+
+        [DataMember]
+        public User ModifiedUser { get; set; }
+
         [DataMember]
         [NotMapped]
         public bool IsDeleted { get; set; }

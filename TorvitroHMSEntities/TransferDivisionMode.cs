@@ -12,5 +12,6 @@ namespace Torvitro.HMS.Entities
         [EnumMember] PassEntireAmount,
         [EnumMember] Persent,
         [EnumMember] Turnover,
+        [EnumMember] NoTransfer,
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -46,6 +47,13 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public string PhoneNumber { get; set; }
+
+        /// <summary>
+        /// Filled by the server while the user is connected, otherwise null; not stored.
+        /// </summary>
+        [DataMember]
+        [NotMapped]
+        public UserConnectionInfo ConnectionInfo { get; set; }
 
         /// <summary>Login of the system user that runs the night audit.</summary>
         public const string SysAuditLogin = "sys.audit";

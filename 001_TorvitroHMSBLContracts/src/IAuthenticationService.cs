@@ -11,7 +11,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// Login takes no arguments, so the caller identity comes from the channel credentials.
     /// Validation and known faults are declared as WCF faults.
     /// </summary>
-    [ServiceContract(Namespace = "http://services.example")]
+    [ServiceContract(Namespace = "http://hotel-services.example")]
     [FaultContractBehavior]
     [ServiceKnownType(typeof(QuircoIdentity))]
     public interface IAuthenticationService

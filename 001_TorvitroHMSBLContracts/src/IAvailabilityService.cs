@@ -11,7 +11,7 @@ using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts
 {
-    [ServiceContract(Namespace = "http://services.example")]
+    [ServiceContract(Namespace = "http://hotel-services.example")]
     [FaultContractBehavior]
     public interface IAvailabilityService
     {

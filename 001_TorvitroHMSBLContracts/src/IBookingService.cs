@@ -23,7 +23,7 @@ namespace Torvitro.HMS.BL.Contracts {
     [FaultContractBehavior]
     [ServiceKnownType(typeof(NotificationContainer<BookingModel>))]
     [ServiceKnownType(typeof(ConfirmedContainer<BookingModel>))]
-    [ServiceContract(Namespace = "http://jalbebex.com")]
+    [ServiceContract(Namespace = "http://hotel-services.example")]
     public interface IBookingService {
 
         /// <summary>

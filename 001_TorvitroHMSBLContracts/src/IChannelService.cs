@@ -10,7 +10,7 @@ namespace Torvitro.HMS.BL.Contracts {
     /// WCF contract for sales channels. No fault contracts are declared, so any service failure
     /// reaches the client only as an undeclared fault.
     /// </summary>
-    [ServiceContract(Namespace = "http://jalbebex.com")]
+    [ServiceContract(Namespace = "http://hotel-services.example")]
     public interface IChannelService { 
         
         [OperationContract]

@@ -15,7 +15,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// containers for both profile types; a new container type returned or thrown here needs its
     /// own entry, or the client fails to deserialize it.
     /// </summary>
-    [ServiceContract(Namespace = "http://hotelsuite.example")]
+    [ServiceContract(Namespace = "http://jalbebex.com")]
     [FaultContractBehavior]
 
     [ServiceKnownType(typeof(NotificationContainer<CompanyProfile>))]

@@ -7,7 +7,7 @@ using Quirco.Common.Infrastructure.WCF.Logging;
 
 namespace Torvitro.HMS.BL.Contracts
 {
-    [ServiceContract(Namespace = "http://hotelsuite.example")]
+    [ServiceContract(Namespace = "http://jalbebex.com")]
     [FaultContractBehavior]
     public interface IFileStorageService
     {

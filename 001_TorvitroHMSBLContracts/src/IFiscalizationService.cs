@@ -6,7 +6,7 @@ using Torvitro.HMS.BL.Contracts.Folio;
 
 namespace Torvitro.HMS.BL.Contracts
 {
-    [ServiceContract(Namespace = "http://hotelsuite.example")]
+    [ServiceContract(Namespace = "http://jalbebex.com")]
     [FaultContractBehavior]
     public interface IFiscalizationService
     {

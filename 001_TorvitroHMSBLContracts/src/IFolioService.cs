@@ -24,7 +24,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// name to be unique across the whole contract, including inherited ones, so an overload here
     /// needs an explicit Name on its OperationContract.
     /// </summary>
-    [ServiceContract(Namespace = "http://jalbebex.com")]
+    [ServiceContract(Namespace = "http://vendor.example")]
     [Quirco.Common.Infrastructure.WCF.FaultContractBehavior]
     public interface IFolioService : IServicesService, IExternalServicesService
     {

@@ -21,7 +21,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// <summary>
     /// Сервис группового бронирования.
     /// </summary>
-    [ServiceContract(Namespace = ServiceContractNamespace._)]
+    [ServiceContract(Namespace = "http://vendor.example")]
     [FaultContractBehavior]
     [ServiceKnownType(typeof(NotificationContainer<GroupBookingModel>))]
     [ServiceKnownType(typeof(NotificationContainer<GroupBooking>))]

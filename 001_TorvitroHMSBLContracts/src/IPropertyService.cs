@@ -24,7 +24,7 @@ namespace Torvitro.HMS.BL.Contracts
 	/// </summary>
 	[FaultContractBehavior]
 	[ServiceKnownType(typeof(NotificationContainer<List<RepairRequest>>))]
-	[ServiceContract(Namespace = "http://contracts.example")]
+	[ServiceContract(Namespace = "http://services.example")]
 	public interface IPropertyService
 	{
 

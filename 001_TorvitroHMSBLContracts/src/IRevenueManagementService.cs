@@ -16,7 +16,7 @@ namespace Torvitro.HMS.BL.Contracts
 	/// as typed faults instead of generic ones.
 	/// </summary>
 	[FaultContractBehavior]
-	[ServiceContract(Namespace = "http://contracts.example")]
+	[ServiceContract(Namespace = "http://jalbebex.com")]
 	public interface IRevenueManagementService
 	{
 		/// <summary>

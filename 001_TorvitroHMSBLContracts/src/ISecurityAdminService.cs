@@ -14,7 +14,7 @@ namespace Torvitro.HMS.BL.Contracts
 	/// pass through base operations that serialize permissions polymorphically.
 	/// </summary>
 	[FaultContractBehavior]
-	[ServiceContract(Namespace = "http://contracts.example")]
+	[ServiceContract(Namespace = "http://jalbebex.com")]
 	[ServiceKnownType(typeof (TorvitroPermission))]
 	public interface ISecurityAdminService : Quirco.Common.Infrastructure.Security.ISecurityAdminService
 	{

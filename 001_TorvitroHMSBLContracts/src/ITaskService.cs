@@ -13,7 +13,7 @@ namespace Torvitro.HMS.BL.Contracts
 	/// The task type here is the entity alias, not the threading task.
 	/// </summary>
 	[FaultContractBehavior]
-	[ServiceContract(Namespace = "http://contracts.example")]
+	[ServiceContract(Namespace = "http://jalbebex.com")]
 	public interface ITaskService
 	{
 		[OperationContract, LogOperation]	

@@ -17,6 +17,7 @@ using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.ReportingModule;
 using Microsoft.Extensions.Configuration;
 using Unity;
+using Unity.Lifetime;
 using Prism.Events;
 using Prism.Modularity;
 using Prism.Unity;
@@ -29,6 +30,7 @@ using Quirco.Common.Theming;
 using Quirco.Common.WPF.Help;
 using Quirco.Common.WPF.ModalDialog;
 using ModuleInfo = Quirco.Common.Prism.Modules.ModuleInfo;
+using ConfigurationManager = Quirco.Common.Infrastructure.Configuration.ConfigurationManager;
 
 namespace Torvitro.HMS.Desktop
 {
@@ -46,6 +48,8 @@ namespace Torvitro.HMS.Desktop
 					.Build();
 			// Registered as a singleton before the shell is resolved, so the shell and every later
 			// consumer share one operations tracker.
+			// Unity 5 keeps a mapping's lifetime apart from the class's: consumers of the class share it too.
+			this.Container.RegisterType<AsyncOperationsViewModel>(new ContainerControlledLifetimeManager());
 			this.Container.RegisterType<IAsyncOperationsInfo, AsyncOperationsViewModel>(
 				new ContainerControlledLifetimeManager());
 			return Container.Resolve<Shell>();

@@ -12,6 +12,8 @@ using Torvitro.HMS.Desktop.AdministrationModule.Miscellaneous;
 using Torvitro.HMS.Desktop.AdministrationModule.Support;
 using Torvitro.HMS.Desktop.AdministrationModule.User;
 using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 using Prism.Modularity;
 using Prism.Regions;
 using Quirco.Common.Prism.Navigation.Links;

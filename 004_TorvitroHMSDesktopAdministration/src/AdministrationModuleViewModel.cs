@@ -325,7 +325,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule
         /// otherwise it registers the list view and any details view in the container and returns a
         /// tagged card with its counter filled.
         /// </summary>
-        private NavigationIntent RegisterDictionary<TListViewModel, TListView>(string dictionaryDisplayName, Type detailsViewType, bool isSavePerElement = false, string managementViewName = "DictionaryManagementView", string commandsViewName = "DictionaryManagementCommands", bool showSystemColumnsOptionAvailable = true, Permission permissionToCheck = null)
+        private NavigationIntent RegisterDictionary<TListViewModel, TListView>(string dictionaryDisplayName, Type detailsViewType = null, bool isSavePerElement = false, string managementViewName = "DictionaryManagementView", string commandsViewName = "DictionaryManagementCommands", bool showSystemColumnsOptionAvailable = true, Permission permissionToCheck = null)
             where TListViewModel : class
         {
             // An explicit permission overrides the one derived from the list view model type. When

@@ -15,7 +15,6 @@ namespace Torvitro.HMS.Desktop.BookingModule
     using Prism.Regions;
     using Quirco.Common.Prism.Navigation.Links;
     using Quirco.Common.WPF.HotKeys;
-    using Quirco.Common.WPF.Transition;
 
     [ExcludeFromCodeCoverage]
     public class BookingModule : IModule

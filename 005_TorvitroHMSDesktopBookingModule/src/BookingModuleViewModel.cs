@@ -18,13 +18,9 @@ using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.BookingModule.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
-using Torvitro.HMS.Desktop.BookingModule.Groups.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
-using Torvitro.HMS.Desktop.BookingModule.WalkIn;
 using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
-using Torvitro.HMS.Desktop.ClientsModule.GroupProfiles;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
-using Torvitro.HMS.Desktop.Common.Booking.Commands;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Shared;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -34,13 +30,11 @@ using Quirco.Common.Prism;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Reporting;
-using Quirco.Common.WPF.Navigation;
 using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Events;
-using Quirco.Common.Prism.Navigation.Filters;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {

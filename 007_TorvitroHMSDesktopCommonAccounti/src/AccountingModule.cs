@@ -6,6 +6,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting {
   using Torvitro.HMS.Desktop.Common.Accounting.Search;
 
   using Unity;
+  using Unity.Injection;
   using Prism.Modularity;
   using SmartFormat;
   using SmartFormat.Core.Settings;
@@ -21,7 +22,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting {
     public void Initialize() {
       // SmartFormat errors are ignored process-wide, so a bad placeholder in any template yields
       // partial text instead of an exception.
-      Smart.Default.Settings.FormatErrorAction = ErrorAction.Ignore;
+      Smart.Default.Settings.Formatter.ErrorAction = FormatErrorAction.Ignore;
       // Registered under the name "SmartSearch" as object so a region can create the view by name.
       _container.RegisterType<object, SmartSearch>("SmartSearch");
       // Resolving the extension list yields whatever IFolioExtension array Unity builds; with no

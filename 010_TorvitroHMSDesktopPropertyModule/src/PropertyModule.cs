@@ -8,6 +8,7 @@ using Torvitro.HMS.Desktop.PropertyModule.PropertyDashboard;
 using Torvitro.HMS.Desktop.PropertyModule.RepairRequests;
 using Quirco.Common.Prism;
 using Unity;
+using Unity.Lifetime;
 using Prism;
 using Prism.Modularity;
 using Prism.Regions;
@@ -310,8 +311,8 @@ namespace Torvitro.HMS.Desktop.PropertyModule
 
             // Hyperlinks addressed to "PropertyModuleNavigationViewModel" are routed to the shared
             // navigation instance rather than a new one.
-            _container.RegisterType<IHyperlinkHandler, PropertyModuleNavigationViewModel>("PropertyModuleNavigationViewModel",
-                new InjectionFactory(c => c.Resolve<PropertyModuleNavigationViewModel>()));
+            _container.RegisterFactory<IHyperlinkHandler>("PropertyModuleNavigationViewModel",
+                c => c.Resolve<PropertyModuleNavigationViewModel>());
 
             // Hotkeys are registered last, on the same instance that was placed in the region, so
             // that its main commands are already initialized.

@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Quirco.Common.EF;
+using Quirco.Common.Entities;
 
 namespace Torvitro.HMS.Entities.Base
 {
@@ -10,12 +11,8 @@ namespace Torvitro.HMS.Entities.Base
     /// Base of every stored entity: key, row version and who/when created and last changed it.
     /// </summary>
     [DataContract(IsReference = true)]
-    public abstract class TorvitroEntity : IEntity<long>, IStatefulEntity, IHasDeletedFlag
+    public abstract class TorvitroEntity : Entity<long>, IStatefulEntity, IHasDeletedFlag
     {
-        [DataMember]
-        [Key]
-        public long Id { get; set; }
-
         [DataMember]
         [Timestamp]
         public byte[] RowVersion { get; set; }
@@ -44,11 +41,5 @@ namespace Torvitro.HMS.Entities.Base
         {
             IsDeleted = isDeleted;
         }
-
-        /// <summary>
-        /// Not saved yet: the key is assigned by the database on insert.
-        /// </summary>
-        [NotMapped]
-        public bool IsNew => Id == 0;
     }
 }

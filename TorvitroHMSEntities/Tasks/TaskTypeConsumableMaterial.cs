@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -23,7 +24,11 @@ namespace Torvitro.HMS.Entities.Tasks
         [DataMember]
         public ConsumableMaterial ConsumableMaterial { get; set; }
 
+        /// <summary>
+        /// Amount of the material a task of this type uses (stored in the ConsumedQuantity column).
+        /// </summary>
         [DataMember]
-        public decimal ConsumedQuantity { get; set; }
+        [Column("ConsumedQuantity")]
+        public decimal SpendingAmount { get; set; }
     }
 }

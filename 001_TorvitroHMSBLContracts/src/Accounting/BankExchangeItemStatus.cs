@@ -10,6 +10,10 @@ namespace Torvitro.HMS.BL.Contracts.Accounting
 		PendingProcess,
 		Skip, // пропустить сумму (не разбирать)
 		Processed,
-		Error
+		Error,
+		NotImported,
+		NotImportedSelected,
+		AlreadyImported,
+		LynxFolioNotFound
 	}
 }

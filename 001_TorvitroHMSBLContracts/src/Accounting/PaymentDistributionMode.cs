@@ -20,6 +20,8 @@ namespace Torvitro.HMS.BL.Contracts.Accounting
 		[Display(Name = "Последовательно")]
 		Sequentially,
 		[Display(Name = "Последовательно по сумме проживания")]
-		SequentiallyByStay
+		SequentiallyByStay,
+		[Display(Name = "Прямой счёт плательщику")]
+		DirectBill
 	}
 }

@@ -4,12 +4,16 @@ using System.Runtime.Serialization;
 namespace Torvitro.HMS.BL.Contracts.Audit
 {
     /// <summary>
-    /// Values start at 1, so the default 0 is not a defined level; the descriptions are the Russian
-    /// display text.
+    /// None, the default 0, is a check without a finding; the descriptions are the Russian display
+    /// text.
     /// </summary>
     [DataContract]
     public enum AuditCheckSeverityLevel
     {
+        [EnumMember]
+        [Description("Нет")]
+        None = 0,
+
         [EnumMember]
         [Description("Информация")]
         Information = 1,
@@ -24,6 +28,17 @@ namespace Torvitro.HMS.BL.Contracts.Audit
 
         [EnumMember]
         [Description("Запрос")]
-        Request = 4
+        Request = 4,
+
+        /// <summary>
+        /// A finding the audit can get past once the user confirms it.
+        /// </summary>
+        [EnumMember]
+        [Description("Исправимая ошибка")]
+        Recoverable = 5,
+
+        [EnumMember]
+        [Description("Критическая ошибка")]
+        Critical = 6
     }
 }

@@ -28,7 +28,7 @@ namespace Torvitro.HMS.BL.Contracts.Booking
     [DisplayName("Booking"), WrapsEntityOfType(typeof(Reservation))]
     [ManagedRequirementFieldCondition(FieldConditionDirectBill, "При безналичной гарантии")]
     [ManagedRequirementFieldCondition(FieldConditionInHouse, "При поселении")]
-    public class BookingModel : ValidatableEntity<long>, IBookingModel, ISkipAutoTransferCreation, IHasCustomFieldValues
+    public class BookingModel : ValidatableEntity<long>, IBookingModel, ISkipAutoTransferCreation, IHasCustomFieldValues, IHasFolio
     {
         /// <summary>
         /// These keys tie the requirement-field conditions declared on the class to their rules.

@@ -7,6 +7,10 @@ namespace Torvitro.HMS.BL.Contracts.Folio
         /// </summary>
         PutToNew = 1,
 
-        MarkAsDefective = 2
+        MarkAsDefective = 2,
+
+        LeaveBlankStatus = 3,
+
+        ChangeBlankStatus = 4
     }
 }

@@ -104,6 +104,84 @@ namespace Torvitro.HMS.BL.Contracts.PropertyService
 
         [EnumMember]
         [Description("ЗанятоПомещений")]
-        BusyLodging = 93
+        BusyLodging = 93,
+
+        // 100 to 118: the property dashboard of the property module (late departures, guests,
+        // housekeeping and door keys).
+        [EnumMember]
+        [Description("РаннийЗаезд")]
+        EarlyCheckIn = 100,
+
+        [EnumMember]
+        [Description("ПоздниеЗаявки")]
+        LateAdvertisement = 101,
+
+        [EnumMember]
+        [Description("ЗаявленныйПозднийВыезд")]
+        AdvertisedLateDeparture = 102,
+
+        [EnumMember]
+        [Description("НезаявленныйПозднийВыезд")]
+        UnannouncedLateDeparture = 103,
+
+        [EnumMember]
+        [Description("Занято")]
+        Occupied = 104,
+
+        [EnumMember]
+        [Description("ВсегоГостей")]
+        TotalGuests = 105,
+
+        [EnumMember]
+        [Description("ВсегоДетей")]
+        TotalChildGuests = 106,
+
+        [EnumMember]
+        [Description("Заезды")]
+        Arrivals = 107,
+
+        [EnumMember]
+        [Description("Свободно")]
+        VacantRooms = 108,
+
+        [EnumMember]
+        [Description("ПриезжаютСегодня")]
+        ArrivalsToday = 109,
+
+        [EnumMember]
+        [Description("УезжаютСегодня")]
+        DepartureToday = 110,
+
+        [EnumMember]
+        [Description("НеУбрано")]
+        NotWashed = 111,
+
+        [EnumMember]
+        [Description("Убрано")]
+        WashedRooms = 112,
+
+        [EnumMember]
+        [Description("НазначеноГорничных")]
+        AttendantsAssigned = 113,
+
+        [EnumMember]
+        [Description("ВсегоЗадач")]
+        TaskCount = 114,
+
+        [EnumMember]
+        [Description("ЗадачВРаботе")]
+        TaskInWork = 115,
+
+        [EnumMember]
+        [Description("ЗадачВыполнено")]
+        TaskCompleted = 116,
+
+        [EnumMember]
+        [Description("КлючиВыданы")]
+        DoorKeyIssued = 117,
+
+        [EnumMember]
+        [Description("КлючиНеВыданы")]
+        DoorKeyNotIssued = 118
     }
 }

@@ -13,7 +13,8 @@ namespace Torvitro.HMS.Desktop.Helpers
 
 				if (rkey != null)
 				{
-					var applicationLocation = typeof(App).Assembly.Location;
+					// The assembly is the .dll; the program started is the .exe beside it.
+					var applicationLocation = System.IO.Path.ChangeExtension(typeof(App).Assembly.Location, ".exe");
 
 					// The empty "URL Protocol" value marks the key as a URL scheme; the default
 					// value is the name shown to the user.

@@ -4,7 +4,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
-using Quirco.Common.Infrastructure.Helpers;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;

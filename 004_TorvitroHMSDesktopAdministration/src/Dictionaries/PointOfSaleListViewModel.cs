@@ -4,7 +4,6 @@ using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Login;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.Infrastructure.Operations;
@@ -16,8 +15,6 @@ using System.Collections.Generic;
 using System.Windows.Controls.Primitives;
 using Telerik.Windows.Controls;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Mvvm.Dialogs.Notification;
-using Quirco.Common.Mvvm.Dialogs.Messaging;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 {

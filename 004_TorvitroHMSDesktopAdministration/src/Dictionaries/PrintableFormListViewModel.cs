@@ -1,6 +1,5 @@
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Filters;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using System.Collections.Generic;

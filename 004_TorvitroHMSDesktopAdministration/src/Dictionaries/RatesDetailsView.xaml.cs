@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.Editors.Filtering.Native;
 using Torvitro.HMS.BL.Contracts.Async;
-using Torvitro.HMS.Desktop.AdministrationModule.Properties;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Shared;
@@ -14,8 +12,6 @@ using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Prism.Navigation.Controls;
-using Quirco.Common.Prism.Navigation.Dialogs;
-using Quirco.Common.Prism.Navigation.Manager;
 using Quirco.SimpleLocalizer;
 using Telerik.Windows.Controls;
 

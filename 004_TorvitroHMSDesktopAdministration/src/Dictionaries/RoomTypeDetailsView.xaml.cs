@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using Torvitro.HMS.BL.Contracts.Async;
-using Torvitro.HMS.Desktop.AdministrationModule.Properties;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -16,8 +15,6 @@ using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Prism.Navigation.Controls;
-using Quirco.Common.Prism.Navigation.Dialogs;
-using Quirco.Common.Prism.Navigation.Manager;
 using Quirco.SimpleLocalizer;
 using Telerik.Windows.Controls;
 

@@ -217,7 +217,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
             // call receives Model in its current state.
             ProcessPriceRecords();
             return new Operation<ServiceItemPrice>("Save changes".Loc(),
-                AdministrationService.SaveServiceItemPriceAsync(model: Model));
+                AdministrationService.SaveServiceItemPriceAsync(entity: Model));
         }
 
         public ServiceItemPriceAdminViewModel(ServiceItemPrice model,

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
-using Torvitro.HMS.Desktop.Infrastructure.Messages;
-using Torvitro.HMS.Desktop.Infrastructure.Messages.Common.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Tasks;
 using Torvitro.HMS.Events;

@@ -6,7 +6,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Infrastructure.Confirmations;
-using Quirco.Common.Infrastructure.Messages.Messages;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.WPF;
 using Quirco.SimpleLocalizer;

@@ -6,7 +6,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
-using Quirco.Common.Prism.Navigation.Manager;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries

@@ -3,8 +3,6 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.Messages;
-using Torvitro.HMS.Desktop.Infrastructure.Messages.Common.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Tasks;

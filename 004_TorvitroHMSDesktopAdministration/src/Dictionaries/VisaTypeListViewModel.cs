@@ -1,16 +1,13 @@
 using System.Collections.Generic;
-using Torvitro.HMS.Desktop.AdministrationModule.Dictionaries.CommandViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Modules;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Quirco.Common.Entities.Data.Querying;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Mvvm.ViewModels.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.SimpleLocalizer;
 

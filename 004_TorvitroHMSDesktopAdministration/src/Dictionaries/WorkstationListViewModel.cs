@@ -9,7 +9,6 @@ using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
-using Quirco.Common.Prism.Navigation.Manager;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries

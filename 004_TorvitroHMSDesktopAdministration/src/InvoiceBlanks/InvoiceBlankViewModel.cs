@@ -13,7 +13,6 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.InvoiceBlanks
 	using Torvitro.HMS.Shared;
 	using Quirco.Common.Entities;
 	using Quirco.Common.Prism.Navigation;
-	using Quirco.Common.Prism.Validation;
 
 	/// <summary>
 	/// Wraps one invoice blank; each setter writes to the model and raises a change only when the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Shared.Common.Resources;
 using Quirco.Common.Entities;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;

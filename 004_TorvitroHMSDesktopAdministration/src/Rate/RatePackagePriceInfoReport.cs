@@ -5,7 +5,6 @@ using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Shared.Common.Resources;
 using OfficeOpenXml;
 using Quirco.SimpleLocalizer;
 

@@ -11,7 +11,6 @@ using System.Globalization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.BL.Contracts;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Dictionaries.RateVariants;
 using Torvitro.HMS.BL.Contracts.Rates;
 using OfficeOpenXml;
 

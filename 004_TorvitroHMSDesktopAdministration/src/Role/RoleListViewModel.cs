@@ -2,7 +2,6 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Shared;
-using Torvitro.HMS.Shared.Security;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.Entities;
 using Quirco.Common.Infrastructure.Operations;

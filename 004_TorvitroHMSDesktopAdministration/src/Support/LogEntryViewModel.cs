@@ -1,7 +1,6 @@
 using System;
 using Torvitro.HMS.BL.Contracts.Infrastructure;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Mvvm.ViewModels.Validation;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Support
 {

@@ -3,7 +3,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Events;
-using Torvitro.HMS.Shared.Security;
 using Prism.Commands;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Commands;

@@ -5,7 +5,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Allocation
 
     using BL.Contracts.Booking.Availability;
 
-    using QuotaViewModel = BookingModule.Groups.Booking.GroupBookingQuotaViewModel;
+    using QuotaViewModel = Groups.Booking.GroupBookingQuotaViewModel;
 
     /// <summary>
     /// Checks a booking's room needs against a fixed availability snapshot, counting rooms already

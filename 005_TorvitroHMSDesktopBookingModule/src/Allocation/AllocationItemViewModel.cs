@@ -16,7 +16,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Allocation
 
     using Quirco.Common.Entities;
 
-    using BookingModule.BookingWizard;
+    using BookingWizard;
 
     /// <summary>
     /// Editable allocation row; changing one of nights, stays or man-nights recalculates the others

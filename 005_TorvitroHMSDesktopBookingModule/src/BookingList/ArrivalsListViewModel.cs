@@ -4,21 +4,14 @@ using System.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 using Torvitro.HMS.BL.Contracts.Booking;
-using Torvitro.HMS.BL.Contracts.Common;
 using Torvitro.HMS.Desktop.Common;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Common.Booking.Booking.Allocation;
-using Torvitro.HMS.Desktop.Common.Clients;
-using Torvitro.HMS.Desktop.Common.Settings;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
-using Torvitro.HMS.Desktop.Infrastructure.Globals;
-using Torvitro.HMS.Desktop.Infrastructure.Navigation;
-using Torvitro.HMS.Desktop.Infrastructure.Search;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Security;
-using Torvitro.HMS.BL.Contracts.Guests;
 using Torvitro.HMS.Events;
 using Unity;
 using Prism.Commands;
@@ -29,10 +22,8 @@ using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.Observer;
 using Quirco.Common.Workflow;
 using Quirco.SimpleLocalizer;
-using UpdateType = Torvitro.HMS.Entities.UpdateType;
 
 namespace Torvitro.HMS.Desktop.BookingModule.BookingList
 {

@@ -1,10 +1,7 @@
 using Torvitro.HMS.Desktop.BookingModule.Booking;
 using Torvitro.HMS.Desktop.BookingModule.Groups;
-using Torvitro.HMS.Desktop.BookingModule.Groups.GroupView;
 using Torvitro.HMS.Desktop.Common.Booking;
-using Torvitro.HMS.Desktop.Resources;
 using Quirco.Common.Entities.Security;
-using Quirco.Common.Infrastructure.ExceptionService;
 using Quirco.Common.Infrastructure.HotKeys;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;

@@ -3,14 +3,11 @@ using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
 using Quirco.Common.Entities.Security;
-using Quirco.Common.Infrastructure.ExceptionService;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
-using Quirco.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
 using Quirco.SimpleLocalizer;
 using System;
 using Torvitro.HMS.BL.Contracts.Booking;
-using Torvitro.HMS.Entities.Booking;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Commands
 {

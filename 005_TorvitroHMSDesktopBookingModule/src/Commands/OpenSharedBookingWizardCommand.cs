@@ -4,10 +4,8 @@ using Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared;
 using Torvitro.HMS.Desktop.BookingModule.Commands;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Quirco.Common.Entities.Security;
-using Quirco.Common.Infrastructure.ExceptionService;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
-using Quirco.Common.WPF.DevExpress.Controls.Editors.PopupDateTimeEditor.Events;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Commands

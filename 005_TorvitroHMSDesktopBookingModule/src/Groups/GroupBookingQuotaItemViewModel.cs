@@ -8,7 +8,6 @@ using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas.Bookings;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Attributes;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Mvvm.ViewModels.Attributes;

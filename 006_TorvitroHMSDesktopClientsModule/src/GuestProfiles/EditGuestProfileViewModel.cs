@@ -31,6 +31,7 @@ using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Reporting;
 using Quirco.SimpleLocalizer;
 using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
+using Notification = Quirco.Common.Infrastructure.Confirmations.Notification;
 
 namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 {

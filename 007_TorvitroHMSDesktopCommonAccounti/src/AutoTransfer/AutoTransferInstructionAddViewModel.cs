@@ -3,7 +3,6 @@ using System.Windows;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Prism.Commands;
-using Torvitro.HMS.Common.Core.Resources;
 using Torvitro.HMS.Shared;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.SimpleLocalizer;

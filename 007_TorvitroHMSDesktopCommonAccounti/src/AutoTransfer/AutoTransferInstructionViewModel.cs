@@ -1,5 +1,3 @@
-using Quirco.Common.Mvvm.Validation;
-using Quirco.Common.Validation;
 using Quirco.SimpleLocalizer;
 using System;
 using System.Collections;

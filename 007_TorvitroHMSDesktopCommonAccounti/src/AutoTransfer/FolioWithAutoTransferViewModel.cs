@@ -9,18 +9,14 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Dialogs;
-using Torvitro.HMS.Desktop.Common.Accounting.Extensions;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments;
 using Torvitro.HMS.Desktop.Common.Accounting.Invoice;
-using Torvitro.HMS.Desktop.Common.Accounting.Models;
 using Torvitro.HMS.Desktop.Common.Accounting.Shared;
-using Torvitro.HMS.Desktop.Common.Accounting.messages;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.Extensions;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.Entities.Security;
@@ -34,7 +30,6 @@ using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.Reporting;
 using Quirco.SimpleLocalizer;
 using static Quirco.SimpleLocalizer.SimpleLocalizerMixin;
-using Torvitro.HMS.Desktop.Common.Accounting.Models;
 using Prism.Commands;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer

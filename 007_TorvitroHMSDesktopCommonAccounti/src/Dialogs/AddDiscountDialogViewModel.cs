@@ -6,7 +6,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
-using Torvitro.HMS.Entities.Folio;
 using Prism.Commands;
 using Quirco.Common.Entities.Formulas;
 using Quirco.Common.Mvvm.Dialogs;

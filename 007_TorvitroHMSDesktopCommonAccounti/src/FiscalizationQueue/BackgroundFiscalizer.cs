@@ -211,7 +211,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                                 // the queue item. A transaction already fiscalized elsewhere is
                                 // marked a success without printing again.
                                 var folio = _folioService.GetFolioById(task.Transaction.FolioPocket.FolioId, true);
-                                var t = folio.AllTransactions.First(t1 => t1.Id == task.TransactionId);
+                                var t = folio.AllTransactions(true).First(t1 => t1.Id == task.TransactionId);
 
                                 if (t.PostFiscalState == FiscalState.Unfiscalized)
                                 {
@@ -249,7 +249,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                                     // the folio's GenericNo, and only for folios of type Folio.
                                     // Other folio types get a printed receipt with no e-mail or
                                     // phone.
-                                    if (folio.Type == Shared.FolioType.Folio)
+                                    if (folio.Type == HMS.Shared.FolioType.Folio)
                                     {
                                         var reservation = _bookingService.GetReservations(new BL.Contracts.Booking.BookingFilter
                                         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Torvitro.HMS.BL.Contracts.Folio;
-using Torvitro.HMS.BL.Contracts.Sales;
 using Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer;
 using Torvitro.HMS.Desktop.Common.Accounting.Invoice;
 using Torvitro.HMS.Desktop.Common.Accounting.Shared.ViewModels;

@@ -553,7 +553,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         public virtual AddPaymentDialogViewModel BuildPaymentDialogViewModel()
         {
             return new AddPaymentDialogViewModel(this, AddPayment, FolioService, Context, PaymentProcessorFactory,
-                new AddPaymentRequest { LocalCurrencyId = Model.LocalCurrencyId, CurrencyId = Model.LocalCurrencyId });
+                new AddPaymentRequest());
         }
 
         /// <summary>
@@ -570,9 +570,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
                 new AddPaymentRequest
                 {
                     Invoice = invoice,
-                    Amount = invoice.LocalCurrencyBalance,
-                    LocalCurrencyId = invoice.LocalCurrencyId,
-                    CurrencyId = invoice.LocalCurrencyId
+                    Amount = invoice.LocalCurrencyBalance ?? 0
                 });
         }
 

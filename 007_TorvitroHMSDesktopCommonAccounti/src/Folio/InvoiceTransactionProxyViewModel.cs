@@ -26,7 +26,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         /// the invoice date range, a missing transaction code becomes 0, and the fiscal state is
         /// always Non.
         /// </summary>
-        private static Transaction ConvertToTransaction(Invoice invoice, InvoiceTransaction invoiceTransaction)
+        private static Transaction ConvertToTransaction(Entities.Invoice invoice, InvoiceTransaction invoiceTransaction)
         {
             return new Transaction
             {

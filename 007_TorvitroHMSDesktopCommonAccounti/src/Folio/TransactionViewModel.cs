@@ -79,6 +79,10 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 
         public long? OriginTransactionId => Model.OriginTransactionId;
 
+        public long TransactionCodeId => Model.TransactionCodeId;
+
+        public DateTime CreatedDate => Model.CreatedDate;
+
         public TransactionCodeViewModel TransactionCode => Dictionaries.TransactionCode.Get(Model.TransactionCodeId);
 
         public bool IsRevenue => TransactionCode?.IsRevenue ?? false;
@@ -100,7 +104,28 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 
         public new long LocalCurrencyId => Model.LocalCurrencyId;
 
-        public decimal LocalCurrencyAmount => Model.LocalCurrencyAmount;
+        public decimal LocalCurrencyAmount
+        {
+            get { return Model.LocalCurrencyAmount; }
+            set
+            {
+                Model.LocalCurrencyAmount = value;
+                OnPropertyChanged(nameof(LocalCurrencyAmount));
+            }
+        }
+
+        /// <summary>
+        /// Amount in the transaction currency.
+        /// </summary>
+        public decimal Amount
+        {
+            get { return Model.Amount; }
+            set
+            {
+                Model.Amount = value;
+                OnPropertyChanged(nameof(Amount));
+            }
+        }
 
         public decimal AmountBeforeDiscount => Model.AmountBeforeDiscount;
 
@@ -128,7 +153,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
                     var taxDefinitionId = Model.IncludedTaxTransactionDefinition?.TaxDefinitionId;
                     return taxDefinitionId != null
                         ? Dictionaries.TaxDefinition.Get(taxDefinitionId)
-                        : Dictionaries.TaxDefinition.FirstOrDefault(d => d.Model.Transactions != null && d.Model.Transactions.Any(t => t.Id == Model.IncludedTaxTransactionDefinitionId));
+                        : Dictionaries.TaxDefinition.FirstOrDefault(d => d.Model.TaxTransactionDefinitions != null && d.Model.TaxTransactionDefinitions.Any(t => t.Id == Model.IncludedTaxTransactionDefinitionId));
                 }
                 if (_taxSchemaId == null || TransactionCode == null)
                     return null;

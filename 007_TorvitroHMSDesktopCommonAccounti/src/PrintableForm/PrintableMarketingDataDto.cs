@@ -1,6 +1,4 @@
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
-using Torvitro.HMS.Desktop.Infrastructure.Utils;
-using Torvitro.HMS.Entities.BookingMgmt;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.PrintableForm
 {

@@ -215,7 +215,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries
         /// With force false nothing is loaded and the current rows stay, which is what activation
         /// does when ForceModelReloadOnActivation is off.
         /// </summary>
-        protected virtual void Refresh(bool force)
+        protected virtual void Refresh(bool force = true)
         {
             if (force)
             {

@@ -1,12 +1,12 @@
+using Quirco.Common.Entities;
+
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 {
     /// <summary>
     /// Карточка сущности с идентификатором
     /// </summary>
-    public interface IEntityCardViewModel
+    public interface IEntityCardViewModel : IHasId
     {
-        long Id { get; }
-
         bool IsNew { get; }
     }
 }

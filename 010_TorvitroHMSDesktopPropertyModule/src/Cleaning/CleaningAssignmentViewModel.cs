@@ -4,6 +4,7 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Cleaning;
 using Torvitro.HMS.Desktop.Common;
+using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;

@@ -49,7 +49,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 		/// </summary>
 		private void RefreshItems(object sender, EventArgs e)
 		{
-			this.Refresh(forceSourceChange: true);
+			this.Refresh(force: true);
 
 			_refreshTimer.Stop();
 		}
@@ -87,6 +87,12 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
                     LocationIds = _locationsIds?.ToArray() ?? new long[0] 
 				}),
 				false);
+		}
+
+		protected override Operation<List<CleaningForecastModel>> SaveTask()
+		{
+			// The forecast is read-only, so saving is never supported.
+			throw new NotImplementedException();
 		}
 
 		public override NamedCommand CmdSave

@@ -244,7 +244,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 			_isRunning = false;
 			CmdRunAudit.RaiseCanExecuteChanged();
 
-			if (obj.AuditRunStatus != AuditRunStatus.Completed)
+			if (obj.AuditRunStatus != AuditRunStatus.Success)
 			{
 #pragma warning disable CS0618 // Тип или член устарел
 				_context.NotificationsManager.Show(NotificationLevel.Error, "Night Audit problems".Loc(), "Night Audit issues require manual actions".Loc());

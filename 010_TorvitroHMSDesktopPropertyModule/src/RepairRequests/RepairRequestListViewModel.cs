@@ -115,7 +115,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 			_context.TaskManager.Execute(new Operation(SimpleLocalizerMixin.Loc("RepairRequestListViewModel_CmdCompleteSelectedExecute_ЗавершениеРемонтов"),
 			                                           _propertyServiceAsync.CompleteRepairRequestsAsync(
 				                                           SelectedRepairRequests.Select(rr => rr.Model.Id).ToArray(),
-				                                           Context.CurrentProperty.Id)),
+				                                           Context.CurrentProperty.Id, null)),
 			                             RepairRequectCompleted,
 			                             Context.ExceptionHandler);
 		}

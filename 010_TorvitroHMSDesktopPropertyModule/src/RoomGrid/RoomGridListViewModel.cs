@@ -12,6 +12,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.PropertyModule.RoomsTimeLine;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine;
+using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Entities;

@@ -27,5 +27,27 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// A group's summary is the ReleaseSummary of its rows: the released and due counts added
+        /// up.
+        /// </summary>
+        private void DgResults_OnCustomSummary(object sender, CustomSummaryEventArgs e)
+        {
+            switch (e.SummaryProcess)
+            {
+                case CustomSummaryProcess.Start:
+                    _summary = new ReleaseSummary();
+                    break;
+                case CustomSummaryProcess.Calculate:
+                    var item = (ServiceControlItemViewModel)e.Row;
+                    _summary.ReleasedCount += item.ReleasedCount;
+                    _summary.Count += item.Count;
+                    break;
+                case CustomSummaryProcess.Finalize:
+                    e.TotalValue = _summary;
+                    break;
+            }
+        }
     }
 }

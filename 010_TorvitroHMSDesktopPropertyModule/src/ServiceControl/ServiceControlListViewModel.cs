@@ -50,7 +50,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
             : base(context, new ServiceControlFilterViewModel(context), true)
         {
             _propertyServiceAsync = propertyServiceAsync;
-            context.EventAggregator.GetEvent<Events.CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+            context.EventAggregator.GetEvent<Infrastructure.Events.CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
         }
 
        

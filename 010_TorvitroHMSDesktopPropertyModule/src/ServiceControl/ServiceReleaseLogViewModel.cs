@@ -15,7 +15,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
         /// </summary>
         public long TransactionId { get; set; }
 
-        public ServiceReleaseLogViewModel(bool success, string message, ServiceControlItemViewModel item)
+        public ServiceReleaseLogViewModel(bool success, string message, ServiceControlItemViewModel item = null)
         {
             // Captured once at construction, so the entry records when the release attempt was
             // logged, in local machine time rather than UTC.

@@ -73,12 +73,12 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine {
         }
 
         /// <summary>
-        /// Stopped first so the timer fires once per pause; forceLoad makes the view model reload
-        /// even if it sees the range as unchanged.
+        /// Stopped first so the timer fires once per pause; doRefresh makes the view model reload
+        /// when the range has changed.
         /// </summary>
         private void TimelineScrollTimerTick(object sender, EventArgs e) {
             _timelineScrollTimer.Stop();
-            ViewModel?.SetDateRange(Scheduler.StartDate, Scheduler.EndDate, forceLoad: true);
+            ViewModel?.SetDateRange(Scheduler.StartDate, Scheduler.EndDate, doRefresh: true);
         }
 
 

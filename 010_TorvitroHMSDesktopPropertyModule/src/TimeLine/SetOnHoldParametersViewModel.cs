@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.SimpleLocalizer;
 
@@ -17,6 +19,21 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine {
         private readonly DictionaryRegistry _dictionaryRegistry;
         private readonly System.Action<SetOnHoldParametersViewModel> _onApplied;
         private readonly ViewModelContext _context;
+
+        public SetOnHoldParametersViewModel(DictionaryRegistry dictionaryRegistry, System.Action<SetOnHoldParametersViewModel> onApplied, List<string> selectedRooms, RoomStateRequest request, ViewModelContext context)
+            : base(request.IsHolded == true ? _putOnHoldText : _takeOffHoldText) {
+            _dictionaryRegistry = dictionaryRegistry;
+            _onApplied = onApplied;
+            _context = context;
+            SelectedRooms = selectedRooms;
+            Request = request;
+            // The dialog opens on the direction and comment the caller put into the request.
+            SelectedState = States.First(s => s.Value == (request.IsHolded == true));
+            Comment = request.CurrentHoldStatusComment;
+
+            WithButton(SimpleLocalizerMixin.Loc("Apply"), true, CommandKind.Submit, false, true);
+            WithButton(SimpleLocalizerMixin.Loc("Cancel"), false, CommandKind.Cancel, true, false);
+        }
 
         public RoomStateRequest Request { get; set; }
         public List<string> SelectedRooms { get; set; }

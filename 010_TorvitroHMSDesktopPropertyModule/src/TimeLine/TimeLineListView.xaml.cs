@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using Button = System.Windows.Controls.Button;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using ScheduleViewType =DevExpress.XtraScheduler.ViewType;
 using Torvitro.HMS.Desktop.BookingScheduler;
 using Torvitro.HMS.Desktop.PropertyModule;

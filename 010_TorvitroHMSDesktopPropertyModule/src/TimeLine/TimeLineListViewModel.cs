@@ -8,6 +8,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine
     using System.Collections.Generic;
     using System.Windows.Input;
     using Quirco.Common.Mvvm.Commands;
+    using Quirco.Common.Mvvm.Collections;
     using Prism.Commands;
     using Prism.Events;
     using Torvitro.HMS.Desktop.BookingScheduler;
@@ -35,6 +36,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine
     using Torvitro.HMS.Entities.DictionariesProxy;
     using Quirco.Common.Infrastructure.Faults;
     using Torvitro.HMS.Entities.Shared;
+    using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 
     public partial class TimeLineListViewModel :
         SearchableListViewModelCollection

@@ -29,6 +29,8 @@ namespace Quirco.Common.Mvvm.Collections
 
         public ObservableCollection<TViewModel> SelectedViewModels { get; }
 
+        public bool HasAnySelected => SelectedViewModels.Count > 0;
+
         public event EventHandler SelectionChanged;
 
         private void OnSelectedViewModelsChanged(object sender, NotifyCollectionChangedEventArgs e)

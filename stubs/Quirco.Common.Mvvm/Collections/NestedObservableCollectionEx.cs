@@ -6,6 +6,9 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Prism.Commands;
 using Quirco.Common.EF;
@@ -13,7 +16,7 @@ using Quirco.Common.Mvvm.ViewModels;
 
 namespace Quirco.Common.Mvvm.Collections
 {
-    public class NestedObservableCollectionEx<TModel, TViewModel> : ObservableCollection<TViewModel>, ISupportChangeTrackingCollection
+    public class NestedObservableCollectionEx<TModel, TViewModel> : ObservableCollection<TViewModel>, ISupportChangeTrackingCollection, ISelectionAware
         where TViewModel : IHasModel<TModel>
     {
         private TViewModel _selectedItem;
@@ -21,6 +24,7 @@ namespace Quirco.Common.Mvvm.Collections
         private DelegateCommand<TViewModel> _cmdDeleteItem;
         private DelegateCommand _cmdDeleteSelectedItem;
         private bool _synchronizing;
+        private bool _rebuilding;
 
         protected NestedObservableCollectionEx(ICollection<TModel> models, bool lazyInitialization = false)
         {
@@ -55,6 +59,8 @@ namespace Quirco.Common.Mvvm.Collections
 
         public event EventHandler SelectedItemChanged;
 
+        object ISelectionAware.SelectedItem => SelectedItem;
+
         /// <summary>
         /// Adds a new item; an owner may put its own command (a named one, with permissions) here.
         /// </summary>
@@ -64,7 +70,14 @@ namespace Quirco.Common.Mvvm.Collections
             set { _cmdAddItem = value; }
         }
 
-        public DelegateCommand<TViewModel> CmdDeleteItem => _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(CmdDeleteItemExecute, vm => vm != null));
+        /// <summary>
+        /// Deletes the given item; an owner may put its own command here.
+        /// </summary>
+        public DelegateCommand<TViewModel> CmdDeleteItem
+        {
+            get { return _cmdDeleteItem ?? (_cmdDeleteItem = new DelegateCommand<TViewModel>(CmdDeleteItemExecute, vm => vm != null)); }
+            set { _cmdDeleteItem = value; }
+        }
 
         public DelegateCommand CmdDeleteSelectedItem => _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => CmdDeleteItemExecute(SelectedItem), CmdDeleteSelectedItemCanExecute));
 
@@ -123,6 +136,24 @@ namespace Quirco.Common.Mvvm.Collections
             return vm;
         }
 
+        /// <summary>
+        /// Adds a view model built by the caller (its model joins the models) and selects it.
+        /// </summary>
+        protected TViewModel AddNewViewModel(TViewModel vm)
+        {
+            Add(vm);
+            SelectedItem = vm;
+            return vm;
+        }
+
+        /// <summary>
+        /// Adds a view model whose model is already among the models.
+        /// </summary>
+        public void AddViewModelOnly(TViewModel vm)
+        {
+            AddWithoutSync(vm);
+        }
+
         protected virtual void CmdDeleteItemExecute(TViewModel vm)
         {
             if (vm == null)
@@ -172,9 +203,13 @@ namespace Quirco.Common.Mvvm.Collections
             return !(model is IHasDeletedFlag deleted && deleted.IsDeleted);
         }
 
+        /// <summary>
+        /// While the view models are rebuilt one by one the events are muted; one reset follows.
+        /// </summary>
         protected void Rebuild()
         {
             _synchronizing = true;
+            _rebuilding = true;
             try
             {
                 SelectedItems.Clear();
@@ -186,8 +221,15 @@ namespace Quirco.Common.Mvvm.Collections
             finally
             {
                 _synchronizing = false;
+                _rebuilding = false;
             }
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
+
+        /// <summary>
+        /// True while the view models are being rebuilt from the models.
+        /// </summary>
+        protected bool AreEventsMuted => _rebuilding;
 
         private void AddWithoutSync(TViewModel vm)
         {
@@ -241,9 +283,29 @@ namespace Quirco.Common.Mvvm.Collections
         {
         }
 
-        protected void OnPropertyChanged(string propertyName)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void OnPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
+        }
+
+        /// <summary>
+        /// Localized text of the key, looked up for the assembly of the calling list.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected static string Loc(string key)
+        {
+            return SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(key, Assembly.GetCallingAssembly());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected static string LocFormat(string format, params object[] args)
+        {
+            return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Quirco.Common.Mvvm.Collections
         private readonly Action<T> _removeAction;
         private readonly Action _resetAction;
         private bool _initialized;
+        private bool _muted;
 
         public ObservableCollectionEx()
         {
@@ -49,6 +50,28 @@ namespace Quirco.Common.Mvvm.Collections
             _initialized = true;
         }
 
+        /// <summary>
+        /// While muted, changes run no actions and raise no collection change; NotifyCollectionChanged
+        /// afterwards tells the bindings.
+        /// </summary>
+        public void MuteEvents()
+        {
+            _muted = true;
+        }
+
+        public void UnmuteEvents()
+        {
+            _muted = false;
+        }
+
+        /// <summary>
+        /// Tells the bindings that the whole collection changed, without running the actions.
+        /// </summary>
+        public void NotifyCollectionChanged()
+        {
+            base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (var item in items.ToList())
@@ -78,6 +101,8 @@ namespace Quirco.Common.Mvvm.Collections
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
+            if (_muted)
+                return;
             if (_initialized)
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset && _resetAction != null)

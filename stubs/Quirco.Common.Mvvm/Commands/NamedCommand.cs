@@ -7,11 +7,12 @@ using System.Threading;
 using System.Windows.Input;
 using Quirco.Common.Entities.Permissions;
 using Quirco.Common.Entities.Security;
+using Quirco.Common.Infrastructure.Dialogs;
 using Quirco.Common.Infrastructure.Security;
 
 namespace Quirco.Common.Mvvm.Commands
 {
-    public class NamedCommand : ICommand
+    public class NamedCommand : INamedCommand
     {
         private readonly ICommand _command;
         private readonly List<Permission> _executePermissions = new List<Permission>();
@@ -38,7 +39,16 @@ namespace Quirco.Common.Mvvm.Commands
 
         public CommandKind Kind { get; private set; }
 
-        public bool IsDefault { get; private set; }
+        /// <summary>
+        /// The kind, settable in an object initializer; the same as WithKind.
+        /// </summary>
+        public CommandKind CommandKind
+        {
+            get { return Kind; }
+            set { Kind = value; }
+        }
+
+        public bool IsDefault { get; set; }
 
         public Key? HotKey { get; private set; }
 
@@ -162,6 +172,11 @@ namespace Quirco.Common.Mvvm.Commands
             return _command != null && _command.CanExecute(parameter)
                 && _executePermissions.All(IsPermitted)
                 && _executePermissionGroups.All(g => g.Any(IsPermitted));
+        }
+
+        public bool CanExecute()
+        {
+            return CanExecute(null);
         }
 
         public void Execute(object parameter)

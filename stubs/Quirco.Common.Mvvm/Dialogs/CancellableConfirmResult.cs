@@ -5,6 +5,9 @@ namespace Quirco.Common.Mvvm.Dialogs
     {
         Cancel,
         Yes,
-        No
+        No,
+        // The second button's answer, by the names its callers use.
+        NotOk = No,
+        Confirm = No
     }
 }

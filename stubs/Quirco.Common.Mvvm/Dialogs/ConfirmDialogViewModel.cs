@@ -23,8 +23,13 @@ namespace Quirco.Common.Mvvm.Dialogs
         protected override void CmdCloseDialogExecute(bool? result)
         {
             if (result == true)
-                _onConfirm?.Invoke(this);
+                OnBeforeConfirm();
             base.CmdCloseDialogExecute(result);
+        }
+
+        protected virtual void OnBeforeConfirm()
+        {
+            _onConfirm?.Invoke(this);
         }
     }
 }

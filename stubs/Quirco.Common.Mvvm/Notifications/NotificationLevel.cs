@@ -13,6 +13,7 @@ namespace Quirco.Common.Mvvm.Notifications
         Warning,
         Error,
         Critical,
-        Emergency
+        Emergency,
+        Error_Red = Error
     }
 }

@@ -2,7 +2,8 @@
 // confirm something. The server asks by failing with a FaultException whose detail is a
 // NotificationContainer listing the questions; each question not yet answered is shown in a
 // confirmation dialog, and when the user confirms them all the operation is built again with the
-// answers and run again. A refused question ends the operation quietly.
+// answers and run again. A refused question ends the operation quietly. A steps builder may give
+// a question its own step (for example choosing among duplicates).
 using System;
 using System.Linq;
 using System.ServiceModel;
@@ -30,6 +31,15 @@ namespace Quirco.Common.Mvvm.Operations
             return Run(new NotificationContainer(), operationBuilder, onSuccess, onError);
         }
 
+        /// <summary>
+        /// An operation with a result; the result goes to <paramref name="onSuccess"/>.
+        /// </summary>
+        public Task ExecuteConfirmableOperationWithNoPayload<TResult>(Func<NotificationContainer, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError = null)
+        {
+            return new NotifyableOperationsManager<TResult, object>(_taskManager, _modalDialogService)
+                .ExecuteConfirmableOperationWithNoPayload(operationBuilder, onSuccess, onError);
+        }
+
         private Task Run(NotificationContainer answers, Func<NotificationContainer, Operation> operationBuilder, Action onSuccess, Func<Exception, bool> onError)
         {
             return _taskManager.Execute(operationBuilder(answers), onSuccess, ex =>
@@ -55,15 +65,18 @@ namespace Quirco.Common.Mvvm.Operations
         }
 
         /// <summary>
-        /// Asks each question not answered yet; true when the user confirmed them all (they are then
+        /// Asks each question not answered yet, in the step the steps builder gives for it or else
+        /// in the plain confirmation step; true when the user confirmed them all (they are then
         /// marked answered in the answers container).
         /// </summary>
-        internal static bool Confirm(IModalDialogService modalDialogService, NotificationContainer questions, NotificationContainer answers)
+        internal static bool Confirm(IModalDialogService modalDialogService, NotificationContainer questions, NotificationContainer answers, INotifyableOperationsStepsBuilder stepsBuilder = null, object context = null)
         {
             foreach (var question in questions.Items.Where(q => !answers.IsReviewed(q.Id)))
             {
-                if (modalDialogService.ShowDialog(new NotificationsWizardStepViewModel(question, answers)) != true)
+                var step = stepsBuilder?.GetStep(question, questions, context) ?? new NotificationsWizardStepViewModel(question, answers);
+                if (modalDialogService.ShowDialog(step) != true)
                     return false;
+                answers.MarkAsReviewed(question);
             }
             return true;
         }

@@ -1,7 +1,7 @@
 // Stand-in for the Quirco MVVM framework: an entry deleted softly at a date.
 using System;
 
-namespace Quirco.Common.Mvvm.ViewModels
+namespace Quirco.Common.Entities
 {
     public interface IHasDeletedDate
     {

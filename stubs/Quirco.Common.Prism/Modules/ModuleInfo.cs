@@ -7,12 +7,17 @@ namespace Quirco.Common.Prism.Modules
 {
     public class ModuleInfo : global::Prism.Modularity.ModuleInfo, IHasRequiredPermissions
     {
+        public ModuleInfo()
+        {
+            RequiredPermissions = new Permission[0];
+        }
+
         public ModuleInfo(string name, string type, IEnumerable<Permission> requiredPermissions)
             : base(name, type)
         {
             RequiredPermissions = requiredPermissions ?? new Permission[0];
         }
 
-        public IEnumerable<Permission> RequiredPermissions { get; }
+        public IEnumerable<Permission> RequiredPermissions { get; set; }
     }
 }

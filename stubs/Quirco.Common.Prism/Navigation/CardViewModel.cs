@@ -1,6 +1,7 @@
 // Stand-in for the Quirco Prism extensions: base of card (single object editor) view models:
-// loads the model on activation, saves it, and turns service faults into validation,
-// concurrency and error handling.
+// loads the model on activation, saves it (asking the confirmations the server needs, in the
+// steps the card builds), and turns service faults into validation, concurrency and error
+// handling.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,14 +18,16 @@ using Quirco.Common.Infrastructure.Faults;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Mvvm.Commands;
+using Quirco.Common.Mvvm.Confirmations;
 using Quirco.Common.Mvvm.Dialogs;
+using Quirco.Common.Mvvm.Operations;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.SimpleLocalizer;
 
 namespace Quirco.Common.Prism.Navigation
 {
-    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware
+    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, INotifyableOperationsStepsBuilder
     {
         private readonly bool _loadModelOnActivation;
         private bool _isActive;
@@ -106,6 +109,12 @@ namespace Quirco.Common.Prism.Navigation
         public event EventHandler IsActiveChanged;
 
         /// <summary>
+        /// Whether the card's view is the one shown now.
+        /// </summary>
+        [UiAspect]
+        public bool IsActiveOnUi => _isActive;
+
+        /// <summary>
         /// Raised after the model was saved.
         /// </summary>
         public event EventHandler Saved;
@@ -119,7 +128,7 @@ namespace Quirco.Common.Prism.Navigation
         /// Commands of the card's tool bar; saving and cancelling unless a card says otherwise.
         /// </summary>
         [UiAspect]
-        public ObservableCollection<ICommand> MainCommands => _mainCommands ?? (_mainCommands = BuildCommands(InitializeMainCommands));
+        public IEnumerable<ICommand> MainCommands => _mainCommands ?? (_mainCommands = BuildCommands(InitializeMainCommands));
 
         /// <summary>
         /// Commands of the card's context menu.
@@ -294,9 +303,9 @@ namespace Quirco.Common.Prism.Navigation
         /// </summary>
         public virtual void SaveModel(bool keepCardOpen = false, Action successCallback = null)
         {
-            var operation = GetSaveOperation(new NotificationContainer());
+            Operation<TModel> operation = null;
             IsBusy = true;
-            TaskManager.Execute(operation, model =>
+            new NotifyableOperationsManager<TModel, object>(TaskManager, ModalDialogService, operationsStepsBuilder: this).ExecuteConfirmableOperationWithNoPayload(confirmations => operation = GetSaveOperation(confirmations), model =>
             {
                 IsBusy = false;
                 OnModelSaved(model);
@@ -308,6 +317,30 @@ namespace Quirco.Common.Prism.Navigation
                 IsBusy = false;
                 return HandleError(operation, ex);
             });
+        }
+
+        /// <summary>
+        /// Whether the card stays open after the save in progress; a card that saves by itself
+        /// keeps it here for its save callback.
+        /// </summary>
+        protected bool KeepCardOpenOnSave { get; set; }
+
+        /// <summary>
+        /// Runs an operation the server may answer with questions: the operation is built again
+        /// with the user's answers until it succeeds or the user cancels.
+        /// </summary>
+        protected void ExecuteConfirmableOperation<TResult>(Func<NotificationContainer, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError = null)
+        {
+            new NotifyableOperationsManager<TResult, object>(TaskManager, ModalDialogService, operationsStepsBuilder: this).ExecuteConfirmableOperationWithNoPayload(operationBuilder, onSuccess, onError);
+        }
+
+        /// <summary>
+        /// The step shown for a question the server asks while saving; null leaves it to the plain
+        /// confirmation step.
+        /// </summary>
+        public virtual NotificationsWizardStepViewModel GetStep(Infrastructure.Confirmations.Notification notification, NotificationContainer notificationContainer, object extraData = null)
+        {
+            return null;
         }
 
         protected virtual void OnModelSaved(TModel model)

@@ -11,13 +11,32 @@ namespace Quirco.Common.Prism.Navigation
     {
         private DelegateCommand _cmdNavigate;
 
+        /// <summary>
+        /// A link with no text of its own, for running its navigation.
+        /// </summary>
+        public HyperlinkElement(HyperlinkUri uri)
+            : this(uri, null)
+        {
+        }
+
         public HyperlinkElement(HyperlinkUri uri, string text)
         {
             Uri = uri;
             Text = text;
         }
 
+        public HyperlinkElement(HyperlinkUri uri, string text, string toolTip)
+            : this(uri, text)
+        {
+            ToolTip = toolTip;
+        }
+
         public HyperlinkUri Uri { get; }
+
+        /// <summary>
+        /// Text shown when the pointer rests on the link, or null.
+        /// </summary>
+        public string ToolTip { get; }
 
         public string Text { get; }
 

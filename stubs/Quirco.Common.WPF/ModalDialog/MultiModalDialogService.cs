@@ -21,6 +21,12 @@ namespace Quirco.Common.WPF.ModalDialog
 
         public TResult ShowDialog<TResult>(IBaseModalDialogViewModel<TResult> dialog)
         {
+            ShowDialog((IBaseModalDialogViewModel)dialog);
+            return dialog.Result;
+        }
+
+        public void ShowDialog(IBaseModalDialogViewModel dialog)
+        {
             var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
             foreach (var command in dialog.MainCommands)
             {
@@ -70,7 +76,6 @@ namespace Quirco.Common.WPF.ModalDialog
                 OpenDialogs.Remove(dialog);
                 OnPropertyChanged(nameof(HasOpenDialogs));
             }
-            return dialog.Result;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Quirco.Common.Reporting
 {
     public interface IReportFactory
     {
-        IReport CreateReport(string reportUri, Dictionary<string, object> parameters, Dictionary<string, object> data, Dictionary<string, object> businessObjects, bool serverSide);
+        IReport CreateReport(string reportUri, Dictionary<string, object> parameters, Dictionary<string, object> data, Dictionary<string, object> businessObjects = null, bool serverSide = false);
 
         ReportDefinition GetReportDefinition(string reportUri);
     }

@@ -4,7 +4,7 @@ using System.ServiceModel;
 
 namespace Quirco.Common.Reporting
 {
-    [ServiceContract]
+    [ServiceContract(Namespace = "http://services.example")]
     public interface IReportDefinitionProvider
     {
         [OperationContract]

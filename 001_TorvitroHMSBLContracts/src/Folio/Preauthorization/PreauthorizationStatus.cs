@@ -14,6 +14,9 @@ namespace Torvitro.HMS.BL.Contracts.Folio.Preauthorization
         Closed = 1,
 
         [Description("Отменена")]
-        Cancelled = 2
+        Cancelled = 2,
+
+        [Description("Ожидает списания")]
+        AwaitsCapture = 3
     }
 }

@@ -1,7 +1,5 @@
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Quirco.Common.Entities.Data.Querying;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Mvvm.ViewModels.Commands;
 using Quirco.SimpleLocalizer;
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries.Price
 {

@@ -10,14 +10,12 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.Events;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Behaviors;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 
 using Prism.Commands;
 
-using Quirco.Common.Entities.ChangeTrack;
 using Quirco.Common.Mvvm;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Collections;

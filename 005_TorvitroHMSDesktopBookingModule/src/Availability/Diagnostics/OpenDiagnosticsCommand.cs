@@ -25,7 +25,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
         {
             // The view is found by its type name, so renaming DiagnosticsView breaks navigation to
             // it.
-            return new CardActivationIntent(NavigationModel, Name, nameof(BookingModule.Availability.Diagnostics.DiagnosticsView), (object) _viewModel);
+            return new CardActivationIntent(NavigationModel, Name, nameof(Availability.Diagnostics.DiagnosticsView), (object) _viewModel);
         }
     }
 }

@@ -7,15 +7,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
     using System.ServiceModel;
     using System.Windows.Input;
 
-    using BookingScheduler.Model.ModelTimelines.Common;
 
     using Common.Booking;
     using Common.Booking.Shared;
-    using Common.Logging;
-    using DaData.Client.Data;
     using Quirco.Common.DeviceIntergration.Fiscals;
 
-    using DevExpress.Mvvm.POCO;
 
     using Folio;
 
@@ -26,8 +22,6 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
     using Torvitro.HMS.BL.Contracts.Folio;
     using Torvitro.HMS.BL.Contracts.Reporting;
     using Torvitro.HMS.BL.Contracts.Services;
-    using Torvitro.HMS.BL.Contracts.Services.HotelAvailability;
-    using Torvitro.HMS.BL.Contracts.Utils;
     using Torvitro.HMS.Desktop.BookingModule.Booking.PrintableForms;
     using Torvitro.HMS.Desktop.BookingModule.Booking.Timelines;
     using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
@@ -63,9 +57,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
     using Quirco.Common.WPF.HotKeys;
     using Quirco.SimpleLocalizer;
 
-    using EnumExtensions = Torvitro.HMS.Entities.Dictionaries.EnumExtensions;
 
-    using TranTypeDictionary = Torvitro.HMS.Entities.Dictionaries.TranTypeDictionary;
 
     public sealed class BookingFolioViewModel :
         FolioWithAutoTransferViewModel<BookingViewModel, BookingModel>, IHasHotKey, IFolioWithAutoTransferViewModel

@@ -1,6 +1,5 @@
 using Torvitro.HMS.Desktop.BookingModule.Booking.Timelines;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
-using Torvitro.HMS.Desktop.Common.Accounting.Folio.Templates;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
 {

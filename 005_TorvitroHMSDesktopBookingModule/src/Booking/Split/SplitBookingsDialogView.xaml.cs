@@ -11,7 +11,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Prism.Commands;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.WPF.DevExpress;
 using System.Diagnostics;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using Torvitro.HMS.Desktop.BookingModule.Booking.Tables;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;

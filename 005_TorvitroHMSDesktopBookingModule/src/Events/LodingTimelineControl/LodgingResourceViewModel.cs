@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using Torvitro.HMS.Desktop.Common.Booking;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Constants;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.BookingScheduler;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

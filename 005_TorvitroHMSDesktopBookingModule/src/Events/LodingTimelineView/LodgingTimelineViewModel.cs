@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineControl;
 using Torvitro.HMS.Desktop.Common.Booking;
-using Torvitro.HMS.Desktop.Infrastructure.Client;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Prism.Regions;

@@ -17,7 +17,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Reporting;
 using Torvitro.HMS.Desktop.BookingModule.Events;
-using Torvitro.HMS.Desktop.BookingModule.GroupsEvents.Wizard.ReservationsStep.BookingAgents;
 using Torvitro.HMS.Desktop.BookingModule.Shared;
 using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
 using System;

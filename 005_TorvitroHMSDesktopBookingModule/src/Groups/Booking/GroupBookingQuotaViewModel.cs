@@ -13,7 +13,6 @@ using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Booking.Requests;
 using Torvitro.HMS.BL.Contracts.Folio.Bulk;
 using Torvitro.HMS.BL.Contracts.Groups;
-using Torvitro.HMS.BL.Contracts.Search;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Bulk;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Common.Booking.Booking.Allocation;
@@ -528,7 +527,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 
         private void CmdAllocateExecute()
         {
-            var dialog = new BookingModule.Allocation.QuotaItemAllocationViewModel(_groupBooking.Context, this);
+            var dialog = new Allocation.QuotaItemAllocationViewModel(_groupBooking.Context, this);
             Context.ModalDialogService.ShowDialog(dialog);
         }
 

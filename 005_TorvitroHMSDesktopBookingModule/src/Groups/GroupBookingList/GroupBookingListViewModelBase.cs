@@ -4,7 +4,6 @@ using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
 using Quirco.Common.Infrastructure.Operations;
-using Quirco.Common.Infrastructure.Operations.TaskProcessing;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.SimpleLocalizer;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.PrintableDtos.Clients;
+using Torvitro.HMS.Desktop.ClientsModule.Common;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;

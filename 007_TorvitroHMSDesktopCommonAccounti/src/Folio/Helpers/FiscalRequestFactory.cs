@@ -14,7 +14,6 @@ using Quirco.Common.Infrastructure.Exceptions;
 using SmartFormat;
 using Quirco.SimpleLocalizer;
 using Torvitro.HMS.BL.Contracts.Security;
-using Torvitro.HMS.Entities.Dictionaries.Configuration;
 using Quirco.Common.DeviceIntergration;
 using Common.Logging;
 using PaymentKind = Quirco.Common.DeviceIntergration.Fiscals.PaymentKind;
@@ -79,7 +78,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Helpers
                 // The configured template is filled with folio properties. The default prints the
                 // invoice number.
                 request.HeaderText = Smart.Format(
-                ConfigurationManager.Get("FiscalCheqHeaderTemplate", "Invoice №{0}".LocFormat("{" + nameof(Invoice.GenericNo) + "}")),
+                ConfigurationManager.Get("FiscalCheqHeaderTemplate", "Invoice №{0}".LocFormat("{" + nameof(Entities.Invoice.GenericNo) + "}")),
                 Folio);
             }
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Common.Logging;
 using Torvitro.HMS.BL.Contracts;
-using Torvitro.HMS.BL.Contracts.Dictionaries;
 using Torvitro.HMS.BL.Contracts.Folio;
-using Torvitro.HMS.BL.Contracts.Hostel;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
 using Torvitro.HMS.Entities;
@@ -20,10 +18,7 @@ using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.Operations;
-using Quirco.Common.Mvvm.Validation;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Utils.Extensions;
-using Quirco.Common.WPF.Views;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments

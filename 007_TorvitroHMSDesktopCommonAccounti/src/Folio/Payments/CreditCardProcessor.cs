@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.EquiringObject.Constants;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Entities;
-using Quirco.Common.Entities.Interfaces;
 using Quirco.Common.Infrastructure.Confirmations;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.DeviceIntergration.CreditCard;
-using Quirco.Common.DeviceIntergration.CreditCard.Constants;
 using Quirco.SimpleLocalizer;
 
 

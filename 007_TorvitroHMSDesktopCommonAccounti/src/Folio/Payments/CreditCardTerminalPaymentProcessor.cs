@@ -17,7 +17,6 @@ using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.Common.Mvvm.Operations;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.WPF.Views;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments

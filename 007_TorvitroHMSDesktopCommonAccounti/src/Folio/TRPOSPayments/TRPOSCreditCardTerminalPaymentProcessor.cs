@@ -8,13 +8,9 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments;
 using Torvitro.HMS.Desktop.Infrastructure.Controls;
-using Torvitro.HMS.Entities.Constants;
-using Torvitro.HMS.Desktop.Infrastructure.Availability;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
-using Torvitro.HMS.EquiringObject;
-using Torvitro.HMS.EquiringObject.Constants;
 using Quirco.Common.Entities;
 using Quirco.Common.EF;
 using Quirco.Common.Infrastructure.Confirmations;
@@ -24,9 +20,7 @@ using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.Operations;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.DeviceIntergration.CreditCard;
-using Quirco.Common.DeviceIntergration.CreditCard.Constants;
 using Quirco.SimpleLocalizer;
-using Torvitro.HMS.Shared.Extensions;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
 {

@@ -3,7 +3,6 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments;
-using Torvitro.HMS.Desktop.Infrastructure.Enums;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
@@ -11,7 +10,6 @@ using Quirco.Common.DeviceIntergration.CreditCard;
 using Quirco.Common.Mvvm.Notifications;
 using Quirco.SimpleLocalizer;
 using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
-using Torvitro.HMS.Desktop.Infrastructure.Utility;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
 {

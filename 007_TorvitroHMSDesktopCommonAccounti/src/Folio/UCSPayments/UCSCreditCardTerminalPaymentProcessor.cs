@@ -4,11 +4,9 @@ using System.Threading.Tasks;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments;
-using Torvitro.HMS.Desktop.Infrastructure.Cancellation;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
 using Quirco.Common.DeviceIntergration.CreditCard;
-using Quirco.Common.Entities.UpdateTracking;
 using Quirco.Common.Infrastructure.Confirmations;
 using Quirco.Common.Infrastructure.Exceptions;
 using Quirco.Common.Infrastructure.Operations;
@@ -19,7 +17,6 @@ using Torvitro.HMS.Desktop.Infrastructure.ExternalDevices;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.SimpleLocalizer;
-using Quirco.Common.DeviceIntergration.FiscalPrinter;
 using System.Collections.Generic;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments

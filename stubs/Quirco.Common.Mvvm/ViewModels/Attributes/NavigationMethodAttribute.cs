@@ -7,5 +7,18 @@ namespace Quirco.Common.Mvvm.ViewModels.Attributes
     [AttributeUsage(AttributeTargets.Method)]
     public class NavigationMethodAttribute : Attribute
     {
+        public NavigationMethodAttribute()
+        {
+        }
+
+        /// <summary>
+        /// Marks a method of another view model that the links of the given handler reach.
+        /// </summary>
+        public NavigationMethodAttribute(Type handlerType)
+        {
+            HandlerType = handlerType;
+        }
+
+        public Type HandlerType { get; }
     }
 }

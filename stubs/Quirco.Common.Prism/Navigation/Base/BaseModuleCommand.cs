@@ -20,6 +20,11 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         public abstract string Name { get; }
 
+        /// <summary>
+        /// The glyph of the command's button; none by default.
+        /// </summary>
+        protected virtual string Icon => null;
+
         public Key? HotKey { get; private set; }
 
         public ModifierKeys[] HotKeyModifiers { get; private set; }
@@ -37,14 +42,14 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         public event EventHandler CanExecuteChanged;
 
-        public virtual BaseModuleCommand WithHotKey(Key hotKey, Action action = null, string description = null, HotKeyPositionEnum position = HotKeyPositionEnum.HotKeysBar, bool isGlobal = false, params ModifierKeys[] modifierKeys)
+        public virtual BaseModuleCommand WithHotKey(Key hotKey, Action action = null, string description = null, HotKeyPositionEnum position = HotKeyPositionEnum.HotKeysBar, bool isGlobal = false, params ModifierKeys[] modifiers)
         {
             HotKey = hotKey;
             HotKeyAction = action;
             HotKeyDescription = description;
             HotKeyPosition = position;
             IsGlobalHotKey = isGlobal;
-            HotKeyModifiers = modifierKeys;
+            HotKeyModifiers = modifiers;
             return this;
         }
 

@@ -24,5 +24,10 @@ namespace Quirco.Common.Prism.Navigation.Base
         {
             _navigationManager.ActivateCard(_intentFactory());
         }
+
+        public void Execute()
+        {
+            Execute(null);
+        }
     }
 }

@@ -1,9 +1,17 @@
 // Stand-in for the Quirco Prism extensions: module command that opens a card.
+using Quirco.Common.Entities.Security;
+
 namespace Quirco.Common.Prism.Navigation.Base
 {
     public abstract class CardActivationModuleCommand : BaseModuleCommand
     {
         protected CardActivationModuleCommand(IModuleNavigationManager navigationModel)
+        {
+            NavigationModel = navigationModel;
+        }
+
+        protected CardActivationModuleCommand(IModuleNavigationManager navigationModel, params Permission[] requiredPermissions)
+            : base(requiredPermissions)
         {
             NavigationModel = navigationModel;
         }
@@ -15,6 +23,11 @@ namespace Quirco.Common.Prism.Navigation.Base
         public override void Execute(object parameter)
         {
             NavigationModel.ActivateCard(CreateIntent());
+        }
+
+        public void Execute()
+        {
+            Execute(null);
         }
     }
 }

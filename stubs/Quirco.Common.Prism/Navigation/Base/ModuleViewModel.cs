@@ -11,6 +11,7 @@ using System.Windows.Input;
 using Prism.Events;
 using Prism.Regions;
 using Quirco.Common.Entities;
+using Quirco.Common.Entities.Security;
 using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
@@ -51,6 +52,11 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         public virtual Key HotKey => Key.None;
 
+        /// <summary>
+        /// Whether selecting the module in the shell opens its first section at once.
+        /// </summary>
+        public bool ActivateFirstSection { get; set; } = true;
+
         public ObservableCollection<NavigationIntent> Sections => _sections ?? (_sections = InitializeSections());
 
         public ObservableCollection<IModuleCommand> MainCommands => _mainCommands ?? (_mainCommands = InitializeMainCommands());
@@ -74,6 +80,15 @@ namespace Quirco.Common.Prism.Navigation.Base
         protected virtual ObservableCollection<IModuleCommand> InitializeMainCommands()
         {
             return new ObservableCollection<IModuleCommand>();
+        }
+
+        /// <summary>
+        /// A command that opens the card of the given view with the view model the factory builds
+        /// when the command runs; the command's name is the card's title.
+        /// </summary>
+        protected CardActivationDelegateCommand CreateCardActivationCommand(string name, Type viewType, Func<object> viewModelFactory, Permission[] requiredPermissions)
+        {
+            return new CardActivationDelegateCommand(this, name, () => new CardActivationIntent(this, name, viewType.Name, viewModelFactory()), requiredPermissions);
         }
 
         /// <summary>
@@ -104,11 +119,13 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         /// <summary>
         /// A link is handled by the module named by its host (the view model's type name) when
-        /// the module has a [NavigationMethod] of the link's path name.
+        /// the module has a [NavigationMethod] of the link's path name, or when the path names the
+        /// view model of one of its sections and its [NavigationMethod] that names this module as
+        /// handler ("/BookingListViewModel/SetFilter").
         /// </summary>
         public virtual bool CanHandleUri(HyperlinkUri uri)
         {
-            return string.Equals(uri.Host, GetType().Name, StringComparison.OrdinalIgnoreCase) && FindNavigationMethod(uri) != null;
+            return string.Equals(uri.Host, GetType().Name, StringComparison.OrdinalIgnoreCase) && FindNavigationMethod(uri, out _, out _) != null;
         }
 
         /// <summary>
@@ -117,9 +134,12 @@ namespace Quirco.Common.Prism.Navigation.Base
         /// </summary>
         public virtual void Navigate(HyperlinkUri uri)
         {
-            var method = FindNavigationMethod(uri);
+            var method = FindNavigationMethod(uri, out var target, out var section);
             if (method == null)
                 throw new InvalidOperationException("The link " + uri + " is not handled by " + GetType().Name);
+            // A section's method runs once the section is shown.
+            if (section != null)
+                SelectedSection = section;
             var query = ParseQuery(uri.Query);
             var arguments = method.GetParameters().Select(p =>
             {
@@ -129,14 +149,28 @@ namespace Quirco.Common.Prism.Navigation.Base
                 var type = Nullable.GetUnderlyingType(p.ParameterType) ?? p.ParameterType;
                 return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(value);
             }).ToArray();
-            method.Invoke(this, arguments);
+            method.Invoke(target, arguments);
         }
 
-        private MethodInfo FindNavigationMethod(HyperlinkUri uri)
+        private MethodInfo FindNavigationMethod(HyperlinkUri uri, out object target, out ViewNavigationIntent section)
         {
-            var name = uri.AbsolutePath.Trim('/');
-            return GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.IsDefined(typeof(NavigationMethodAttribute), true) && string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
+            var path = uri.AbsolutePath.Trim('/').Split('/');
+            target = this;
+            section = null;
+            if (path.Length == 2)
+            {
+                section = Sections.SelectMany(s => s.EnumerateAll()).OfType<ViewNavigationIntent>()
+                    .FirstOrDefault(s => string.Equals(s.ViewModel?.GetType().Name, path[0], StringComparison.OrdinalIgnoreCase));
+                target = section?.ViewModel;
+                if (target == null)
+                    return null;
+            }
+            var name = path[path.Length - 1];
+            var handlerType = GetType();
+            var ownMethod = target == this;
+            return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase)
+                    && m.GetCustomAttributes<NavigationMethodAttribute>(true).Any(a => ownMethod || (a.HandlerType != null && a.HandlerType.IsAssignableFrom(handlerType))));
         }
 
         private static Dictionary<string, string> ParseQuery(string query)

@@ -12,6 +12,7 @@ namespace Quirco.Common.Prism.Navigation.Base
         private readonly Func<object> _viewModelFactory;
         private object _viewModel;
         private int? _counter;
+        private string _summary;
 
         public ViewNavigationIntent(ModuleViewModel owner, string title, string viewName, Func<object> viewModelFactory = null)
             : base(title)
@@ -26,9 +27,32 @@ namespace Quirco.Common.Prism.Navigation.Base
         public string ViewName { get; }
 
         /// <summary>
+        /// Glyph shown beside the section's title.
+        /// </summary>
+        public string Icon { get; set; }
+
+        /// <summary>
         /// Built once, on first use.
         /// </summary>
         public object ViewModel => _viewModel ?? (_viewModel = _viewModelFactory?.Invoke());
+
+        /// <summary>
+        /// The section's view model, as the navigated view reads it from the region's context.
+        /// </summary>
+        public object Context => ViewModel;
+
+        /// <summary>
+        /// Short text shown with the title (for example the number of entries), or null.
+        /// </summary>
+        public string Summary
+        {
+            get { return _summary; }
+            set
+            {
+                _summary = value;
+                OnPropertyChanged();
+            }
+        }
 
         /// <summary>
         /// Number shown beside the title (for example the count of entries), or null.
@@ -46,6 +70,9 @@ namespace Quirco.Common.Prism.Navigation.Base
         public override void Navigate()
         {
             var region = Owner.RegionManager.Regions[ModuleViewModel.ContentRegionName];
+            // The navigated view finds this intent (and through it the view model) as the
+            // region's context.
+            region.Context = this;
             Owner.RegionManager.RequestNavigate(ModuleViewModel.ContentRegionName, ViewName, result =>
             {
                 // The navigated view shows this section's view model.

@@ -1,4 +1,6 @@
 // Stand-in for the Quirco device integration library: an operation asked of a card terminal.
+using System;
+
 namespace Quirco.Common.DeviceIntergration.CreditCard
 {
     public class CardAuthorizationRequest
@@ -20,5 +22,12 @@ namespace Quirco.Common.DeviceIntergration.CreditCard
         public string RRN { get; set; }
 
         public string PreauthorizationReferenceNumber { get; set; }
+
+        public string CardHash { get; set; }
+
+        /// <summary>
+        /// Date and time of the authorization the operation refers to.
+        /// </summary>
+        public DateTime? DateTimeAut { get; set; }
     }
 }

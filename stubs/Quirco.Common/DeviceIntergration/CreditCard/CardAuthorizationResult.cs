@@ -1,5 +1,6 @@
 // Stand-in for the Quirco device integration library: what a card terminal answered.
 using System;
+using System.Collections.Generic;
 
 namespace Quirco.Common.DeviceIntergration.CreditCard
 {
@@ -17,7 +18,7 @@ namespace Quirco.Common.DeviceIntergration.CreditCard
 
         public decimal Amount { get; set; }
 
-        public int CardType { get; set; }
+        public CardType CardType { get; set; }
 
         public string CardId { get; set; }
 
@@ -29,6 +30,8 @@ namespace Quirco.Common.DeviceIntergration.CreditCard
 
         public string RRN { get; set; }
 
+        public string ReceiptNo { get; set; }
+
         public string ExtraTransactionId { get; set; }
 
         public DateTime? ProcessingDateTime { get; set; }
@@ -36,6 +39,6 @@ namespace Quirco.Common.DeviceIntergration.CreditCard
         /// <summary>
         /// Slips to print, one string each.
         /// </summary>
-        public string[] Checks { get; set; }
+        public List<string> Checks { get; set; }
     }
 }

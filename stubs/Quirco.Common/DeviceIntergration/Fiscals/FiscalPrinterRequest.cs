@@ -12,5 +12,11 @@ namespace Quirco.Common.DeviceIntergration.Fiscals
         public decimal Amount { get; set; }
 
         public string RawCheck { get; set; }
+
+        public FiscalCheck Check { get; set; }
+
+        public string HeaderText { get; set; }
+
+        public string ClerkInn { get; set; }
     }
 }

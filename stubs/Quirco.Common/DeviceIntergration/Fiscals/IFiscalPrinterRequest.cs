@@ -18,5 +18,14 @@ namespace Quirco.Common.DeviceIntergration.Fiscals
         /// Text printed as is (PrintRawString).
         /// </summary>
         string RawCheck { get; set; }
+
+        /// <summary>
+        /// The receipt to print (PrintFiscalCheck).
+        /// </summary>
+        FiscalCheck Check { get; set; }
+
+        string HeaderText { get; set; }
+
+        string ClerkInn { get; set; }
     }
 }

@@ -6,11 +6,14 @@ namespace Quirco.Common.Infrastructure.Operations
 {
     public class Operation
     {
-        public Operation(string name, Task task, bool isBlocking = false)
+        public Operation(string name, Task task, bool isBlocking = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false)
         {
             Name = name;
             Task = task;
             IsBlocking = isBlocking;
+            StopOnError = stopOnError;
+            IsStopable = isStopable;
+            HasProgress = hasProgress;
         }
 
         public string Name { get; }
@@ -24,6 +27,21 @@ namespace Quirco.Common.Infrastructure.Operations
         /// The user has to wait for a blocking operation before going on.
         /// </summary>
         public bool IsBlocking { get; }
+
+        /// <summary>
+        /// A failure of this operation stops the operations queued after it.
+        /// </summary>
+        public bool StopOnError { get; }
+
+        /// <summary>
+        /// The user may cancel the operation while it runs.
+        /// </summary>
+        public bool IsStopable { get; }
+
+        /// <summary>
+        /// Progress is shown while the operation runs.
+        /// </summary>
+        public bool HasProgress { get; }
 
         public override string ToString()
         {

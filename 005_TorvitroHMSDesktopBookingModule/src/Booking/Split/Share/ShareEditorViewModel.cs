@@ -10,8 +10,6 @@ using Torvitro.HMS.Desktop.BookingModule.Booking.Split.Events;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
-using Torvitro.HMS.Entities.Booking;
-using Torvitro.HMS.Entities.Core.Money;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Events;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using Quirco.Common.Utils;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineControl.Converters
 {

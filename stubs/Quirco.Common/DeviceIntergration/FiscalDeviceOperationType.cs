@@ -1,5 +1,5 @@
 // Stand-in for the Quirco device integration library: what a fiscal printer is asked to do.
-namespace Quirco.Common.DeviceIntergration.Fiscals
+namespace Quirco.Common.DeviceIntergration
 {
     public enum FiscalDeviceOperationType
     {

@@ -1,0 +1,25 @@
+using System.Windows;
+using Torvitro.HMS.Desktop.Helpers;
+using Quirco.Common.Entities;
+using Quirco.Common.Theming;
+
+namespace Torvitro.HMS.Desktop
+{
+	/// <summary>
+	/// The desktop program: applies the theme saved before the last restart, registers the hms:
+	/// link scheme for this user and runs the bootstrapper, which shows the shell and loads the
+	/// modules.
+	/// </summary>
+	public partial class App : Application
+	{
+		protected override void OnStartup(StartupEventArgs e)
+		{
+			base.OnStartup(e);
+			var theme = ThemeManager.Instance.FindTheme(Desktop.Properties.Settings.Default.Theme);
+			if (theme != null)
+				ThemeManager.Instance.ApplyTheme(theme);
+			UriSchemeRegistrator.RegisterUriScheme(HyperlinkUri.cTorvitroUriScheme, "Torvitro HMS");
+			new Bootstrapper().Run();
+		}
+	}
+}
