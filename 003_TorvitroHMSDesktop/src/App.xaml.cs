@@ -12,6 +12,9 @@ namespace Torvitro.HMS.Desktop
 	/// </summary>
 	public partial class App : Application
 	{
+		// Kept while the program runs: the event aggregator holds its theme handler only weakly.
+		private Bootstrapper _bootstrapper;
+
 		protected override void OnStartup(StartupEventArgs e)
 		{
 			base.OnStartup(e);
@@ -19,7 +22,8 @@ namespace Torvitro.HMS.Desktop
 			if (theme != null)
 				ThemeManager.Instance.ApplyTheme(theme);
 			UriSchemeRegistrator.RegisterUriScheme(HyperlinkUri.cTorvitroUriScheme, "Torvitro HMS");
-			new Bootstrapper().Run();
+			_bootstrapper = new Bootstrapper();
+			_bootstrapper.Run();
 		}
 	}
 }

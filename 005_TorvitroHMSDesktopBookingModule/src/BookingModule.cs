@@ -11,6 +11,8 @@ namespace Torvitro.HMS.Desktop.BookingModule
     using Availability.Overbooking;
     using BookingList;
     using Unity;
+    using Unity.Injection;
+    using Unity.Lifetime;
     using Prism.Modularity;
     using Prism.Regions;
     using Quirco.Common.Prism.Navigation.Links;

@@ -18,6 +18,7 @@ using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.BookingModule.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
+using Torvitro.HMS.Desktop.BookingModule.Groups.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
 using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
@@ -35,6 +36,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Events;
+using WaitListViewModel = Torvitro.HMS.Desktop.BookingModule.BookingList.WaitListViewModel;
 
 namespace Torvitro.HMS.Desktop.BookingModule
 {
@@ -222,11 +224,11 @@ namespace Torvitro.HMS.Desktop.BookingModule
                     OpenBookingByGenericNo(genericNo, anchorName);
                     break;
                 case FolioType.GroupBooking:
-                    // Group bookings are opened read-only by generic number within the current
-                    // property.
+                    // Group bookings are opened by generic number within the current property and
+                    // loaded when the card is shown.
                     var groupBookingInfo = new GroupBooking { GenericNo = genericNo, PropertyId = Context.CurrentProperty.Id };
                     var groupBookingViewModel = new GroupBookingViewModel(
-                        new GroupBookingModel(groupBookingInfo), Context, this, readOnly: true);
+                        new GroupBookingModel(groupBookingInfo), Context, this, loadModelOnActivation: true);
                     new OpenGroupBookingCommand(this, groupBookingViewModel).Execute();
 
                     if (!string.IsNullOrEmpty(anchorName))

@@ -3,6 +3,8 @@ using Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineView;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
 using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 using Prism.Modularity;
 using Prism.Regions;
 using Quirco.Common.Prism.Navigation.Links;

@@ -5,6 +5,7 @@ using Torvitro.HMS.BL.Contracts.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Availability;
 using Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineView;
 using Torvitro.HMS.Desktop.BookingModule.Groups.Booking;
+using Torvitro.HMS.Desktop.BookingModule.Groups.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Infrastructure;

@@ -61,6 +61,15 @@ namespace Torvitro.HMS.Entities.Shared
             return DateTimeFrom <= dateTime && dateTime <= DateTimeTo;
         }
 
+        /// <summary>
+        /// True when <paramref name="dateTime"/> falls in the range; the upper end counts only with
+        /// <paramref name="includeEnd"/>.
+        /// </summary>
+        public bool Contains(DateTime dateTime, bool includeEnd)
+        {
+            return DateTimeFrom <= dateTime && (includeEnd ? dateTime <= DateTimeTo : dateTime < DateTimeTo);
+        }
+
         public bool Contains(DateRange range)
         {
             return range != null && DateTimeFrom <= range.DateTimeFrom && range.DateTimeTo <= DateTimeTo;

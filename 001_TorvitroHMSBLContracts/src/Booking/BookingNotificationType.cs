@@ -26,6 +26,7 @@ namespace Torvitro.HMS.BL.Contracts.Booking
         CheckForSplitOnSettling = 2013L,
         JoinToSharedBookingConfirmation = 2014L,
         JoinToSharedBookingManualRecalculateConfirmation = 2015L,
+        GroupBookingAddToWaitList = 2017L,
         ChangeAutoTransferInstruction = 2016L
     }
 }

@@ -7,6 +7,7 @@ namespace Torvitro.HMS.BL.Contracts.Groups
         /// </summary>
         CancelConfirmation,
         CancelReasonConfirmation,
-        UnpostedTransactionsInClosed
+        UnpostedTransactionsInClosed,
+        GroupBookingCheckout
     }
 }

@@ -12,6 +12,7 @@ using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Availability;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics;
+using Torvitro.HMS.Desktop.BookingModule.GuestRoomStatus;
 using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Booking;
 using Torvitro.HMS.Desktop.Infrastructure.Events;

@@ -30,6 +30,8 @@ using Quirco.Common.Infrastructure.Security;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.SimpleLocalizer;
+using Prism.Commands;
+using Torvitro.HMS.Shared;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Events
 {
@@ -337,7 +339,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
                 }
             });
 
-            var transactionWithTax = _eventViewModel.GroupBooking.Folio.FolioService.UpdateTransactionTaxes(wrapper).Model.Folio.AllTransactions.FirstOrDefault();
+            var transactionWithTax = _eventViewModel.GroupBooking.Folio.FolioService.UpdateTransactionTaxes(wrapper).Model.Folio.AllTransactions().FirstOrDefault();
             if (transactionWithTax != null)
             {
                 Transaction.IncludedTaxAmount = transactionWithTax.IncludedTaxAmount;
@@ -588,11 +590,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
                 SimpleLocalizerMixin.Loc("Deleting service(s)"),
                 _eventViewModel.GroupBooking.Folio.FolioService.DeleteServiceItemAsync(
                     new FolioServiceRequest<DeleteServiceRequest>(Context.CurrentProperty.Id,
-                        _eventViewModel.GroupBooking.Folio.Owner.Model, request), false),
+                        _eventViewModel.GroupBooking.Folio.Owner.Model, request)), false),
                 m =>
                 {
                     _eventViewModel.GroupBooking.Folio.OwnerUpdated(m);
-                }));
+                });
         }
 
         [UiAspect]

@@ -29,7 +29,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
 		public virtual bool ShowDates {  get { return true; } }
 
 		public AutoTransferInstructionEditViewModel(FolioViewModel folio, AutoTransferInstructionViewModel dataContext,
-			Func<FolioDialogOperationViewModel<AutoTransferInstructionViewModel>, AutoTransferInstructionViewModel, Func<Exception, bool>, bool> applyAction, List<Transaction> transactions)
+			Func<FolioDialogOperationViewModel<AutoTransferInstructionViewModel>, AutoTransferInstructionViewModel, Func<Exception, bool>, bool> applyAction, List<Transaction> transactions = null)
 			: base(folio, dataContext, applyAction)
 		{
 			_transactions = transactions;

@@ -185,7 +185,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
             {
                 // With nothing selected, a retry runs only when RetryFiscalization is set, and a
                 // null id array is passed for all entries; otherwise nothing happens.
-                operation = new Operation(Loc("Retry fiscalization"), _fiscalizationService.RetryAsync(selectedItemsId));
+                operation = new Operation(Loc("Retry fiscalization"), _fiscalizationService.RetryAsync(selectedItemsId, null));
             }
 
             if (operation != null)

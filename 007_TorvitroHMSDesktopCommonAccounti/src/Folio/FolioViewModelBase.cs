@@ -547,7 +547,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
 
         protected void CmdAddPaymentExecute()
         {
-            Context.ModalDialogService.ShowDialog<bool?>(BuildPaymentDialogViewModel());
+            Context.ModalDialogService.ShowDialog(BuildPaymentDialogViewModel());
         }
 
         public virtual AddPaymentDialogViewModel BuildPaymentDialogViewModel()
@@ -561,7 +561,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         /// </summary>
         public void AddInvoicePayment(Entities.Invoice invoice)
         {
-            Context.ModalDialogService.ShowDialog<bool?>(CreateInvoicePaymentItem(invoice));
+            Context.ModalDialogService.ShowDialog(CreateInvoicePaymentItem(invoice));
         }
 
         protected virtual AddPaymentDialogViewModel CreateInvoicePaymentItem(Entities.Invoice invoice)

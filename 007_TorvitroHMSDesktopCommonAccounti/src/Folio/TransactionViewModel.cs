@@ -5,6 +5,7 @@ using Torvitro.HMS.Desktop.Common.Accounting.Invoice;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Folio

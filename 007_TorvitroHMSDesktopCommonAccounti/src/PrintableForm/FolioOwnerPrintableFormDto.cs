@@ -5,8 +5,6 @@ using Torvitro.HMS.Desktop.Infrastructure.CustomFields;
 using Torvitro.HMS.Desktop.Infrastructure.PrintableForm;
 using System.Linq;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.PrintableForm;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Taxes;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;

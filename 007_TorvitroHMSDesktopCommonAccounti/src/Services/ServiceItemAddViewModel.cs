@@ -31,7 +31,6 @@ using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 using Quirco.Common.WPF;
 using Quirco.SimpleLocalizer;
-using Quirco.SimpleLocalizer.Commands;
 
 namespace Torvitro.HMS.Desktop.Common.Accounting.Services
 {

@@ -4,11 +4,9 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Entities.Enums;
 using Quirco.Common.Entities;
 using Quirco.Common.Entities.Security;
 using Quirco.Common.Mvvm.ViewModels;
-using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

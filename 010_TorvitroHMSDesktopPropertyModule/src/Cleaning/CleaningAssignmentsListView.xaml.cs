@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Grid;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
-using Torvitro.HMS.Entities.Enums;
 using System.Windows;
 using System.Windows.Controls;
 

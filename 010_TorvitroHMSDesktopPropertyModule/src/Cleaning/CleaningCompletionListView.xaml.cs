@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

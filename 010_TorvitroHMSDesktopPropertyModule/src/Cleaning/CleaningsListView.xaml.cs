@@ -4,7 +4,6 @@ using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm.ViewModels;
 using DevExpress.Xpf.Grid;
-using Torvitro.HMS.Desktop.PropertyModule.RoomManagement.HousekeepingDashboard;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 {

@@ -1,15 +1,11 @@
 using Torvitro.HMS.BL.Contracts.Audit;
-using Torvitro.HMS.BL.Contracts.Base;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Base;
-using Torvitro.HMS.Entities.Booking.Checkout;
-using Torvitro.HMS.Entities.Booking.Checkout.Transactions;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
-using Quirco.Common.Utils;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 {

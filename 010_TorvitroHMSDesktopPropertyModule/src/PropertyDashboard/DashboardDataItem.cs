@@ -1,6 +1,5 @@
 using System.Windows.Media;
 using Microsoft.Practices.ObjectBuilder2;
-using Quirco.Common.Infrastructure.Collections;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 

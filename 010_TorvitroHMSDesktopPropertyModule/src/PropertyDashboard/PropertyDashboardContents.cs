@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Base;
 using Torvitro.HMS.Entities.Dictionaries;
-using Quirco.Common.Infrastructure.Collections;
 using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Mvvm.ViewModels.Attributes;
 

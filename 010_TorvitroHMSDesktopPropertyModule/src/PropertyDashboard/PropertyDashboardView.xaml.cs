@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Torvitro.HMS.Desktop.Infrastructure.Extensions;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Quirco.Common.Prism.Navigation.Controls;
 

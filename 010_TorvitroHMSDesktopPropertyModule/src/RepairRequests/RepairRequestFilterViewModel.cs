@@ -7,8 +7,6 @@ using Torvitro.HMS.Desktop.Infrastructure.Security;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Quirco.Common.Entities;
-using Quirco.Common.Entities.Interfaces;
-using Quirco.Common.Mvvm.Validation;
 using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Mvvm.ViewModels.Attributes;

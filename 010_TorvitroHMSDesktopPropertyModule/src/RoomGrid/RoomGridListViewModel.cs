@@ -7,7 +7,6 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.BL.Contracts.Rooms;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Search;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Desktop.PropertyModule.RoomsTimeLine;
@@ -22,7 +21,6 @@ using Quirco.Common.Mvvm.Dialogs;
 using Quirco.Common.Prism.Navigation;
 using Prism.Commands;
 using Quirco.Common.Mvvm.ViewModels;
-using Quirco.Common.Search;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.RoomGrid

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.ServiceItems;
-using Torvitro.HMS.Desktop.Infrastructure.Bookings.WpfScheduler.ShowCusup;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels.Base;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
@@ -18,18 +17,12 @@ using Quirco.Common.Infrastructure.Configuration;
 using Quirco.Common.Infrastructure.Operations;
 using Quirco.Common.Mvvm;
 using Quirco.Common.Mvvm.Collections;
-using Quirco.Common.Mvvm.CollectionViewModels.Helpers;
 using Quirco.Common.Mvvm.Commands;
-using Torvitro.HMS.Desktop.Infrastructure.Grid.Helpers;
 using Quirco.Common.Mvvm.Notifications;
-using Quirco.Common.Mvvm.Services;
 using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.DeviceIntergration.HidScards;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.SimpleLocalizer;
-using Torvitro.HMS.Desktop.Infrastructure.ViewModels.Operations;
-using Quirco.Common.Reporting.Infrastructure.Processor;
-using Quirco.Common.Reporting.Infrastructure.ViewModels;
 
 namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
 {

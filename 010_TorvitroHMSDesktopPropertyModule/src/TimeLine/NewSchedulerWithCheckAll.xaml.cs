@@ -2,14 +2,12 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using DevExpress.Xpf.Scheduler.Handlers;
 using Torvitro.HMS.Desktop.BookingScheduler;
 using Torvitro.HMS.Desktop.BookingScheduler.Behaviors;
 using Torvitro.HMS.Desktop.PropertyModule.RoomsTimeLine;
 using Torvitro.HMS.Desktop.RevenueManagement;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Shared;
-using Torvitro.HMS.Infrastructure.Extensions;
 using Quirco.Common.Entities;
 using SelectionChangedEventArgs = Torvitro.HMS.Desktop.BookingScheduler.SelectionChangedEventArgs;
 

@@ -1,5 +1,6 @@
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
+using Quirco.Common.Entities;
 using Quirco.Common.Prism.Navigation;
 using Quirco.SimpleLocalizer;
 

@@ -11,7 +11,6 @@ using Torvitro.HMS.Desktop.PropertyModule.RoomsTimeLine;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine.Converters;
 using Torvitro.HMS.Desktop.PropertyModule.TimeLine.Events;
-using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Scheduler;
 using DevExpress.Xpf.Scheduler.Drawing;

@@ -27,13 +27,11 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine
     using System.Linq;
     using Quirco.Common.Infrastructure.Formatting;
     using Quirco.Common.Infrastructure.Operations;
-    using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.Services;
     using Torvitro.HMS.Entities.Dictionaries;
     using Torvitro.HMS.Events;
     using Quirco.Common.Events;
     using Torvitro.HMS.BL.Contracts.Booking;
     using Quirco.Common.Mvvm.Operations;
-    using Torvitro.HMS.Entities.DictionariesProxy;
     using Quirco.Common.Infrastructure.Faults;
     using Torvitro.HMS.Entities.Shared;
     using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;

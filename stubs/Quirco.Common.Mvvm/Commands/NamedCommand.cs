@@ -19,13 +19,24 @@ namespace Quirco.Common.Mvvm.Commands
         private readonly List<List<Permission>> _executePermissionGroups = new List<List<Permission>>();
         private readonly List<Permission> _viewPermissions = new List<Permission>();
 
-        public NamedCommand(string name, ICommand command)
+        public NamedCommand(string key, ICommand command)
         {
-            Name = name;
+            Name = key;
             _command = command;
             if (_command != null)
                 _command.CanExecuteChanged += (s, e) => RaiseCanExecuteChanged();
         }
+
+        /// <summary>
+        /// A command run with a fixed parameter when it is executed without one.
+        /// </summary>
+        public NamedCommand(string key, ICommand command, object commandParameter)
+            : this(key, command)
+        {
+            _commandParameter = commandParameter;
+        }
+
+        private readonly object _commandParameter;
 
         public string Name { get; set; }
 
@@ -146,7 +157,9 @@ namespace Quirco.Common.Mvvm.Commands
         /// </summary>
         public NamedCommand WithExecutePermissions(params Permission[] permissions)
         {
-            _executePermissions.AddRange(permissions);
+            // No permission list (null) means none is required.
+            if (permissions != null)
+                _executePermissions.AddRange(permissions);
             RaiseCanExecuteChanged();
             return this;
         }
@@ -169,6 +182,7 @@ namespace Quirco.Common.Mvvm.Commands
 
         public bool CanExecute(object parameter)
         {
+            parameter = parameter ?? _commandParameter;
             return _command != null && _command.CanExecute(parameter)
                 && _executePermissions.All(IsPermitted)
                 && _executePermissionGroups.All(g => g.Any(IsPermitted));
@@ -181,6 +195,7 @@ namespace Quirco.Common.Mvvm.Commands
 
         public void Execute(object parameter)
         {
+            parameter = parameter ?? _commandParameter;
             if (CanExecute(parameter))
                 _command.Execute(parameter);
         }

@@ -76,7 +76,7 @@ namespace Quirco.Common.Mvvm.Dialogs
         /// Adds a button that closes the dialog with the given result; the result of the cancel
         /// button is also the result when the user closes the window.
         /// </summary>
-        public NamedCommand WithButton(string caption, TResult result, CommandKind kind, bool isCancel = false, bool isDefault = false)
+        public NamedCommand WithButton(string caption, TResult result, CommandKind kind = CommandKind.Normal, bool isCancel = false, bool isDefault = false, bool isVisible = true)
         {
             var button = new NamedCommand(caption, new DelegateCommand(() => CmdCloseDialog.Execute(result), () => CmdCloseDialog.CanExecute(result)))
                 .WithKind(kind)
@@ -84,7 +84,9 @@ namespace Quirco.Common.Mvvm.Dialogs
             CmdCloseDialog.CanExecuteChanged += (s, e) => button.RaiseCanExecuteChanged();
             if (isCancel)
                 _result = result;
-            MainCommands.Add(button);
+            // A hidden button only gives the result of closing the window.
+            if (isVisible)
+                MainCommands.Add(button);
             return button;
         }
 

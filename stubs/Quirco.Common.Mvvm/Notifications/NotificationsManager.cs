@@ -15,9 +15,9 @@ namespace Quirco.Common.Mvvm.Notifications
 
         public event EventHandler<Notification> NotificationShown;
 
-        public Notification Show(NotificationLevel level, string title, string message = null, string details = null, bool isSticky = false)
+        public Notification Show(NotificationLevel logLevel, string notificationTitle, string notificationMessage = null, string details = null, bool isSticky = false)
         {
-            return new Notification(this, level, title, message, isSticky, details).Show();
+            return new Notification(this, logLevel, notificationTitle, notificationMessage, isSticky, details).Show();
         }
 
         public void Show(Notification notification)

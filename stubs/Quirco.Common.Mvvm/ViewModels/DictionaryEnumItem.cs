@@ -15,6 +15,11 @@ namespace Quirco.Common.Mvvm.ViewModels
         public TValue Value { get; }
 
         /// <summary>
+        /// The value as shown to the user.
+        /// </summary>
+        public string DisplayName => Value?.ToString();
+
+        /// <summary>
         /// Position among the items (an enum's number).
         /// </summary>
         public int Order { get; }

@@ -4,7 +4,7 @@ using Quirco.Common.Mvvm.ViewModels.Attributes;
 
 namespace Quirco.Common.Mvvm.ViewModels
 {
-    public abstract class ViewModel<T> : ViewModel, IHasModel<T>
+    public abstract class ViewModel<T> : TrackedViewModel, IHasModel<T>
     {
         private T _model;
 

@@ -161,7 +161,7 @@ namespace Quirco.Common.Prism.Navigation
         {
         }
 
-        public NamedCommand CmdSave => _cmdSave ?? (_cmdSave = new NamedCommand(GetCmdSaveTitle(), new DelegateCommand(CmdSaveExecute, CmdSaveCanExecute))
+        public virtual NamedCommand CmdSave => _cmdSave ?? (_cmdSave = new NamedCommand(GetCmdSaveTitle(), new DelegateCommand(CmdSaveExecute, CmdSaveCanExecute))
             .WithKind(CommandKind.Save)
             .WithIcon("\uF00C", false)
             .WithDefaultFlag()
@@ -324,6 +324,11 @@ namespace Quirco.Common.Prism.Navigation
         /// keeps it here for its save callback.
         /// </summary>
         protected bool KeepCardOpenOnSave { get; set; }
+
+        /// <summary>
+        /// A save a card started on its own (outside SaveModel) is running.
+        /// </summary>
+        protected bool SaveInProgress { get; set; }
 
         /// <summary>
         /// Runs an operation the server may answer with questions: the operation is built again

@@ -17,22 +17,48 @@ namespace Quirco.Common.WPF.Behaviours
         private IEnumerable _items;
         private string _lastText;
 
-        /// <param name="refreshIfEmpty">Load again when the text is cleared.</param>
-        /// <param name="refreshOnFocus">Load again when the box gets the focus.</param>
-        /// <param name="converter">Turns the loaded models into the items shown.</param>
-        public AutoCompleteBoxItemsViewModel(ITaskManager taskManager, Func<string, Operation<IEnumerable>> operationBuilder,
-            bool refreshIfEmpty = false, bool refreshOnFocus = false, Func<IEnumerable<object>, IEnumerable> converter = null)
+        /// <param name="allowNewValue">Text that matches no item may stay in the box.</param>
+        /// <param name="converDynamicLookupValueToItem">Load again when the text is cleared, so an
+        /// empty text shows items too.</param>
+        /// <param name="modelsConverter">Turns the loaded models into the items shown.</param>
+        /// <param name="fireOnlyIfReceivedTextChanged">Load only when the text differs from the last
+        /// one loaded.</param>
+        /// <param name="fireOnlyIfPropChanged">Load only on a change of the text, not on focus.</param>
+        /// <param name="convertion">Another name of <paramref name="modelsConverter"/>.</param>
+        /// <param name="modelsTransformation">Another name of <paramref name="modelsConverter"/>.</param>
+        public AutoCompleteBoxItemsViewModel(ITaskManager taskManager, Func<string, Operation<IEnumerable>> GetModelsOperationBuilder,
+            bool allowNewValue = false, bool converDynamicLookupValueToItem = false, Func<IEnumerable<object>, IEnumerable> modelsConverter = null,
+            bool fireOnlyIfReceivedTextChanged = false, bool fireOnlyIfPropChanged = false, Func<IEnumerable<object>, IEnumerable> convertion = null,
+            bool canSearchNotEmptyQueryOnly = false, bool canSearchByEnter = false, Func<IEnumerable<object>, IEnumerable> modelsTransformation = null)
         {
+            CanSearchByEnter = canSearchByEnter;
+            CanSearchNotEmptyQueryOnly = canSearchNotEmptyQueryOnly;
             _taskManager = taskManager;
-            _operationBuilder = operationBuilder;
-            RefreshIfEmpty = refreshIfEmpty;
-            RefreshOnFocus = refreshOnFocus;
-            _converter = converter;
+            _operationBuilder = GetModelsOperationBuilder;
+            AllowNewValue = allowNewValue;
+            RefreshIfEmpty = converDynamicLookupValueToItem;
+            FireOnlyIfReceivedTextChanged = fireOnlyIfReceivedTextChanged;
+            FireOnlyIfPropChanged = fireOnlyIfPropChanged;
+            _converter = modelsConverter ?? convertion ?? modelsTransformation;
         }
+
+        public bool AllowNewValue { get; }
+
+        /// <summary>
+        /// Nothing is loaded for an empty text.
+        /// </summary>
+        public bool CanSearchNotEmptyQueryOnly { get; }
+
+        /// <summary>
+        /// The box loads the items for its text when Enter is pressed.
+        /// </summary>
+        public bool CanSearchByEnter { get; }
 
         public bool RefreshIfEmpty { get; }
 
-        public bool RefreshOnFocus { get; }
+        public bool FireOnlyIfReceivedTextChanged { get; }
+
+        public bool FireOnlyIfPropChanged { get; }
 
         public IEnumerable Items
         {
@@ -51,6 +77,10 @@ namespace Quirco.Common.WPF.Behaviours
         public void BeginPopulating(string text)
         {
             if (string.IsNullOrEmpty(text) && !RefreshIfEmpty && _lastText != null)
+                return;
+            if (FireOnlyIfReceivedTextChanged && _lastText != null && text == _lastText)
+                return;
+            if (CanSearchNotEmptyQueryOnly && string.IsNullOrEmpty(text))
                 return;
             _lastText = text;
             _taskManager.Execute(_operationBuilder(text), items =>

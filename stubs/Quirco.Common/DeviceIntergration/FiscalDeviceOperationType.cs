@@ -6,6 +6,7 @@ namespace Quirco.Common.DeviceIntergration
         Payment,
         Refund,
         SALE,
+        SALE_PETTY_CASH_TOP_UP,
         PrintFiscalCheck,
         PrintRawString,
         OpenShift,

@@ -12,6 +12,7 @@ using Torvitro.HMS.BL.Contracts.Groups;
 using Torvitro.HMS.Desktop.BookingModule.Booking.WizardSteps;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
 using Torvitro.HMS.Desktop.BookingModule.Events;
+using Torvitro.HMS.Desktop.BookingModule.Groups.Commands;
 using Torvitro.HMS.Desktop.BookingModule.Shared;
 using Torvitro.HMS.Desktop.ClientsModule;
 using Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles;
@@ -50,6 +51,7 @@ using Quirco.Common.Prism.Navigation;
 using Quirco.Common.Prism.Navigation.Base;
 using Quirco.Common.Workflow;
 using Quirco.SimpleLocalizer;
+using Notification = Quirco.Common.Infrastructure.Confirmations.Notification;
 
 namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 {
@@ -643,12 +645,12 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 return new NotificationsWizardStepViewModel { Content = new CheckoutPostingStepViewModel(Model, Dictionaries) };
             }
 
-            if (notification.Id == GroupBookingNotificationType.CancellationConfirmation.ToString())
+            if (notification.Id == GroupBookingNotificationType.CancelReasonConfirmation.ToString())
             {
                 return new NotificationsWizardStepViewModel {Content = new CancellationReasonStepViewModel(Model, Dictionaries)};
             }
 
-            if(notification.Id== BookingNotificationType.AddAutoTransferInstruction.ToString())
+            if(notification.Id== BookingNotificationType.CreateAutoTransferInstruction.ToString())
             {
                 return new AddAutoTransferInstructionStepViewModel(Model);
             }

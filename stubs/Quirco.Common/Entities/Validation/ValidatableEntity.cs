@@ -68,5 +68,13 @@ namespace Quirco.Common.Entities.Validation
         {
             _validationResults = new List<ValidationResult>();
         }
+
+        /// <summary>
+        /// A shallow copy: the copy shares the lists and objects the original refers to.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
