@@ -12,7 +12,8 @@ namespace Torvitro.HMS.BL.Clients
     /// <summary>
     /// Receives server events and publishes each in the client's event aggregator as
     /// ServerEvent&lt;event type&gt;; a dictionary change is published as DictionariesChangedOnServer
-    /// too, an exchange rate change as CurrencyExchangeRateChangedOnServer.
+    /// too, an exchange rate change as CurrencyExchangeRateChangedOnServer, a reservation change as
+    /// ReservationUpdatedOnServer.
     /// </summary>
     public class NotificationServiceClientCallback : INotificationServiceCallback
     {
@@ -36,6 +37,9 @@ namespace Torvitro.HMS.BL.Clients
             var rateChange = @event as CurrencyExchangeRateChangedEvent;
             if (rateChange != null)
                 _eventAggregator.GetEvent<CurrencyExchangeRateChangedOnServer>().Publish(new List<long> { rateChange.CurrencyId });
+            var reservationChange = @event as ReservationChangedEvent;
+            if (reservationChange != null)
+                _eventAggregator.GetEvent<ReservationUpdatedOnServer>().Publish(reservationChange.Reservations);
         }
 
         private void Publish<TEvent>(TEvent @event)

@@ -37,7 +37,7 @@ namespace Torvitro.HMS.Entities
         public FolioType Type { get; set; }
 
         [DataMember]
-        public long LocalCurrencyId { get; set; }
+        public long? LocalCurrencyId { get; set; }
 
         [DataMember]
         public Currency LocalCurrency { get; set; }

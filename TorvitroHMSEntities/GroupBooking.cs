@@ -102,6 +102,29 @@ namespace Torvitro.HMS.Entities
         public List<CustomFieldValue> CustomFieldValues { get; set; }
 
         [DataMember]
+        public List<LodgingReservation> LodgingReservations { get; set; }
+
+        [DataMember]
+        public long? ManagerUserId { get; set; }
+
+        /// <summary>The group is charged by the group rate (OutsideGroupDatesRateId) on its dates too.</summary>
+        [DataMember]
+        public bool IsGroupRate { get; set; }
+
+        /// <summary>The group's own rate, the one also used outside the group dates.</summary>
+        [IgnoreDataMember]
+        [NotMapped]
+        public long? DefaultRateId
+        {
+            get => OutsideGroupDatesRateId;
+            set => OutsideGroupDatesRateId = value;
+        }
+
+        [DataMember]
+        [NotMapped]
+        public List<ExternalId> ExternalIds { get; set; }
+
+        [DataMember]
         [NotMapped]
         public IDictionary<PermissionDto, PermissionEvaluationResult> Permissions { get; set; }
 
@@ -132,9 +155,26 @@ namespace Torvitro.HMS.Entities
             return TorvitroPermission.GroupBooking_Modify;
         }
 
-        /// <summary>The active quota of the group booking (its dates are the group's dates).</summary>
+        /// <summary>
+        /// The active quota of the group booking (its dates are the group's dates); a quota set here
+        /// becomes the active one in place of the former.
+        /// </summary>
         [IgnoreDataMember]
         [NotMapped]
-        public Quota Quota => Quotas?.FirstOrDefault(q => q.IsActive);
+        public Quota Quota
+        {
+            get => Quotas?.FirstOrDefault(q => q.IsActive);
+            set
+            {
+                if (Quotas == null)
+                    Quotas = new List<Quota>();
+                Quotas.RemoveAll(q => q.IsActive || q == value);
+                if (value != null)
+                {
+                    value.IsActive = true;
+                    Quotas.Add(value);
+                }
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -69,11 +70,12 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public string Notes { get; set; }
 
+        /// <summary>The quoted amount while a manual price overrides it; null without an override.</summary>
         [DataMember]
-        public decimal OriginalAmount { get; set; }
+        public decimal? OriginalAmount { get; set; }
 
         [DataMember]
-        public decimal OriginalLocalCurrencyAmount { get; set; }
+        public decimal? OriginalLocalCurrencyAmount { get; set; }
 
         [DataMember]
         public long? RateChangeReasonId { get; set; }
@@ -83,5 +85,18 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public long? PriceModifiedUserId { get; set; }
+
+        /// <summary>The bill line of the hall in the group's folio.</summary>
+        [DataMember]
+        public Transaction Transaction { get; set; }
+
+        /// <summary>Services (equipment and the like) ordered with the hall.</summary>
+        [DataMember]
+        public ICollection<Service> Services { get; set; }
+
+        /// <summary>Why the rate gives no price for the hall; not stored.</summary>
+        [DataMember]
+        [NotMapped]
+        public string UnavailabilityReason { get; set; }
     }
 }

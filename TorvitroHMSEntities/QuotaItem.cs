@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -37,7 +38,7 @@ namespace Torvitro.HMS.Entities
         public Discount Discount { get; set; }
 
         [DataMember]
-        public long CompanyProfileId { get; set; }
+        public long? CompanyProfileId { get; set; }
 
         [DataMember]
         public CompanyProfile CompanyProfile { get; set; }
@@ -59,6 +60,11 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public decimal Price { get; set; }
+
+        /// <summary>Tax included in the price, as the server works it out; not stored.</summary>
+        [DataMember]
+        [NotMapped]
+        public decimal? PriceIncludedTaxAmount { get; set; }
 
         [DataMember]
         public long? PriceCurrencyId { get; set; }
@@ -96,9 +102,13 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public string Name { get; set; }
 
+        /// <summary>The shared bookings placed on this item.</summary>
+        [DataMember]
+        public List<SharedBooking> BoundSharedBookings { get; set; }
+
         /// <summary>
         /// A copy as a new item of the same quota (no Id), with its own range, layout and package
-        /// lines; blocks and occupation are not copied.
+        /// lines; blocks, occupation and bound bookings are not copied.
         /// </summary>
         public object Clone()
         {
@@ -108,6 +118,7 @@ namespace Torvitro.HMS.Entities
             clone.RoomBlockId = null;
             clone.RoomBlock = null;
             clone.OccupationItems = null;
+            clone.BoundSharedBookings = null;
             clone.Range = Range?.Clone();
             clone.Layout = Layout?.Clone();
             clone.Packages = Packages?.Select(p => new QuotaItemPackage { QuotaItem = clone, PackageId = p.PackageId, DayNo = p.DayNo, Count = p.Count }).ToList();

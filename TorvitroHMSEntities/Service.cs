@@ -11,7 +11,7 @@ using Quirco.Common.EF;
 namespace Torvitro.HMS.Entities
 {
     [DataContract(IsReference = true)]
-    public class Service : TaggedEntity, IHasDeletedFlag
+    public class Service : TaggedEntity, IHasDeletedFlag, ICloneable
     {
         [DataMember]
         public long FolioId { get; set; }
@@ -77,6 +77,13 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<ServiceItemReleaseFact> ReleaseFacts { get; set; }
 
+        /// <summary>Ties together the copies of one service made at the same time.</summary>
+        [DataMember]
+        public Guid CorrelationId { get; set; }
+
+        /// <summary>The service's charge (its first transaction).</summary>
+        public Transaction Transaction => Transactions?.FirstOrDefault();
+
         [DataMember]
         [NotMapped]
         public bool IsDeleted { get; set; }
@@ -90,6 +97,19 @@ namespace Torvitro.HMS.Entities
             if (Transactions == null || Count == 0)
                 return 0m;
             return Transactions.Where(t => !t.IsDeleted).Sum(t => t.IncludedTaxAmount) / Count;
+        }
+
+        /// <summary>
+        /// A copy as a new service (no Id) sharing the same transactions; release facts are not
+        /// copied.
+        /// </summary>
+        public object Clone()
+        {
+            var clone = (Service)MemberwiseClone();
+            clone.Id = 0;
+            clone.RowVersion = null;
+            clone.ReleaseFacts = null;
+            return clone;
         }
     }
 }

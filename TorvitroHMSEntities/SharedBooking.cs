@@ -40,5 +40,13 @@ namespace Torvitro.HMS.Entities
 
         [DataMember]
         public List<Room> OccupiedRooms { get; set; }
+
+        /// <summary>
+        /// Places the booking on another item of its quota.
+        /// </summary>
+        public void RebindToQuotaItem(QuotaItem quotaItem)
+        {
+            QuotaItemId = quotaItem.Id;
+        }
     }
 }

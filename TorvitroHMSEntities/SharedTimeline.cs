@@ -39,6 +39,9 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<OccupationMatrix> OccupationItems { get; set; }
 
+        /// <summary>The date of the night (the start of the range).</summary>
+        public DateTime Date => DateRange.DateTimeFrom.Date;
+
         /// <summary>Number of different rates among the live timelines.</summary>
         public int GetRatesCount()
         {

@@ -59,6 +59,10 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public long? PostedUserId { get; set; }
 
+        /// <summary>The moment the posting really happened (PostedDate is the business date).</summary>
+        [DataMember]
+        public DateTime? PostedFactDateTime { get; set; }
+
         [DataMember]
         public User PostedUser { get; set; }
 
@@ -167,6 +171,14 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public string ExternalId { get; set; }
 
+        /// <summary>Identity of the transaction outside the database (for example in a fiscal receipt).</summary>
+        [DataMember]
+        public Guid? UniqueId { get; set; }
+
+        /// <summary>When the transaction was last sent out under its UniqueId.</summary>
+        [DataMember]
+        public DateTime? Timestamp { get; set; }
+
         [DataMember]
         public FiscalState FiscalState { get; set; }
 
@@ -210,6 +222,23 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         [NotMapped]
         public bool IsDeleted { get; set; }
+
+        /// <summary>
+        /// A copy as a new transaction (no Id) with the same amounts and dates; its group,
+        /// dependants, fiscal and card operations and release facts are not copied.
+        /// </summary>
+        public Transaction Clone()
+        {
+            var clone = (Transaction)MemberwiseClone();
+            clone.Id = 0;
+            clone.RowVersion = null;
+            clone.TransactionsInGroup = null;
+            clone.DependantTransactions = null;
+            clone.FiscalOperations = null;
+            clone.CreditCardOperations = null;
+            clone.ReleaseFacts = null;
+            return clone;
+        }
 
         /// <summary>The latest successful card operation of the transaction, or null.</summary>
         public CreditCardOperation GetLastSuccessOperation()

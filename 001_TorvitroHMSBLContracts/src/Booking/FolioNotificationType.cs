@@ -5,6 +5,7 @@ namespace Torvitro.HMS.BL.Contracts.Booking
         /// <summary>
         /// Backed by long to match the other notification type codes.
         /// </summary>
-        NonZeroBalance = 1L
+        NonZeroBalance = 1L,
+        CheckFolioIsBalanced = 2L
     }
 }

@@ -18,6 +18,9 @@ namespace Torvitro.HMS.BL.Contracts.Booking
         NoPost,
         [Description("Post all")]
         [EnumMember]
-        AllDays
+        AllDays,
+        [Description("Final settlement")]
+        [EnumMember]
+        FinalSettlement
     }
 }

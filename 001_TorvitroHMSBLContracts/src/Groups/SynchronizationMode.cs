@@ -6,6 +6,7 @@ namespace Torvitro.HMS.BL.Contracts.Groups
         /// Default is 0, so a mode that was never set means synchronization is on.
         /// </summary>
         Default,
-        NoSync
+        NoSync,
+        LiveModel
     }
 }

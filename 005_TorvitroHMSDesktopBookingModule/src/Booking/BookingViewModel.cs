@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Booking;
+using Torvitro.HMS.BL.Contracts.Booking.Requests;
 using Torvitro.HMS.Desktop.BookingModule.Booking.Folio;
 using Torvitro.HMS.Desktop.BookingModule.Booking.Timelines;
 using Torvitro.HMS.Desktop.BookingModule.Booking.WizardSteps;
@@ -16,9 +17,11 @@ using Torvitro.HMS.Desktop.Common.Accounting.Folio;
 using Torvitro.HMS.Desktop.Common.Booking;
 using Torvitro.HMS.Desktop.Common.Booking.BookingStay;
 using Torvitro.HMS.Desktop.Infrastructure;
+using Torvitro.HMS.Desktop.Infrastructure.CustomFields;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Security;
 using Torvitro.HMS.Entities.Shared;
 using Prism.Commands;
@@ -40,7 +43,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
     /// Card view model for one reservation; lazily builds child view models (guests, agents, stay,
     /// timeline, folio, split reservations) from Model and rebuilds them when the model is replaced.
     /// </summary>
-    public sealed class BookingViewModel : EntityCardViewModel<BookingModel>, INavigationInfoProvider, IFolioOwnerViewModel<BookingFolioViewModel>
+    public sealed class BookingViewModel : EntityCardViewModel<BookingModel>, INavigationInfoProvider, IFolioOwnerViewModel<BookingFolioViewModel>, IHasCustomFieldValueCollection
     {
         private readonly IModuleNavigationManager _navigationModel;
 
@@ -60,6 +63,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         private QuotaInfoViewModel _quotaInfo;
         private GuestViewModel _selectedGuest;
         private ClientsModuleAutoCompleteBoxRegistry _clientsModuleAutoCompleteBoxRegistry;
+        private NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel> _customFieldValues;
         private NamedCommand _cmdRefreshPrices;
         private NamedCommand _cmdRefreshLocalPrices;
 
@@ -198,6 +202,23 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
             }
         }
 
+        [ChildViewModel]
+        public NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel> CustomFieldValues
+        {
+            get
+            {
+                if (_customFieldValues == null && Model.CustomFieldValues != null)
+                {
+                    _customFieldValues = new NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel>(Model.CustomFieldValues,
+                        cfv => new CustomFieldValueViewModel(cfv, Dictionaries),
+                        () => new CustomFieldValue());
+                    // Values are shown in the order of their SortOrder.
+                    _customFieldValues.Sort(a => a.SortOrder);
+                }
+                return _customFieldValues;
+            }
+        }
+
         public CompanyProfileViewModel CompanyProfileId
         {
             get
@@ -271,7 +292,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         /// Recalculates only the local currency prices, at the current exchange rate.
         /// </summary>
         public NamedCommand CmdRefreshLocalPrices => _cmdRefreshLocalPrices ?? (_cmdRefreshLocalPrices =
-            new NamedCommand("Recalculate local prices".Loc(), new DelegateCommand(() => RefreshPrices(new StayInfoUpdateRequest { RefreshLocalPrices = true })))
+            new NamedCommand("Recalculate local prices".Loc(), new DelegateCommand(() => RefreshPrices(new StayInfoUpdateRequest { RecalcOnlyLocalCurrencyAmount = true })))
                 .WithExecutePermissions(TorvitroPermission.Booking_ModifyStayInfo));
 
         private void RefreshPrices(StayInfoUpdateRequest request)
@@ -293,7 +314,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         /// </summary>
         public void EditStayInfo(BookingStayInfoPart part, BookingTimelineItemViewModel fromItem)
         {
-            var newStayInfo = BookingStayInfoMixin.BuildStayInfo(Model.StayInfo);
+            var newStayInfo = Model.StayInfo.Clone();
             var dialog = new BookingStayInfoViewModel(newStayInfo, Context, Model.Reservation.Id, Model.PropertyId,
                 Model.Reservation.CompanyProfileId, Model.Reservation.PayingCompanyProfileId)
             {
@@ -350,6 +371,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
             _companyProfileId = null;
             _payingCompanyProfileId = null;
             _quotaInfo = null;
+            _customFieldValues = null;
             _selectedGuest = null;
 
             base.OnModelUpdated();
@@ -398,7 +420,10 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
 
         IHasFolio IFolioOwnerViewModel<BookingFolioViewModel>.Model => Model;
 
-        void IFolioOwnerViewModel<BookingFolioViewModel>.UpdateModel(IHasFolio model)
+        /// <summary>
+        /// Folio operations hand back an IHasFolio, which for this card is always a BookingModel.
+        /// </summary>
+        public void UpdateModel(IHasFolio model)
         {
             UpdateModel((BookingModel)model);
         }

@@ -7,6 +7,7 @@ using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Booking;
+using Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls;
 using Torvitro.HMS.Desktop.Common.Booking.Events;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
@@ -36,6 +37,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         private readonly long? _payingCompanyId;
         private readonly IEventAggregator _bookingEventAggregator = new EventAggregator();
         private BookingDateRangeViewModel _dateRange;
+        private LayoutViewModel _layout;
         private AvailabilityMatrixViewModel _availabilityMatrix;
         private bool _isActive;
         private string _title;
@@ -118,6 +120,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
             _dateRange ?? (_dateRange = new BookingDateRangeViewModel(_bookingEventAggregator, Model.BookingDateRange,
                 Dictionaries.Property.Get(_propertyId), Dictionaries.StayChargeUnit.ToList()));
 
+        [ChildViewModel]
+        public LayoutViewModel Layout => _layout ?? (_layout = new LayoutViewModel(Dictionaries, Model.Layout));
+
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
         public AvailabilityMatrixViewModel AvailabilityMatrix
         {
@@ -165,6 +170,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         protected override void OnModelUpdated()
         {
             _dateRange = null;
+            _layout = null;
             if (Model.ReservationId == null && _reservationId != 0)
                 Model.ReservationId = _reservationId;
             if (Model.QuotaCompanyId == null)

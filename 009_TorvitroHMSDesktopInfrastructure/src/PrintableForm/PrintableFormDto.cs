@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
+using Quirco.Common.EF;
+using Quirco.Common.Mvvm.ViewModels;
 using Quirco.Common.Reporting;
 
 namespace Torvitro.HMS.Desktop.Infrastructure.PrintableForm
@@ -26,6 +28,21 @@ namespace Torvitro.HMS.Desktop.Infrastructure.PrintableForm
         public IReportFactory ReportFactory { get; }
 
         public PrintFormRequest PrintFormRequest { get; set; }
+
+        /// <summary>
+        /// The entity the form is printed for, as the print log records it: the owner's model type,
+        /// its Id (none for an entity not saved yet) and its session, if it has one.
+        /// </summary>
+        public PrintFormRequest PrintFormLogRequest<TModel>(ViewModel<TModel> owner)
+        {
+            var id = (owner.Model as IEntity<long>)?.Id ?? 0;
+            return new PrintFormRequest
+            {
+                EntityTypeFullName = owner.Model.GetType().FullName,
+                Id = id == 0 ? null : id.ToString(),
+                Session = (owner.Model as IHasSession)?.SessionId.ToString()
+            };
+        }
 
         /// <summary>
         /// Loaded once, on first use.

@@ -29,6 +29,11 @@ namespace Quirco.Common.Mvvm.Collections
 
         public ObservableCollection<TViewModel> SelectedViewModels { get; }
 
+        /// <summary>
+        /// The ids of the selected view models, as kept in the model.
+        /// </summary>
+        public IEnumerable<TId> SelectedIds => _ids;
+
         public bool HasAnySelected => SelectedViewModels.Count > 0;
 
         public event EventHandler SelectionChanged;

@@ -22,7 +22,7 @@ namespace Quirco.Common.Mvvm.Collections
         private TViewModel _selectedItem;
         private ICommand _cmdAddItem;
         private DelegateCommand<TViewModel> _cmdDeleteItem;
-        private DelegateCommand _cmdDeleteSelectedItem;
+        private ICommand _cmdDeleteSelectedItem;
         private bool _synchronizing;
         private bool _rebuilding;
 
@@ -53,7 +53,8 @@ namespace Quirco.Common.Mvvm.Collections
                 _selectedItem = value;
                 OnPropertyChanged(nameof(SelectedItem));
                 SelectedItemChanged?.Invoke(this, EventArgs.Empty);
-                _cmdDeleteSelectedItem?.RaiseCanExecuteChanged();
+                (_cmdDeleteSelectedItem as DelegateCommand)?.RaiseCanExecuteChanged();
+                (_cmdDeleteSelectedItem as Commands.NamedCommand)?.RaiseCanExecuteChanged();
             }
         }
 
@@ -79,7 +80,11 @@ namespace Quirco.Common.Mvvm.Collections
             set { _cmdDeleteItem = value; }
         }
 
-        public DelegateCommand CmdDeleteSelectedItem => _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => CmdDeleteItemExecute(SelectedItem), CmdDeleteSelectedItemCanExecute));
+        public ICommand CmdDeleteSelectedItem
+        {
+            get { return _cmdDeleteSelectedItem ?? (_cmdDeleteSelectedItem = new DelegateCommand(() => CmdDeleteItemExecute(SelectedItem), CmdDeleteSelectedItemCanExecute)); }
+            set { _cmdDeleteSelectedItem = value; }
+        }
 
         protected virtual bool CmdAddItemCanExecute()
         {

@@ -44,6 +44,8 @@ namespace Quirco.Common.Mvvm.Commands
 
         public bool IsIconOnly { get; private set; }
 
+        public bool IsIconBackgroundTransparent { get; private set; }
+
         public bool NameForClipboard { get; private set; } = true;
 
         public string ToolTip { get; set; }
@@ -85,11 +87,23 @@ namespace Quirco.Common.Mvvm.Commands
 
         public event EventHandler CanExecuteChanged;
 
-        public NamedCommand WithIcon(string icon, bool nameForClipboard = true)
+        /// <summary>
+        /// transparentBackground draws the icon without the button's background.
+        /// </summary>
+        public NamedCommand WithIcon(string icon, bool nameForClipboard = true, bool transparentBackground = false)
         {
             Icon = icon;
             NameForClipboard = nameForClipboard;
+            IsIconBackgroundTransparent = transparentBackground;
             return this;
+        }
+
+        /// <summary>
+        /// The icon given by its glyph code in the icon font.
+        /// </summary>
+        public NamedCommand WithIcon(int glyph, bool nameForClipboard = true)
+        {
+            return WithIcon(((char)glyph).ToString(), nameForClipboard);
         }
 
         public NamedCommand WithIconOnly()

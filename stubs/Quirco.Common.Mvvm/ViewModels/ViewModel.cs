@@ -240,6 +240,12 @@ namespace Quirco.Common.Mvvm.ViewModels
             return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected static string LocFormat(string format, params object[] args)
+        {
+            return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
+        }
+
         /// <summary>
         /// Asks WPF to query CanExecute of all commands again.
         /// </summary>

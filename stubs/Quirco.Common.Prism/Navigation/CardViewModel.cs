@@ -30,6 +30,7 @@ namespace Quirco.Common.Prism.Navigation
     public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, INotifyableOperationsStepsBuilder
     {
         private readonly bool _loadModelOnActivation;
+        private readonly bool _validateModel;
         private bool _isActive;
         private bool _isBusy;
         private bool _isModelLoaded;
@@ -39,11 +40,15 @@ namespace Quirco.Common.Prism.Navigation
         private ObservableCollection<ICommand> _contextCommands;
         private ObservableCollection<ICommand> _secondaryCommands;
 
-        protected CardViewModel(ITaskManager taskManager, IModalDialogService modalDialogService, bool loadModelOnActivation = false)
+        /// <summary>
+        /// With validateModel the model's own validation errors keep the card from saving.
+        /// </summary>
+        protected CardViewModel(ITaskManager taskManager, IModalDialogService modalDialogService, bool loadModelOnActivation = false, bool validateModel = false)
         {
             TaskManager = taskManager;
             ModalDialogService = modalDialogService;
             _loadModelOnActivation = loadModelOnActivation;
+            _validateModel = validateModel;
         }
 
         [UiAspect]
@@ -107,6 +112,11 @@ namespace Quirco.Common.Prism.Navigation
         }
 
         public event EventHandler IsActiveChanged;
+
+        /// <summary>
+        /// Whether the card is activated (its view shown), for the card itself.
+        /// </summary>
+        protected bool IsActive => _isActive;
 
         /// <summary>
         /// Whether the card's view is the one shown now.
@@ -226,7 +236,8 @@ namespace Quirco.Common.Prism.Navigation
         }
 
         [UiAspect]
-        public override bool HasErrors => base.HasErrors || GetErrorContainers().Any(c => c != this && c.HasErrors);
+        public override bool HasErrors => base.HasErrors || GetErrorContainers().Any(c => c != this && c.HasErrors)
+            || (_validateModel && Model is IDataErrorInfo info && !string.IsNullOrEmpty(info.Error));
 
         protected virtual bool CmdSaveCanExecute()
         {
@@ -261,14 +272,17 @@ namespace Quirco.Common.Prism.Navigation
         }
 
         /// <summary>
-        /// Loads the model through the task manager and shows it; without force a model already
+        /// Loads the model through the task manager and shows it; without refresh a model already
         /// loaded is kept.
         /// </summary>
-        public virtual void ReloadModel(bool force = false)
+        public virtual void ReloadModel(bool refresh = false)
         {
-            if (!force && IsModelLoaded)
+            if (!refresh && IsModelLoaded)
                 return;
             var operation = GetLoadOperation();
+            // A card whose model is given to it has nothing to load.
+            if (operation == null)
+                return;
             IsBusy = true;
             TaskManager.Execute(operation, model =>
             {
@@ -338,6 +352,54 @@ namespace Quirco.Common.Prism.Navigation
         {
             new NotifyableOperationsManager<TResult, object>(TaskManager, ModalDialogService, operationsStepsBuilder: this).ExecuteConfirmableOperationWithNoPayload(operationBuilder, onSuccess, onError);
         }
+
+        /// <summary>
+        /// As ExecuteConfirmableOperation; a validation fault carries the model as the server holds
+        /// it, which the card then shows.
+        /// </summary>
+        protected void ExecuteConfirmableOperationWithModelUpdateOnError(Func<NotificationContainer<TModel>, Operation<TModel>> operationBuilder, Action<TModel> onSuccess, Func<Exception, bool> onError = null)
+        {
+            new NotifyableOperationsManager<TModel>(TaskManager, ModalDialogService, operationsStepsBuilder: this).ExecuteConfirmableOperation(operationBuilder, onSuccess, ex =>
+            {
+                var validation = ex as FaultException<ValidationFault<TModel>>;
+                if (validation?.Detail.Entities != null && validation.Detail.Entities.Count > 0)
+                {
+                    UpdateModel(validation.Detail.Entities[0]);
+                    return true;
+                }
+                return onError?.Invoke(ex) ?? false;
+            });
+        }
+
+        /// <summary>
+        /// Shows the model as the server holds it now; a card with unsaved changes keeps them.
+        /// </summary>
+        public void MergeModelFromServer()
+        {
+            if (!HasChanges)
+                ReloadModel(true);
+        }
+
+        /// <summary>
+        /// Builds the command lists again, as they follow the model (for example its possible
+        /// states), and asks again which commands can run.
+        /// </summary>
+        public virtual void UpdateCommands()
+        {
+            _mainCommands = null;
+            _contextCommands = null;
+            _secondaryCommands = null;
+            OnPropertyChanged(nameof(MainCommands));
+            OnPropertyChanged(nameof(ContextCommands));
+            OnPropertyChanged(nameof(SecondaryCommands));
+            InvalidateCommands();
+        }
+
+        /// <summary>
+        /// The Ctrl key is held, asking a command to go on in another way (for example to keep the
+        /// card open).
+        /// </summary>
+        protected bool IsModifierActive => (Keyboard.Modifiers & ModifierKeys.Control) != 0;
 
         /// <summary>
         /// The step shown for a question the server asks while saving; null leaves it to the plain

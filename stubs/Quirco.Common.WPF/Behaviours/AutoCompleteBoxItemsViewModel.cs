@@ -60,6 +60,11 @@ namespace Quirco.Common.WPF.Behaviours
 
         public bool FireOnlyIfPropChanged { get; }
 
+        /// <summary>
+        /// Nothing is loaded for a text shorter than this.
+        /// </summary>
+        public int MinLettersToSearch { get; set; }
+
         public IEnumerable Items
         {
             get { return _items; }
@@ -81,6 +86,8 @@ namespace Quirco.Common.WPF.Behaviours
             if (FireOnlyIfReceivedTextChanged && _lastText != null && text == _lastText)
                 return;
             if (CanSearchNotEmptyQueryOnly && string.IsNullOrEmpty(text))
+                return;
+            if ((text?.Length ?? 0) < MinLettersToSearch)
                 return;
             _lastText = text;
             _taskManager.Execute(_operationBuilder(text), items =>

@@ -15,5 +15,12 @@ namespace Quirco.Common.Reporting
 
         [DataMember]
         public List<ReportParameterDefinition> Parameters { get; set; } = new List<ReportParameterDefinition>();
+
+        /// <summary>
+        /// Assembly-qualified name of the view model that builds the report's data; empty for the
+        /// form's default one.
+        /// </summary>
+        [DataMember]
+        public string ViewModelType { get; set; }
     }
 }

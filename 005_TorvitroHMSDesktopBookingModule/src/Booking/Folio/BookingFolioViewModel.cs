@@ -331,7 +331,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
             var report = ReportFactory.GetReportDefinition(printDialog.SelectedPrintableFormViewModel.ReportUri);
             if (!string.IsNullOrEmpty(report.ViewModelType))
             {
-                var type = Type.GetType(report.ViewModelType);
+                var type = System.Type.GetType(report.ViewModelType);
 
                 // An unknown type name is reported to the user rather than falling back to the
                 // default form.

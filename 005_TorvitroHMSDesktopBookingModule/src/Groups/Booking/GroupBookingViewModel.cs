@@ -89,7 +89,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 
             // Subscribes to server-side mass reservation events so the card merges fresh data when
             // reservations are created for its quota elsewhere.
-            EventAggregator remoteEventAggregator = context.EventAggregator;
+            IEventAggregator remoteEventAggregator = context.EventAggregator;
             remoteEventAggregator.GetEvent<ServerEvent<MassReservationsCreatedEvent>>()
                                         .Subscribe(MassReservationsCreated);
         }

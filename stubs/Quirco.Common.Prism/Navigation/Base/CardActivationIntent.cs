@@ -21,5 +21,13 @@ namespace Quirco.Common.Prism.Navigation.Base
         {
             NavigationManager.ActivateCard(this);
         }
+
+        /// <summary>
+        /// Shows the card.
+        /// </summary>
+        public void Execute()
+        {
+            Navigate();
+        }
     }
 }

@@ -1,12 +1,13 @@
 // Stand-in for the Quirco common library: a named piece of work (usually a service call) run by
 // a task manager.
+using System;
 using System.Threading.Tasks;
 
 namespace Quirco.Common.Infrastructure.Operations
 {
     public class Operation
     {
-        public Operation(string name, Task task, bool isBlocking = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false)
+        public Operation(string name, Task task, bool isBlocking = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false, bool isMain = false)
         {
             Name = name;
             Task = task;
@@ -14,6 +15,15 @@ namespace Quirco.Common.Infrastructure.Operations
             StopOnError = stopOnError;
             IsStopable = isStopable;
             HasProgress = hasProgress;
+            IsMain = isMain;
+        }
+
+        /// <summary>
+        /// An operation that runs the given work on a task of its own.
+        /// </summary>
+        public static Operation<T> Create<T>(string name, Func<T> work, bool isBlocking = false)
+        {
+            return new Operation<T>(name, new Task<T>(work), isBlocking);
         }
 
         public string Name { get; }
@@ -42,6 +52,11 @@ namespace Quirco.Common.Infrastructure.Operations
         /// Progress is shown while the operation runs.
         /// </summary>
         public bool HasProgress { get; }
+
+        /// <summary>
+        /// The main work of a screen, shown above the other operations while it runs.
+        /// </summary>
+        public bool IsMain { get; }
 
         public override string ToString()
         {
