@@ -99,7 +99,7 @@ namespace Torvitro.HMS.Entities
         public bool IsSeller { get; set; }
 
         [DataMember]
-        public bool IsDuplicate { get; set; }
+        public bool? IsDuplicate { get; set; }
 
         [DataMember]
         public long? MainProfileId { get; set; }

@@ -150,7 +150,13 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         public List<GuestPhone> Phones { get; set; }
 
+        [DataMember]
+        public string VehicleInfo { get; set; }
+
         /// <summary>"Last First Middle" without empty parts.</summary>
+        /// <summary>Compares the personal data of two guests.</summary>
+        public static readonly IEqualityComparer<GuestInfoBase> GuestInfoBaseComparer = new GuestInfoBaseDataComparer();
+
         public string GetFullNameNoTitle()
         {
             return NamesFormatter.GetFullName(LastName, FirstName, MiddleName);

@@ -50,7 +50,7 @@ namespace Torvitro.HMS.Entities
         public string Source { get; set; }
 
         [DataMember]
-        public bool IsDuplicate { get; set; }
+        public bool? IsDuplicate { get; set; }
 
         [DataMember]
         public string Fax { get; set; }

@@ -50,6 +50,12 @@ namespace Torvitro.HMS.Entities
             return status == InHouse || status == TemporaryOut || status == Out;
         }
 
+        /// <summary>The status is one of the given ones.</summary>
+        public bool IsOneOf(params ReservationStatus[] statuses)
+        {
+            return statuses.Contains(this);
+        }
+
         public static explicit operator ReservationStatus(string code)
         {
             return Parse(code);

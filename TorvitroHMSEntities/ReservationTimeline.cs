@@ -138,5 +138,14 @@ namespace Torvitro.HMS.Entities
         [DataMember]
         [NotMapped]
         public bool IsDeleted { get; set; }
+
+        /// <summary>The period starts after the guest has checked out (an early departure).</summary>
+        public bool IsAfterCheckout => Reservation?.ActualDepartureDate != null && DateRange.DateTimeFrom >= Reservation.ActualDepartureDate.Value;
+
+        /// <summary>The stay price of a period can be set by hand until the period is posted.</summary>
+        public bool StayPriceCanBeChanged()
+        {
+            return !IsProcessed && !IsDeleted;
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule {
             // Registers the view model under the IHyperlinkHandler interface by name. The factory
             // resolves it from the container, so links reach the same hierarchical instance as the
             // navigation entry rather than a second one.
-            _container.RegisterType<IHyperlinkHandler, AdministrationModuleViewModel>("AdministrationModuleViewModel", new InjectionFactory(c => c.Resolve<AdministrationModuleViewModel>()));
+            _container.RegisterFactory<IHyperlinkHandler>("AdministrationModuleViewModel", c => c.Resolve<AdministrationModuleViewModel>());
 
             // HotKey Handling
             var registry = _container.Resolve<HotKeyGlobalRegistry>();

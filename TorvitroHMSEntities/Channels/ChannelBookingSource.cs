@@ -10,7 +10,7 @@ namespace Torvitro.HMS.Entities.Channels
     public class ChannelBookingSource : TaggedEntity
     {
         [DataMember]
-        public string Code { get; set; }
+        public string ExternalId { get; set; }
 
         [DataMember]
         public long CompanyComissionId { get; set; }

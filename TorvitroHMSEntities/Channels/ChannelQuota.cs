@@ -47,6 +47,6 @@ namespace Torvitro.HMS.Entities.Channels
         public List<ChannelQuotaRate> Rates { get; set; }
 
         [DataMember]
-        public int? BookingHorizonDays { get; set; }
+        public int BookingHorizonDays { get; set; }
     }
 }

@@ -16,7 +16,7 @@ namespace Torvitro.HMS.Entities.Channels
         public Channel Channel { get; set; }
 
         [DataMember]
-        public string Code { get; set; }
+        public string ExternalId { get; set; }
 
         [DataMember]
         public string Name { get; set; }

@@ -22,6 +22,6 @@ namespace Torvitro.HMS.Entities.Channels
         public ServiceItemVariant ServiceItemVariant { get; set; }
 
         [DataMember]
-        public string Code { get; set; }
+        public string ExternalId { get; set; }
     }
 }

@@ -41,6 +41,12 @@ namespace Torvitro.HMS.Entities.Shared
             return months;
         }
 
+        /// <summary>The same dates as a plain range, without the charge unit.</summary>
+        public DateRange ToDateRange()
+        {
+            return new DateRange(DateTimeFrom, DateTimeTo);
+        }
+
         public override bool Equals(object obj)
         {
             return base.Equals(obj) && ((BookingDateRange)obj).StayChargeUnit == StayChargeUnit;

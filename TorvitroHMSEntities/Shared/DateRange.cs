@@ -70,6 +70,21 @@ namespace Torvitro.HMS.Entities.Shared
             return DateTimeFrom <= dateTime && (includeEnd ? dateTime <= DateTimeTo : dateTime < DateTimeTo);
         }
 
+        /// <summary>Moves the end of this range by <paramref name="span"/>; returns this range.</summary>
+        public DateRange ExtendEnd(TimeSpan span)
+        {
+            DateTimeTo = DateTimeTo + span;
+            return this;
+        }
+
+        /// <summary>The part of this range that lies within <paramref name="range"/>; null when none does.</summary>
+        public DateRange LimitTo(DateRange range)
+        {
+            var from = DateTimeFrom > range.DateTimeFrom ? DateTimeFrom : range.DateTimeFrom;
+            var to = DateTimeTo < range.DateTimeTo ? DateTimeTo : range.DateTimeTo;
+            return from > to ? null : new DateRange(from, to);
+        }
+
         public bool Contains(DateRange range)
         {
             return range != null && DateTimeFrom <= range.DateTimeFrom && range.DateTimeTo <= DateTimeTo;

@@ -117,6 +117,17 @@ namespace Torvitro.HMS.Entities.Shared
             PutOnExtraBed |= layout.PutOnExtraBed;
         }
 
+        /// <summary>
+        /// The guests of this layout that the other one has room for: of every guest class the
+        /// smaller count.
+        /// </summary>
+        public GuestsLayout Limit(GuestsLayout layout)
+        {
+            return new GuestsLayout(Math.Min(AdultCount, layout.AdultCount), Math.Min(Child1Count, layout.Child1Count),
+                Math.Min(Child2Count, layout.Child2Count), Math.Min(Child3Count, layout.Child3Count),
+                Math.Min(Child4Count, layout.Child4Count), Math.Min(Child5Count, layout.Child5Count));
+        }
+
         /// <summary>The guests of all rooms summed into one layout.</summary>
         public GuestsLayout GetTotal()
         {

@@ -98,6 +98,13 @@ namespace Torvitro.HMS.BL.Contracts.Rates
             };
 
         /// <summary>
+        /// A request without packages given by id.
+        /// </summary>
+        public static RatesRequest Build(long propertyId, BookingDateRange range, bool initWithDefaultPackages, int roomCount, GuestsLayout summaryLayout,
+            long? discountId = null, long? rateId = null, long? roomTypeId = null, long? quotaId = null) =>
+            Build(propertyId, range, null, initWithDefaultPackages, roomCount, summaryLayout, discountId, rateId, roomTypeId, quotaId);
+
+        /// <summary>
         /// Single-room request from a stay; ids are taken unchanged, so a 0 here is not turned into
         /// null.
         /// </summary>

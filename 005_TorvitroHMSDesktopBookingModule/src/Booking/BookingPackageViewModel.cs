@@ -27,7 +27,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
             get { return _correctionAmount ?? (_correctionAmount = new MoneyViewModel(Dictionaries, _correctionSum, _currencyId)); }
         }
 
-        public int DayNo
+        public int? DayNo
         {
             get { return Model.DayNo; }
             set 

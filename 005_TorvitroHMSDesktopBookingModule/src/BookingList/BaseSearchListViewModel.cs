@@ -269,7 +269,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
             var result = new List<NamedCommand>();
             // The key card command is added only when a device exists at build time; this list is
             // built once and cached.
-            if (_context.CurrentWorkstation.GetKeyCardDevice() != null) {
+            if (_context.CurrentWorkstation.GetKeyCardDevice(null, null) != null) {
                 result.Add(CmdOpenKeyCardDialog);
             }
             var cmdBulkChange = new NamedCommand("Bulk reservations update".Loc(), new DelegateCommand(CmdBulkChangeExecute, CmdBulkChangeCanExecute))

@@ -141,8 +141,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             // Both the current and the original amounts are reset from the quoted price, so any
             // manual price change is discarded whenever dates, guests, rate, discount, room or
             // set-up times change.
-            Model.LocalCurrencyAmount = Model.OriginalLocalCurrencyAmount = priceItem?.TotalStayLocalPrice?.Amount ?? decimal.Zero;
-            Model.Amount = Model.OriginalAmount = priceItem?.TotalStayPrice?.Amount ?? decimal.Zero;            
+            Model.OriginalLocalCurrencyAmount = Model.LocalCurrencyAmount = priceItem?.TotalStayLocalPrice?.Amount ?? decimal.Zero;
+            Model.OriginalAmount = Model.Amount = priceItem?.TotalStayPrice?.Amount ?? decimal.Zero;            
 
             // The manual change markers are cleared together with the amounts, so
             // StayPriceModified turns false after a recalculation.

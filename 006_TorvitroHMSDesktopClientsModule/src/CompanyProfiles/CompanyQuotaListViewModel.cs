@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Torvitro.HMS.Desktop.Common.Booking.Quotas;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
@@ -23,6 +24,17 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
         readonly EditCompanyProfileViewModel _parent;
         NamedCommand _cmdAdd;
         NamedCommand _cmdDelete;
+
+
+        /// <summary>
+        /// The quotas of the parent profile; their view models are built on Initialize.
+        /// </summary>
+        public CompanyQuotaListViewModel(EditCompanyProfileViewModel parent, ICollection<Quota> quotas, bool lazyInitialization)
+            : base(quotas, lazyInitialization)
+        {
+            _parent = parent;
+            SelectedItemChanged += CompanyQuotaListViewModel_SelectedItemChanged;
+        }
 
 
         /// <summary>

@@ -51,6 +51,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         private bool _hasPocketView;
         private bool _supportsFutureTransactions;
         private NamedCommand _cmdSyncVouchers;
+        private ServicesListViewModel _services;
 
         protected FolioViewModel(IFolioOwnerViewModel<FolioViewModel> owner, ViewModelContext context, IFolioServiceAsync folioService,
             IReportFactory reportFactory, PaymentProcessorFactory paymentProcessorFactory)
@@ -82,6 +83,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         public FolioType Type => Model.Type;
 
         public DateTime? CurrencyExchangeDate => Model.CurrencyExchangeDate;
+
+        public long TaxSchemaId => Model.TaxSchemaId;
+
+        /// <summary>
+        /// The services ordered on the folio, with the commands to add and delete them.
+        /// </summary>
+        public ServicesListViewModel Services => _services ?? (_services = new ServicesListViewModel(Context, this));
 
         /// <summary>
         /// False for a folio that shares its invoices with another (root) folio, such as a split

@@ -178,6 +178,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         public decimal IncludedTaxAmountWithChildren => Model.IncludedTaxAmount + TransactionsInGroup.Sum(t => t.IncludedTaxAmountWithChildren);
 
         /// <summary>
+        /// The local amount with the added taxes charged on it (its tax transactions).
+        /// </summary>
+        public decimal LocalCurrencyAmountWithTax =>
+            Model.LocalCurrencyAmount + (Model.DependantTransactions?.Where(t => t.Kind == TransactionKind.Tax && !t.IsDeleted).Sum(t => t.LocalCurrencyAmount) ?? 0m);
+
+        /// <summary>
         /// The amount in the transaction currency, shown only when it is not the local one.
         /// </summary>
         public string ForeignCurrencyAmountFormatted =>

@@ -64,6 +64,18 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
 
         public virtual bool AllowUndefinedGuests => false;
 
+        /// <summary>
+        /// Whether the editor offers the choice of the layout.
+        /// </summary>
+        [UiAspect]
+        public bool AllowLayoutSelection { get; set; } = true;
+
+        /// <summary>
+        /// Whether the editor offers fixing the price.
+        /// </summary>
+        [UiAspect]
+        public bool AllowPriceFixing { get; set; } = true;
+
         [UiAspect]
         public string Title
         {

@@ -48,6 +48,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Quotas
 
         public string RoomTypeCode => RoomType.Code;
 
+        public long RoomTypeId => Model.RoomTypeId;
+
         [ChildViewModel]
         public RoomTypeViewModel RoomType
         {

@@ -26,13 +26,23 @@ namespace Quirco.Common.Mvvm.Collections
         private bool _synchronizing;
         private bool _rebuilding;
 
+        /// <summary>
+        /// The view models are built by Initialize, once the derived list is ready to build them
+        /// (a lazily initialized list builds them when its models are set).
+        /// </summary>
         protected NestedObservableCollectionEx(ICollection<TModel> models, bool lazyInitialization = false)
         {
             ManagedCollection = models ?? new List<TModel>();
             SelectedItems = new ObservableCollection<TViewModel>();
             SelectedItems.CollectionChanged += OnSelectedItemsChanged;
-            if (!lazyInitialization)
-                Rebuild();
+        }
+
+        /// <summary>
+        /// Builds the view models of the models.
+        /// </summary>
+        public void Initialize()
+        {
+            Rebuild();
         }
 
         /// <summary>

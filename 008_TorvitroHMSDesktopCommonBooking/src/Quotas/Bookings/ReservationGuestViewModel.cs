@@ -5,26 +5,23 @@ using Torvitro.HMS.Entities;
 namespace Torvitro.HMS.Desktop.Common.Booking.Quotas.Bookings
 {
     /// <summary>
-    /// One guest of a reservation, shown with the reservation's tags.
+    /// One guest of a reservation: the reservation's data shown for that guest.
     /// </summary>
-    public class ReservationGuestViewModel : ContextAwareViewModel<ReservationGuest>
+    public class ReservationGuestViewModel : ReservationDtoViewModel
     {
-        private TagsViewModel _tags;
-
         public ReservationGuestViewModel(ReservationDto reservation, ReservationGuest guest, ViewModelContext context)
-            : base(context)
+            : base(reservation, context)
         {
-            Reservation = reservation;
-            UpdateModel(guest);
+            Guest = guest;
         }
 
-        public ReservationDto Reservation { get; }
+        public ReservationGuest Guest { get; }
 
-        public long? GuestId => Model?.Id;
+        public long? GuestId => Guest?.Id;
 
-        public string GuestName => Model?.GetFullName();
+        public string GuestName => Guest?.GetFullName();
 
-        public TagsViewModel Tags => _tags ?? (_tags = new TagsViewModel(Dictionaries, Reservation, Context.SecurityContext));
+        public string GuestNameNoTitle => Guest?.GetFullNameNoTitle();
 
         public override string ToString()
         {

@@ -8,10 +8,10 @@ namespace Quirco.Common.Infrastructure.Operations
     public interface ITaskManager
     {
         /// <summary>
-        /// onError returns true when it handled the error. The task returned ends after the
-        /// callbacks ran.
+        /// completedCallback runs on success; onError returns true when it handled the error. The
+        /// task returned ends after the callbacks ran.
         /// </summary>
-        Task Execute(Operation operation, Action onSuccess = null, Func<Exception, bool> onError = null);
+        Task Execute(Operation operation, Action completedCallback = null, Func<Exception, bool> onError = null);
 
         /// <summary>
         /// The task returned gives the result; it fails (with an AggregateException) only when the

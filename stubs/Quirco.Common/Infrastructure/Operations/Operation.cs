@@ -7,11 +7,11 @@ namespace Quirco.Common.Infrastructure.Operations
 {
     public class Operation
     {
-        public Operation(string name, Task task, bool isBlocking = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false, bool isMain = false)
+        public Operation(string name, Task task, bool assumeLongOperation = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false, bool isMain = false)
         {
             Name = name;
             Task = task;
-            IsBlocking = isBlocking;
+            IsBlocking = assumeLongOperation;
             StopOnError = stopOnError;
             IsStopable = isStopable;
             HasProgress = hasProgress;

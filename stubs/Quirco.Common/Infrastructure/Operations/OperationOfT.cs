@@ -5,8 +5,8 @@ namespace Quirco.Common.Infrastructure.Operations
 {
     public class Operation<T> : Operation
     {
-        public Operation(string name, Task<T> task, bool isBlocking = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false, bool isMain = false)
-            : base(name, task, isBlocking, stopOnError, isStopable, hasProgress, isMain)
+        public Operation(string name, Task<T> task, bool assumeLongOperation = false, bool stopOnError = true, bool isStopable = true, bool hasProgress = false, bool isMain = false)
+            : base(name, task, assumeLongOperation, stopOnError, isStopable, hasProgress, isMain)
         {
         }
 
