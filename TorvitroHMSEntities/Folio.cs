@@ -147,6 +147,15 @@ namespace Torvitro.HMS.Entities
         }
 
         /// <summary>
+        /// Transactions of the folio's pockets that were not loaded with them (counted by the
+        /// server in the pockets' summaries).
+        /// </summary>
+        public int NotLoadedTransactionsCount()
+        {
+            return (Pockets ?? new List<FolioPocket>()).Sum(p => p.Summary?.NotLoadedTransactionsCount ?? 0);
+        }
+
+        /// <summary>
         /// This folio's instance of the given transaction (equal to it), or null.
         /// </summary>
         public Transaction GetMatchedTransaction(Transaction transaction)

@@ -15,6 +15,7 @@ using Prism.Modularity;
 using Prism.Regions;
 using Quirco.Common.Entities.Permissions;
 using Quirco.Common.Infrastructure.Security;
+using Quirco.Common.WPF.HotKeys;
 
 namespace Torvitro.HMS.Desktop.ClientsModule
 {
@@ -73,7 +74,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule
 
 			// The factory hands back the shared view model rather than a new one, so links reach
 			// the same instance whose navigation methods they call.
-			_container.RegisterType<Quirco.Common.Prism.Navigation.Links.IHyperlinkHandler, ClientsModuleViewModel>("ClientsModuleViewModel", new InjectionFactory(c => c.Resolve<ClientsModuleViewModel>()));
+			_container.RegisterFactory<Quirco.Common.Prism.Navigation.Links.IHyperlinkHandler>("ClientsModuleViewModel", c => c.Resolve<ClientsModuleViewModel>());
 
 			var hotKeyRegistry = _container.Resolve<Quirco.Common.WPF.HotKeys.HotKeyGlobalRegistry>();
 			var viewModel = _container.Resolve<ClientsModuleViewModel>();

@@ -109,7 +109,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule
                                                          FuzzySearch = false
                                                      }).Result.Where(p => _guestProfileFilterPredicate(p)))), false,
                          false,
-                         models => models.OfType<GuestProfile>().Select(gp => new GuestProfileViewModel(_context, gp))));
+                         models => models.OfType<GuestProfile>().Select(gp => new GuestProfileViewModel(_context, gp, false))));
             }
         }
 

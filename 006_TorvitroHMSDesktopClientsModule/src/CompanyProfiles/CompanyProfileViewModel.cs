@@ -1198,7 +1198,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
 
         protected override Operation<CompanyProfile> GetSaveOperation(NotificationContainer container)
         {
-            return new Operation<CompanyProfile>("Save a company profile".Loc(), Context.ClientService.SaveCompanyProfileAsync(Model, new CompanyProfileSaveRequest(isOnlineEditor: false, container: container)), assumeLongOperation: true);
+            return new Operation<CompanyProfile>("Save a company profile".Loc(), Context.ClientService.SaveCompanyProfileAsync(Model, new CompanyProfileSaveRequest(ignoreDuplicates: false, container: container)), assumeLongOperation: true);
         }
 
         protected override void OnModelSaved(CompanyProfile model)

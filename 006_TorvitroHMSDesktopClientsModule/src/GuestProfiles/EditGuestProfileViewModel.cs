@@ -89,7 +89,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             if (formToPrint.DtoType == PrintableFormDtoType.GuestProfile ||
                 formToPrint.DtoType == PrintableFormDtoType.Account)
             {
-                return new GuestProfilePrintableFormDto(formToPrint, Context, _context.ReportFactory, GuestProfileViewModel, printFolioPockets:true);
+                return new GuestProfilePrintableFormDto(formToPrint, Context, _context.ReportFactory, GuestProfileViewModel, printGroupContents:true);
             }
 
             return base.TryCreatePrintableFormDto(formToPrint);
@@ -138,6 +138,18 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             // CustomFieldValues must be non-null before the base class handles the update, because
             // it may rebuild child view models from the model.
             base.OnModelUpdated();
+
+            // The profile's own view model follows the card's model, and saves and reloads through
+            // the card.
+            if (GuestProfileViewModel == null)
+            {
+                GuestProfileViewModel = new GuestProfileViewModel(_context, Model, true) { Parent = this, ReloadDelegate = ReloadModel };
+                GuestProfileViewModel.PropertyChanged += HasChangesHandler;
+            }
+            else
+            {
+                GuestProfileViewModel.UpdateModel(Model);
+            }
 
             // Commands depend on the profile status, so they are refreshed after every model
             // change.

@@ -7,6 +7,7 @@ using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Clients;
 using Torvitro.HMS.Desktop.ClientsModule.GuestProfiles;
 using Torvitro.HMS.Desktop.Common.Accounting.Folio;
+using Torvitro.HMS.Desktop.Common.Booking.Shared.ViewModelWrappers;
 using Torvitro.HMS.Desktop.Infrastructure;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
@@ -73,7 +74,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
     public class GuestInfoBaseSimpleViewModel : Torvitro.HMS.Desktop.Common.Booking.GuestInfo.GuestInfoBaseViewModel<GuestInfoBase>
     {
         public GuestInfoBaseSimpleViewModel(ClientsModuleViewModelContext context, GuestInfoBase guestInfoBase)
-            : base(context, context.ConfigurationProvider)
+            : base(context, context.ConfigurationProvider, false)
         {
             UpdateModel(guestInfoBase);
         }

@@ -8,6 +8,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Entities;
+using Quirco.Common.Mvvm.Collections;
 using Quirco.Common.Mvvm.Commands;
 using Quirco.Common.Mvvm.Dialogs;
 using Prism.Commands;

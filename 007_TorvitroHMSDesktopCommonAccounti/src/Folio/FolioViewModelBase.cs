@@ -128,6 +128,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
             }
         }
 
+        /// <summary>
+        /// Whether the owner loads the folio with all its transactions (no load limit) next time.
+        /// </summary>
+        [UiAspect]
+        public bool LoadFullFolio { get; set; }
+
         public virtual bool SupportsServiceItems => false;
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles.PrintableForms
     {
         private readonly CompanyProfileViewModel _companyProfileViewModel;
 
-        public CompanyProfilePrintableFormDto(PrintableFormViewModel printableFormViewModel, ViewModelContext context, IReportFactory reportFactory, CompanyProfileViewModel companyProfileViewModel, IEnumerable<TransactionViewModel> transactions, bool printGroupContents, ObservableCollection<FolioPocketViewModel> selectedPockets)
+        public CompanyProfilePrintableFormDto(PrintableFormViewModel printableFormViewModel, ViewModelContext context, IReportFactory reportFactory, CompanyProfileViewModel companyProfileViewModel, IEnumerable<TransactionViewModel> transactions, bool printGroupContents = false, ObservableCollection<FolioPocketViewModel> selectedPockets = null)
             : base(printableFormViewModel, context, reportFactory, companyProfileViewModel, transactions, companyProfileViewModel, printGroupContents, selectedPockets)
         {
             _companyProfileViewModel = companyProfileViewModel;

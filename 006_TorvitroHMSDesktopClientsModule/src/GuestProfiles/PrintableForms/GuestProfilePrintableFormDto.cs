@@ -28,7 +28,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles.PrintableForms
             IReportFactory reportFactory,
             GuestProfileViewModel guestProfile,
             bool printGroupContents,
-            ObservableCollection<FolioPocketViewModel> selectedPockets)
+            ObservableCollection<FolioPocketViewModel> selectedPockets = null)
             : this(printableFormViewModel, context, reportFactory, guestProfile, guestProfile.Folio?.Transactions, printGroupContents, selectedPockets)
         {
         }
