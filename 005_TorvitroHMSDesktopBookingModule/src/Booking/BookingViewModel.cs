@@ -67,7 +67,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         private NamedCommand _cmdRefreshPrices;
         private NamedCommand _cmdRefreshLocalPrices;
 
-        public BookingViewModel(IModuleNavigationManager navigationModel, BookingModel model, BookingModuleViewModelContext context, bool loadModelOnActivation = false)
+        /// <summary>
+        /// The card loads the booking when it is shown, as the model given is often only what a
+        /// list or a link knows of it.
+        /// </summary>
+        public BookingViewModel(IModuleNavigationManager navigationModel, BookingModel model, BookingModuleViewModelContext context, bool loadModelOnActivation = true)
             : base(context, loadModelOnActivation)
         {
             Context = context;
@@ -80,7 +84,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         }
 
         private BookingViewModel(BookingViewModel owner, BookingModel model)
-            : this(owner._navigationModel, model, owner.Context)
+            : this(owner._navigationModel, model, owner.Context, false)
         {
             _owner = owner;
         }

@@ -82,8 +82,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard
         protected override void OnModelSaved(BookingModel model)
         {
             base.OnModelSaved(model);
-            // The created booking goes on in its own card.
-            new OpenBookingCommand(_navigationModel, new BookingViewModel(_navigationModel, model, _context)).Execute();
+            // The created booking goes on in its own card, in place of the wizard.
+            new OpenBookingCommand(_navigationModel, new BookingViewModel(_navigationModel, model, _context, false)).Execute();
+            Close(true);
         }
     }
 }

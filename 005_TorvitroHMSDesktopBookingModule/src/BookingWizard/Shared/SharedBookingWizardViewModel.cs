@@ -85,7 +85,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared
                     booking =>
                     {
                         HasChanges = false;
-                        new OpenBookingCommand(_navigationModel, new BookingViewModel(_navigationModel, booking, _context)).Execute();
+                        new OpenBookingCommand(_navigationModel, new BookingViewModel(_navigationModel, booking, _context, false)).Execute();
                         successCallback?.Invoke();
                         if (!keepCardOpen)
                             Close(true);
