@@ -65,8 +65,8 @@ namespace Torvitro.HMS.Desktop.BookingModule
             // The factory hands back the view model resolved through the container rather than
             // building a new one, so links act on the instance that owns the menu entry and
             // commands.
-            _container.RegisterType<IHyperlinkHandler, BookingModuleViewModel>("BookingModuleViewModel",
-                new InjectionFactory(c => c.Resolve<BookingModuleViewModel>())
+            _container.RegisterFactory<IHyperlinkHandler>("BookingModuleViewModel",
+                c => c.Resolve<BookingModuleViewModel>()
                 );
             // The hot keys are bound to the MainCommands of the view model resolved from this
             // container, the same instance the menu region and link handler get while the

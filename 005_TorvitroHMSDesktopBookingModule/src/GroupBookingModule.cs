@@ -36,7 +36,7 @@ namespace Torvitro.HMS.Desktop.BookingModule
             _regionManager.RegisterViewWithRegion("MainNavigationRegion", () => _container.Resolve<GroupBookingModuleViewModel>());
             // The factory resolves the already registered view model instead of building a second
             // one, so hyperlinks reach the instance shown in navigation.
-            _container.RegisterType<IHyperlinkHandler, GroupBookingModuleViewModel>("GroupBookingModuleViewModel", new InjectionFactory(c => c.Resolve<GroupBookingModuleViewModel>()));
+            _container.RegisterFactory<IHyperlinkHandler>("GroupBookingModuleViewModel", c => c.Resolve<GroupBookingModuleViewModel>());
             var globalHotKeyRegistry = _container.Resolve<HotKeyGlobalRegistry>();
             var viewModel = _container.Resolve<GroupBookingModuleViewModel>();
             // Hotkeys are bound to the main commands of the shared instance; resolving a new
