@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Torvitro.HMS.Desktop.BookingScheduler
 {
     /// <summary>
@@ -7,6 +5,5 @@ namespace Torvitro.HMS.Desktop.BookingScheduler
     /// </summary>
     public interface IIndicatorsList
     {
-        IEnumerable<object> Indicators { get; }
     }
 }

@@ -22,10 +22,5 @@ namespace Torvitro.HMS.Entities
             : base(code, name)
         {
         }
-
-        public static explicit operator CleaningStatus(string code)
-        {
-            return Parse(code);
-        }
     }
 }

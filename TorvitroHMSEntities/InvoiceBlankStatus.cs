@@ -23,10 +23,5 @@ namespace Torvitro.HMS.Entities
             : base(code, name)
         {
         }
-
-        public static explicit operator InvoiceBlankStatus(string code)
-        {
-            return Parse(code);
-        }
     }
 }

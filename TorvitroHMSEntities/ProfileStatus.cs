@@ -21,10 +21,5 @@ namespace Torvitro.HMS.Entities
             : base(code, name)
         {
         }
-
-        public static explicit operator ProfileStatus(string code)
-        {
-            return Parse(code);
-        }
     }
 }

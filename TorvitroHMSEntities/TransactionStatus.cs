@@ -21,10 +21,5 @@ namespace Torvitro.HMS.Entities
             : base(code, name)
         {
         }
-
-        public static explicit operator TransactionStatus(string code)
-        {
-            return Parse(code);
-        }
     }
 }

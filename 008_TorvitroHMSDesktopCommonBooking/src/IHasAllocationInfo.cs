@@ -1,5 +1,3 @@
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-
 namespace Torvitro.HMS.Desktop.Common.Booking
 {
     /// <summary>
@@ -8,12 +6,5 @@ namespace Torvitro.HMS.Desktop.Common.Booking
     /// </summary>
     public interface IHasAllocationInfo
     {
-        RoomTypeViewModel RelocationRoomType { get; }
-
-        RoomViewModel RelocationRoom { get; }
-
-        bool RoomTypeRelocationRequired { get; }
-
-        bool RoomRelocationRequired { get; }
     }
 }

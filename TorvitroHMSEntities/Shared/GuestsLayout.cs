@@ -57,9 +57,6 @@ namespace Torvitro.HMS.Entities.Shared
 
         public int NormalizedRoomCount => RoomCount.HasValue && RoomCount.Value > 0 ? RoomCount.Value : 1;
 
-        /// <summary>Guests over all rooms.</summary>
-        public int Total => GetTotalGuestsCount() * NormalizedRoomCount;
-
         public void SetValues(int adultCount, int child1Count, int child2Count, int child3Count, int child4Count, int child5Count)
         {
             AdultCount = adultCount;

@@ -38,11 +38,6 @@ namespace Torvitro.HMS.Entities.Shared
             return true;
         }
 
-        public OpenDateRange Clone()
-        {
-            return (OpenDateRange)MemberwiseClone();
-        }
-
         public override bool Equals(object obj)
         {
             var other = obj as OpenDateRange;

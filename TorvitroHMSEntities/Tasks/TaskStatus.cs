@@ -22,10 +22,5 @@ namespace Torvitro.HMS.Entities.Tasks
             : base(code, name)
         {
         }
-
-        public static explicit operator TaskStatus(string code)
-        {
-            return Parse(code);
-        }
     }
 }

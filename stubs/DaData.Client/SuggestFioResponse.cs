@@ -9,8 +9,6 @@ namespace DaData.Client
 
         public class Suggestions
         {
-            public string value { get; set; }
-
             public FioData data { get; set; }
         }
     }

@@ -5,11 +5,6 @@ namespace Emoji.Wpf
 {
     public class EmojiPickedEventArgs : EventArgs
     {
-        public EmojiPickedEventArgs(string emoji)
-        {
-            Emoji = emoji;
-        }
-
         public string Emoji { get; }
     }
 }

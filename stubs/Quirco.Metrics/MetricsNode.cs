@@ -24,16 +24,6 @@ namespace Quirco.Metrics
 
         public IDictionary<string, object> CustomValues { get; } = new Dictionary<string, object>();
 
-        public void AddExecution(TimeSpan elapsed)
-        {
-            lock (_sync)
-            {
-                ExecutionsCount++;
-                _totalTime += elapsed;
-                LastExecutionTime = elapsed;
-            }
-        }
-
         public void Reset()
         {
             lock (_sync)

@@ -22,17 +22,6 @@ namespace Quirco.SimpleLocalizer
             }
         }
 
-        public void Add(CultureInfo culture, string key, string value)
-        {
-            lock (_translations)
-            {
-                Dictionary<string, string> texts;
-                if (!_translations.TryGetValue(culture.Name, out texts))
-                    _translations[culture.Name] = texts = new Dictionary<string, string>();
-                texts[key] = value;
-            }
-        }
-
         /// <summary>Looks in the culture, then in its parent cultures.</summary>
         public string GetValue(string key, CultureInfo culture, Assembly assembly)
         {

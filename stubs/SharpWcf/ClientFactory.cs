@@ -33,11 +33,6 @@ namespace SharpWcf
             return new DuplexChannelFactory<T>(new InstanceContext(callbackInstance), CreateBinding(client), new EndpointAddress(client.Address));
         }
 
-        public T CreateChannel<T>()
-        {
-            return CreateChannelFactory<T>().CreateChannel();
-        }
-
         public ClientConfiguration GetClientConfiguration(Type contractType)
         {
             var client = Configuration.Clients.FirstOrDefault(c => c.Types != null && c.Types.Any(t => Lists(t, contractType)));

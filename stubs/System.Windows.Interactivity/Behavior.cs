@@ -1,5 +1,6 @@
-// Stand-in for System.Windows.Interactivity (Blend SDK) Behavior: an object attached to a control
-// through Interaction.Behaviors, told when it is attached and detached.
+// Stand-in for System.Windows.Interactivity (Blend SDK) Behavior: the base of a behavior for a
+// control. The project attaches none (no view uses Interaction.Behaviors), so the stand-in keeps
+// no attaching of its own.
 using System;
 using System.Windows;
 using System.Windows.Media.Animation;
@@ -8,42 +9,7 @@ namespace System.Windows.Interactivity
 {
     public abstract class Behavior : Animatable
     {
-        private readonly Type _associatedType;
-
-        internal Behavior(Type associatedType)
-        {
-            _associatedType = associatedType;
-        }
-
-        protected DependencyObject AssociatedObject { get; private set; }
-
-        public void Attach(DependencyObject dependencyObject)
-        {
-            if (ReferenceEquals(dependencyObject, AssociatedObject))
-                return;
-            if (AssociatedObject != null)
-                throw new InvalidOperationException("The behavior is already attached to another object.");
-            if (!_associatedType.IsInstanceOfType(dependencyObject))
-                throw new InvalidOperationException($"The behavior can only be attached to {_associatedType}.");
-            AssociatedObject = dependencyObject;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            if (AssociatedObject == null)
-                return;
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
+        protected DependencyObject AssociatedObject { get; }
 
         protected override Freezable CreateInstanceCore()
         {

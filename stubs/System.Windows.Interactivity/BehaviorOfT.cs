@@ -3,11 +3,6 @@ namespace System.Windows.Interactivity
 {
     public abstract class Behavior<T> : Behavior where T : DependencyObject
     {
-        protected Behavior()
-            : base(typeof(T))
-        {
-        }
-
         protected new T AssociatedObject => (T)base.AssociatedObject;
     }
 }

@@ -37,18 +37,6 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard
 
         public override string DisplayName => _walkIn ? "Create and check in".Loc() : "Create booking".Loc();
 
-        public string GuestFullName
-        {
-            get { return Model?.GuestFullName; }
-            set
-            {
-                if (Model.GuestFullName == value)
-                    return;
-                Model.GuestFullName = value;
-                OnPropertyChanged();
-            }
-        }
-
         [ChildViewModel]
         public BookingStayInfoViewModel StayInfo =>
             Model == null ? null : _stayInfo ?? (_stayInfo = new BookingStayInfoViewModel(Model.StayInfo, _context, 0, Model.PropertyId));

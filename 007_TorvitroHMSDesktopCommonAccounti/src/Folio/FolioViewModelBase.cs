@@ -331,11 +331,6 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         /// </summary>
         public decimal FolioNotLoadedPaymentsSum => Pockets.Sum(p => p.FolioPocketSummary?.NotLoadedPaymentsSum ?? 0);
 
-        protected bool CanAcceptNonCashPayments()
-        {
-            return Pockets.Any(a => a.IsNonCashTransfer);
-        }
-
         protected override void OnModelUpdated()
         {
             _pockets = null;

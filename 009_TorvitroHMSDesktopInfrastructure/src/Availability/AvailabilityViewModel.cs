@@ -1,4 +1,3 @@
-using System.Linq;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 
@@ -18,10 +17,5 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Availability
         }
 
         public decimal Quantity { get; }
-
-        /// <summary>
-        /// Every interval has at least the asked quantity free.
-        /// </summary>
-        public bool IsAvailable => Model.Rows.Where(r => r != null).All(r => r.Items.All(i => i.FreeCount >= Quantity));
     }
 }

@@ -1,4 +1,3 @@
-using Prism.Commands;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Infrastructure.Metadata;
 using Quirco.Common.Infrastructure.Operations;
@@ -16,7 +15,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Modules
         private readonly ModuleDescription _module;
         private readonly IInfrastructureServiceAsync _infrastructureService;
         private InfrastructureSection _commandResult;
-        private DelegateCommand<InfrastructureCommand> _cmdExecute;
 
         public InfrastructureModuleViewModel(ModuleDescription module, ITaskManager taskManager, IModalDialogService modalDialogService, IInfrastructureServiceAsync infrastructureService)
             : base(taskManager, modalDialogService, true)
@@ -38,14 +36,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Modules
                 _commandResult = value;
                 OnPropertyChanged(nameof(CommandResult));
             }
-        }
-
-        public DelegateCommand<InfrastructureCommand> CmdExecute => _cmdExecute ?? (_cmdExecute = new DelegateCommand<InfrastructureCommand>(CmdExecuteExecute, c => c != null));
-
-        private void CmdExecuteExecute(InfrastructureCommand command)
-        {
-            TaskManager.Execute(new Operation<InfrastructureSection>(command.ToString(), _infrastructureService.ExecuteInfrastructureCommandAsync(_module.Id, command), true),
-                result => CommandResult = result, ex => OnError(null, ex));
         }
 
         protected override Operation<InfrastructureSection> GetLoadOperation()

@@ -7,6 +7,5 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     /// </summary>
     public interface IEntityCardViewModel : IHasId
     {
-        bool IsNew { get; }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 {
     /// <summary>
@@ -9,13 +7,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     {
         Identity Identity { get; }
 
-        /// <summary>
-        /// A second identity the same object is known by, or null.
-        /// </summary>
-        Identity AlternateIdentity { get; }
-
         ViewModelContext Context { get; }
-
-        event EventHandler<EventArgs> OnIdentityChanged;
     }
 }

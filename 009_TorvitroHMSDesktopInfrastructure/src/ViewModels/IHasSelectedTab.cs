@@ -5,6 +5,5 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     /// </summary>
     public interface IHasSelectedTab
     {
-        int SelectedTab { get; set; }
     }
 }

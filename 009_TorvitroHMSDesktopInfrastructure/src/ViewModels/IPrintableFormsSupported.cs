@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
-
 namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 {
     /// <summary>
@@ -8,8 +5,5 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
     /// </summary>
     public interface IPrintableFormsSupported
     {
-        bool IsPrintableFormsSupported { get; }
-
-        List<PrintableFormViewModel> AvailablePrintableForms { get; }
     }
 }

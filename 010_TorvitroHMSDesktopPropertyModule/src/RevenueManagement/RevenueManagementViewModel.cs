@@ -16,15 +16,10 @@ namespace Torvitro.HMS.Desktop.RevenueManagement
     /// </summary>
     public class RevenueManagementViewModel : ViewModel
     {
-        private readonly ViewModelContext _context;
-        private readonly IRevenueManagementServiceAsync _revenueManagementService;
         private PropertyCalendarLoadSegment[] _segments;
 
         public RevenueManagementViewModel(ViewModelContext context, IRevenueManagementServiceAsync revenueManagementService)
         {
-            _context = context;
-            _revenueManagementService = revenueManagementService;
-
             var currentDate = context.CurrentProperty.CurrentDate;
             context.TaskManager.Execute(new Operation<PropertyCalendarLoadSegment[]>("Loading load segments".Loc(),
                     revenueManagementService.GetLoadSegmentsAsync(new PropertyCalendarLoadSegmentsFilter

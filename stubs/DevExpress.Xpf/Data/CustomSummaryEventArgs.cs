@@ -10,8 +10,6 @@ namespace DevExpress.Data
 
         public object Row { get; set; }
 
-        public object FieldValue { get; set; }
-
         public object TotalValue { get; set; }
     }
 }

@@ -6,13 +6,6 @@ namespace DevExpress.Xpf.Grid
 {
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
-        public CustomColumnDisplayTextEventArgs(GridColumn column, object row, string displayText)
-        {
-            Column = column;
-            Row = row;
-            DisplayText = displayText;
-        }
-
         public GridColumn Column { get; }
 
         public object Row { get; }

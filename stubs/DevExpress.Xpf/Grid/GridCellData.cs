@@ -4,11 +4,6 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridCellData
     {
-        public GridCellData(RowData rowData)
-        {
-            RowData = rowData;
-        }
-
         public RowData RowData { get; }
     }
 }

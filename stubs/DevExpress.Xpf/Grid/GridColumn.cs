@@ -6,29 +6,11 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridColumn : FrameworkContentElement
     {
-        public static readonly DependencyProperty FieldNameProperty =
-            DependencyProperty.Register("FieldName", typeof(string), typeof(GridColumn), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty HeaderProperty =
-            DependencyProperty.Register("Header", typeof(object), typeof(GridColumn), new PropertyMetadata(null));
-
         public static readonly DependencyProperty VisibleProperty =
             DependencyProperty.Register("Visible", typeof(bool), typeof(GridColumn), new PropertyMetadata(true));
 
         public static readonly DependencyProperty VisibleIndexProperty =
             DependencyProperty.Register("VisibleIndex", typeof(int), typeof(GridColumn), new PropertyMetadata(-1));
-
-        public string FieldName
-        {
-            get { return (string)GetValue(FieldNameProperty); }
-            set { SetValue(FieldNameProperty, value); }
-        }
-
-        public object Header
-        {
-            get { return GetValue(HeaderProperty); }
-            set { SetValue(HeaderProperty, value); }
-        }
 
         public bool Visible
         {

@@ -3,11 +3,6 @@ namespace DevExpress.Xpf.Grid
 {
     public class RowData
     {
-        public RowData(object row)
-        {
-            Row = row;
-        }
-
         public object Row { get; }
     }
 }

@@ -37,10 +37,5 @@ namespace DevExpress.Mvvm
             if (CanExecute(parameter))
                 _execute();
         }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CommandManager.InvalidateRequerySuggested();
-        }
     }
 }

@@ -38,11 +38,6 @@ namespace DevExpress.Mvvm
                 _execute(Convert(parameter));
         }
 
-        public void RaiseCanExecuteChanged()
-        {
-            CommandManager.InvalidateRequerySuggested();
-        }
-
         private static T Convert(object parameter)
         {
             return parameter == null ? default(T) : (T)parameter;

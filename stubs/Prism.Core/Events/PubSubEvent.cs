@@ -5,11 +5,6 @@ namespace Prism.Events
 {
     public class PubSubEvent : EventBase
     {
-        public SubscriptionToken Subscribe(Action action)
-        {
-            return Subscribe(action, ThreadOption.PublisherThread, false);
-        }
-
         public SubscriptionToken Subscribe(Action action, bool keepSubscriberReferenceAlive)
         {
             return Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);

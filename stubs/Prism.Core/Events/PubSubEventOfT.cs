@@ -20,11 +20,6 @@ namespace Prism.Events
             return Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive, null);
         }
 
-        public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
-        {
-            return Subscribe(action, threadOption, keepSubscriberReferenceAlive, null);
-        }
-
         /// <summary>Subscribers whose <paramref name="filter"/> rejects a payload are not called for it.</summary>
         public virtual SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter)
         {

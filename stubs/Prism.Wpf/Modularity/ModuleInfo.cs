@@ -11,13 +11,6 @@ namespace Prism.Modularity
             DependsOn = new Collection<string>();
         }
 
-        public ModuleInfo(string name, string type, params string[] dependsOn)
-        {
-            ModuleName = name;
-            ModuleType = type;
-            DependsOn = new Collection<string>(dependsOn ?? new string[0]);
-        }
-
         public string ModuleName { get; set; }
 
         public string ModuleType { get; set; }

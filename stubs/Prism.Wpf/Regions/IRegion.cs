@@ -15,19 +15,11 @@ namespace Prism.Regions
 
         IRegionManager RegionManager { get; set; }
 
-        IRegionNavigationService NavigationService { get; set; }
-
         IRegionManager Add(object view);
-
-        IRegionManager Add(object view, string viewName);
 
         void Remove(object view);
 
         void Activate(object view);
-
-        void Deactivate(object view);
-
-        object GetView(string viewName);
 
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback);
     }

@@ -9,8 +9,6 @@ namespace Prism.Regions
 
         void Add(IRegion region);
 
-        bool Remove(string regionName);
-
         bool ContainsRegionWithName(string regionName);
     }
 }

@@ -11,10 +11,6 @@ namespace Prism.Regions
 
         IRegionManager RegisterViewWithRegion(string regionName, Func<object> getContentDelegate);
 
-        void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback);
-
-        void RequestNavigate(string regionName, Uri source);
-
         void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback);
 
         void RequestNavigate(string regionName, string source);

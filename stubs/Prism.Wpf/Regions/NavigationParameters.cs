@@ -2,17 +2,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Prism.Regions
 {
     public class NavigationParameters : IEnumerable<KeyValuePair<string, object>>
     {
         private readonly List<KeyValuePair<string, object>> _entries = new List<KeyValuePair<string, object>>();
-
-        public NavigationParameters()
-        {
-        }
 
         public NavigationParameters(string query)
         {
@@ -23,13 +18,6 @@ namespace Prism.Regions
                 var value = separator < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(separator + 1));
                 _entries.Add(new KeyValuePair<string, object>(key, value));
             }
-        }
-
-        public object this[string key] => _entries.FirstOrDefault(e => e.Key == key).Value;
-
-        public void Add(string key, object value)
-        {
-            _entries.Add(new KeyValuePair<string, object>(key, value));
         }
 
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator()

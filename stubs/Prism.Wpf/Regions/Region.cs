@@ -113,11 +113,6 @@ namespace Prism.Regions
             SetActive(view, false);
         }
 
-        public object GetView(string viewName)
-        {
-            return _items.FirstOrDefault(i => i.Name == viewName)?.Item;
-        }
-
         public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback)
         {
             NavigationService.RequestNavigate(target, navigationCallback);

@@ -39,16 +39,6 @@ namespace Prism.Regions
             region.RegionManager = _regionManager;
         }
 
-        public bool Remove(string regionName)
-        {
-            var region = _regions.FirstOrDefault(r => r.Name == regionName);
-            if (region == null)
-                return false;
-            _regions.Remove(region);
-            region.RegionManager = null;
-            return true;
-        }
-
         public bool ContainsRegionWithName(string regionName)
         {
             RegionManager.UpdateRegions();

@@ -60,11 +60,6 @@ namespace Prism.Regions
             return target.GetValue(RegionContextProperty);
         }
 
-        public static void SetRegionContext(DependencyObject target, object value)
-        {
-            target.SetValue(RegionContextProperty, value);
-        }
-
         /// <summary>
         /// Creates the regions declared in XAML that have found their region manager since.
         /// </summary>
@@ -102,11 +97,6 @@ namespace Prism.Regions
                 return;
             }
             Regions[regionName].RequestNavigate(source, navigationCallback);
-        }
-
-        public void RequestNavigate(string regionName, Uri source)
-        {
-            RequestNavigate(regionName, source, r => { });
         }
 
         public void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback)

@@ -318,12 +318,6 @@ namespace Quirco.Common.Mvvm.Collections
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static string Loc(string format, params object[] args)
-        {
-            return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected static string LocFormat(string format, params object[] args)
         {
             return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);

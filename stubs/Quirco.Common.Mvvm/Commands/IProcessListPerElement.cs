@@ -4,6 +4,5 @@ namespace Quirco.Common.Mvvm.Commands
 {
     public interface IProcessListPerElement
     {
-        bool ProcessListPerElement { get; }
     }
 }

@@ -78,13 +78,6 @@ namespace Quirco.Common.Mvvm.Commands
 
         public IList<ModifierKeys> HotKeyModifiers { get; private set; } = new List<ModifierKeys>();
 
-        public ICommand Command => _command;
-
-        /// <summary>
-        /// False when the current user lacks a permission needed to see the command.
-        /// </summary>
-        public bool IsVisible => _viewPermissions.All(IsPermitted);
-
         public event EventHandler CanExecuteChanged;
 
         /// <summary>

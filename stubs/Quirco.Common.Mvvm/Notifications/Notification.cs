@@ -42,10 +42,5 @@ namespace Quirco.Common.Prism.Navigation
             _manager.Show(this);
             return this;
         }
-
-        public void Close()
-        {
-            _manager.Close(this);
-        }
     }
 }

@@ -27,11 +27,6 @@ namespace Quirco.Common.Mvvm.Notifications
             NotificationShown?.Invoke(this, notification);
         }
 
-        public void Close(Notification notification)
-        {
-            RunOnUi(() => Notifications.Remove(notification));
-        }
-
         private static void RunOnUi(Action action)
         {
             var dispatcher = Application.Current?.Dispatcher;

@@ -3,13 +3,5 @@ namespace Quirco.Common.Mvvm.ViewModels
 {
     public interface ICanPageDataViewModel
     {
-        int RowsPerPage { get; }
-
-        int TotalRowCount { get; }
-
-        /// <summary>
-        /// Loads the page with the given number (from 0).
-        /// </summary>
-        void StartDataRequest(int pageNumber);
     }
 }

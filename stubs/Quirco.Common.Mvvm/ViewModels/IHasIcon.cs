@@ -4,6 +4,5 @@ namespace Quirco.Common.Mvvm.ViewModels
 {
     public interface IHasIcon
     {
-        string Icon { get; }
     }
 }

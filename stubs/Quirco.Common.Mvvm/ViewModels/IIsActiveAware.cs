@@ -3,6 +3,5 @@ namespace Quirco.Common.Mvvm.ViewModels
 {
     public interface IIsActiveAware
     {
-        bool IsActive { get; set; }
     }
 }

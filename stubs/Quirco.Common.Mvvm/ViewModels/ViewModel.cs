@@ -90,14 +90,6 @@ namespace Quirco.Common.Mvvm.ViewModels
             OnErrorsChanged(propertyName);
         }
 
-        public void ClearErrors()
-        {
-            var names = _errors.Keys.ToList();
-            _errors.Clear();
-            foreach (var name in names)
-                OnErrorsChanged(name);
-        }
-
         protected virtual void OnErrorsChanged(string propertyName)
         {
             ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
@@ -232,12 +224,6 @@ namespace Quirco.Common.Mvvm.ViewModels
         protected static string Loc(string key)
         {
             return SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(key, Assembly.GetCallingAssembly());
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static string Loc(string format, params object[] args)
-        {
-            return string.Format(SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(format, Assembly.GetCallingAssembly()), args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -12,12 +12,6 @@ namespace Quirco.Common.Prism.Modules
             RequiredPermissions = new Permission[0];
         }
 
-        public ModuleInfo(string name, string type, IEnumerable<Permission> requiredPermissions)
-            : base(name, type)
-        {
-            RequiredPermissions = requiredPermissions ?? new Permission[0];
-        }
-
         public IEnumerable<Permission> RequiredPermissions { get; set; }
     }
 }

@@ -230,11 +230,6 @@ namespace Quirco.Common.Prism.Navigation
             return SecurityContextExtension.CheckPermission(permission, null);
         }
 
-        public bool HasPermission(Permission permission)
-        {
-            return CheckPermission(permission) == PermissionEvaluationResult.Allow;
-        }
-
         [UiAspect]
         public override bool HasErrors => base.HasErrors || GetErrorContainers().Any(c => c != this && c.HasErrors)
             || (_validateModel && Model is IDataErrorInfo info && !string.IsNullOrEmpty(info.Error));

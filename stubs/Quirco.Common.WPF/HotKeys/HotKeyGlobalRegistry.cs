@@ -17,21 +17,5 @@ namespace Quirco.Common.WPF.HotKeys
         {
             _commands[gesture] = command;
         }
-
-        /// <summary>
-        /// Runs the command registered for the key pressed; true when one ran.
-        /// </summary>
-        public bool Execute(Key key, ModifierKeys modifiers)
-        {
-            foreach (var pair in _commands)
-            {
-                if (pair.Key.Key == key && pair.Key.Modifiers == modifiers && pair.Value.CanExecute(null))
-                {
-                    pair.Value.Execute(null);
-                    return true;
-                }
-            }
-            return false;
-        }
     }
 }

@@ -16,11 +16,6 @@ namespace Quirco.Common.Theming
 
         public Theme CurrentTheme { get; private set; }
 
-        public void RegisterTheme(Theme theme)
-        {
-            _themes.Add(theme);
-        }
-
         /// <summary>
         /// Replaces the resources of the previous theme with those of the given one.
         /// </summary>

@@ -71,12 +71,6 @@ namespace Quirco.Common.Entities
             return value;
         }
 
-        public static bool TryParse(string code, out T value)
-        {
-            value = string.IsNullOrEmpty(code) ? null : AllValues.FirstOrDefault(v => v.Code == code);
-            return value != null;
-        }
-
         IWorkflowStatus IWorkflowStatus.Parse(string code)
         {
             return Parse(code);

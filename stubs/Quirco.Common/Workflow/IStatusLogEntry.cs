@@ -1,5 +1,4 @@
 // Stand-in for the Quirco framework (Quirco.Common): one recorded status change of a workflow object.
-using System;
 
 namespace Quirco.Common.Workflow
 {
@@ -8,9 +7,5 @@ namespace Quirco.Common.Workflow
         string PreviousStatus { get; }
 
         string NewStatus { get; }
-
-        DateTime CreatedDate { get; }
-
-        long? CreatedUserId { get; }
     }
 }

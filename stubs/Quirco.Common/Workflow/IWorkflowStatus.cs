@@ -5,8 +5,6 @@ namespace Quirco.Common.Workflow
     {
         string Code { get; }
 
-        string Name { get; }
-
         /// <summary>The status of the same kind that has the given code.</summary>
         IWorkflowStatus Parse(string code);
     }

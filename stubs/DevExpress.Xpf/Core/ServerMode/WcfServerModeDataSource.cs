@@ -1,7 +1,5 @@
 // Stand-in for the DevExpress WPF WcfServerModeDataSource (commercial control): rows served by a
-// data service query, keyed by KeyExpression; Data enumerates the query, so each read asks the
-// service.
-using System.Collections;
+// data service query, keyed by KeyExpression.
 using System.Linq;
 
 namespace DevExpress.Xpf.Core.ServerMode
@@ -11,7 +9,5 @@ namespace DevExpress.Xpf.Core.ServerMode
         public string KeyExpression { get; set; }
 
         public IQueryable Query { get; set; }
-
-        public IEnumerable Data => Query;
     }
 }

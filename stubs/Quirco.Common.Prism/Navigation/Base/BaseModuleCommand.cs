@@ -60,11 +60,6 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         public abstract void Execute(object parameter);
 
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
-
         protected static string Loc(string key)
         {
             return SimpleLocalizer.SimpleLocalizer.Instance.GetLocalizedValue(key, System.Reflection.Assembly.GetCallingAssembly());

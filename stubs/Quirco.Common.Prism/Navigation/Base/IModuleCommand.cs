@@ -5,6 +5,5 @@ namespace Quirco.Common.Prism.Navigation.Base
 {
     public interface IModuleCommand : ICommand
     {
-        string Name { get; }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Quirco Prism extensions: base of a module's navigation view model: its
 // sections, main commands, hot key, and navigation to sections.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
@@ -89,15 +88,6 @@ namespace Quirco.Common.Prism.Navigation.Base
         protected CardActivationDelegateCommand CreateCardActivationCommand(string name, Type viewType, Func<object> viewModelFactory, Permission[] requiredPermissions)
         {
             return new CardActivationDelegateCommand(this, name, () => new CardActivationIntent(this, name, viewType.Name, viewModelFactory()), requiredPermissions);
-        }
-
-        /// <summary>
-        /// Shows the number of entries of the section's list beside its title.
-        /// </summary>
-        protected void UpdateCardIntentCounters(ViewNavigationIntent intent)
-        {
-            var list = intent.ViewModel as ICollection;
-            intent.Counter = list?.Count;
         }
 
         /// <summary>

@@ -11,7 +11,6 @@ namespace Quirco.Common.Prism.Navigation.Base
     {
         private readonly Func<object> _viewModelFactory;
         private object _viewModel;
-        private int? _counter;
         private string _summary;
 
         public ViewNavigationIntent(ModuleViewModel owner, string title, string viewName, Func<object> viewModelFactory = null)
@@ -50,19 +49,6 @@ namespace Quirco.Common.Prism.Navigation.Base
             set
             {
                 _summary = value;
-                OnPropertyChanged();
-            }
-        }
-
-        /// <summary>
-        /// Number shown beside the title (for example the count of entries), or null.
-        /// </summary>
-        public int? Counter
-        {
-            get { return _counter; }
-            set
-            {
-                _counter = value;
                 OnPropertyChanged();
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Quirco reporting UI: the known filter values, computed afresh on each lookup.
+// Stand-in for the Quirco reporting UI: the known filter values, computed afresh on each read.
 using System;
 using System.Collections.Generic;
 using Quirco.Common.Reporting.Wpf.Filters.Contracts;
@@ -19,10 +19,5 @@ namespace Quirco.Common.Reporting.Wpf.Filters
             {
                 ["now"] = DateTime.Now
             };
-
-        public bool TryGetKnownValue(string name, out object value)
-        {
-            return KnownValues.TryGetValue(name, out value);
-        }
     }
 }

@@ -4,6 +4,5 @@ namespace Quirco.Common.Reporting.Wpf.Filters.Contracts
 {
     public interface IFilterRepository
     {
-        bool TryGetKnownValue(string name, out object value);
     }
 }

@@ -3,8 +3,6 @@ namespace Quirco.Common.DeviceIntergration.CreditCard
 {
     public class PinPadTestResult
     {
-        public bool IsSuccess { get; set; }
-
         public string StatusString { get; set; }
     }
 }

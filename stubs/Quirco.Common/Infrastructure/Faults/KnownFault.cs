@@ -7,17 +7,6 @@ namespace Quirco.Common.Infrastructure.Faults
     [DataContract]
     public class KnownFault
     {
-        public KnownFault()
-        {
-        }
-
-        public KnownFault(string title, string message, KnownFaultType faultKind = KnownFaultType.Error)
-        {
-            Title = title;
-            Message = message;
-            FaultKind = faultKind;
-        }
-
         [DataMember]
         public string Title { get; set; }
 

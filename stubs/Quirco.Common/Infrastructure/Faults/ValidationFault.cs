@@ -13,12 +13,6 @@ namespace Quirco.Common.Infrastructure.Faults
             Entities = new List<T>();
         }
 
-        public ValidationFault(string message, params T[] entities)
-        {
-            Message = message;
-            Entities = new List<T>(entities);
-        }
-
         [DataMember]
         public List<T> Entities { get; set; }
 

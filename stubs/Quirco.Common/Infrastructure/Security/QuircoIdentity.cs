@@ -7,16 +7,6 @@ namespace Quirco.Common.Infrastructure.Security
     [DataContract]
     public class QuircoIdentity : IIdentity
     {
-        public QuircoIdentity()
-        {
-        }
-
-        public QuircoIdentity(string name, string authenticationType)
-        {
-            Name = name;
-            AuthenticationType = authenticationType;
-        }
-
         [DataMember]
         public string Name { get; set; }
 

@@ -17,12 +17,6 @@ namespace Quirco.Common.Infrastructure.Security
         {
         }
 
-        public QuircoPrincipal(User user, IIdentity identity)
-        {
-            User = user;
-            Identity = identity;
-        }
-
         [DataMember]
         public User User { get; set; }
 

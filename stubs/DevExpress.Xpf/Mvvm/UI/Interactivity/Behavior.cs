@@ -1,5 +1,6 @@
-// Stand-in for the DevExpress MVVM Behavior (commercial library): an object attached to a
-// control through Interaction.Behaviors, told when it is attached and detached.
+// Stand-in for the DevExpress MVVM Behavior (commercial library): the base of a behavior for a
+// control, told when it is attached and detached. The project attaches none (no view uses
+// Interaction.Behaviors), so the stand-in keeps no attaching of its own.
 using System;
 using System.Windows;
 using System.Windows.Media.Animation;
@@ -8,34 +9,7 @@ namespace DevExpress.Mvvm.UI.Interactivity
 {
     public abstract class Behavior : Animatable
     {
-        private readonly Type _associatedType;
-
-        protected Behavior(Type associatedType)
-        {
-            _associatedType = associatedType;
-        }
-
-        protected DependencyObject AssociatedObject { get; private set; }
-
-        public void Attach(DependencyObject dependencyObject)
-        {
-            if (ReferenceEquals(dependencyObject, AssociatedObject))
-                return;
-            if (AssociatedObject != null)
-                throw new InvalidOperationException("The behavior is already attached to another object.");
-            if (!_associatedType.IsInstanceOfType(dependencyObject))
-                throw new InvalidOperationException($"The behavior can only be attached to {_associatedType}.");
-            AssociatedObject = dependencyObject;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            if (AssociatedObject == null)
-                return;
-            OnDetaching();
-            AssociatedObject = null;
-        }
+        protected DependencyObject AssociatedObject { get; }
 
         protected virtual void OnAttached()
         {
