@@ -39,13 +39,6 @@ namespace Torvitro.HMS.Desktop
 		protected override DependencyObject CreateShell()
 		{
 			Log.Info("Creating shell");
-			// The local file is optional and added after the main one, so any key it defines
-			// overrides the same key from torvitro.config; a missing torvitro.config throws.
-			ConfigurationManager.Configuration =
-				new ConfigurationBuilder()
-					.AddXmlFile("torvitro.config")
-					.AddXmlFile("torvitro.local.config", true)
-					.Build();
 			// Registered as a singleton before the shell is resolved, so the shell and every later
 			// consumer share one operations tracker.
 			// Unity 5 keeps a mapping's lifetime apart from the class's: consumers of the class share it too.
@@ -57,6 +50,14 @@ namespace Torvitro.HMS.Desktop
 
 		protected override void ConfigureContainer()
 		{
+			// The local file is optional and added after the main one, so any key it defines
+			// overrides the same key from torvitro.config; a missing torvitro.config throws.
+			// Built before any registration, as those below read settings (SyncMode, AuthenticationMode).
+			ConfigurationManager.Configuration =
+				new ConfigurationBuilder()
+					.AddXmlFile("torvitro.config")
+					.AddXmlFile("torvitro.local.config", true)
+					.Build();
 			base.ConfigureContainer();
 			// Infrastructure registrations run before the client layer and the dialog service,
 			// which may depend on them.

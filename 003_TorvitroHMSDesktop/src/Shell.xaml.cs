@@ -3,8 +3,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Prism.Events;
+using Prism.Regions;
 using Quirco.Common.Launcher.Events;
 using Quirco.Common.Prism.Navigation.Base;
+using Torvitro.HMS.Desktop.Infrastructure;
+using Torvitro.HMS.Desktop.Infrastructure.Events;
+using Torvitro.HMS.Desktop.Infrastructure.User;
+using Unity;
 
 namespace Torvitro.HMS.Desktop
 {
@@ -15,11 +20,30 @@ namespace Torvitro.HMS.Desktop
 	public partial class Shell : Window
 	{
 		private readonly IEventAggregator _eventAggregator;
+		private readonly IRegionManager _regionManager;
+		private readonly IUnityContainer _container;
 
-		public Shell(IEventAggregator eventAggregator)
+		public Shell(IEventAggregator eventAggregator, IRegionManager regionManager, IUnityContainer container)
 		{
 			_eventAggregator = eventAggregator;
+			_regionManager = regionManager;
+			_container = container;
 			InitializeComponent();
+			// On the UI thread, so after the publish returns: the infrastructure module has set the
+			// signed-in principal and the current property by then.
+			eventAggregator.GetEvent<LoggedInEvent>().Subscribe(OnLoggedIn, ThreadOption.UIThread);
+		}
+
+		/// <summary>
+		/// A new sign-in shows the user context and the folio search box ("SmartSearch", registered
+		/// by the accounting module); an unlock changes nothing.
+		/// </summary>
+		private void OnLoggedIn(LoggedInEventPayload payload)
+		{
+			if (!payload.NewLogin || !payload.Principal.Identity.IsAuthenticated)
+				return;
+			_regionManager.RegisterViewWithRegion(RegionNames.TopRightRegion, typeof(UserContextView));
+			_regionManager.RegisterViewWithRegion(RegionNames.TopRightRegion, () => _container.Resolve<object>("SmartSearch"));
 		}
 
 		/// <summary>

@@ -178,6 +178,27 @@ namespace Torvitro.HMS.Desktop.Infrastructure.User
 			MenuOpened = false;
 		}
 
+		private NamedCommand _cmdLogout;
+
+		public NamedCommand CmdLogout
+		{
+			get
+			{
+				return (_cmdLogout ?? (_cmdLogout = new NamedCommand(
+					"Logout".Loc(),
+					new Prism.Commands.DelegateCommand(CmdLogoutExecute))));
+			}
+		}
+
+		/// <summary>
+		/// Publishes the signed-in user's login; the infrastructure module then restarts the program.
+		/// </summary>
+		private void CmdLogoutExecute()
+		{
+			MenuOpened = false;
+			_eventAggregator.GetEvent<LogoutEvent>().Publish(SecurityContext.CurrentPrincipal.Identity.Name);
+		}
+
 
 		public Theme CurrentTheme
         {
