@@ -2,13 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Booking.Requests;
 using Torvitro.HMS.Desktop.BookingModule.Booking.Folio;
+using Torvitro.HMS.Desktop.BookingModule.Booking.Split;
+using Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share;
 using Torvitro.HMS.Desktop.BookingModule.Booking.Timelines;
 using Torvitro.HMS.Desktop.BookingModule.Booking.WizardSteps;
 using Torvitro.HMS.Desktop.BookingModule.BookingWizard;
+using Torvitro.HMS.Desktop.BookingModule.Dialogs;
 using Torvitro.HMS.Desktop.BookingModule.Quotas;
 using Torvitro.HMS.Desktop.BookingModule.Shared;
 using Torvitro.HMS.Desktop.ClientsModule;
@@ -66,6 +70,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
         private NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel> _customFieldValues;
         private NamedCommand _cmdRefreshPrices;
         private NamedCommand _cmdRefreshLocalPrices;
+        private NamedCommand _cmdSplit;
+        private NamedCommand _cmdShare;
+        private NamedCommand _cmdJoinToSharedBooking;
 
         /// <summary>
         /// The card loads the booking when it is shown, as the model given is often only what a
@@ -310,6 +317,102 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
                 ex => OnError(null, ex));
         }
 
+        /// <summary>
+        /// Gives the guests their own reservations and folios, as the split dialog shares them out.
+        /// </summary>
+        public NamedCommand CmdSplit => _cmdSplit ?? (_cmdSplit =
+            new NamedCommand("SplitReservations".Loc(), new DelegateCommand(CmdSplitExecute))
+                .WithExecutePermissions(TorvitroPermission.Booking_Modify));
+
+        /// <summary>
+        /// Edits the payment shares of the split reservations night by night.
+        /// </summary>
+        public NamedCommand CmdShare => _cmdShare ?? (_cmdShare =
+            new NamedCommand("Payment shares".Loc(), new DelegateCommand(CmdShareExecute))
+                .WithExecutePermissions(TorvitroPermission.Booking_Modify));
+
+        /// <summary>
+        /// Joins a reservation chosen in a list to this booking's shared booking.
+        /// </summary>
+        public NamedCommand CmdJoinToSharedBooking => _cmdJoinToSharedBooking ?? (_cmdJoinToSharedBooking =
+            new NamedCommand("Join booking".Loc(), new DelegateCommand(CmdJoinToSharedBookingExecute))
+                .WithExecutePermissions(TorvitroPermission.Booking_Modify));
+
+        protected override void InitializeSecondaryCommands(ObservableCollection<ICommand> commands)
+        {
+            base.InitializeSecondaryCommands(commands);
+            commands.Add(CmdSplit);
+            commands.Add(CmdShare);
+            commands.Add(CmdJoinToSharedBooking);
+        }
+
+        /// <summary>
+        /// Every folio of the dialog becomes one item of the split: its guests, their layouts
+        /// summed, and the rate and share of its first guest.
+        /// </summary>
+        private void CmdSplitExecute()
+        {
+            var dialog = new SplitBookingsDialogViewModel(Context, this, Enumerable.Empty<ReservationDtoViewModel>());
+            if (Context.ModalDialogService.ShowDialog(dialog) != true)
+                return;
+
+            var request = new SplitBookingRequest
+            {
+                Booking = Model,
+                AutoCalcShareCoefficient = dialog.AutoSplit,
+                Items = dialog.GuestFolios.GroupBy(g => g.Folio).Select(folio =>
+                {
+                    var layout = new GuestsLayout(0, 0, 0, 0, 0, 0);
+                    foreach (var guestFolio in folio)
+                        layout.AddLayout(guestFolio.Layout.Model);
+                    var first = folio.First();
+                    return new SplitBookingRequestAccountItem(folio.Select(g => g.Guest.Model).ToArray(), first.ShareCoeffiecient, layout, first.Rate.Id);
+                }).ToArray()
+            };
+            ExecuteConfirmableOperationWithModelUpdateOnError(
+                c => new Operation<BookingModel>("Split reservations".Loc(), BookingService.SplitBookingAsync(request, c), true),
+                m =>
+                {
+                    UpdateModel(m);
+                    HasChanges = true;
+                });
+        }
+
+        /// <summary>
+        /// The editor writes the shares into this booking's timelines: applied they are saved,
+        /// cancelled they are put back.
+        /// </summary>
+        private void CmdShareExecute()
+        {
+            var timelines = Model.SharedBooking.SharedTimelines.SelectMany(st => st.Timelines).ToList();
+            var shares = timelines.Select(t => t.PaymentShareFraction).ToList();
+            var dialog = new ShareEditorDialogViewModel(new ShareEditorViewModel(Context, this));
+            if (Context.ModalDialogService.ShowDialog(dialog) == true)
+            {
+                SaveModel(true);
+                return;
+            }
+            for (var i = 0; i < timelines.Count; i++)
+                timelines[i].PaymentShareFraction = shares[i];
+        }
+
+        /// <summary>
+        /// The card shows the shared booking again once the chosen reservation has joined it.
+        /// </summary>
+        private void CmdJoinToSharedBookingExecute()
+        {
+            var dialog = new JoinToSharedBookingDialogViewModel((BookingModuleViewModel)_navigationModel, Context, this,
+                new BookingFilter { PropertyId = PropertyId });
+            Context.ModalDialogService.ShowDialog(dialog);
+            if (!dialog.Result)
+                return;
+
+            var request = new JoinBookingRequest(Model, new List<ReservationDto> { dialog.SelectedItem.Model }, dialog.PutOnExtraBed);
+            ExecuteConfirmableOperationWithModelUpdateOnError(
+                c => new Operation<BookingModel>("Join booking".Loc(), BookingService.JoinToSharedBookingAsync(request, c), true),
+                m => ReloadModel(true));
+        }
+
         #endregion
 
         /// <summary>
@@ -334,6 +437,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
                     HasChanges = true;
                     dialog.Close();
                 });
+            dialog.IsActive = true;
             dialog.ShowDialog(Context.CurrentProperty.CurrentDate, DateTime.MaxValue);
             dialog.IsActive = false;
         }

@@ -37,6 +37,18 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard
 
         public override string DisplayName => _walkIn ? "Create and check in".Loc() : "Create booking".Loc();
 
+        public string GuestFullName
+        {
+            get { return Model?.GuestFullName; }
+            set
+            {
+                if (Model.GuestFullName == value)
+                    return;
+                Model.GuestFullName = value;
+                OnPropertyChanged();
+            }
+        }
+
         [ChildViewModel]
         public BookingStayInfoViewModel StayInfo =>
             Model == null ? null : _stayInfo ?? (_stayInfo = new BookingStayInfoViewModel(Model.StayInfo, _context, 0, Model.PropertyId));
@@ -60,6 +72,15 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard
             _stayInfo = null;
             base.OnModelLoaded(model);
             OnPropertyChanged(nameof(StayInfo));
+            // The wizard is loaded when it is shown, and its stay editor with it.
+            StayInfo.IsActive = true;
+        }
+
+        protected override void OnDeactivated()
+        {
+            base.OnDeactivated();
+            if (_stayInfo != null)
+                _stayInfo.IsActive = false;
         }
 
         protected override Operation<BookingModel> GetSaveOperation(NotificationContainer confirmations)

@@ -5,10 +5,12 @@ using System.Windows.Input;
 using Torvitro.HMS.BL.Contracts.Availability;
 using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Booking.Availability;
+using Torvitro.HMS.BL.Contracts.Rates;
 using Torvitro.HMS.Desktop.Common.Booking.Availability;
 using Torvitro.HMS.Desktop.Common.Booking.Booking;
 using Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls;
 using Torvitro.HMS.Desktop.Common.Booking.Events;
+using Torvitro.HMS.Desktop.Common.Booking.RoomAndRates;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -26,7 +28,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
     /// <summary>
     /// Редактор условий проживания (даты, номер) в модальном окне. Apply только сообщает
     /// владельцу (ApplyExecute); окно закрывает владелец через Close, когда изменение принято.
-    /// Пока редактор активен, смена дат перечитывает доступность номеров.
+    /// Пока редактор активен, смена дат перечитывает доступность номеров, цены и список номеров;
+    /// выбор в сетке тарифов задаёт тип номера и тариф проживания.
     /// </summary>
     public class BookingStayInfoViewModel : ContextAwareViewModel<BookingStayInfo>, IBaseModalDialogViewModel<bool>, IHasRoom
     {
@@ -39,6 +42,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         private BookingDateRangeViewModel _dateRange;
         private LayoutViewModel _layout;
         private AvailabilityMatrixViewModel _availabilityMatrix;
+        private BookingRatesViewModel _rates;
+        private StayInfoRoomListViewModel _roomList;
         private bool _isActive;
         private string _title;
         private NamedCommand _cmdApply;
@@ -55,6 +60,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
             _payingCompanyId = payingCompanyId;
             _bookingEventAggregator.GetEvent<BookingAvailabilityAndRateParamsChangedEvent>().Subscribe(_ => LoadAvailability());
             _bookingEventAggregator.GetEvent<BookingStayUnitChangedEvent>().Subscribe(_ => LoadAvailability());
+            _bookingEventAggregator.GetEvent<BookingRoomTypeAndRateChangedEvent>().Subscribe(OnRoomTypeAndRateChanged);
             UpdateModel(stayInfo);
         }
 
@@ -147,6 +153,34 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         }
 
         /// <summary>
+        /// Rates by room type for the stay; choosing a cell sets the stay's room type and rate.
+        /// </summary>
+        [ChildViewModel(TrackInChangesAndErrorTracker = false)]
+        public BookingRatesViewModel Rates
+        {
+            get { return _rates; }
+            private set
+            {
+                _rates = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Free rooms of the stay's room type, where the stay's room is chosen.
+        /// </summary>
+        [ChildViewModel(TrackInChangesAndErrorTracker = false)]
+        public StayInfoRoomListViewModel RoomList
+        {
+            get { return _roomList; }
+            private set
+            {
+                _roomList = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
         /// Step of the availability columns; null shows no availability.
         /// </summary>
         protected virtual DateInterval? GetAvailabilityDateInterval(bool detailed)
@@ -176,7 +210,47 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
                     AvailabilityMatrix = new AvailabilityMatrixViewModel("Room type".Loc(), Context,
                         new DiscreteAvailabilityModel(model, range, interval.Value, splitTime),
                         range, Model.Layout?.NormalizedRoomCount ?? 1);
+                    // The rate grid's columns show the availability just read.
+                    LoadRates();
                 });
+            LoadRooms();
+        }
+
+        private void LoadRates()
+        {
+            var request = RatesRequest.Build(_propertyId, Model);
+            request.CompanyId = _companyId;
+            request.PayingCompanyId = _payingCompanyId;
+            _context.TaskManager.Execute(
+                new Operation<StayPricingModel>("Loading rates".Loc(), _context.BookingService.GetPricingAsync(request), false),
+                pricing =>
+                {
+                    if (Rates == null)
+                        Rates = new BookingRatesViewModel(Context, _bookingEventAggregator, Model.RoomTypeId, Model.RateId, pricing, this);
+                    else
+                        Rates.UpdateModel(pricing);
+                });
+        }
+
+        private void LoadRooms()
+        {
+            if (!AllowRoomSelection || Model.RoomTypeId == 0)
+                return;
+
+            var request = new AvailabilityForRoomsRequest(_propertyId, Model.RoomTypeId, null,
+                new DateRange(Model.BookingDateRange.DateTimeFrom, Model.BookingDateRange.DateTimeTo));
+            _context.TaskManager.Execute(
+                new Operation<AvailabilityModel>("Loading rooms".Loc(), _context.AvailabilityService.GetAvailabilityForRoomsAsync(request), false),
+                rooms => RoomList = new StayInfoRoomListViewModel(Context, this, rooms, false));
+        }
+
+        private void OnRoomTypeAndRateChanged(RoomTypeAndRate choice)
+        {
+            Model.RateId = choice.RateId;
+            if (Model.RoomTypeId == choice.RoomTypeId)
+                return;
+            Model.RoomTypeId = choice.RoomTypeId;
+            LoadRooms();
         }
 
         protected override void OnModelUpdated()
