@@ -2,6 +2,8 @@
 // default one raises DefaultButtonClick.
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -10,6 +12,11 @@ namespace DevExpress.Xpf.Editors
         public ButtonEdit()
         {
             Buttons = new ObservableCollection<ButtonInfo>();
+            // Plain look: the default button alone, raising DefaultButtonClick.
+            var button = new FrameworkElementFactory(typeof(Button));
+            button.SetValue(ContentControl.ContentProperty, "...");
+            Template = new ControlTemplate(typeof(ButtonEdit)) { VisualTree = button };
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((sender, e) => DefaultButtonClick?.Invoke(this, e)));
         }
 
         public event RoutedEventHandler DefaultButtonClick;

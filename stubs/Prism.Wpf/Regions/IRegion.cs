@@ -15,6 +15,8 @@ namespace Prism.Regions
 
         IRegionManager RegionManager { get; set; }
 
+        IRegionNavigationService NavigationService { get; set; }
+
         IRegionManager Add(object view);
 
         void Remove(object view);

@@ -7,6 +7,12 @@ namespace Prism.Regions
     {
         IRegion Region { get; set; }
 
+        /// <summary>
+        /// Raised once the active views have agreed and were told they are left, before the target
+        /// view is loaded (and added) and activated.
+        /// </summary>
+        event EventHandler<RegionNavigationEventArgs> Navigating;
+
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback);
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Prism 6 (Prism.Wpf): navigation within a region. The active views (and their view
-// models) that confirm navigation are asked first; then they are told they are left, the target
-// view is found among the region's views (same type name, accepting the navigation) or resolved
-// by that name through the service locator and added, activated and told it is navigated to.
+// models) that confirm navigation are asked first; then they are told they are left, Navigating is
+// raised, and the target view is found among the region's views (same type name, accepting the
+// navigation) or resolved by that name through the service locator and added, activated and told
+// it is navigated to.
 using System;
 using System.Linq;
 using System.Windows;
@@ -19,6 +20,8 @@ namespace Prism.Regions
         }
 
         public IRegion Region { get; set; }
+
+        public event EventHandler<RegionNavigationEventArgs> Navigating;
 
         public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback)
         {
@@ -57,6 +60,7 @@ namespace Prism.Regions
             {
                 foreach (var aware in activeViews.SelectMany(ViewAndModel).OfType<INavigationAware>())
                     aware.OnNavigatedFrom(context);
+                Navigating?.Invoke(this, new RegionNavigationEventArgs(context));
 
                 var view = LoadContent(context);
                 Region.Activate(view);

@@ -1,5 +1,6 @@
-// Stand-in for the Quirco WPF library: the hot keys registered by the open views.
-using System.Collections.Generic;
+// Stand-in for the Quirco WPF library: the hot keys registered by the open views, bound in the
+// main window.
+using System.Windows;
 using System.Windows.Input;
 
 namespace Quirco.Common.WPF.HotKeys
@@ -11,11 +12,10 @@ namespace Quirco.Common.WPF.HotKeys
         /// </summary>
         public const ModifierKeys MainCommandsModifiers = ModifierKeys.Control;
 
-        private readonly Dictionary<KeyGesture, ICommand> _commands = new Dictionary<KeyGesture, ICommand>();
-
         public void Register(KeyGesture gesture, ICommand command)
         {
-            _commands[gesture] = command;
+            // The gesture pressed in the main window runs the command when it can execute.
+            Application.Current?.MainWindow?.InputBindings.Add(new KeyBinding(command, gesture));
         }
     }
 }

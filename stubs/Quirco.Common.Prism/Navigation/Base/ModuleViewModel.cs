@@ -6,7 +6,9 @@ using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
+using System.Windows;
 using System.Windows.Input;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Regions;
 using Quirco.Common.Entities;
@@ -96,14 +98,36 @@ namespace Quirco.Common.Prism.Navigation.Base
         /// </summary>
         public virtual void ActivateCard(CardActivationIntent intent)
         {
-            var region = RegionManager.Regions[ContentRegionName];
-            RegionManager.RequestNavigate(ContentRegionName, intent.ViewName, result =>
+            NavigateContent(intent.ViewName, intent.ViewModel, result =>
             {
-                if (result.Result != true)
+                if (result.Result == true)
+                    Recent.Add(intent);
+            });
+        }
+
+        /// <summary>
+        /// Navigates the content region to the view. Once the shown view and its view model agreed
+        /// to be left and were told so, the view (built and added when the region has none of that
+        /// name) gets the view model as its DataContext, so that the region activates it and tells
+        /// it of the navigation with its view model.
+        /// </summary>
+        internal void NavigateContent(string viewName, object viewModel, Action<NavigationResult> callback)
+        {
+            var region = RegionManager.Regions[ContentRegionName];
+            EventHandler<RegionNavigationEventArgs> navigating = (sender, e) =>
+            {
+                if (viewModel == null)
                     return;
-                foreach (var view in region.ActiveViews.OfType<System.Windows.FrameworkElement>())
-                    view.DataContext = intent.ViewModel;
-                Recent.Add(intent);
+                var view = (FrameworkElement)(region.Views.FirstOrDefault(v => v.GetType().Name == viewName) ?? ServiceLocator.Current.GetInstance<object>(viewName));
+                view.DataContext = viewModel;
+                if (!region.Views.Contains(view))
+                    region.Add(view);
+            };
+            region.NavigationService.Navigating += navigating;
+            RegionManager.RequestNavigate(ContentRegionName, viewName, result =>
+            {
+                region.NavigationService.Navigating -= navigating;
+                callback(result);
             });
         }
 

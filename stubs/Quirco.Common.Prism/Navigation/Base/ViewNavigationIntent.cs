@@ -1,9 +1,6 @@
 // Stand-in for the Quirco Prism extensions: a section of a module shown as a view in the main
 // region, with its view model built when first navigated to.
 using System;
-using System.Linq;
-using System.Windows;
-using Prism.Regions;
 
 namespace Quirco.Common.Prism.Navigation.Base
 {
@@ -55,17 +52,10 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         public override void Navigate()
         {
-            var region = Owner.RegionManager.Regions[ModuleViewModel.ContentRegionName];
             // The navigated view finds this intent (and through it the view model) as the
-            // region's context.
-            region.Context = this;
-            Owner.RegionManager.RequestNavigate(ModuleViewModel.ContentRegionName, ViewName, result =>
-            {
-                // The navigated view shows this section's view model.
-                if (result.Result == true && ViewModel != null)
-                    foreach (var view in region.ActiveViews.OfType<FrameworkElement>())
-                        view.DataContext = ViewModel;
-            });
+            // region's context, and shows this section's view model.
+            Owner.RegionManager.Regions[ModuleViewModel.ContentRegionName].Context = this;
+            Owner.NavigateContent(ViewName, ViewModel, result => { });
         }
     }
 }
