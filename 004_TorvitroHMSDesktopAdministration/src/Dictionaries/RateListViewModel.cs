@@ -5,6 +5,7 @@ using Torvitro.HMS.Desktop.Infrastructure.Dictionaries;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Quirco.Common.Infrastructure.Operations;
+using Quirco.Common.Prism.Navigation.Base;
 using Quirco.SimpleLocalizer;
 
 namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
@@ -12,7 +13,8 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
     using Rate = Torvitro.HMS.Entities.Dictionaries.Rate;
 
     /// <summary>
-    /// Rate list editor: loading, refreshing and saving go through the administration service.
+    /// Rate list editor: loading, refreshing and saving go through the administration service;
+    /// each row opens in its own details card.
     /// </summary>
     public class RateListViewModel : DictionaryListViewModel<RateAdminViewModel, Rate>
     {
@@ -25,6 +27,18 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
         {
             _adminService = adminService;
             _infrastructureService = infrastructureService;
+        }
+
+        /// <summary>
+        /// The item opens as the "RateDetailsView" card with the row view model itself; a saved rate
+        /// is loaded there in full (variants, daily rate) by its id the first time it opens.
+        /// </summary>
+        protected override void CmdOpenItemExecute(RateAdminViewModel viewModel)
+        {
+            new CardActivationDelegateCommand(NavigationManager, "--",
+                () => new CardActivationIntent(NavigationManager, "--", "RateDetailsView", viewModel)).Execute(null);
+            if (!viewModel.IsNew)
+                viewModel.ReloadModel();
         }
 
         protected override RateAdminViewModel BuildViewModel(Rate model)

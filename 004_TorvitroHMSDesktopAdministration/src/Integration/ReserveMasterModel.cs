@@ -19,6 +19,12 @@ namespace Torvitro.HMS.Integration.ReserveMaster.Shared
             _storage = storage;
         }
 
+        public bool IsEnabled
+        {
+            get { return bool.TryParse(Get(nameof(IsEnabled)), out var value) && value; }
+            set { Set(nameof(IsEnabled), value.ToString()); }
+        }
+
         public long? GuaranteeKindId
         {
             get { return GetId(nameof(GuaranteeKindId)); }
@@ -29,6 +35,12 @@ namespace Torvitro.HMS.Integration.ReserveMaster.Shared
         {
             get { return GetId(nameof(TransactionCodeId)); }
             set { Set(nameof(TransactionCodeId), value?.ToString(CultureInfo.InvariantCulture)); }
+        }
+
+        public string CompanyProfileGenericNo
+        {
+            get { return Get(nameof(CompanyProfileGenericNo)); }
+            set { Set(nameof(CompanyProfileGenericNo), value); }
         }
 
         private long? GetId(string name)

@@ -522,6 +522,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         protected virtual void InitializeCommands(ObservableCollection<ICommand> commands)
         {
             commands.Add(CmdSyncVouchers);
+            // One command creating an invoice for each invoice type that fits the folio.
+            foreach (var cmdCreateInvoice in new CreateInvoiceViewModel(this).Commands)
+                commands.Add(cmdCreateInvoice);
         }
 
         /// <summary>
