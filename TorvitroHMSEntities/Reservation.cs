@@ -14,7 +14,7 @@ using Torvitro.HMS.Entities.Security;
 
 namespace Torvitro.HMS.Entities
 {
-    [DataContract(IsReference = true)]
+    [DataContract(IsReference = true), System.ComponentModel.DisplayName("Бронь")]
     public class Reservation : TaggedEntity, IHasFolio, IHasPermissions, IPropertySpecificEntity
     {
         [DataMember]

@@ -12,7 +12,7 @@ namespace Torvitro.HMS.Entities.Dictionaries
     /// <summary>
     /// The hotel: its current (business) date, check-in and check-out times and settings.
     /// </summary>
-    [DataContract(IsReference = true)]
+    [DataContract(IsReference = true), System.ComponentModel.DisplayName("Гостиница")]
     public class Property : DictionaryEntity, IHasCustomFieldValues
     {
         [DataMember]

@@ -5,7 +5,7 @@ using Torvitro.HMS.Entities.Base;
 
 namespace Torvitro.HMS.Entities.Dictionaries
 {
-    [DataContract(IsReference = true)]
+    [DataContract(IsReference = true), System.ComponentModel.DisplayName("Тип номера")]
     public class RoomType : PropertySpecificDictionary
     {
         [DataMember]

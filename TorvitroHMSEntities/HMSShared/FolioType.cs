@@ -12,6 +12,7 @@ namespace Torvitro.HMS.Shared
         [EnumMember] Stay = 1,
         [EnumMember] Booking = Stay,
         [EnumMember] bookingFolio = Stay,
+        [EnumMember] Reservation = Stay,
         [EnumMember] FolioHolder = 2,
         [EnumMember] Guest = FolioHolder,
         [EnumMember] GuestProfile = FolioHolder,

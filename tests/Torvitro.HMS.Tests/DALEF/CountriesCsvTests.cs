@@ -1,9 +1,6 @@
-using System.IO;
 using System.Linq;
-using CsvHelper;
-using CsvHelper.Configuration;
-using Torvitro.HMS.DAL.EF;
 using Torvitro.HMS.DAL.EF.Seeding;
+using Torvitro.HMS.Entities.Dictionaries;
 using Xunit;
 
 namespace Torvitro.HMS.Tests.DALEF
@@ -11,23 +8,20 @@ namespace Torvitro.HMS.Tests.DALEF
     public class CountriesCsvTests
     {
         [Fact]
-        public void EmbeddedCountriesMapByHeaderAndKeepCodesAsText()
+        public void Seeding_loads_the_embedded_countries_with_russia_first_and_codes_kept_as_text()
         {
-            // Read the way Seeder.InsertCountries reads: ';' delimiter and the class map.
-            using (var stream = typeof(TorvitroContext).Assembly.GetManifestResourceStream("Torvitro.HMS.DAL.EF.countries.csv"))
-            using (var reader = new StreamReader(stream))
-            {
-                var csvReader = new CsvReader(reader, new Configuration { Delimiter = ";" });
-                csvReader.Configuration.RegisterClassMap<CsvCountryProfileClassMap>();
-                var records = csvReader.GetRecords<CountryCsvRecord>().ToList();
+            var context = new ListTorvitroContext().With(new Property { Id = 1, Code = "MAIN", IsActive = true });
 
-                var russia = records.Single(r => r.Alfa3 == "RUS");
-                Assert.Equal("Россия", russia.Shortname);
-                Assert.Equal("Российская Федерация", russia.Fullname);
-                Assert.Equal("RU", russia.Alfa2);
-                Assert.Equal("643", russia.Code);
-                Assert.Equal("031", records.Single(r => r.Alfa3 == "AZE").Code);
-            }
+            Seeder.SeedWithValues(context);
+
+            var countries = context.Countries.OrderBy(c => c.SortOrder).ToList();
+            var russia = countries.First();
+            Assert.Equal(new[] { "RUS", "?" }, countries.Take(2).Select(c => c.Code));
+            Assert.Equal("Российская Федерация", russia.FullName);
+            Assert.Equal("RU", russia.Alfa2);
+            Assert.Equal("643", russia.NumericalCode);
+            Assert.Equal("031", countries.Single(c => c.Alfa3 == "AZE").NumericalCode);
+            Assert.Equal(context.CountryTypes.Single(t => t.SystemCode == CountryType.SysResident).Id, russia.CountryTypeId);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Torvitro.HMS.BL.Contracts.Clients;
+using Quirco.Common.Infrastructure.PhoneticSearch;
 using Torvitro.HMS.DAL.EF.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
@@ -23,6 +24,12 @@ namespace Torvitro.HMS.Tests.DALEF
         {
             return new CompanyProfileRepository(new ListTorvitroContext().With(companies), null, null, null);
         }
+
+        private static GuestProfile Guest(long id, string lastName, string firstName, string status = "OPEN") =>
+            new GuestProfile { Id = id, LastName = lastName, FirstName = firstName, MiddleName = "", GenericNo = "G" + id, Status = status };
+
+        private static List<long> Guests(GuestProfileFilter filter, params GuestProfile[] guests) =>
+            new GuestProfileRepository(new ListTorvitroContext().With(guests), null, null, null, null, null, new PhoneticProcessor()).GetByFilter(filter).Select(g => g.Id).ToList();
 
         [Fact]
         public void CompaniesAreFoundByNameAmongOpenProfiles()
@@ -80,6 +87,34 @@ namespace Torvitro.HMS.Tests.DALEF
             var repository = new BookingSourceRepository(context, null, null, null);
 
             Assert.Equal(new long[] { 2, 1 }, repository.GetAllActive(1).Select(b => b.Id));
+        }
+
+        [Fact]
+        public void Guests_are_found_by_name_prefixes_among_open_profiles_ordered_by_name()
+        {
+            var guests = new[] { Guest(1, "Иванова", "Анна"), Guest(2, "Иванов", "Пётр"), Guest(3, "Иванов", "Иван", "CLOSED"), Guest(4, "Петров", "Иван"), Guest(5, "Иванов", "Иван") };
+
+            Assert.Equal(new long[] { 5, 2, 1 }, Guests(new GuestProfileFilter { LastName = "Иванов" }, guests));
+            Assert.Equal(new long[] { 3, 5 }, Guests(new GuestProfileFilter { FullName = "Иванов Ив", IncludeClosed = true }, guests));
+            Assert.Equal(new long[] { 2 }, Guests(new GuestProfileFilter { LastName = "Иванов", Skip = 1, Limit = 1 }, guests));
+        }
+
+        [Fact]
+        public void A_query_matches_any_name_part_or_the_end_of_the_number()
+        {
+            var guests = new[] { Guest(1, "Сидоров", "Олег"), Guest(2, "Кузнецов", "Сидор"), Guest(13, "Орлов", "Павел"), Guest(4, "Орлова", "Анна") };
+
+            Assert.Equal(new long[] { 2, 1 }, Guests(new GuestProfileFilter { Query = "Сидор" }, guests));
+            Assert.Equal(new long[] { 13 }, Guests(new GuestProfileFilter { Query = "3" }, guests));
+        }
+
+        [Fact]
+        public void Fuzzy_search_matches_the_phonetic_keys_instead_of_the_names()
+        {
+            var alike = Guest(1, "Ivanov", "Ivan");
+            alike.PhoneticLastName = new PhoneticProcessor().Process("Иванов");
+
+            Assert.Equal(new long[] { 1 }, Guests(new GuestProfileFilter { LastName = "Иванов", FuzzySearch = true }, alike, Guest(2, "Иванов", "Иван")));
         }
     }
 }

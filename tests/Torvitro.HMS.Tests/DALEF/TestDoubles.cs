@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
@@ -28,6 +29,26 @@ namespace Torvitro.HMS.Tests.DALEF
             return entity;
         }
 
+        /// <summary>
+        /// As the migrations extension: an entity replaces the listed one of the same identifier,
+        /// else it is added; an id of 0 is a new row, matching none.
+        /// </summary>
+        public void AddOrUpdate(Expression<Func<T, object>> identifierExpression, params T[] entities)
+        {
+            var identifier = identifierExpression.Compile();
+            foreach (var entity in entities)
+            {
+                var key = identifier(entity);
+                var index = Equals(key, 0L) ? -1 : _items.FindIndex(i => Equals(identifier(i), key));
+                if (index < 0)
+                    _items.Add(entity);
+                else
+                    _items[index] = entity;
+            }
+        }
+
+        public override ObservableCollection<T> Local => new ObservableCollection<T>(_items);
+
         Type IQueryable.ElementType => _query.ElementType;
 
         Expression IQueryable.Expression => _query.Expression;
@@ -51,7 +72,10 @@ namespace Torvitro.HMS.Tests.DALEF
 
         public ListTorvitroContext With<T>(params T[] items) where T : class
         {
-            _sets[typeof(T)] = new ListDbSet<T>(items);
+            foreach (var item in items)
+            {
+                Set<T>().Add(item);
+            }
             return this;
         }
 
@@ -63,5 +87,8 @@ namespace Torvitro.HMS.Tests.DALEF
             }
             return (DbSet<T>)set;
         }
+
+        /// <summary>The lists hold the entities at once; there is nothing to write.</summary>
+        public override int SaveChanges() => 0;
     }
 }
