@@ -1,3 +1,4 @@
+using Prism.Commands;
 using Torvitro.HMS.BL.Contracts.Async;
 using Torvitro.HMS.BL.Contracts.Infrastructure.Metadata;
 using Quirco.Common.Infrastructure.Operations;
@@ -15,6 +16,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Modules
         private readonly ModuleDescription _module;
         private readonly IInfrastructureServiceAsync _infrastructureService;
         private InfrastructureSection _commandResult;
+        private DelegateCommand<InfrastructureCommand> _cmdExecute;
 
         public InfrastructureModuleViewModel(ModuleDescription module, ITaskManager taskManager, IModalDialogService modalDialogService, IInfrastructureServiceAsync infrastructureService)
             : base(taskManager, modalDialogService, true)
@@ -36,6 +38,14 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Modules
                 _commandResult = value;
                 OnPropertyChanged(nameof(CommandResult));
             }
+        }
+
+        public DelegateCommand<InfrastructureCommand> CmdExecute => _cmdExecute ?? (_cmdExecute = new DelegateCommand<InfrastructureCommand>(CmdExecuteExecute, c => c != null));
+
+        private void CmdExecuteExecute(InfrastructureCommand command)
+        {
+            TaskManager.Execute(new Operation<InfrastructureSection>(command.ToString(), _infrastructureService.ExecuteInfrastructureCommandAsync(_module.Id, command), true),
+                result => CommandResult = result, ex => OnError(null, ex));
         }
 
         protected override Operation<InfrastructureSection> GetLoadOperation()
