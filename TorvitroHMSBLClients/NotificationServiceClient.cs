@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using Quirco.Common.Infrastructure.ServiceClient;
 using SharpWcf;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
@@ -17,14 +19,16 @@ namespace Torvitro.HMS.BL.Clients
     {
         private readonly ClientFactory _clientFactory;
         private readonly INotificationServiceCallback _callback;
+        private readonly IUserCredentialsProvider _credentialsProvider;
         private readonly HashSet<string> _subscriptions = new HashSet<string>();
         private readonly object _locker = new object();
         private INotificationServiceAsync _channel;
 
-        public NotificationServiceClient(ClientFactory clientFactory, INotificationServiceCallback callback)
+        public NotificationServiceClient(ClientFactory clientFactory, INotificationServiceCallback callback, IUserCredentialsProvider credentialsProvider)
         {
             _clientFactory = clientFactory;
             _callback = callback;
+            _credentialsProvider = credentialsProvider;
         }
 
         private INotificationServiceAsync Channel
@@ -35,7 +39,16 @@ namespace Torvitro.HMS.BL.Clients
                 {
                     var communicationObject = _channel as ICommunicationObject;
                     if (_channel == null || communicationObject.State == CommunicationState.Faulted || communicationObject.State == CommunicationState.Closed)
-                        _channel = _clientFactory.CreateDuplexChannelFactory<INotificationServiceAsync>(_callback).CreateChannel();
+                    {
+                        var credentials = _credentialsProvider.GetCredentials();
+                        var userName = credentials == null ? null : new NetworkCredential(credentials.Login, credentials.Password);
+                        _channel = _clientFactory.CreateDuplexChannelFactory<INotificationServiceAsync>(_callback, userName).CreateChannel();
+                        // A channel that replaces a lost one (the server restarted) starts its session
+                        // as the contract allows, with Subscribe, not Ping: it subscribes again to every
+                        // event subscribed so far.
+                        if (communicationObject != null)
+                            _channel.Subscribe(_subscriptions.ToArray());
+                    }
                     return _channel;
                 }
             }
@@ -62,11 +75,22 @@ namespace Torvitro.HMS.BL.Clients
         }
 
         /// <summary>
-        /// The session id of the server; a different id means the server has restarted.
+        /// The session id of the server; a different id means the server has restarted. A failed
+        /// ping drops the channel (a session the server has shut down leaves it open but unusable),
+        /// so the next call makes a new one.
         /// </summary>
         public string Ping()
         {
-            return Channel.Ping();
+            var channel = Channel;
+            try
+            {
+                return channel.Ping();
+            }
+            catch (CommunicationException)
+            {
+                ((ICommunicationObject)channel).Abort();
+                throw;
+            }
         }
 
         /// <summary>

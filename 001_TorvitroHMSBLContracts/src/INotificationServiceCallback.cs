@@ -8,8 +8,20 @@ namespace Torvitro.HMS.BL.Contracts
 
     /// <summary>
     /// Callback side of INotificationService: the server delivers each published event to the
-    /// subscribed clients through it.
+    /// subscribed clients through it. The known types are those INotificationService declares.
     /// </summary>
+    [ServiceKnownType(typeof(DictionaryEntityChangedEvent))]
+    [ServiceKnownType(typeof(PropertyAvailabilityChangedEvent))]
+    [ServiceKnownType(typeof(CurrencyExchangeRateChangedEvent))]
+    [ServiceKnownType(typeof(RepairRequestChangedEvent))]
+    [ServiceKnownType(typeof(TextMessageEvent))]
+    [ServiceKnownType(typeof(AuditEvent))]
+    [ServiceKnownType(typeof(ReservationChangedEvent))]
+    [ServiceKnownType(typeof(ReservationUpdatedInfo))]
+    [ServiceKnownType(typeof(MassReservationsCreatedEvent))]
+    [ServiceKnownType(typeof(TaskChangedEvent))]
+    [ServiceKnownType(typeof(FolioChangedEvent))]
+    [ServiceKnownType(typeof(FiscalizationQueueChangedEvent))]
     public interface INotificationServiceCallback
     {
         [OperationContract(IsOneWay = true)]

@@ -1,6 +1,7 @@
 // Stand-in for the Quirco service client framework: base of service proxies; each call opens a
-// channel of the contract with the current credentials.
-using System.ServiceModel;
+// channel of the contract with the current credentials: the user name and password when the
+// provider gives them, the Windows identity of the process otherwise.
+using System.Net;
 using SharpWcf;
 
 namespace Quirco.Common.Infrastructure.ServiceClient
@@ -18,14 +19,9 @@ namespace Quirco.Common.Infrastructure.ServiceClient
 
         protected T GetChannel()
         {
-            ChannelFactory<T> factory = _clientFactory.CreateChannelFactory<T>();
             var credentials = _credentialsProvider.GetCredentials();
-            if (credentials != null)
-            {
-                factory.Credentials.UserName.UserName = credentials.Login;
-                factory.Credentials.UserName.Password = credentials.Password;
-            }
-            return factory.CreateChannel();
+            var userName = credentials == null ? null : new NetworkCredential(credentials.Login, credentials.Password);
+            return _clientFactory.CreateChannelFactory<T>(userName).CreateChannel();
         }
     }
 }
