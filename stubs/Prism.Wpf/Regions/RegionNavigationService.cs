@@ -1,8 +1,8 @@
 // Stand-in for Prism 6 (Prism.Wpf): navigation within a region. The active views (and their view
-// models) that confirm navigation are asked first; then they are told they are left, Navigating is
-// raised, and the target view is found among the region's views (same type name, accepting the
-// navigation) or resolved by that name through the service locator and added, activated and told
-// it is navigated to.
+// models) that confirm navigation are asked first; then they are told they are left, the target
+// view is found among the region's views (same type name, accepting the navigation) or resolved by
+// that name through the service locator, Navigating is raised with it, and it is added, activated
+// and told it is navigated to.
 using System;
 using System.Linq;
 using System.Windows;
@@ -60,9 +60,10 @@ namespace Prism.Regions
             {
                 foreach (var aware in activeViews.SelectMany(ViewAndModel).OfType<INavigationAware>())
                     aware.OnNavigatedFrom(context);
-                Navigating?.Invoke(this, new RegionNavigationEventArgs(context));
-
                 var view = LoadContent(context);
+                Navigating?.Invoke(this, new RegionNavigationEventArgs(context, view));
+                if (!Region.Views.Contains(view))
+                    Region.Add(view);
                 Region.Activate(view);
 
                 foreach (var aware in ViewAndModel(view).OfType<INavigationAware>())
@@ -85,13 +86,7 @@ namespace Prism.Regions
             var existing = Region.Views
                 .Where(v => v.GetType().Name == contract || v.GetType().FullName == contract)
                 .FirstOrDefault(v => ViewAndModel(v).OfType<INavigationAware>().All(a => a.IsNavigationTarget(context)));
-            if (existing != null)
-                return existing;
-
-            var view = _serviceLocator.GetInstance<object>(contract);
-            if (!Region.Views.Contains(view))
-                Region.Add(view);
-            return view;
+            return existing ?? _serviceLocator.GetInstance<object>(contract);
         }
 
         private static object[] ViewAndModel(object view)

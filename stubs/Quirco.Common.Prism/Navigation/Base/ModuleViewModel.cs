@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
-using CommonServiceLocator;
 using Prism.Events;
 using Prism.Regions;
 using Quirco.Common.Entities;
@@ -107,21 +106,17 @@ namespace Quirco.Common.Prism.Navigation.Base
 
         /// <summary>
         /// Navigates the content region to the view. Once the shown view and its view model agreed
-        /// to be left and were told so, the view (built and added when the region has none of that
-        /// name) gets the view model as its DataContext, so that the region activates it and tells
-        /// it of the navigation with its view model.
+        /// to be left and were told so, the view navigated to (found in the region or built) gets
+        /// the view model as its DataContext before the region adds and activates it and tells it
+        /// of the navigation.
         /// </summary>
         internal void NavigateContent(string viewName, object viewModel, Action<NavigationResult> callback)
         {
             var region = RegionManager.Regions[ContentRegionName];
             EventHandler<RegionNavigationEventArgs> navigating = (sender, e) =>
             {
-                if (viewModel == null)
-                    return;
-                var view = (FrameworkElement)(region.Views.FirstOrDefault(v => v.GetType().Name == viewName) ?? ServiceLocator.Current.GetInstance<object>(viewName));
-                view.DataContext = viewModel;
-                if (!region.Views.Contains(view))
-                    region.Add(view);
+                if (viewModel != null)
+                    ((FrameworkElement)e.View).DataContext = viewModel;
             };
             region.NavigationService.Navigating += navigating;
             RegionManager.RequestNavigate(ContentRegionName, viewName, result =>
