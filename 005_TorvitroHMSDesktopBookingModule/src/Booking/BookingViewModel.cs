@@ -380,10 +380,12 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
 
         /// <summary>
         /// The editor writes the shares into this booking's timelines: applied they are saved,
-        /// cancelled they are put back.
+        /// cancelled they are put back. A booking without a shared booking has no shares.
         /// </summary>
         private void CmdShareExecute()
         {
+            if (Model.SharedBooking == null)
+                return;
             var timelines = Model.SharedBooking.SharedTimelines.SelectMany(st => st.Timelines).ToList();
             var shares = timelines.Select(t => t.PaymentShareFraction).ToList();
             var dialog = new ShareEditorDialogViewModel(new ShareEditorViewModel(Context, this));

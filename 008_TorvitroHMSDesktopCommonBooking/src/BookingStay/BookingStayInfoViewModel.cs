@@ -223,13 +223,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
             request.PayingCompanyId = _payingCompanyId;
             _context.TaskManager.Execute(
                 new Operation<StayPricingModel>("Loading rates".Loc(), _context.BookingService.GetPricingAsync(request), false),
-                pricing =>
-                {
-                    if (Rates == null)
-                        Rates = new BookingRatesViewModel(Context, _bookingEventAggregator, Model.RoomTypeId, Model.RateId, pricing, this);
-                    else
-                        Rates.UpdateModel(pricing);
-                });
+                // A new grid for each answer: a grid keeps the rows and columns it first built, so
+                // another set of rates (or the availability just read) needs a grid of its own.
+                pricing => Rates = new BookingRatesViewModel(Context, _bookingEventAggregator, Model.RoomTypeId, Model.RateId, pricing, this));
         }
 
         private void LoadRooms()
