@@ -8,8 +8,8 @@ namespace Prism.Regions
         IRegion Region { get; set; }
 
         /// <summary>
-        /// Raised once the active views have agreed and were told they are left, before the target
-        /// view is loaded (and added) and activated.
+        /// Raised once the active views have agreed and were told they are left and the target view
+        /// is found or built, before it is added and activated.
         /// </summary>
         event EventHandler<RegionNavigationEventArgs> Navigating;
 

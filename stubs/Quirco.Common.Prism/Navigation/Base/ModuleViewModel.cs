@@ -108,18 +108,20 @@ namespace Quirco.Common.Prism.Navigation.Base
         /// Navigates the content region to the view. Once the shown view and its view model agreed
         /// to be left and were told so, the view navigated to (found in the region or built) gets
         /// the view model as its DataContext before the region adds and activates it and tells it
-        /// of the navigation.
+        /// of the navigation. Only this request's view gets it: another navigation may run while
+        /// this one waits for a confirmation.
         /// </summary>
         internal void NavigateContent(string viewName, object viewModel, Action<NavigationResult> callback)
         {
             var region = RegionManager.Regions[ContentRegionName];
+            var target = new Uri(viewName, UriKind.RelativeOrAbsolute);
             EventHandler<RegionNavigationEventArgs> navigating = (sender, e) =>
             {
-                if (viewModel != null)
+                if (viewModel != null && ReferenceEquals(e.NavigationContext.Uri, target))
                     ((FrameworkElement)e.View).DataContext = viewModel;
             };
             region.NavigationService.Navigating += navigating;
-            RegionManager.RequestNavigate(ContentRegionName, viewName, result =>
+            region.RequestNavigate(target, result =>
             {
                 region.NavigationService.Navigating -= navigating;
                 callback(result);
