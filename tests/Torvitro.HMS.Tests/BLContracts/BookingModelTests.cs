@@ -71,7 +71,7 @@ namespace Torvitro.HMS.Tests.BLContracts
         }
 
         [Fact]
-        public void Guarantee_sets_the_deposit_due_date_from_its_origin_point()
+        public void Guarantee_sets_the_deposit_due_date_from_its_origin_point_and_clearing_it_keeps_the_date()
         {
             var booking = Booking();
 
@@ -84,18 +84,11 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             booking.SetGuaranteeKind(new GuaranteeKind { Id = 6, PayBeforeArrivalDays = 2, OriginPoint = GuaranteeDateOriginPoint.Today });
             Assert.Equal(DateTime.Today.AddDays(2), booking.Reservation.DepositDue);
-        }
 
-        [Fact]
-        public void Clearing_the_guarantee_keeps_the_deposit_due_date()
-        {
-            var booking = Booking();
-            booking.SetGuaranteeKind(new GuaranteeKind { Id = 4, PayBeforeArrivalDays = 3, OriginPoint = GuaranteeDateOriginPoint.ArrivalDate });
-
+            var due = booking.Reservation.DepositDue;
             booking.SetGuaranteeKind(null);
-
             Assert.Null(booking.Reservation.GuaranteeKindId);
-            Assert.Equal(new DateTime(2024, 3, 7), booking.Reservation.DepositDue);
+            Assert.Equal(due, booking.Reservation.DepositDue);
         }
 
         [Fact]

@@ -64,12 +64,7 @@ namespace Torvitro.HMS.Tests.BLContracts
                 Prefix + "Documents|Guest.Document|",
                 Prefix + "DocumentCard.Number|Guest.Document.Number|"
             }, descriptors.Select(d => d.FieldName + "|" + d.DisplayName + "|" + d.ValidationKind));
-        }
-
-        [Fact]
-        public void No_type_gives_no_descriptors()
-        {
-            Assert.Null(FieldDescriptorHelper.GenerateFieldDescriptors(Prefix, null, new List<KeyValueStorage>()));
+            Assert.Null(FieldDescriptorHelper.GenerateFieldDescriptors(Prefix, null, settings));
         }
 
         [Fact]

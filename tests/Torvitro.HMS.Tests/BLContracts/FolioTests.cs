@@ -30,7 +30,7 @@ namespace Torvitro.HMS.Tests.BLContracts
             new Folio { Pockets = new List<FolioPocket> { new FolioPocket { Transactions = transactions.ToList() } } };
 
         [Fact]
-        public void Folio_link_is_the_booking_module_link_to_the_folio_anchor_and_encodes_the_text()
+        public void Folio_link_opens_the_booking_at_the_folio_anchor_with_the_text_encoded_and_an_unknown_owner_has_none()
         {
             // The form the desktop's link handler takes apart: the host names the module view model,
             // the path its navigation method, the query its parameters.
@@ -39,11 +39,6 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             Assert.Equal($"<a href='{href}'>10 24-Main</a>", info.FormatFolioLink());
             Assert.Equal($"<a href='{href}'>&lt;b&gt;</a>", info.FormatFolioLink("<b>"));
-        }
-
-        [Fact]
-        public void A_folio_of_no_known_owner_type_has_no_link()
-        {
             Assert.Throws<NotSupportedException>(() => FolioLinkFormatter.Format("1", FolioType.None));
         }
 
@@ -161,8 +156,8 @@ namespace Torvitro.HMS.Tests.BLContracts
         {
             var property = new Property { NightCheckinTime = TimeSpan.FromHours(14), NightCheckoutTime = TimeSpan.FromHours(12), DayCheckinTime = TimeSpan.FromHours(8), DayCheckoutTime = TimeSpan.FromHours(22) };
 
-            Assert.Equal(TimeSpan.FromHours(14), property.GetCheckinTime(StayChargeUnit.Month));
-            Assert.Equal(TimeSpan.FromHours(12), property.GetCheckoutTime(StayChargeUnit.Night));
+            foreach (var unit in new[] { StayChargeUnit.Night, StayChargeUnit.Month })
+                Assert.Equal((TimeSpan.FromHours(14), TimeSpan.FromHours(12)), (property.GetCheckinTime(unit).Value, property.GetCheckoutTime(unit).Value));
             Assert.Equal((TimeSpan.FromHours(8), TimeSpan.FromHours(22)), (property.GetCheckinTime(StayChargeUnit.Day).Value, property.GetCheckoutTime(StayChargeUnit.Day).Value));
             Assert.Null(property.GetCheckinTime(StayChargeUnit.Hour));
             Assert.Null(property.GetCheckoutTime(StayChargeUnit.Hour));

@@ -44,7 +44,7 @@ namespace Torvitro.HMS.Tests.BLContracts
                 new CleaningType { Id = 1, SystemCode = CleaningType.SysDryClean },
                 new CleaningType { Id = 5 },
                 new CleaningType { Id = 7, SortOrder = 2 },
-                new CleaningType { Id = 4 },
+                new CleaningType { Id = 4, SortOrder = 3 },
                 new CleaningType { Id = 6, SortOrder = 1 },
                 new CleaningType { Id = 3 },
                 new CleaningType { Id = 2, SystemCode = CleaningType.SysSpringClean }

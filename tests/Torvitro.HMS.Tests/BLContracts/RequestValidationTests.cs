@@ -38,7 +38,7 @@ namespace Torvitro.HMS.Tests.BLContracts
         };
 
         [Fact]
-        public void A_payment_needs_a_payment_code_and_an_exchange_a_recipient()
+        public void A_payment_needs_a_payment_code_and_an_exchange_a_recipient_and_cannot_be_checked_without_the_code()
         {
             Assert.NotNull(PaymentError(Payment(100), new TransactionCode { IsRevenue = true, PaymentType = PaymentType.Cash }, nameof(AddPaymentRequest.TransactionCodeId)));
             Assert.NotNull(PaymentError(Payment(100), new TransactionCode(), nameof(AddPaymentRequest.TransactionCodeId)));
@@ -47,6 +47,7 @@ namespace Torvitro.HMS.Tests.BLContracts
             var exchange = Payment(100);
             exchange.DestinationPocketId = 2;
             Assert.True(exchange.Validate(new TransactionCode { PaymentType = PaymentType.Exchange }));
+            Assert.Throws<InvalidOperationException>(() => Payment(100).Validate());
         }
 
         [Fact]
@@ -60,12 +61,6 @@ namespace Torvitro.HMS.Tests.BLContracts
             Assert.True(Payment(10).Validate(preauth));
             Assert.NotNull(PaymentError(Payment(-10, "R1"), confirm, nameof(AddPaymentRequest.Amount)));
             Assert.True(Payment(-10).Validate(confirm));
-        }
-
-        [Fact]
-        public void A_payment_of_a_chosen_code_cannot_be_checked_without_the_code()
-        {
-            Assert.Throws<InvalidOperationException>(() => Payment(100).Validate());
         }
 
         [Fact]
@@ -85,6 +80,9 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             Assert.Equal(new[] { "ScheduledDate" }, Failed(request, items));
             Assert.Empty(Failed(request));
+            request.ScheduledDate = new DateTime(2024, 3, 10);
+            Assert.Empty(Failed(request, items));
+            request.ScheduledDate = new DateTime(2024, 3, 9);
             request.ScheduledDateAllowPast = true;
             Assert.Empty(Failed(request, items));
         }
@@ -152,7 +150,7 @@ namespace Torvitro.HMS.Tests.BLContracts
             var request = new ChangeStayPriceRequest { DropOverridenPrice = true, ApplyDateRange = new OpenDateRange(Arrival, Arrival) };
 
             Assert.Equal(2, Failed(request).Length);
-            request.ApplyDateRange.DateTimeTo = null;
+            request.ApplyDateRange.DateTimeTo = Arrival.AddDays(1);
             Assert.Empty(Failed(request));
         }
 

@@ -10,7 +10,7 @@ namespace Torvitro.HMS.Tests.DALEF
         private const string KeyName = "TorvitroContext.DatabaseIndicesVersion";
 
         [Fact]
-        public void IndexesAreRebuiltUntilTheConfiguredVersionIsRecorded()
+        public void IndexesAreRebuiltUntilTheConfiguredVersionIsTheRecordedOne()
         {
             var context = new ListTorvitroContext();
             var storage = new ListDbSet<KeyValueStorage>();
@@ -24,14 +24,8 @@ namespace Torvitro.HMS.Tests.DALEF
             var recorded = storage.Items.Single(k => k.Key == KeyName);
             Assert.Equal("1", recorded.Value);
             Assert.False(new DbIndexManager().IndexesNeedsRecreation(context));
-        }
 
-        [Fact]
-        public void AnotherStoredVersionNeedsRecreation()
-        {
-            var context = new ListTorvitroContext();
-            context.KeyValueStorage = new ListDbSet<KeyValueStorage>(new KeyValueStorage { Key = KeyName, Value = "1.0" });
-
+            recorded.Value = "1.0";
             Assert.True(new DbIndexManager().IndexesNeedsRecreation(context));
         }
     }
