@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels;
 using Torvitro.HMS.Desktop.Infrastructure.ViewModels;
@@ -6,7 +7,7 @@ using Quirco.Common.Reporting;
 namespace Torvitro.HMS.Desktop.Infrastructure.PrintableForm
 {
     /// <summary>
-    /// Печатная форма из нескольких форм: они печатаются в порядке добавления
+    /// Печатная форма из нескольких форм: один отчёт получает параметры и данные всех форм
     /// </summary>
     public class CompositePrintableForm : PrintableFormDto
     {
@@ -17,17 +18,28 @@ namespace Torvitro.HMS.Desktop.Infrastructure.PrintableForm
 
         public List<PrintableFormDto> Forms { get; } = new List<PrintableFormDto>();
 
+        public override Dictionary<string, object> GetReportData()
+        {
+            return Union(base.GetReportData(), form => form.GetReportData());
+        }
+
         /// <summary>
-        /// A form without an entity of its own is logged for the entity of the whole document.
+        /// The entity of the whole document, then the forms' parameters.
         /// </summary>
-        public override void PrintForm()
+        public override Dictionary<string, object> GetFormParameters()
+        {
+            return Union(base.GetFormParameters(), form => form.GetFormParameters());
+        }
+
+        /// <summary>
+        /// Where two forms give the same key, the form added first keeps it.
+        /// </summary>
+        private Dictionary<string, object> Union(Dictionary<string, object> result, Func<PrintableFormDto, Dictionary<string, object>> get)
         {
             foreach (var form in Forms)
-            {
-                if (form.PrintFormRequest == null)
-                    form.PrintFormRequest = PrintFormRequest;
-                form.PrintForm();
-            }
+                foreach (var pair in get(form))
+                    result.TryAdd(pair.Key, pair.Value);
+            return result;
         }
     }
 }
