@@ -74,7 +74,8 @@ namespace Quirco.Common.Mvvm.Collections
 
         private void Attach(object o)
         {
-            if (o == null || _tracked.Contains(o))
+            // By reference: view models of equal models are watched each on its own.
+            if (o == null || _tracked.Any(t => ReferenceEquals(t, o)))
                 return;
             _tracked.Add(o);
             if (o is INotifyPropertyChanged npc)
@@ -93,8 +94,10 @@ namespace Quirco.Common.Mvvm.Collections
 
         private void Detach(object o)
         {
-            if (o == null || !_tracked.Remove(o))
+            var index = _tracked.FindIndex(t => ReferenceEquals(t, o));
+            if (o == null || index < 0)
                 return;
+            _tracked.RemoveAt(index);
             if (o is INotifyPropertyChanged npc)
                 npc.PropertyChanged -= OnTrackedPropertyChanged;
             if (o is IChangesAware changesAware)

@@ -31,5 +31,18 @@ namespace Quirco.Common.Mvvm.ViewModels
         }
 
         public event EventHandler ModelUpdated;
+
+        /// <summary>
+        /// View models of one type built apart around equal models are equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return ReferenceEquals(this, obj) || obj?.GetType() == GetType() && Model != null && Model.Equals(((ViewModel<T>)obj).Model);
+        }
+
+        public override int GetHashCode()
+        {
+            return Model?.GetHashCode() ?? 0;
+        }
     }
 }
