@@ -8,7 +8,8 @@ namespace Torvitro.HMS.BL.Contracts
 
     /// <summary>
     /// Callback side of INotificationService: the server delivers each published event to the
-    /// subscribed clients through it. The known types are those INotificationService declares.
+    /// subscribed clients through it. The known types are those INotificationService declares and
+    /// every other event the desktop subscribes to.
     /// </summary>
     [ServiceKnownType(typeof(DictionaryEntityChangedEvent))]
     [ServiceKnownType(typeof(PropertyAvailabilityChangedEvent))]
@@ -22,6 +23,7 @@ namespace Torvitro.HMS.BL.Contracts
     [ServiceKnownType(typeof(TaskChangedEvent))]
     [ServiceKnownType(typeof(FolioChangedEvent))]
     [ServiceKnownType(typeof(FiscalizationQueueChangedEvent))]
+    [ServiceKnownType(typeof(RoomStatusChangedEvent))]
     public interface INotificationServiceCallback
     {
         [OperationContract(IsOneWay = true)]

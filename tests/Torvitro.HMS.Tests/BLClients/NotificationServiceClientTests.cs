@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -9,11 +10,13 @@ using System.ServiceModel.Description;
 using System.Threading.Tasks;
 using System.Xml;
 using Prism.Events;
+using Quirco.Common.Events;
 using Quirco.Common.Infrastructure.ServiceClient;
 using SharpWcf;
 using SharpWcf.Configuration;
 using Torvitro.HMS.BL.Clients;
 using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Events;
 using Xunit;
 
@@ -28,8 +31,15 @@ namespace Torvitro.HMS.Tests.BLClients
         private static readonly ContractDescription Contract = ContractDescription.GetContract(typeof(INotificationServiceAsync));
         private static readonly BufferManager Buffers = BufferManager.CreateBufferManager(0, int.MaxValue);
 
-        [Fact]
-        public async Task ServerEventIsReadAndANewSessionSubscribesAgain()
+        public static TheoryData<IEvent, object> Notices => new TheoryData<IEvent, object>
+        {
+            { new DictionaryEntityChangedEvent { EntityTypeName = "Currency" }, new[] { "Currency" } },
+            { new RoomStatusChangedEvent { Rooms = new List<Room> { new Room { Id = 12 } } }, 12L }
+        };
+
+        [Theory]
+        [MemberData(nameof(Notices))]
+        public async Task ServerEventIsReadAndANewSessionSubscribesAgain(IEvent notice, object read)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -37,13 +47,15 @@ namespace Torvitro.HMS.Tests.BLClients
             try
             {
                 var events = new EventAggregator();
-                var changedDictionaries = new TaskCompletionSource<string[]>(TaskCreationOptions.RunContinuationsAsynchronously);
-                events.GetEvent<DictionariesChangedOnServer>().Subscribe(names => changedDictionaries.TrySetResult(names), true);
+                // What the dictionary registry listens to.
+                var received = new TaskCompletionSource<object>(TaskCreationOptions.RunContinuationsAsynchronously);
+                events.GetEvent<DictionariesChangedOnServer>().Subscribe(names => received.TrySetResult(names), true);
+                events.GetEvent<ServerEvent<RoomStatusChangedEvent>>().Subscribe(e => received.TrySetResult(e.Rooms.Single().Id), true);
                 var client = new NotificationServiceClient(
                     new ClientFactory(new ClientsConfiguration { Clients = { new ClientConfiguration { Address = $"net.tcp://127.0.0.1:{port}/hms/NotificationService", Types = new List<string> { "NotificationService" }, Security = SecurityMode.None } } }),
                     new NotificationServiceClientCallback(events),
                     new WindowsCredentialsProvider());
-                var subscribed = typeof(DictionaryEntityChangedEvent).FullName;
+                var subscribed = notice.GetType().FullName;
 
                 var subscribe = Task.Run(() => client.Subscribe(new[] { subscribed }));
                 using (var session = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(5)))
@@ -53,13 +65,13 @@ namespace Torvitro.HMS.Tests.BLClients
 
                     // The server delivers a change notice through the callback contract.
                     var onEvent = Contract.Operations.Find("OnEvent").Messages[0];
-                    var body = ServiceClientDispatchTests.WriteBody(onEvent, new DictionaryEntityChangedEvent { EntityTypeName = "Currency" }, typeof(DictionaryEntityChangedEvent));
+                    var body = ServiceClientDispatchTests.WriteBody(onEvent, notice, notice.GetType());
                     var message = Message.CreateMessage(MessageVersion.Soap12WSAddressing10, onEvent.Action, XmlReader.Create(new StringReader(body)));
                     var bytes = new BinaryMessageEncodingBindingElement().CreateMessageEncoderFactory().CreateSessionEncoder().WriteMessage(message, int.MaxValue, Buffers);
                     stream.WriteByte(0x06); // sized envelope
                     WriteSize(stream, bytes.Count);
                     stream.Write(bytes.Array, bytes.Offset, bytes.Count);
-                    Assert.Equal(new[] { "Currency" }, await changedDictionaries.Task.WaitAsync(TimeSpan.FromSeconds(5)));
+                    Assert.Equivalent(read, await received.Task.WaitAsync(TimeSpan.FromSeconds(5)));
                 }
                 // The server has gone: the session is lost and the next ping fails.
                 await Assert.ThrowsAnyAsync<CommunicationException>(() => subscribe.WaitAsync(TimeSpan.FromSeconds(5)));

@@ -54,9 +54,11 @@ namespace Torvitro.HMS.Tests.BLClients
             var listener = StartListener(AuthenticationSchemes.Basic, out var port);
             try
             {
-                var credentials = new StaticCredentialsProvider();
-                credentials.SetCredentials("frontdesk", "secret");
-                var call = Resolve<IAuthenticationServiceAsync>(credentials, port, "AuthenticationService").LoginAsync();
+                // 009's Bootstrapper registers WindowsCredentialsProvider, transient, for UserNamePassword:
+                // the login view model hands the typed credentials to its own instance.
+                IUserCredentialsProvider typed = new WindowsCredentialsProvider();
+                (typed as StaticCredentialsProvider)?.SetCredentials("frontdesk", "secret");
+                var call = Resolve<IAuthenticationServiceAsync>(new WindowsCredentialsProvider(), port, "AuthenticationService").LoginAsync();
                 var context = await listener.GetContextAsync().WaitAsync(TimeSpan.FromSeconds(5));
                 Answer(context, 500, "<s:Fault><faultcode>s:Server</faultcode><faultstring>test</faultstring></s:Fault>");
                 await Assert.ThrowsAnyAsync<FaultException>(() => call.WaitAsync(TimeSpan.FromSeconds(5)));

@@ -15,12 +15,12 @@ namespace Quirco.Common.Infrastructure.ServiceClient
                 _credentials = new UserCredentials(login, ConfigurationManager.Get<string>("Password", null));
         }
 
-        public void SetCredentials(string login, string password)
+        public virtual void SetCredentials(string login, string password)
         {
             _credentials = new UserCredentials(login, password);
         }
 
-        public UserCredentials GetCredentials()
+        public virtual UserCredentials GetCredentials()
         {
             return _credentials;
         }
