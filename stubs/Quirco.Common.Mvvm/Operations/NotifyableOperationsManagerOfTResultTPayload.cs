@@ -31,7 +31,7 @@ namespace Quirco.Common.Mvvm.Operations
 
         public Task ExecuteConfirmableOperation(Func<NotificationContainer<TPayload>, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError = null)
         {
-            return Run(new NotificationContainer<TPayload>(), operationBuilder, onSuccess, onError);
+            return Run(new NotificationContainer<TPayload>(), c => operationBuilder((NotificationContainer<TPayload>)c), onSuccess, onError);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Quirco.Common.Mvvm.Operations
         /// </summary>
         public Task ExecuteConfirmableOperation(NotificationContainer<TPayload> confirmations, Func<NotificationContainer<TPayload>, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError = null)
         {
-            return Run(confirmations ?? new NotificationContainer<TPayload>(), operationBuilder, onSuccess, onError);
+            return Run(confirmations ?? new NotificationContainer<TPayload>(), c => operationBuilder((NotificationContainer<TPayload>)c), onSuccess, onError);
         }
 
         /// <summary>
@@ -51,22 +51,25 @@ namespace Quirco.Common.Mvvm.Operations
                 .ExecuteConfirmableOperationWithNoPayload(operationBuilder, onSuccess, onError);
         }
 
+        /// <summary>
+        /// The operation gets the plain answers container, the type the requests declare.
+        /// </summary>
         public Task ExecuteConfirmableOperationWithNoPayload(Func<NotificationContainer, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError = null)
         {
-            return ExecuteConfirmableOperation(c => operationBuilder(c), onSuccess, onError);
+            return Run(new NotificationContainer(), operationBuilder, onSuccess, onError);
         }
 
-        private Task Run(NotificationContainer<TPayload> answers, Func<NotificationContainer<TPayload>, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError)
+        private Task Run(NotificationContainer answers, Func<NotificationContainer, Operation<TResult>> operationBuilder, Action<TResult> onSuccess, Func<Exception, bool> onError)
         {
             return _taskManager.Execute(operationBuilder(answers), onSuccess, ex =>
             {
                 var questions = NotifyableOperationsManager.GetQuestions(ex);
                 if (questions == null)
                     return onError?.Invoke(ex) ?? false;
-                if (questions.GetType().GetProperty("Payload")?.GetValue(questions) is TPayload payload)
+                if (answers is NotificationContainer<TPayload> withPayload && questions.GetType().GetProperty("Payload")?.GetValue(questions) is TPayload payload)
                 {
-                    answers.Payload = payload;
-                    _ac?.Invoke(answers);
+                    withPayload.Payload = payload;
+                    _ac?.Invoke(withPayload);
                 }
                 if (NotifyableOperationsManager.Confirm(_modalDialogService, questions, answers, _stepsBuilder, _context))
                     Run(answers, operationBuilder, onSuccess, onError);

@@ -21,6 +21,9 @@ namespace Quirco.Common.Mvvm.ViewModels
         private static readonly ConcurrentDictionary<Type, Dictionary<string, string[]>> DependentsCache =
             new ConcurrentDictionary<Type, Dictionary<string, string[]>>();
 
+        private static readonly ConcurrentDictionary<Type, PropertyInfo[]> CleanedChildrenCache =
+            new ConcurrentDictionary<Type, PropertyInfo[]>();
+
         private readonly Dictionary<string, List<string>> _errors = new Dictionary<string, List<string>>();
         private ChangesAndErrorsTracker _changesAndErrorsTracker;
 
@@ -214,6 +217,27 @@ namespace Quirco.Common.Mvvm.ViewModels
                 if (value != null)
                     yield return value;
             }
+        }
+
+        /// <summary>
+        /// Sets the settable [ChildViewModel(CleaningType = All)] properties of every level of the
+        /// type to null, so they are built again from a new model; that counts as no change.
+        /// </summary>
+        protected void ResetChildViewModels()
+        {
+            var hadChanges = _changesAndErrorsTracker?.HasChanges == true;
+            var properties = CleanedChildrenCache.GetOrAdd(GetType(), t =>
+            {
+                var found = new List<PropertyInfo>();
+                for (var type = t; type != null; type = type.BaseType)
+                    found.AddRange(type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(p => p.GetCustomAttribute<ChildViewModelAttribute>(false)?.CleaningType == ViewModelCleaningType.All && p.GetSetMethod(true) != null));
+                return found.ToArray();
+            });
+            foreach (var property in properties)
+                property.SetValue(this, null);
+            if (!hadChanges && _changesAndErrorsTracker != null)
+                _changesAndErrorsTracker.HasChanges = false;
         }
 
         /// <summary>

@@ -16,11 +16,13 @@ namespace Quirco.Common.Mvvm.ViewModels
         }
 
         /// <summary>
-        /// Replaces the model and raises every property, since all of them read through it.
+        /// Replaces the model and raises every property, since all of them read through it; the
+        /// child view models marked to be cleaned are built again from the new model.
         /// </summary>
         public virtual void UpdateModel(T model)
         {
             _model = model;
+            ResetChildViewModels();
             OnModelUpdated();
             OnPropertyChanged((string)null);
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Quirco Prism extensions: base of card (single object editor) view models:
-// loads the model on activation, saves it (asking the confirmations the server needs, in the
-// steps the card builds), and turns service faults into validation, concurrency and error
+// loads the model on its first activation, saves it (asking the confirmations the server needs,
+// in the steps the card builds), and turns service faults into validation, concurrency and error
 // handling.
 using System;
 using System.Collections.Generic;
@@ -27,7 +27,7 @@ using Quirco.SimpleLocalizer;
 
 namespace Quirco.Common.Prism.Navigation
 {
-    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, INotifyableOperationsStepsBuilder
+    public abstract class CardViewModel<TModel> : ViewModel<TModel>, IActiveAware, INotifyableOperationsStepsBuilder, ICloseableCard
     {
         private readonly bool _loadModelOnActivation;
         private readonly bool _validateModel;
@@ -249,7 +249,7 @@ namespace Quirco.Common.Prism.Navigation
         protected virtual void OnActivated()
         {
             if (_loadModelOnActivation)
-                ReloadModel(true);
+                ReloadModel();
         }
 
         protected virtual void OnDeactivated()
@@ -282,9 +282,6 @@ namespace Quirco.Common.Prism.Navigation
             TaskManager.Execute(operation, model =>
             {
                 IsBusy = false;
-                UpdateModel(model);
-                HasChanges = false;
-                IsModelLoaded = true;
                 OnModelLoaded(model);
                 FinishInitialization();
             }, ex =>
@@ -294,8 +291,15 @@ namespace Quirco.Common.Prism.Navigation
             });
         }
 
+        /// <summary>
+        /// Shows the loaded model: it replaces the card's model, with no changes, and the card
+        /// counts as loaded. An override sees the card's model before it calls the base.
+        /// </summary>
         protected virtual void OnModelLoaded(TModel model)
         {
+            UpdateModel(model);
+            HasChanges = false;
+            IsModelLoaded = true;
         }
 
         /// <summary>

@@ -9,12 +9,14 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using Quirco.Common.EF;
+using Quirco.Common.Infrastructure.Confirmations;
 using Quirco.Common.Infrastructure.DictionaryRegistry;
 using Quirco.Common.Infrastructure.ServiceClient;
 using SharpWcf.Configuration;
 using Torvitro.HMS.BL.Clients;
 using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Async;
+using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Unity;
 using Xunit;
@@ -89,6 +91,29 @@ namespace Torvitro.HMS.Tests.BLClients
                 var currency = Assert.IsType<Currency>(Assert.Single(Assert.Single(answer).Values));
                 Assert.Equal(7, currency.Id);
                 Assert.Equal("EUR", currency.IsoCode);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
+        [Fact]
+        public async Task CompanyProfileSaveWithItsConfirmationsLeavesCarryingTheProfile()
+        {
+            var listener = StartListener(AuthenticationSchemes.Anonymous, out var port);
+            try
+            {
+                // A card's save hands its request the plain confirmations container.
+                var request = new CompanyProfileSaveRequest(false, new NotificationContainer());
+                var call = Resolve<IClientServiceAsync>(new WindowsCredentialsProvider(), port, "ClientService")
+                    .SaveCompanyProfileAsync(new CompanyProfile { Name = "Northwind Travel" }, request);
+                var context = await listener.GetContextAsync().WaitAsync(TimeSpan.FromSeconds(5));
+                var body = new System.IO.StreamReader(context.Request.InputStream).ReadToEnd();
+                Answer(context, 500, "<s:Fault><faultcode>s:Server</faultcode><faultstring>test</faultstring></s:Fault>");
+                await Assert.ThrowsAnyAsync<FaultException>(() => call.WaitAsync(TimeSpan.FromSeconds(5)));
+
+                Assert.Contains("Northwind Travel", body);
             }
             finally
             {

@@ -109,7 +109,8 @@ namespace Quirco.Common.Prism.Navigation.Base
         /// to be left and were told so, the view navigated to (found in the region or built) gets
         /// the view model as its DataContext before the region adds and activates it and tells it
         /// of the navigation. Only this request's view gets it: another navigation may run while
-        /// this one waits for a confirmation.
+        /// this one waits for a confirmation. A card that closes takes its view out of the region
+        /// again, unless the view shows another card by then.
         /// </summary>
         internal void NavigateContent(string viewName, object viewModel, Action<NavigationResult> callback)
         {
@@ -117,8 +118,21 @@ namespace Quirco.Common.Prism.Navigation.Base
             var target = new Uri(viewName, UriKind.RelativeOrAbsolute);
             EventHandler<RegionNavigationEventArgs> navigating = (sender, e) =>
             {
-                if (viewModel != null && ReferenceEquals(e.NavigationContext.Uri, target))
-                    ((FrameworkElement)e.View).DataContext = viewModel;
+                if (viewModel == null || !ReferenceEquals(e.NavigationContext.Uri, target))
+                    return;
+                var view = (FrameworkElement)e.View;
+                view.DataContext = viewModel;
+                if (viewModel is ICloseableCard card)
+                {
+                    EventHandler closed = null;
+                    closed = (s, args) =>
+                    {
+                        card.Closed -= closed;
+                        if (ReferenceEquals(view.DataContext, viewModel) && region.Views.Contains(view))
+                            region.Remove(view);
+                    };
+                    card.Closed += closed;
+                }
             };
             region.NavigationService.Navigating += navigating;
             region.RequestNavigate(target, result =>
