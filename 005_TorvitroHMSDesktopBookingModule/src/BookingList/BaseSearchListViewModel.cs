@@ -136,6 +136,14 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
             ResetFilter();
         }
 
+        /// <summary>
+        /// Activation and a server update while shown ask without force; they load when the list
+        /// needs reloading (not loaded yet, or a listed booking changed on the server).
+        /// </summary>
+        protected override void Refresh(bool force = true) {
+            base.Refresh(force || NeedReloading);
+        }
+
         protected override Operation<List<ReservationDto>> GetAllTask()
             =>
                 new Operation<List<ReservationDto>>("Load bookings".Loc(),
@@ -175,6 +183,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
         /// so a selected guest row and its booking row collapse to one id.
         /// </summary>
         protected override void OnDataLoaded(ICollection<ReservationDto> sourceCollection) {
+            NeedReloading = false;
             long[] preservedIds = SelectedItems.OfType<ReservationDtoViewModel>()
                         .Select(r => r.Model.ReservationId).Distinct().ToArray();
             _sourceCollection = sourceCollection.ToList();

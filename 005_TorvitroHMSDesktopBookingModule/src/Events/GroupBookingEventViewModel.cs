@@ -39,11 +39,6 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
     public class GroupBookingEventViewModel : ContextAwareViewModel<GroupBooking>
     {
         private readonly BookingModuleViewModelContext _context;
-        /// <summary>
-        /// This aggregator is created here and owned by this instance, so the subscription in the
-        /// constructor only hears events published through this same instance.
-        /// </summary>
-        private readonly IEventAggregator _eventAggregator = new EventAggregator();
         private List<RoomOccupationInfo> _otherRoomOccupations;
         private Selection? _selection;
         private LodgingTimelineControlViewModel _timelines;
@@ -68,7 +63,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             Timelines.SelectionChanged += TimelinesOnSelectionChanged;
             Timelines.OpenAppointmentCommand = new DevExpress.Mvvm.DelegateCommand<LodgingReservationAppointment>(CmdOpenAppointmentExecute);
 
-            _eventAggregator.GetEvent<LodgingReservationChangedEvent>().Subscribe(lr => { InvalidateTimelines(false); });
+            // Hall reservations publish their changes on the context's aggregator.
+            _context.EventAggregator.GetEvent<LodgingReservationChangedEvent>().Subscribe(lr => { InvalidateTimelines(false); });
         }
 
         public GroupBookingViewModel GroupBooking { get; }

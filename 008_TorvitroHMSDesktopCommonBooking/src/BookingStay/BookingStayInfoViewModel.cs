@@ -28,8 +28,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
     /// <summary>
     /// Редактор условий проживания (даты, номер) в модальном окне. Apply только сообщает
     /// владельцу (ApplyExecute); окно закрывает владелец через Close, когда изменение принято.
-    /// Пока редактор активен, смена дат перечитывает доступность номеров, цены и список номеров;
-    /// выбор в сетке тарифов задаёт тип номера и тариф проживания.
+    /// Пока редактор активен, смена дат или состава гостей перечитывает доступность номеров, цены
+    /// и список номеров; выбор в сетке тарифов задаёт тип номера и тариф проживания.
     /// </summary>
     public class BookingStayInfoViewModel : ContextAwareViewModel<BookingStayInfo>, IBaseModalDialogViewModel<bool>, IHasRoom
     {
@@ -139,7 +139,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
                 Dictionaries.Property.Get(_propertyId), Dictionaries.StayChargeUnit.ToList()));
 
         [ChildViewModel]
-        public LayoutViewModel Layout => _layout ?? (_layout = new LayoutViewModel(Dictionaries, Model.Layout));
+        public LayoutViewModel Layout => _layout ?? (_layout = new LayoutViewModel(Dictionaries, Model.Layout, LoadAvailability));
 
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
         public AvailabilityMatrixViewModel AvailabilityMatrix

@@ -24,9 +24,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Controls
                 // Only text that parses as an absolute URI is opened. Other values are ignored.
                 if (tb != null && global::System.Uri.TryCreate(tb.Text, global::System.UriKind.Absolute, out System.Uri uri))
                 {
-                    // Framework defaults to shell execute, so the system's default handler opens
-                    // it.
-                    Process.Start(new ProcessStartInfo(uri.AbsoluteUri));
+                    // Through the shell, so the system's default handler opens it.
+                    Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
                 }
             }
         }

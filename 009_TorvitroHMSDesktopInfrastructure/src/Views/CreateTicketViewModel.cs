@@ -47,7 +47,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Views
         {
             // With no token, the bare configured URL is opened. If the support URL is missing, the
             // concatenation gives only the query string.
-            Process.Start(new ProcessStartInfo(UrlAddress + GetTokenForUrl(GetJwtToken())));
+            Process.Start(new ProcessStartInfo(UrlAddress + GetTokenForUrl(GetJwtToken())) { UseShellExecute = true });
         }
 
         private string GetTokenForUrl(string token)

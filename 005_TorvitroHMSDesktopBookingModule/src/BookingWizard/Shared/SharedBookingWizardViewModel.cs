@@ -70,6 +70,21 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared
         }
 
         /// <summary>
+        /// The stay editor reads availability and rates while the wizard is shown.
+        /// </summary>
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            StayInfo.IsActive = true;
+        }
+
+        protected override void OnDeactivated()
+        {
+            base.OnDeactivated();
+            StayInfo.IsActive = false;
+        }
+
+        /// <summary>
         /// The request takes the stay and the guests as they are at the moment of saving.
         /// </summary>
         public override void SaveModel(bool keepCardOpen = false, System.Action successCallback = null)

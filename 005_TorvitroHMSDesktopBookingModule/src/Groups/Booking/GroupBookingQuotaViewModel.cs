@@ -800,7 +800,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 excel.Process(_groupBooking.Model.Reservations);
                 // The exported file is opened right away with the program the shell associates
                 // with it.
-                Process.Start(saveFileDialog.FileName);
+                Process.Start(new ProcessStartInfo(saveFileDialog.FileName) { UseShellExecute = true });
             }
         }
 
