@@ -9,6 +9,8 @@ namespace Prism.Regions
 
         void Add(IRegion region);
 
+        bool Remove(string regionName);
+
         bool ContainsRegionWithName(string regionName);
     }
 }

@@ -39,6 +39,19 @@ namespace Prism.Regions
             region.RegionManager = _regionManager;
         }
 
+        /// <summary>
+        /// Takes the region out of the manager; it no longer belongs to one.
+        /// </summary>
+        public bool Remove(string regionName)
+        {
+            var region = _regions.FirstOrDefault(r => r.Name == regionName);
+            if (region == null)
+                return false;
+            _regions.Remove(region);
+            region.RegionManager = null;
+            return true;
+        }
+
         public bool ContainsRegionWithName(string regionName)
         {
             RegionManager.UpdateRegions();

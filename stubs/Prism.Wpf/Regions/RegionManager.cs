@@ -1,7 +1,10 @@
 // Stand-in for Prism 6 (Prism.Wpf): the region manager and its attached properties. A control
 // given a RegionName becomes a region (through the adapter mapped to its type) in the region
 // manager it inherits, once it has one: at once, when it is loaded, or when UpdateRegions runs.
-// A control that is loaded without an inherited manager uses the application's one.
+// A control that is loaded without an inherited manager uses the application's one. A region
+// declared inside a view follows the manager the view gets from its own region: it leaves that
+// manager when the view leaves its region, so that a view of the same kind shown later declares
+// its region under the same name.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,7 +21,7 @@ namespace Prism.Regions
 
         public static readonly DependencyProperty RegionManagerProperty =
             DependencyProperty.RegisterAttached("RegionManager", typeof(IRegionManager), typeof(RegionManager),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits, OnRegionManagerChanged));
 
         public static readonly DependencyProperty RegionContextProperty =
             DependencyProperty.RegisterAttached("RegionContext", typeof(object), typeof(RegionManager), new PropertyMetadata(OnRegionContextChanged));
@@ -58,6 +61,11 @@ namespace Prism.Regions
         public static object GetRegionContext(DependencyObject target)
         {
             return target.GetValue(RegionContextProperty);
+        }
+
+        public static void SetRegionContext(DependencyObject target, object value)
+        {
+            target.SetValue(RegionContextProperty, value);
         }
 
         /// <summary>
@@ -170,6 +178,15 @@ namespace Prism.Regions
                     return manager;
             }
             return null;
+        }
+
+        private static void OnRegionManagerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d.GetValue(HostedRegionProperty) is IRegion region) || ReferenceEquals(region.RegionManager, e.NewValue))
+                return;
+            region.RegionManager?.Regions.Remove(region.Name);
+            if (e.NewValue is IRegionManager manager)
+                manager.Regions.Add(region);
         }
 
         private static void OnRegionContextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
