@@ -6,6 +6,7 @@ using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
 using Torvitro.HMS.Entities.Tasks;
 using Quirco.Common.DAL.EF;
 using Quirco.Common.DAL.EF.Security;
@@ -29,6 +30,15 @@ namespace Torvitro.HMS.DAL.EF
             // also does not cascade. The explicit false calls below state that intent, and they
             // keep it if the conventions are ever restored.
             modelBuilder.Conventions.Remove<OneToManyCascadeDeleteConvention>();
+
+            // The migrations create no table for daily rates and no DailyRateId column. DateRange
+            // is declared a complex type so that its subclasses, which have no columns of their
+            // own, are not taken for entities.
+            modelBuilder.Ignore<DailyRate>();
+            modelBuilder.Entity<Rate>().Ignore(r => r.DailyRateId);
+            modelBuilder.Entity<Quota>().Ignore(q => q.DailyRateId);
+            modelBuilder.Entity<QuotaItem>().Ignore(q => q.DailyRateId);
+            modelBuilder.ComplexType<DateRange>();
 
             modelBuilder.Entity<UserProfile>().HasMany(r => r.Properties).WithRequired(p => p.UserProfile).WillCascadeOnDelete(false);
 

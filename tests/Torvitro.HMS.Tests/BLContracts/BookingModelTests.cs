@@ -104,6 +104,7 @@ namespace Torvitro.HMS.Tests.BLContracts
         public void A_stay_needs_ordered_dates_a_rate_and_guests()
         {
             var stay = Booking().StayInfo;
+            stay.BookingDateRange = new BookingDateRange(Arrival, Arrival, StayChargeUnit.Night);
             Assert.Empty(stay.Validate(null));
 
             stay.BookingDateRange = new BookingDateRange(Arrival, Arrival.AddDays(-1), StayChargeUnit.Night);

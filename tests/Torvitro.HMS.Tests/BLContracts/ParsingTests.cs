@@ -16,6 +16,8 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             filter.FullName = "";
             Assert.Equal("Иванов", filter.LastName);
+            filter.FullName = "Петров Пётр Петрович";
+            Assert.Equal(("Петров", "Пётр", "Петрович"), (filter.LastName, filter.FirstName, filter.MiddleName));
             filter.FullName = "Петров";
             Assert.Equal(("Петров", "", ""), (filter.LastName, filter.FirstName, filter.MiddleName));
         }

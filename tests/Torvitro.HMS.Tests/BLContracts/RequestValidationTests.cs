@@ -7,10 +7,13 @@ using Torvitro.HMS.BL.Contracts.Booking;
 using Torvitro.HMS.BL.Contracts.Booking.Requests;
 using Torvitro.HMS.BL.Contracts.Folio;
 using Torvitro.HMS.BL.Contracts.Groups;
+using Torvitro.HMS.BL.Contracts.Invoice;
+using Torvitro.HMS.BL.Contracts.PropertyService;
 using Torvitro.HMS.BL.Contracts.Services;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
+using Quirco.Common.Entities.Validation;
 using Xunit;
 
 namespace Torvitro.HMS.Tests.BLContracts
@@ -26,11 +29,14 @@ namespace Torvitro.HMS.Tests.BLContracts
         private static AddPaymentRequest Payment(decimal amount, string preauthReference = null) =>
             new AddPaymentRequest { TransactionCodeId = 5, PaymentName = "Оплата", Amount = amount, PreauthReferenceNumber = preauthReference };
 
-        private static string PaymentError(AddPaymentRequest payment, TransactionCode code, string member)
+        /// <summary>The error on <paramref name="member"/> once the request validated itself (annotations, then its own rules); null when none.</summary>
+        private static string Error<T>(ValidatableEntity<T> request, string member, object parameter = null)
         {
-            payment.Validate(code);
-            return ((IDataErrorInfo)payment)[member];
+            request.Validate(parameter);
+            return ((IDataErrorInfo)request)[member];
         }
+
+        private static string PaymentError(AddPaymentRequest payment, TransactionCode code, string member) => Error(payment, member, code);
 
         private static BookingStayInfo Stay(long roomTypeId = 1, long? roomId = 101, long? rateId = 1, int days = 2) => new BookingStayInfo
         {
@@ -85,6 +91,48 @@ namespace Torvitro.HMS.Tests.BLContracts
             request.ScheduledDate = new DateTime(2024, 3, 9);
             request.ScheduledDateAllowPast = true;
             Assert.Empty(Failed(request, items));
+        }
+
+        [Fact]
+        public void A_mass_transfer_needs_source_folios_and_a_discount_its_transactions_and_an_amount_or_a_dictionary_discount()
+        {
+            Assert.NotNull(Error(new MassTransferRequest(), nameof(MassTransferRequest.SourceFolioIds)));
+            Assert.Null(Error(new MassTransferRequest { SourceFolioIds = new long[] { 1 } }, nameof(MassTransferRequest.SourceFolioIds)));
+            Assert.NotNull(Error(new AddDiscountRequest { DiscountId = 1 }, nameof(AddDiscountRequest.Transactions)));
+
+            var discount = new AddDiscountRequest { Transactions = new Transaction[0] };
+            Assert.Single(discount.Validate(new ValidationContext(discount)));
+            discount.Discount = 0.9M;
+            Assert.Empty(discount.Validate(new ValidationContext(discount)));
+            discount.Discount = null;
+            discount.DiscountId = 1;
+            Assert.Empty(discount.Validate(new ValidationContext(discount)));
+        }
+
+        [Fact]
+        public void A_done_or_closed_fiscal_operation_needs_its_check_number()
+        {
+            Assert.Equal(new[] { "FiscalDocumentNo" }, Failed(new FiscalizationTransactionRequest { OperationState = FiscalState.Done }));
+            Assert.Equal(new[] { "FiscalDocumentNo" }, Failed(new FiscalizationTransactionRequest { OperationState = FiscalState.Closed }));
+            Assert.Empty(Failed(new FiscalizationTransactionRequest { OperationState = FiscalState.Error }));
+            Assert.Empty(Failed(new FiscalizationTransactionRequest { OperationState = FiscalState.Done, FiscalDocumentNo = "17" }));
+        }
+
+        [Fact]
+        public void Invoice_blanks_need_a_template_with_a_star_and_a_start_not_past_the_end()
+        {
+            Assert.Equal(new[] { "NumberTemplate", "EndIndex" }, Failed(new InvoiceNewBlanksRequest { NumberTemplate = "DOC", StartIndex = 6, EndIndex = 5 }));
+            Assert.Equal(new[] { "NumberTemplate" }, Failed(new InvoiceNewBlanksRequest()));
+            Assert.Empty(Failed(new InvoiceNewBlanksRequest { NumberTemplate = "DOC****", StartIndex = 5, EndIndex = 5 }));
+        }
+
+        [Fact]
+        public void A_room_state_needs_rooms_and_a_cleaning_type_to_make_them_dirty()
+        {
+            Assert.NotNull(Error(new RoomStateRequest(), nameof(RoomStateRequest.RoomIds)));
+            Assert.NotNull(Error(new RoomStateRequest(new long[] { 1 }) { CleaningStatus = CleaningStatus.Dirty }, nameof(RoomStateRequest.CleaningTypeId)));
+            Assert.True(new RoomStateRequest(new long[] { 1 }) { CleaningStatus = CleaningStatus.Dirty, CleaningTypeId = 2 }.Validate());
+            Assert.True(new RoomStateRequest(new long[] { 1 }) { CleaningStatus = CleaningStatus.Inspection }.Validate());
         }
 
         [Fact]

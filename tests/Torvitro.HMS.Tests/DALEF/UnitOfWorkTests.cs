@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Data.Entity.Infrastructure;
 using System.IO;
 using System.Text;
+using System.Xml;
 using Microsoft.Extensions.Configuration;
 using ConfigurationManager = Quirco.Common.Infrastructure.Configuration.ConfigurationManager;
 using Quirco.Common.DAL.Behaviors;
@@ -18,7 +20,7 @@ namespace Torvitro.HMS.Tests.DALEF
         }
 
         [Fact]
-        public void A_unit_of_work_opens_the_database_the_server_settings_name()
+        public void A_unit_of_work_opens_the_database_the_server_settings_name_and_builds_its_model()
         {
             const string settings = "<configuration><Core ConnectionString=\"Data Source=db1;Initial Catalog=Torvitro\" /></configuration>";
             var previous = ConfigurationManager.Configuration;
@@ -29,6 +31,15 @@ namespace Torvitro.HMS.Tests.DALEF
                 {
                     Assert.Equal("Data Source=db1;Initial Catalog=Torvitro", unitOfWork.Database.Connection.ConnectionString);
                 }
+                // EF builds the model before the first query; here for SQL Server 2008, with no database.
+                // The migrations create no daily rates: no table, no DailyRateId column.
+                var model = new StringWriter();
+                using (var unitOfWork = new DbContextInfo(typeof(ServerContext), new DbProviderInfo("System.Data.SqlClient", "2008")).CreateInstance())
+                using (var writer = XmlWriter.Create(model))
+                {
+                    EdmxWriter.WriteEdmx(unitOfWork, writer);
+                }
+                Assert.DoesNotContain("DailyRate", model.ToString());
             }
             finally
             {
