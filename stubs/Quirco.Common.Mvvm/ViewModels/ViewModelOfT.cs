@@ -35,16 +35,18 @@ namespace Quirco.Common.Mvvm.ViewModels
         public event EventHandler ModelUpdated;
 
         /// <summary>
-        /// View models of one type built apart around equal models are equal.
+        /// View models of one type built apart around equal models are equal. A view model of a
+        /// plain value (a number often left at 0, as in the hall rows and the folio dialogs)
+        /// equals only itself.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return ReferenceEquals(this, obj) || obj?.GetType() == GetType() && Model != null && Model.Equals(((ViewModel<T>)obj).Model);
+            return ReferenceEquals(this, obj) || !typeof(T).IsValueType && obj?.GetType() == GetType() && Model != null && Model.Equals(((ViewModel<T>)obj).Model);
         }
 
         public override int GetHashCode()
         {
-            return Model?.GetHashCode() ?? 0;
+            return typeof(T).IsValueType ? base.GetHashCode() : Model?.GetHashCode() ?? 0;
         }
     }
 }
