@@ -76,6 +76,16 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard
             StayInfo.IsActive = true;
         }
 
+        /// <summary>
+        /// Shown again, the wizard keeps the booking it loaded, and its stay editor is active again.
+        /// </summary>
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            if (_stayInfo != null)
+                _stayInfo.IsActive = true;
+        }
+
         protected override void OnDeactivated()
         {
             base.OnDeactivated();
