@@ -96,6 +96,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         /// <summary>
         /// Availability is read only while the editor is active.
         /// </summary>
+        [UiAspect]
         public bool IsActive
         {
             get { return _isActive; }
@@ -142,6 +143,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         public LayoutViewModel Layout => _layout ?? (_layout = new LayoutViewModel(Dictionaries, Model.Layout, LoadAvailability));
 
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
+        [UiAspect]
         public AvailabilityMatrixViewModel AvailabilityMatrix
         {
             get { return _availabilityMatrix; }
@@ -156,6 +158,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         /// Rates by room type for the stay; choosing a cell sets the stay's room type and rate.
         /// </summary>
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
+        [UiAspect]
         public BookingRatesViewModel Rates
         {
             get { return _rates; }
@@ -170,6 +173,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
         /// Free rooms of the stay's room type, where the stay's room is chosen.
         /// </summary>
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
+        [UiAspect]
         public StayInfoRoomListViewModel RoomList
         {
             get { return _roomList; }
