@@ -1,9 +1,11 @@
 #region Usings
 
+using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration.Conventions;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Availability;
+using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Channels;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
@@ -30,6 +32,21 @@ namespace Torvitro.HMS.DAL.EF
             // also does not cascade. The explicit false calls below state that intent, and they
             // keep it if the conventions are ever restored.
             modelBuilder.Conventions.Remove<OneToManyCascadeDeleteConvention>();
+
+            // The migrations name each table after its class, in a schema of the class's namespace
+            // (dbo for the rest), and give each class of a hierarchy a table of its own: GuestProfile
+            // holds its columns, GuestInfoBase and Account those of its bases.
+            var schemas = new Dictionary<string, string>
+            {
+                ["Torvitro.HMS.Entities.Dictionaries"] = "dict", ["Torvitro.HMS.Entities.Channels"] = "ch",
+                ["Torvitro.HMS.Entities.Tasks"] = "task", ["Torvitro.HMS.Entities.Store"] = "store", ["Torvitro.HMS.Entities.Cache"] = "cache",
+            };
+            modelBuilder.Types<TorvitroEntity>().Configure(c => c.ToTable(c.ClrType.Name, schemas.TryGetValue(c.ClrType.Namespace, out var schema) ? schema : "dbo"));
+            // The tables the migrations place or name otherwise.
+            modelBuilder.Entity<CustomFieldValue>().ToTable("CustomFieldValue", "dbo");
+            modelBuilder.Entity<CleaningTypeConsumableMaterial>().ToTable("CleaningTypeConsumableMaterial", "dbo");
+            modelBuilder.Entity<ChannelServiceItemVariant>().ToTable("ChannelServiceItem", "ch");
+            modelBuilder.Entity<ExternalId>().ToTable("ExternalIds");
 
             // The migrations create no table for daily rates and no DailyRateId column. DateRange
             // is declared a complex type so that its subclasses, which have no columns of their

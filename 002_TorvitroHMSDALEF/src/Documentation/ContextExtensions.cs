@@ -28,8 +28,8 @@ namespace Torvitro.HMS.DAL.EF.Documentation
         public static string GetTableName<T>(this System.Data.Entity.Core.Objects.ObjectContext context) where T : class
         {
             string sql = context.CreateObjectSet<T>().ToTraceString();
-            // Reads the table from the generated SELECT. For example, "FROM [dbo].[Rooms] AS
-            // [Extent1]" yields "[dbo].[Rooms]" with the brackets kept. The result is empty when
+            // Reads the table from the generated SELECT. For example, "FROM [dict].[Room] AS
+            // [Extent1]" yields "[dict].[Room]" with the brackets kept. The result is empty when
             // nothing matches.
             Regex regex = new Regex("FROM (?<table>.*) AS");
             Match match = regex.Match(sql);

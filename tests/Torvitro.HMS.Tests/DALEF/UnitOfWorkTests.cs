@@ -40,6 +40,9 @@ namespace Torvitro.HMS.Tests.DALEF
                     EdmxWriter.WriteEdmx(unitOfWork, writer);
                 }
                 Assert.DoesNotContain("DailyRate", model.ToString());
+                // Tables as the migrations name them: the class's name in its namespace's schema; each class of a hierarchy has its own.
+                Assert.Contains("Schema=\"dict\" Table=\"Rate\"", model.ToString());
+                Assert.Contains("Schema=\"dbo\" Table=\"GuestProfile\"", model.ToString());
             }
             finally
             {
