@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -77,7 +78,8 @@ namespace Torvitro.HMS.BL.Clients
         /// <summary>
         /// The session id of the server; a different id means the server has restarted. A failed
         /// ping drops the channel (a session the server has shut down leaves it open but unusable),
-        /// so the next call makes a new one.
+        /// so the next call makes a new one. A ping refused because the channel is closing the
+        /// session the server has shut down fails as a communication failure too.
         /// </summary>
         public string Ping()
         {
@@ -90,6 +92,11 @@ namespace Torvitro.HMS.BL.Clients
             {
                 ((ICommunicationObject)channel).Abort();
                 throw;
+            }
+            catch (InvalidOperationException e) when (((ICommunicationObject)channel).State != CommunicationState.Created)
+            {
+                ((ICommunicationObject)channel).Abort();
+                throw new CommunicationException(e.Message, e);
             }
         }
 

@@ -73,11 +73,15 @@ namespace Torvitro.HMS.Tests.BLClients
                     stream.Write(bytes.Array, bytes.Offset, bytes.Count);
                     Assert.Equivalent(read, await received.Task.WaitAsync(TimeSpan.FromSeconds(5)));
                 }
-                // The server has gone: the session is lost and the next ping fails.
+                // The server has gone: the session is lost and the next ping fails. Nothing listens
+                // meanwhile, so a channel that has already closed the lost session fails to reconnect.
                 await Assert.ThrowsAnyAsync<CommunicationException>(() => subscribe.WaitAsync(TimeSpan.FromSeconds(5)));
+                listener.Stop();
                 Assert.ThrowsAny<CommunicationException>(() => client.Ping());
 
                 // The ping on a new channel must not be its first call: Ping may not start a session.
+                listener = new TcpListener(IPAddress.Loopback, port);
+                listener.Start();
                 var ping = Task.Run(() => client.Ping());
                 using (var session = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(5)))
                 {
