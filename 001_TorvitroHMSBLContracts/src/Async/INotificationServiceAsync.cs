@@ -15,9 +15,10 @@ namespace Torvitro.HMS.BL.Contracts.Async
     {
 
         /// <summary>
-        /// Has no OperationContract attribute of its own, so it is not exposed as a separate
-        /// operation by this interface.
+        /// Task-based twin of Publish with its Action and ReplyAction, so it can be called through a
+        /// channel proxy.
         /// </summary>
+        [OperationContract(Action = "http://services.example/INotificationService/Publish", ReplyAction = "http://services.example/INotificationService/PublishResponse")]
         System.Threading.Tasks.Task PublishAsync(IEvent @event);
     }
 }
