@@ -44,13 +44,13 @@ namespace Torvitro.HMS.BL.Contracts.Availability
     public struct AvailabilityUpdateResult
     {
         [DataMember]
-        public int Added { get; }
+        public int Added { get; private set; }
         [DataMember]
-        public int Updated { get; }
+        public int Updated { get; private set; }
         [DataMember]
-        public int Deleted { get; }
+        public int Deleted { get; private set; }
         [DataMember]
-        public int AvailabilityUpdated { get; }
+        public int AvailabilityUpdated { get; private set; }
 
         public AvailabilityUpdateResult(int added, int updated, int deleted, int availabilityUpdated)
             : this()
