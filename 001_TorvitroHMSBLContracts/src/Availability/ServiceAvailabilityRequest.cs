@@ -7,8 +7,9 @@ namespace Torvitro.HMS.BL.Contracts.Availability
     public class ServiceAvailabilityRequest : AvailabilityRequest
     {
         /// <summary>
-        /// This property has no DataMember, so its value is not sent over WCF.
+        /// This property is a DataMember, so its value is sent over WCF.
         /// </summary>
+        [DataMember]
         public long? ServiceId { get; set; }
 
         public ServiceAvailabilityRequest(long propertyId, DateRange dateRange, long? serviceId = null)
