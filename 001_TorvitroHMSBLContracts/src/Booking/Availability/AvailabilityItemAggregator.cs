@@ -19,8 +19,8 @@ namespace Torvitro.HMS.BL.Contracts.Booking.Availability
 
         /// <summary>
         /// Each counter starts at the value that loses its first comparison: int.MinValue for
-        /// maxima and int.MaxValue for minima. OverbookingLimit starts at MinValue, so its Min
-        /// stays MinValue until EndAggregation resets it. Optimistic mode takes the largest
+        /// maxima and int.MaxValue for minima. OverbookingLimit is a minimum, so the constructor's
+        /// last argument starts it at MaxValue. Optimistic mode takes the largest
         /// available count rather than the smallest.
         /// </summary>
         public AvailabilityItemAggregator(DateRange dateRange, bool optimistic)
