@@ -466,7 +466,7 @@ namespace Torvitro.HMS.BL.Contracts.Booking
             result.MainGuestId = Reservation.MainGuestId ?? 0L;
 
             result.Status = Reservation.Status;
-            result.ReservationName = Reservation.MainGuest.GetFullName();
+            result.ReservationName = Reservation.MainGuest?.GetFullName();
 
             result.CancellationReasonId = Reservation.CancellationReasonId;
 
