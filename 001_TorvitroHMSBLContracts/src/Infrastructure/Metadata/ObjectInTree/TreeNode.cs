@@ -46,9 +46,9 @@ namespace Torvitro.HMS.BL.Contracts.Infrastructure.Metadata.ObjectInTree
                     var index = 0;
                     foreach (var item2 in arrayList)
                     {
-                        // Array elements are named "[0]", "[1]" and so on, and carry an empty
-                        // value; their contents, if any, become children.
-                        var childNode = new TreeNode { Name = $"[{index}]", Value = "" };
+                        // Array elements are named "[0]", "[1]" and so on, and carry a summary
+                        // of their value; their contents, if any, become children.
+                        var childNode = new TreeNode { Name = $"[{index}]", Value = GetValueAsString(item2) };
                         node.Children.Add(childNode);
                         BuildTree(item2, childNode);
                         index++;
