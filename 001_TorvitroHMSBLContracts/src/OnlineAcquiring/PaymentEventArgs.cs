@@ -15,10 +15,10 @@ namespace Torvitro.HMS.BL.Contracts.OnlineAcquiring
         }
 
         /// <summary>
-        /// Getter-only property, set solely by the constructor.
+        /// Property with a private setter, set solely by the constructor.
         /// </summary>
         [DataMember]
-        public PaymentEventData Data { get; }
+        public PaymentEventData Data { get; private set; }
     }
 
     /// <summary>
