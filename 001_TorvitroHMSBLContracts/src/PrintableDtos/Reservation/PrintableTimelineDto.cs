@@ -106,11 +106,12 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Reservation
 											.SelectMany(si => si.Transactions)
 											.Where(t => !t.IsDeleted)
 											.Sum(t => t.LocalCurrencyAmount);
-				// Unlike the price total, this tax sum does not filter out deleted service items
-				// inside non-deleted packages.
+				// Like the price total, this tax sum leaves out deleted service items inside
+				// non-deleted packages.
 				PackagesIncludedTaxAmount = timeline.Packages
 											.Where(pk => !pk.IsDeleted && pk.ServiceItems != null)
 											.SelectMany(x => x.ServiceItems)
+											.Where(si => !si.IsDeleted)
 											.Sum(x => x.GetIncludedTaxAmount());
 				// Deleted packages are still mapped here as long as they carry service items, so
 				// this list can hold more packages than the price total counts.
