@@ -58,7 +58,7 @@ namespace Torvitro.HMS.DAL.EF.Documentation
                 && parent.GetGenericTypeDefinition() != parent)
                 shouldUseGenericType = false;
 
-            if (parent.IsGenericType && shouldUseGenericType)
+            if (parent.IsGenericType && (shouldUseGenericType || !parent.IsGenericTypeDefinition))
                 parent = parent.GetGenericTypeDefinition();
             return parent;
         }
