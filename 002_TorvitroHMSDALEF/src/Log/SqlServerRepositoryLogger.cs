@@ -45,9 +45,21 @@ namespace Torvitro.HMS.DAL.EF.Log
         /// <returns>Die Einträge.</returns>
         public EntityChangeLogEntriesWithTotalCountDto GetEntriesWithTotalCount(LoggingFilter filter)
         {
-            // Counts every entry with exactly this SystemId. No other filter criteria, no paging
-            // and no system 0 entries are applied here, unlike GetEntries.
-            var count = GetUnitOfWork().EntityChangeLogEntries.Count(e => e.SystemId == filter.SystemId);
+            // Counts the entries matching all filter criteria of GetEntries, without paging.
+            var skip = filter.Skip;
+            var take = filter.Take;
+            int count;
+            try
+            {
+                filter.Skip = null;
+                filter.Take = null;
+                count = ((IQueryable<EntityChangeLogEntry>)GetEntries(filter)).Count();
+            }
+            finally
+            {
+                filter.Skip = skip;
+                filter.Take = take;
+            }
 
             return new EntityChangeLogEntriesWithTotalCountDto(GetEntries(filter).ToList(), count);
         }
