@@ -79,9 +79,9 @@ namespace Torvitro.HMS.DAL.EF.Migrations {
             AddForeignKey("dbo.DocumentData", "AuthorityOrganId", "dict.AuthorityOrgan", "Id");
             AddForeignKey("dbo.VisaData", "EntranceCheckpointId", "dict.EntranceCheckpoint", "Id");
 
-            Sql("UPDATE dbo.VisaData SET Notes=CONCAT(Notes, ' КПП въезда: ', CrossBoard) where CrossBoard is not NULL");
-            Sql($"UPDATE dbo.VisaData SET EntranceCheckpointId = (SELECT e.id FROM dict.EntranceCheckpoint e WHERE e.[Name] = CrossBoard)");
-            Sql("UPDATE dbo.GuestInfoBase SET Notes=CONCAT(Notes, ' Код департамента: ', DepartmentCode) from dbo.GuestInfoBase gib LEFT join DocumentData dd on dd.Id=gib.DocumentDataId where DepartmentCode is not NULL");
+            Sql("UPDATE dbo.VisaData SET Notes=CONCAT(Notes, N' КПП въезда: ', CrossBoard) where CrossBoard is not NULL");
+            Sql($"UPDATE dbo.VisaData SET EntranceCheckpointId = (SELECT top 1 e.id FROM dict.EntranceCheckpoint e WHERE e.[Name] = CrossBoard)");
+            Sql("UPDATE dbo.GuestInfoBase SET Notes=CONCAT(Notes, N' Код департамента: ', DepartmentCode) from dbo.GuestInfoBase gib LEFT join DocumentData dd on dd.Id=gib.DocumentDataId where DepartmentCode is not NULL");
             Sql($"UPDATE dbo.DocumentData SET AuthorityOrganId = (SELECT top 1 a.id FROM dict.AuthorityOrgan a WHERE REPLACE(a.[AuthorityOrganCode],'-','') = REPLACE(LTRIM(RTRIM(DepartmentCode)),'-','')) where DepartmentCode is not NULL");
             DropColumn("dbo.DocumentData", "DepartmentCode");
             DropColumn("dbo.VisaData", "CrossBoard");
