@@ -12,8 +12,8 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             this.DropIndex("ch.ChannelRoomType", new[] { "RoomTypeId" });
             this.AddColumn("ch.Channel", "DepositTransactionCodeId", c => c.Long());
             // To fix migration, which fails as being unable to create index for nullable column
-            this.Sql("delete from ch.ChannelRoomType");
-            // Succeeds because the table is empty after the delete, so no null blocks the change.
+            this.Sql("delete from ch.ChannelRoomType where RoomTypeId is null");
+            // Succeeds because no null remains after the delete, so no null blocks the change.
             this.AlterColumn("ch.ChannelRoomType", "RoomTypeId", c => c.Long(nullable: false));
             this.CreateIndex("ch.Channel", "DepositTransactionCodeId");
             this.CreateIndex("ch.ChannelRoomType", "RoomTypeId");
