@@ -31,11 +31,13 @@ SET Notes = CASE
 				SELECT COUNT(*)
 				FROM dict.Country c
 				WHERE c.[Name] = BirthCountry
+					AND c.IsActive = 1
+					AND c.DeletedDate IS NULL
 				) = 0
 			AND BirthCountry IS NOT NULL
 			THEN CONCAT (
 					Notes
-					,'Место рождения: '
+					,N'Место рождения: '
 					,BirthCountry
 					)
 		ELSE Notes
