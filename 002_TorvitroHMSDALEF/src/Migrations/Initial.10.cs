@@ -192,16 +192,14 @@ namespace Torvitro.HMS.DAL.EF.Migrations
                 .PrimaryKey(t => t.Id);
             
             // Checkpoint is an identity primary key. Only PersonCategoryToRoute1 is constrained to
-            // PersonCategoryRome. Its maxLength of 2000 exceeds the 128 of
-            // PersonCategoryRome.Code, and values longer than 128 characters cannot match any
-            // category.
+            // PersonCategoryRome. Its maxLength of 128 matches that of PersonCategoryRome.Code.
             CreateTable(
                 "dbo.RomeAdmissionPatterns",
                 c => new
                     {
                         Checkpoint = c.Long(nullable: false, identity: true),
                         PersonCategoryToRoute0 = c.String(nullable: false, maxLength: 2000),
-                        PersonCategoryToRoute1 = c.String(nullable: false, maxLength: 2000),
+                        PersonCategoryToRoute1 = c.String(nullable: false, maxLength: 128),
                     })
                 .PrimaryKey(t => t.Checkpoint)
                 .ForeignKey("dbo.PersonCategoryRome", t => t.PersonCategoryToRoute1)
