@@ -52,7 +52,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
                     })
                 .PrimaryKey(t => t.Id);
             
-            // LocationId, DoorId and MacAddress are short strings with a cap, so longer values
+            // LocationId and DoorId are short strings with a cap, so longer values
             // fail on insert instead of being cut short. DoorId is a string here although Doors.Id
             // is a bigint, and no foreign key joins them.
             CreateTable(
@@ -68,7 +68,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
                         Need2ChkCam = c.Boolean(nullable: false),
                         RemainingStay = c.Single(nullable: false),
                         IsLateEntry = c.Boolean(nullable: false),
-                        MacAddress = c.String(maxLength: 10),
+                        MacAddress = c.String(),
                         LogData = c.String(maxLength: 2000),
                         rv = c.Binary(nullable: false, fixedLength: true, timestamp: true, storeType: "rowversion"),
                         CreatedOn = c.DateTime(nullable: false),
