@@ -73,7 +73,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
                         AgendaBloqueoPadreId = c.Long(),
                         AgendaBloqueoHijoId = c.Long(),
                     })
-                .PrimaryKey(t => t.Sucursal_Id, name: "PK_dbo.Terapeuta");
+                .PrimaryKey(t => t.Id, name: "PK_dbo.Terapeuta");
             
             CreateTable(
                 "dbo.TerapeutaServicio",
