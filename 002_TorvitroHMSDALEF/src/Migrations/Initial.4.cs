@@ -215,7 +215,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
                         SIM = c.String(nullable: false, maxLength: 8),
                         UID = c.Long(nullable: false),
                         AssetNumber = c.String(maxLength: 8),
-                        VIN = c.String(maxLength: 8),
+                        VIN = c.String(maxLength: 17),
                         PlateNumber = c.String(maxLength: 8),
                         VehicleGroupId = c.Int(nullable: false),
                         VehicleModelId = c.Int(nullable: false),
