@@ -18,7 +18,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
         public override void Down()
         {
             AddColumn("dbo.QuotaItem", "RoomCount", c => c.Int(nullable: false));
-            Sql("update dbo.QuotaItem set RoomCount = Layout_RoomCount");
+            Sql("update dbo.QuotaItem set RoomCount = Layout_RoomCount, Layout_AdultCount = Layout_AdultCount * Layout_RoomCount");
             DropColumn("dbo.ReservationTimeline", "Layout_RoomCount");
             DropColumn("dbo.ReservationTimelineServiceItem", "Layout_RoomCount");
             DropColumn("dbo.QuotaItem", "Layout_RoomCount");
