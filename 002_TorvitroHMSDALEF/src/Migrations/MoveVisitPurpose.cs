@@ -30,6 +30,11 @@ namespace Torvitro.HMS.DAL.EF.Migrations
         public override void Down()
         {
             AddColumn("dbo.VisaData", "VisitPurposeId", c => c.Long());
+            Sql(@"update dbo.VisaData set VisitPurposeId = 
+                (
+                    select top 1 rg.VisitPurposeId 
+                    from dbo.ReservationGuest rg, dbo.GuestInfoBase gib 
+                    where gib.Id = rg.Id and gib.VisaDataId = dbo.VisaData.Id and rg.VisitPurposeId is not null)");
             DropForeignKey("dbo.ReservationGuest", "VisitPurposeId", "dict.VisitPurpose");
             DropIndex("dbo.ReservationGuest", new[] { "VisitPurposeId" });
             DropColumn("dbo.ReservationGuest", "VisitPurposeId");
