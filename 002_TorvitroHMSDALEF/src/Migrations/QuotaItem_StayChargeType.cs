@@ -10,7 +10,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             AddColumn("dbo.QuotaItem", "StayChargeUnit", c => c.String(maxLength: 3));
             // The copy must run before the Quota column is dropped below. Items with no matching
             // quota keep a null unit.
-            Sql("update QuotaItem set StayChargeUnit = q.StayChargeUnit from Quota q where q.Id = QuotaItem.Id");
+            Sql("update QuotaItem set StayChargeUnit = q.StayChargeUnit from Quota q where q.Id = QuotaItem.QuotaId");
             AlterColumn("dbo.Reservation", "StayChargeUnit", c => c.String(maxLength: 3));
             DropColumn("dbo.Quota", "StayChargeUnit");
         }
