@@ -21,10 +21,10 @@ namespace Torvitro.HMS.DAL.EF.Migrations
         
         public override void Down()
         {
-            // Only 90001 rows with an EntityType are removed, and this must run before that column
-            // is dropped.
-            Sql("Delete rp From [security].RolePermission rp Where rp.PermissionId = 90001 And EntityType Is Not Null");
-            Sql("Delete up From [security].UserPermission up Where up.PermissionId = 90001 And EntityType Is Not Null");
+            // All 90001 rows, including the copies made in Up, are removed, and this must run before
+            // the entity columns are dropped.
+            Sql("Delete rp From [security].RolePermission rp Where rp.PermissionId = 90001");
+            Sql("Delete up From [security].UserPermission up Where up.PermissionId = 90001");
 
             DropColumn("security.UserPermission", "EntityId");
             DropColumn("security.UserPermission", "EntityType");
