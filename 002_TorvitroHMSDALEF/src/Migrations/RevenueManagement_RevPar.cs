@@ -31,7 +31,9 @@ namespace Torvitro.HMS.DAL.EF.Migrations
         
         public override void Down()
         {
-            AddColumn("dbo.PropertyCalendarLoadSegment", "RoomTypeCategoryId", c => c.Long(nullable: false));
+            AddColumn("dbo.PropertyCalendarLoadSegment", "RoomTypeCategoryId", c => c.Long(nullable: true));
+            Sql("update dbo.PropertyCalendarLoadSegment set RoomTypeCategoryId=(select Id from dict.RoomTypeCategory rtc where RevenueManagementGroup=rtc.Code)");
+            AlterColumn("dbo.PropertyCalendarLoadSegment", "RoomTypeCategoryId", c => c.Long(nullable: false));
             // This index covers RevenueManagementGroup, so it is dropped before that column.
             DropIndex("dbo.PropertyCalendarLoadSegment", "IX_DateStatusCat");
             DropColumn("dbo.PropertyCalendarLoadSegment", "PlanRevPar");
