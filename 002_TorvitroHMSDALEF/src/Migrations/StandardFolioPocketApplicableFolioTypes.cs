@@ -48,7 +48,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             Sql(@"UPDATE fp SET fp.StandardFolioPocketId = (SELECT ID FROM dict.StandardFolioPocket WHERE Name = N'Основной карман профиля'), fp.Name = N'Основной карман профиля'
                     FROM FolioPocket fp
                     LEFT JOIN Folio f ON f.Id = fp.FolioId
-                    WHERE f.Type = 1 AND fp.StandardFolioPocketId IS NULL AND fp.Name = 'Карман по умолчанию'");
+                    WHERE f.Type = 1 AND fp.StandardFolioPocketId IS NULL AND fp.Name = N'Карман по умолчанию'");
         }
         
         /// <summary>
