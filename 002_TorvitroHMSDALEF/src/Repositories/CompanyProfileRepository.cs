@@ -222,24 +222,24 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 					// Select-type fields store their chosen option in the number value, so that
 					// value is what gets compared.
 					return
-						Data.Where(p => p.CustomFieldValues.Any(cf => cf.CustomFieldId == val.CustomFieldId && cf.NumberValue == val.NumberValue)).Select(d => d.Id).FirstOrDefault() as long?;
+						Data.Where(p => p.CustomFieldValues.Any(cf => cf.CustomFieldId == val.CustomFieldId && cf.NumberValue == val.NumberValue)).Select(d => (long?)d.Id).FirstOrDefault();
 				case CustomFieldType.DateBased:
 				case CustomFieldType.Period:
 					return
 						Data.Where(
 							p => p.CustomFieldValues.Any(cf => cf.CustomFieldId == val.CustomFieldId && cf.DateTimeValue == val.DateTimeValue))
-							.Select(d => d.Id)
-							.FirstOrDefault() as long?;
+							.Select(d => (long?)d.Id)
+							.FirstOrDefault();
 				case CustomFieldType.Logical:
 					return
 						Data.Where(p => p.CustomFieldValues.Any(cf => cf.CustomFieldId == val.CustomFieldId && cf.BoolValue == val.BoolValue))
-							.Select(d => d.Id)
-							.FirstOrDefault() as long?;
+							.Select(d => (long?)d.Id)
+							.FirstOrDefault();
 				default:
 					return
 						Data.Where(p => p.CustomFieldValues.Any(cf => cf.CustomFieldId == val.CustomFieldId && cf.StringValue == val.StringValue))
-							.Select(d => d.Id)
-							.FirstOrDefault() as long?;
+							.Select(d => (long?)d.Id)
+							.FirstOrDefault();
 			}
 		}
 
