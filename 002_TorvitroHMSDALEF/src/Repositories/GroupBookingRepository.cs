@@ -122,7 +122,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
             // returns a stable set.
             if (filter.Limit.HasValue)
             {
-                query = query.OrderBy(gb => gb.Id);
+                query = query.OrderByDescending(gb => gb.Id);
             }
 
             if (!string.IsNullOrEmpty(filter.Query))
@@ -154,13 +154,6 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                             r.SerializedTags.Contains(lt)));
             }
 
-            //Note: не брать в выборку все заявки, когда мы хотим получить только 
-            //последние:
-            if (filter.Limit.HasValue)
-            {
-                query = query.Take(filter.Limit.Value);
-            }
-
             // Range and Quota come from the first quota, or the first active one; with no quota
             // they are null in the result.
             var resultQuery = query.Select(a => new GroupBookingDto
@@ -181,14 +174,20 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                 Quota = a.Quotas.FirstOrDefault(q => q.IsActive).Parent,
                 TaxSchemaId = a.Folio.TaxSchemaId
             });
-            // The date range is applied after Take, so with a limit fewer rows than the limit may
-            // come back.
+            // The date range is applied before Take, so the limit counts only matching rows.
             if (filter.Range != null)
             {
                 if (filter.Range.DateTimeFrom != null)
                     resultQuery = resultQuery.Where(g => g.Range.DateTimeFrom >= filter.Range.DateTimeFrom.Value);
                 if (filter.Range.DateTimeTo != null)
                     resultQuery = resultQuery.Where(g => g.Range.DateTimeTo <= filter.Range.DateTimeTo.Value);
+            }
+
+            //Note: не брать в выборку все заявки, когда мы хотим получить только 
+            //последние:
+            if (filter.Limit.HasValue)
+            {
+                resultQuery = resultQuery.Take(filter.Limit.Value);
             }
 
             return resultQuery.ToList();
