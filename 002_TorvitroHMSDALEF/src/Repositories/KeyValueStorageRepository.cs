@@ -97,13 +97,16 @@ namespace Torvitro.HMS.DAL.EF.Repositories {
                     if(typeof(IEnumerable<long>).IsAssignableFrom(prop.PropertyType)) {
                         prop.SetValue(obj, keyValueStorage.Value.Split(',').Select(v => long.Parse(v)).ToArray());
                     }
+                    else if(typeof(IEnumerable<int>).IsAssignableFrom(prop.PropertyType)) {
+                        prop.SetValue(obj, keyValueStorage.Value.Split(',').Select(v => int.Parse(v)).ToArray());
+                    }
                     else if(typeof(IEnumerable<string>).IsAssignableFrom(prop.PropertyType)) {
                         prop.SetValue(obj, keyValueStorage.Value.Split(','));
                     }
                     else {
                         // Other values go through Convert.ChangeType, so the stored text must
                         // parse as the property's type.
-                        prop.SetValue(obj, Convert.ChangeType(keyValueStorage.Value, prop.PropertyType));
+                        prop.SetValue(obj, Convert.ChangeType(keyValueStorage.Value, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType));
                     }
                 }
             }
