@@ -50,7 +50,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
 			// Only the rate set is returned here, ordered by SortOrder, so GetByCode and
 			// GetBySystemCode return the first match in that order when codes repeat.
-			return Data.OrderBy(a => a.SortOrder).ToList();
+			return Data.Where(a => a.IsActive && a.Range.DateTimeTo >= DateTime.Now).OrderBy(a => a.SortOrder).ToList();
 		}
 
 		public Rate GetByCode(string code)
@@ -94,10 +94,9 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
 		public override bool ShouldInvalidateCache(System.Collections.IEnumerable updatedEntities)
 		{
-			// Rates that are inactive or already expired are never in the cached list, so changing
-			// them leaves the cache as it is; any active, current rate in the batch invalidates
-			// it.
-			return updatedEntities.Cast<Rate>().Any(e => e.IsActive && e.Range.DateTimeTo >= DateTime.Now);
+			// A rate may have been cached before being deactivated or expired by this change, so
+			// any rate in the batch invalidates the cache.
+			return updatedEntities.Cast<Rate>().Any();
 		}
 
 		protected override TimeSpan CacheUpdateWaitTime()
