@@ -112,7 +112,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                 .SelectMany(t => t.SharedTimeline.Timelines).Where(t =>
                     ReservationStatus.ActiveStates.Contains(t.Reservation.Status)
                     && t.SharedTimeline.Room.RoomType.ParentRoomTypeId == roomTypeId
-                    && t.DateRange.DateTimeFrom <= stayRange.DateTimeTo && t.DateRange.DateTimeTo > stayRange.DateTimeFrom && t.SharedTimeline.RoomId != null
+                    && t.DateRange.DateTimeFrom < stayRange.DateTimeTo && t.DateRange.DateTimeTo > stayRange.DateTimeFrom && t.SharedTimeline.RoomId != null
                     && (excludeSharedBookingId == null || t.SharedTimeline.SharedBookingId != excludeSharedBookingId)
                 )
                 .SelectMany(t => t.Reservation.ReservationGuests.Where(rg => rg.Sex != null)
