@@ -107,7 +107,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
             // Rooms without a shared booking are listed as free first; occupied rooms are appended
             // after them, so the result is grouped by state rather than by room order.
-            List<RoomDatabaseSwapData> results = Data.Where(a => a.SharedBookingId == null).Select(room => new RoomDatabaseSwapData
+            List<RoomDatabaseSwapData> results = Data.Where(a => a.PropertyId == propertyId && a.SharedBookingId == null).Select(room => new RoomDatabaseSwapData
             {
                 ExtensionNumber = room.ExtensionNumber,
                 RoomNo = room.Code,
@@ -120,7 +120,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
             // Only in-house reservations whose timeline ends on or after the property's current
             // date count, compared by date alone so a stay ending today still occupies the room.
             var list = ((TorvitroContext)Context).ReservationTimelines.Where(a => DbFunctions.TruncateTime(a.DateRange.DateTimeTo) >= propertyDate && a.Reservation.Status == inStatus)
-                .Join(rooms, a => a.SharedTimeline.SharedBookingId, r => r.SharedBookingId, (rt, room) => new
+                .Join(rooms.Where(r => r.PropertyId == propertyId), a => a.SharedTimeline.SharedBookingId, r => r.SharedBookingId, (rt, room) => new
                 {
                     RoomId = room.Id,
                     RoomNo = room.Code,
@@ -244,8 +244,8 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                 // Tags appear in the serialized string wrapped in slashes, so matching "/5/"
                 // avoids tag 5 also hitting tag 15 or 51.
                 var strings = filter.TagIds.Select(tagId => "/" + tagId + "/").ToArray();
-                // A room with null SerializedTags would throw here.
-                return roomList.Where(a => strings.Any(s => a.SerializedTags.Contains(s))).ToList();
+                // A room with null SerializedTags matches no tag.
+                return roomList.Where(a => a.SerializedTags != null && strings.Any(s => a.SerializedTags.Contains(s))).ToList();
             }
             return roomList;
         }
