@@ -2426,7 +2426,7 @@ namespace Torvitro.HMS.DAL.EF.Seeding
                 var country = context.Countries.FirstOrDefault(x => x.Code == csvRecord.Alfa3);
                 if (country == null)
                 {
-                    country = context.Countries.FirstOrDefault(x => x.Name.Equals(csvRecord.Shortname, StringComparison.OrdinalIgnoreCase));
+                    country = context.Countries.FirstOrDefault(x => x.Name.ToLower() == csvRecord.Shortname.ToLower());
                 }
 
                 if (country == null)
