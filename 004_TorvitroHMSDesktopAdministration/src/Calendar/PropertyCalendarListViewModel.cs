@@ -590,16 +590,17 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
                 SelectedDays.Remove(day);
 
             var ranges = new List<List<int>>();
-            // Only the day-of-month number is used, so days from the adjacent months shown in the
-            // grid are matched by that number to days of the current month.
-            var selectedDaysOfMonth = SelectedDays.Select(sd => sd.Date.Day).ToList();
-            for (int i = 1; i <= 31; i++)
+            // Days are numbered by their position from the first grid cell, so days from the
+            // adjacent months shown in the grid keep their own dates.
+            var gridStart = Days[0].Date.Date;
+            var selectedDaysOfMonth = SelectedDays.Select(sd => (sd.Date.Date - gridStart).Days).ToList();
+            for (int i = 0; i < Days.Count; i++)
             {
                 if (selectedDaysOfMonth.Contains(i))
                 {
                     var range = new List<int>();
                     range.Add(i);
-                    for (int j = i + 1; j <= 31; j++)
+                    for (int j = i + 1; j < Days.Count; j++)
                     {
                         if (selectedDaysOfMonth.Contains(j))
                             range.Add(j);
@@ -613,13 +614,13 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
                 }
             }
 
-            var monthStartDate = new DateTime(CurrentDate.Year, CurrentDate.Month, 1);
-            var monthEndDate = new DateTime(CurrentDate.Year, CurrentDate.Month, DateTime.DaysInMonth(CurrentDate.Year, CurrentDate.Month));
+            var monthStartDate = gridStart;
+            var monthEndDate = Days[Days.Count - 1].Date.Date;
             while (monthStartDate <= monthEndDate)
             {
                 // Each run of selected days becomes one entry whose EndDate is the day after the
                 // run. For selected days 3–5, the entry spans 3 to 6.
-                var range = ranges.FirstOrDefault(g => g.Contains(monthStartDate.Day));
+                var range = ranges.FirstOrDefault(g => g.Contains((monthStartDate - gridStart).Days));
                 if (range != null)
                 {
                     var item = AddNewPropertyCalendarViewModel();
