@@ -559,7 +559,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 				var dailyRate = DailyRate ?? ( DailyRate = new DailyRateViewModel( new DailyRate { Rate = Model, RateId = Model.Id }, Context, new DateRange( StartDate, EndDate ) ) );
 
 				Model.DailyRate = dailyRate.Model;
-				Model.DailyRateId = dailyRate.Model.IsNew ? dailyRate.Model.Id : dailyRate.Model.Id;
+				Model.DailyRateId = dailyRate.Model.IsNew ? (long?)null : dailyRate.Model.Id;
 				dailyRate?.UpdatePrices();
 			}
 			else
