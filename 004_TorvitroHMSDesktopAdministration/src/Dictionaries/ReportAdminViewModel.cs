@@ -118,9 +118,9 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
             get
             {
                 // Matches the parent by model reference or by ParentReportId. SingleOrDefault
-                // throws if more than one item matches. Unlike the location version, this check
-                // does not exclude the item itself.
-                return AllItems.OfType<ReportAdminViewModel>().SingleOrDefault(i => { return object.Equals(i.Model, Model.ParentReport) || i.Model.Id == Model.ParentReportId; });
+                // throws if more than one item matches. The item itself is excluded, and a new
+                // report is matched only by reference, since its Id is not assigned yet.
+                return AllItems.OfType<ReportAdminViewModel>().SingleOrDefault(i => { return (object.Equals(i.Model, Model.ParentReport) || (!i.Model.IsNew && i.Model.Id == Model.ParentReportId)) && !object.ReferenceEquals(i, this); });
             }
             set
             {
