@@ -52,6 +52,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
             // is handed to the changes tracker.
             _cyclingCleanings = null;
             ChangesAndErrorsTracker.AddObjects(CyclingCleanings);
+            _accessAreas = null;
 
             PopulateUnplannedCleanings();
         }
