@@ -75,12 +75,18 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 
 		public void ClearRateRecords()
 		{
-			// Records are only flagged IsDeleted, not removed. The cached RateRecords list keeps
-			// them until it is rebuilt.
+			// Records are only flagged IsDeleted, not removed. The cached RateRecords list is
+			// dropped so it is rebuilt without them.
 			if (Model.RateRecords == null || !Model.RateRecords.Any())
 				return;
 			Model.RateRecords.ForEach(r => r.IsDeleted = true);
+			_rateRecords = null;
 			OnPropertyChanged(nameof(RateRecords));
+			_rows = null;
+			OnPropertyChanged(nameof(Rows));
+			_columns = null;
+			OnPropertyChanged(nameof(Columns));
+			OnPropertyChanged(nameof(RequiredInit));
 		}
 
 		private void SetPrice(SetDailyRatePriceParams request)
@@ -135,6 +141,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 							existsPrice = new GuestClassPriceViewModel(new RateRecordDetail
 							{
 								NumberOfGuests = recordDetail.NumberOfGuests,
+								GuestClassId = recordDetail.GuestClassId,
 								Placement = recordDetail.Placement
 							}, Dictionaries, Context);
 							rateRecord.GuestClassPrices.Add(existsPrice);
@@ -149,11 +156,10 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 			}
 			// On initialize, the new view-model records are pushed into the model list. The caches
 			// are then dropped so every derived view rebuilds from Model.RateRecords. Records that
-			// already existed in the model would be appended again here, since the whole
-			// RateRecords list is added.
+			// already exist in the model list are not added again.
 			if (request.Initialize)
 			{
-				Model.RateRecords.AddRange(RateRecords.Select(rr => rr.Model).ToList());
+				Model.RateRecords.AddRange(RateRecords.Select(rr => rr.Model).Where(m => !Model.RateRecords.Contains(m)).ToList());
 				_rateRecords = null;
 				OnPropertyChanged(nameof(RateRecords));
 				_rows = null;
