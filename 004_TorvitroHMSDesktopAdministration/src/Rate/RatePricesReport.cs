@@ -332,7 +332,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
                                     var baseCell = baseVariantRow.Cells.FirstOrDefault(a => a.RateVariantMatrixColumn.ApplicableGuestCountFrom == row.AdultCount
                                             && a.RateVariantMatrixColumn.GuestClass == gc);
 
-                                    if (cell.CellValue != null && baseCell.CellValue != 0 && baseCell.CellValue != null)
+                                    if (cell.CellValue != null && baseCell != null && baseCell.CellValue != 0 && baseCell.CellValue != null)
                                     {
                                         cell.BaseDiscountUnits = DiscountUnit.Percent;
 
