@@ -116,7 +116,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
             get
             {
                 return _cmdApplyBaseDiscount
-                    ?? (_cmdApplyBaseDiscount = new DelegateCommand(CmdApplyBaseDiscountExecute));
+                    ?? (_cmdApplyBaseDiscount = new DelegateCommand(CmdApplyBaseDiscountExecute, () => TempBaseRateVariant != null));
             }
         }
 
