@@ -161,10 +161,11 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.User
                     _selectedRoleNodes = new ObservableCollectionEx<RoleViewModel>(RoleAddAction, RoleRemoveAction);
                     foreach (var userRole in Roles)
                     {
-                        // Single throws if the user holds a role that is missing from the
-                        // dictionary or has been soft-deleted.
-                        var role = Dictionaries.Role.Single(r => r.Id == userRole.RoleId && !r.DeletedDate.HasValue);
-                        _selectedRoleNodes.Add(role);
+                        // A held role that is missing from the dictionary or has been
+                        // soft-deleted is skipped.
+                        var role = Dictionaries.Role.SingleOrDefault(r => r.Id == userRole.RoleId && !r.DeletedDate.HasValue);
+                        if (role != null)
+                            _selectedRoleNodes.Add(role);
                     }
 
                     _selectedRoleNodes.FinishInitialization();
@@ -741,12 +742,12 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.User
                                                                                                         ());
                     _customFieldValues.Sort(a => a.SortOrder);
                 }
-                else if (IsNew)
+                else if (_customFieldValues == null && IsNew)
                 {
+                    Model.CustomFieldValues = new List<CustomFieldValue>();
                     _customFieldValues =
                         new NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel>(
-                                                                                                    new List<CustomFieldValue>
-                                                                                                        (),
+                                                                                                    Model.CustomFieldValues,
                                                                                                     cfv =>
                                                                                                     new
                         CustomFieldValueViewModel(
