@@ -73,15 +73,15 @@ namespace Torvitro.HMS.Desktop.BookingModule.Allocation
             }
 
             // Child blocks are divided by each child's component count, and only the largest
-            // result is subtracted, not the sum. Integer division drops remainders, so 3 child
-            // blocks with a count of 2 use up 1 parent room.
+            // result is subtracted, not the sum. Division rounds up, so 3 child
+            // blocks with a count of 2 use up 2 parent rooms.
             if (roomType.ChildRoomTypes != null && roomType.ChildRoomTypes.Any())
             {
                 var childsReservedCounts = roomType.ChildRoomTypes.Select(childRoomType => _reservations.Where(x => x.RoomTypeId == childRoomType.Id).Count(x => x.BookingDateRange.DateTimeTo >= range.DateTimeFrom && x.BookingDateRange.DateTimeFrom <= range.DateTimeTo)).ToList();
 
                 for (var i = 0; i < childsReservedCounts.Count; i++)
                 {
-                    childsReservedCounts[i] = childsReservedCounts[i] / roomType.ChildRoomTypes[i].ThisComponentCount;
+                    childsReservedCounts[i] = (childsReservedCounts[i] + roomType.ChildRoomTypes[i].ThisComponentCount - 1) / roomType.ChildRoomTypes[i].ThisComponentCount;
                 }
 
                 return roomsAvailable - reservedCount - childsReservedCounts.Max() > 0;
