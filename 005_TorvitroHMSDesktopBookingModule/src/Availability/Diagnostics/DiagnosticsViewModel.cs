@@ -43,6 +43,16 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
         private DateRangeViewModel _dateRangeViewModel;
         private List<SummaryItemModel> _summary;
         private List<OccupiedRoomViewModel> _occupiedRooms;
+        private AvailabilityModel _cachedModel;
+
+        private void ResetCachesIfModelChanged()
+        {
+            if (ReferenceEquals(_cachedModel, Model)) return;
+            _cachedModel = Model;
+            _occupationDetails = null;
+            _summary = null;
+            _occupiedRooms = null;
+        }
 
         public DateRangeViewModel DateRange
         {
@@ -71,6 +81,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
             {
                 // Built lazily on first read once the model is loaded; stays null while no row
                 // matches the room type, so the grid shows nothing rather than an empty list.
+                ResetCachesIfModelChanged();
                 if (_occupationDetails == null && Model != null)
                 {
                     var roomData = Model.Rows.FirstOrDefault(r => r.Resource.ResourceId == _roomType);
@@ -92,6 +103,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
             }
             set
             {
+                ResetCachesIfModelChanged();
                 _occupationDetails = value;
                 OnPropertyChanged("OccupationDetails");
             }
@@ -106,7 +118,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
         {
             // Cached after the first build; assigning OccupationDetails afterwards does not
             // rebuild it.
-            get { return _summary ?? (_summary = BuildSummary()); }
+            get
+            {
+                ResetCachesIfModelChanged();
+                return _summary ?? (_summary = BuildSummary());
+            }
         }
 
         private List<SummaryItemModel> BuildSummary()
@@ -142,8 +158,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
         {
             get
             {
-                // Built once per card; returns null without caching when no row matches, so a
+                // Built once per loaded model; returns null without caching when no row matches, so a
                 // later read retries.
+                ResetCachesIfModelChanged();
                 if (_occupiedRooms == null && Model != null)
                 {
                     var roomData = Model.Rows.FirstOrDefault(IsSelectedRoomTypeRow);
