@@ -102,7 +102,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
                                 mergeTo.LocalCurrencyAmountPerOne += (tran.LocalCurrencyAmountPerOne ?? 0);
                                 mergeTo.Amount += tran.Amount;
                                 mergeTo.TaxAmount += (tran.TaxAmount ?? 0);
-                                mergeTo.LocalCurrencyAmountBeforeDiscount += (tran.LocalCurrencyAmountBeforeDiscount ?? 0);
+                                // A header whose sub-lines are in ret adds its pre-discount amount through them.
+                                mergeTo.LocalCurrencyAmountBeforeDiscount += (tran.HasChildren && ret.Any(d => d.GroupTransactionId == tran.TransactionId)) ? 0 : (tran.LocalCurrencyAmountBeforeDiscount ?? 0);
                                 // Removing from ret while iterating transactionsToMerge is fine
                                 // because that list is a separate copy taken with ToList.
                                 ret.Remove(tran);
