@@ -458,7 +458,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
         /// </summary>
         public override IEnumerable<FolioViewModel> GetSharedFolios()
         {
-            if (this.Booking.SplitReservations != null)
+            if (this.Booking.Model.SplitReservations != null)
             {
                 return
                     base.GetSharedFolios()
@@ -735,7 +735,13 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
 
         protected override void CmdSyncVouchersExecute()
         {
-            // Offers one entry per split reservation, so this expects SplitReservations to be set.
+            // Offers one entry per split reservation; a booking whose model has no split list has
+            // nothing to offer.
+            if (Booking.Model.SplitReservations == null)
+            {
+                return;
+            }
+
             var dialog = new VoucherSyncDialogViewModel(
                 Context,
                 Dictionaries,
