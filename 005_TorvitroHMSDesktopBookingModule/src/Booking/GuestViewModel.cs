@@ -484,10 +484,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
       }
       set
       {
-        // The comparison uses the model's navigation property, which the setter always nulls, so
-        // after a first assignment this check rarely short-circuits; the id is the value that is
-        // kept.
-        if (Equals(Model.ResponsiblePerson, value?.Model))
+        // The comparison uses the id, which is the value that is kept.
+        if (Model.ResponsiblePersonId == value?.Id)
           return;
 
         // The navigation reference is cleared before the id is set so that a stale
