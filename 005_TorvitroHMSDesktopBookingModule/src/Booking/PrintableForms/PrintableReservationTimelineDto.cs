@@ -60,8 +60,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.PrintableForms
             Child1Count = timeline.Model.Layout.Child1Count;
             Child2Count = timeline.Model.Layout.Child2Count;
             Child3Count = timeline.Model.Layout.Child3Count;
-            Child4Count = timeline.Model.Layout.Child3Count;
-            Child5Count = timeline.Model.Layout.Child3Count;
+            Child4Count = timeline.Model.Layout.Child4Count;
+            Child5Count = timeline.Model.Layout.Child5Count;
             // All costs are taken in local currency, so the printed figures on one form share a
             // currency.
             StayCost = timeline.StayPriceLocalCurrency.Amount;
