@@ -31,6 +31,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
 
         private List<ColumnDefinition> _columns;
 
+        private List<ColumnDefinition> _footerColumns;
+
         private readonly IEventAggregator _eventAggregator;
 
         private readonly ViewModelContext _context;
@@ -108,7 +110,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
                             {
                                 if (!ReferenceEquals(row2,row))
                                 {
-                                    ((ShareEditorCell)row2.Items[theIndex]).UpdateSharePercent(new Fraction(obj.PaymentsShareCoefficient.Denominator, obj.PaymentsShareCoefficient.Denominator) - obj.PaymentsShareCoefficient);
+                                    var partner = row2.Items[theIndex] as ShareEditorCell;
+                                    if (partner != null)
+                                    {
+                                        partner.UpdateSharePercent(new Fraction(obj.PaymentsShareCoefficient.Denominator, obj.PaymentsShareCoefficient.Denominator) - obj.PaymentsShareCoefficient);
+                                    }
                                     break;
                                 }
                             }
@@ -134,9 +140,15 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
                     // Cancelled and empty cells are left out of the per-night sum.
                     var activeRows = _rows.Where(r => r.Items[i] is ShareEditorCell && !((ShareEditorCell)r.Items[i]).IsCancelled);
 
-                    // First throws if no row has an active cell on a night, so every column needs
-                    // at least one non-cancelled share.
-                    var first = activeRows.First().Items[i].PaymentsShareCoefficient;
+                    // A night where no row has an active cell is skipped and keeps its current
+                    // footer value.
+                    var firstActive = activeRows.FirstOrDefault();
+                    if (firstActive == null)
+                    {
+                        continue;
+                    }
+
+                    var first = firstActive.Items[i].PaymentsShareCoefficient;
                     var sum = activeRows.Skip(1).Aggregate(first, (current, row) => current + row.Items[i].PaymentsShareCoefficient);
 
                     ((ShareEditorFooterCell)footer.Items[i]).PaymentsShareCoefficient = sum;
@@ -220,16 +232,16 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
         {
             get
             {
-                // Shares the _columns cache with Columns, so whichever getter runs first decides
-                // the definitions both return.
-                if (_columns == null && _model.Model.SharedBooking != null)
+                // Built once and cached separately from Columns, so each grid gets its own
+                // definitions.
+                if (_footerColumns == null && _model.Model.SharedBooking != null)
                 {
                     var timelines = _model.Model.SharedBooking.SharedTimelines
                                           .Where(t => !t.IsDeleted)
                                           .OrderBy(t => t.DateRange.DateTimeFrom)
                                           .ToList();
 
-                    _columns = new List<ColumnDefinition>(timelines.Count);
+                    _footerColumns = new List<ColumnDefinition>(timelines.Count);
                     for (var i = 0; i < timelines.Count; i++)
                     {
                         var column = new ColumnDefinition
@@ -238,11 +250,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
                             CellTemplateName = "Cell",
                         };
 
-                        _columns.Add(column);
+                        _footerColumns.Add(column);
                     }
                 }
 
-                return _columns;
+                return _footerColumns;
                 
             }
         }
@@ -261,7 +273,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
                     {
                         // The footer sums only priced, non-cancelled cells that are not after
                         // checkout, but takes the currency from the first priced cell of any kind;
-                        // First throws if no cell on that night has a price.
+                        // a night with no priced cell has no currency.
                         var cellsSet = Rows.Select(r => r.Items[i]).ToList();
 
                         var cell = new ShareEditorFooterCell(Dictionaries,
@@ -269,7 +281,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Split.Share
                                                              cellsSet.OfType<ShareEditorCell>()
                                                                      .Where(cc => cc.StayPrice != null && !cc.IsCancelled && !cc.IsAfterCheckout)
                                                                      .Sum(c => c.StayPrice.Amount),
-                                                             cellsSet.First(cc => cc.StayPrice != null).StayPrice.CurrencyId);
+                                                             cellsSet.FirstOrDefault(cc => cc.StayPrice != null)?.StayPrice.CurrencyId);
                         cells.Add(cell);
                     }
 
