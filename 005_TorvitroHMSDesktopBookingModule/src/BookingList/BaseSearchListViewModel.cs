@@ -161,14 +161,15 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
 
         /// <summary>
         /// The total sums the stay amount over every loaded booking sharing the same SharedBooking
-        /// id. Bookings with no shared booking all match each other through null, so their amounts
-        /// are summed together.
+        /// id. A booking with no shared booking totals only its own stay amount.
         /// </summary>
         protected override ReservationDtoViewModel BuildViewModel(ReservationDto model)
             =>
                 new ReservationDtoViewModel(model, Context) {
                     TotalLocalCurrencyStayAmount = _sourceCollection?
-                        .Where(r => r.SharedBooking?.Id == model.SharedBooking?.Id)
+                        .Where(r => model.SharedBooking == null
+                            ? r.SharedBooking == null && r.ReservationId == model.ReservationId
+                            : r.SharedBooking?.Id == model.SharedBooking.Id)
                         .Sum(r => r.LocalCurrencyStayAmount) ?? 0m
                 };
         protected override ReservationDto CreateModel() => new ReservationDto();
