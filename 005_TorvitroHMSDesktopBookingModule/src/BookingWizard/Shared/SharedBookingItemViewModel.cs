@@ -182,11 +182,17 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingWizard.Shared
 
                     foreach (PackageViewModel pack in value)
                     {
-                        if (!Model.Packages.Any(p => p.PackageId == pack.Id))
+                        var existing = Model.Packages.FirstOrDefault(p => p.PackageId == pack.Id);
+                        if (existing == null)
                         {
                             // Packages added through the editor are never default, unlike those
                             // added by UpdatePackages.
                             Model.Packages.Add(new BookingPackageModel(pack.Id));
+                            modified = true;
+                        }
+                        else if (existing.IsDeleted)
+                        {
+                            existing.IsDeleted = false;
                             modified = true;
                         }
                     }
