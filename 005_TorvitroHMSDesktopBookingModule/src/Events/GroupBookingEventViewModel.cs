@@ -284,10 +284,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
         {
             get
             {
-                // Built only when the model already holds a reservation list, so the null check
-                // just below never fires. With no list this stays null, and the commands that
-                // depend on it are never created.
-                if (_lodgings == null && Model.LodgingReservations != null)
+                // Built on first access. When the model has no reservation list yet, an empty one
+                // is created first.
+                if (_lodgings == null)
                 {
                     if (Model.LodgingReservations == null)
                         Model.LodgingReservations = new List<LodgingReservation>();
@@ -407,11 +406,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
                 lodgingReservationViewModels.Add(lodging);
                 
                 lodging.UpdatePrice();
-                // Only the first copied service is added to the folio's service list. Any other
-                // copied services stay only on the new reservation.
-                if (newLodgingReservation.Services?.FirstOrDefault() != null)
+                // Every copied service is added to the folio's service list.
+                foreach (Service copiedService in newLodgingReservation.Services ?? Enumerable.Empty<Service>())
                 {
-                    GroupBooking.Folio.Services.Items.Add(new ServiceViewModel(Context, newLodgingReservation.Services.FirstOrDefault()));
+                    if (copiedService != null)
+                        GroupBooking.Folio.Services.Items.Add(new ServiceViewModel(Context, copiedService));
                 }
             };
 
@@ -430,11 +429,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             LodgingReservationViewModel[] selectedLodgings = SelectedLodgings.ToArray();
             foreach (LodgingReservationViewModel lr in selectedLodgings)
             {
-                // The model is marked deleted before the item is taken out of the collection. It
-                // is marked even when the delete command refuses the item.
-                lr.Model.MarkDeleted(true);
+                // The model is marked deleted before the item is taken out of the collection. Only
+                // items the delete command accepts are marked.
                 if (_lodgings.CmdDeleteItem.CanExecute(lr))
                 {
+                    lr.Model.MarkDeleted(true);
                     _lodgings.CmdDeleteItem.Execute(lr);
                 }
             }

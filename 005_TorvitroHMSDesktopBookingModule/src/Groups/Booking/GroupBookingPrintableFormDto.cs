@@ -92,8 +92,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 reportData["PrintableIndividualReservationDto"] = printableIndividualReservationDtos;
             }
 
-            // Null when the event has no lodgings collection. An empty collection gives an empty
-            // list.
+            // An event with no hall reservations gives an empty list.
             reportData["LodgingReservations"] = _groupBookingViewModel.Event.Lodgings?
             .Select(l => new PrintableLodgingReservationDto(_groupBookingViewModel.Dictionaries, l.Model)).ToList();
 
