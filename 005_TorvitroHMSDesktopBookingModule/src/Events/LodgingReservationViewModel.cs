@@ -155,6 +155,8 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             // Dropping the cached money view model makes the next read rebuild it from the new
             // Model.LocalCurrencyAmount.
             LocalCurrencyAmount = null;
+            _originalLocalCurrencyAmount = null;
+            OnPropertyChanged(nameof(OriginalLocalCurrencyAmount));
             // When no price detail matches the chosen rate and room type, a localized hint is
             // stored as the unavailability reason instead.
             Model.UnavailabilityReason = priceItem?.UnavailabilityReasonDetails ?? SimpleLocalizerMixin.Loc("The amount not specified in rate, choose applicable rate.");            
@@ -314,8 +316,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             // A null property name tells bindings that every property may have changed.
             OnPropertyChanged(null);
             HasChanges = true;
-            // Transaction is dereferenced without a null check, so this needs an existing bill
-            // line.
+            // Without a bill line only the reservation amounts change.
+            if (Transaction == null)
+            {
+                return;
+            }
             Transaction.LocalCurrencyAmount = Model.LocalCurrencyAmount;
             // The transaction amount is set to the local amount and its currency to the local
             // currency so that both figures stay consistent.
@@ -633,7 +638,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
         }
 
         /// <summary>
-        /// Set-up time changes repricing and AssemblyStart but, unlike the dates, do not call
+        /// Set-up time changes repricing and AssemblyStart and, like the dates, call
         /// ValidateEditing.
         /// </summary>
         public int AssemblyTimeMinutes
@@ -641,6 +646,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             get { return Model.AssemblyTimeMinutes; }
             set
             {
+                ValidateEditing();
                 Model.AssemblyTimeMinutes = value;
                 Model.AssemblyStart = Model.StartDate.AddMinutes(-value);
                 UpdatePrice();
@@ -653,6 +659,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
             get { return Model.DisassemblyTimeMinutes; }
             set
             {
+                ValidateEditing();
                 Model.DisassemblyTimeMinutes = value;
                 Model.DisassemblyEnd = Model.EndDate.AddMinutes(value);
                 UpdatePrice();
@@ -678,6 +685,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events
                 {
                     return;
                 }
+                ValidateEditing();
                 _seating = value;
                 Model.SeatingId = value?.Id;
                 // The seating's capacity fills the guest count only while it is still zero, so a
