@@ -48,13 +48,13 @@ namespace Torvitro.HMS.Desktop.BookingModule.Events.LodingTimelineControl.Conver
             {
                 return SelectedBrush;
             }
-            // Unlike the Status property, this dereferences GroupBooking without a null check.
-            if (appointment.Model.GroupBooking.Status ==
+            // Like the Status property, this checks GroupBooking for null.
+            if (appointment.Model.GroupBooking?.Status ==
                 (string)(EntityEnum<GroupBookingStatus>)GroupBookingStatus.New)
             {
                 return DraftBrush;
             }
-            if (appointment.Model.GroupBooking.Status == (string)(EntityEnum<GroupBookingStatus>)GroupBookingStatus.Confirmed || appointment.Model.GroupBooking.Status == (string)(EntityEnum<GroupBookingStatus>)GroupBookingStatus.InHouse)
+            if (appointment.Model.GroupBooking?.Status == (string)(EntityEnum<GroupBookingStatus>)GroupBookingStatus.Confirmed || appointment.Model.GroupBooking?.Status == (string)(EntityEnum<GroupBookingStatus>)GroupBookingStatus.InHouse)
                 return ConfirmedBrush;
             return CompletedBrush;
         }
