@@ -97,9 +97,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
             .Select(l => new PrintableLodgingReservationDto(_groupBookingViewModel.Dictionaries, l.Model)).ToList();
 
             // This is stored as a deferred LINQ query, so services are mapped when the report
-            // enumerates it, not at this point. It is null when the folio has no service
-            // collection.
-            reportData["Services"] = _groupBookingViewModel.Folio.Model.Services?.Select(s => PrintableServiceDto.Map(_groupBookingViewModel.Dictionaries, s));
+            // enumerates it, not at this point. It is null when there is no folio or the folio
+            // has no service collection.
+            reportData["Services"] = _groupBookingViewModel.Folio?.Model.Services?.Select(s => PrintableServiceDto.Map(_groupBookingViewModel.Dictionaries, s));
 
             // Each discount key is always written. A missing discount is stored as an explicit
             // null, so the report can test the key without a lookup failure.
