@@ -546,7 +546,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                 // A status command is added only when every selected reservation lists the target
                 // state as visible and not denied. A state that one or more selected items cannot
                 // reach gets no command.
-                if (SelectedItems.All(itm => itm.Model.PossibleStates.Where(s =>s.IsVisible && !s.IsDenied()).Contains(state)))
+                if (SelectedItems.All(itm => itm.Model.PossibleStates != null && itm.Model.PossibleStates.Where(s =>s.IsVisible && !s.IsDenied()).Contains(state)))
                 {
                     var cmd = new NamedCommand(state.ActionName,
                         new DelegateCommand<TransitionDescriptor<ReservationStatus>>(MoveToState, descriptor => descriptor != null && !descriptor.IsDenied()), //if descriptor.isDenied cmd is disabled.
@@ -671,6 +671,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
                     // Gender, birth date, document and address apply only to the guest whose Id
                     // equals MainGuestId. The other guests only receive a name.
                     var g = mdl.Guests.FirstOrDefault(guest => guest.Id == mdl.MainGuestId);
+                    if (g == null)
+                    {
+                        errors.Add($"Для брони '{bookingRow.GenericNo}' не найден основной гость");
+                        continue;
+                    }
                     // Only "М" and "Ж" are recognised. Any other value, including an empty one,
                     // clears Sex to null.
                     g.Sex = bookingRow.Gender == "М" ? Gender.Male : (bookingRow.Gender == "Ж" ? Gender.Female : null);
