@@ -209,9 +209,9 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups
                 // Reference comparison; assigning the same instance raises no notifications.
                 if (_companyProfile == value) return;
                 _companyProfile = value;
-                // Clearing the profile stores 0 rather than null, so the getter's HasValue check
-                // still holds for that item.
-                Model.CompanyProfileId = value?.Model.Id ?? 0;
+                // Clearing the profile stores null, so the getter's HasValue check fails for that
+                // item.
+                Model.CompanyProfileId = value?.Model.Id;
                 // The navigation object is dropped so it cannot contradict the new id.
                 Model.CompanyProfile = null;
 
