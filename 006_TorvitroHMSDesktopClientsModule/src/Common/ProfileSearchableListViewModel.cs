@@ -198,6 +198,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.Common
             // The selection is dropped on every refresh, so merge stays disabled until profiles
             // are picked again.
             SelectedProfiles = null;
+            CmdMergeProfiles.RaiseCanExecuteChanged();
             base.Refresh(force);
         }
         #endregion
