@@ -59,6 +59,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
                 // The currency picker's enabled state derives from the units, so it is raised here
                 // along with the units.
                 OnPropertyChanged("CurrencyChoiceEnabled");
+                OnPropertyChanged("DisplayAmount");
             }
         }
 
