@@ -1279,10 +1279,10 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
 
         protected override void OnModelLoaded(CompanyProfile model)
         {
-            // The two conditions contradict each other (a count cannot be both zero and above
-            // zero), so the merge below never runs as written; do not rely on it to carry unsaved
-            // transactions over.
-            if (model.Folio.NotLoadedTransactionsCount() == 0 && model.Folio.NotLoadedTransactionsCount() > 0)
+            // When both the current and the loaded model carry a folio with its pockets (a list
+            // row's folio has none), new transactions created locally are carried over to the
+            // loaded model.
+            if (Model.Folio?.Pockets != null && model.Folio?.Pockets != null)
             {
                 // Iterates the current Model's pockets, not the freshly loaded one, so new
                 // transactions created locally are the ones moved across.
