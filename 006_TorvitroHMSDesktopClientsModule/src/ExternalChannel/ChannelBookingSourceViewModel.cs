@@ -58,8 +58,8 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
         {
             get
             {
-                // The wrapper is created once on first read and is not rebuilt when the model's
-                // commission changes later.
+                // The wrapper is created on first read and cached; the setter drops it, so the next
+                // read wraps the new commission.
                 if (_companyComission == null && Model.CompanyComission != null)
                     _companyComission = new CompanyComissionViewModel(Context, Model.CompanyComission);
                 return _companyComission;
@@ -74,6 +74,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
                     // mapped instance rather than the caller's object.
                     Model.CompanyComissionId = value.Model.Id;
                     Model.CompanyComission = _modelMap.ResolveReference(value.Model, null);
+                    _companyComission = null;
                 }
                 OnPropertyChanged("CompanyComission");
             }
