@@ -242,6 +242,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.ExternalChannel
                 }
 
                 _selectedServiceItemVariant = value;
+                InvalidateCommands();
                 OnPropertyChanged(nameof(SelectedServiceItemVariant));
             }
         }
