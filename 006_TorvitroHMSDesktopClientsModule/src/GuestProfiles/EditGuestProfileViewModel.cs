@@ -144,7 +144,6 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             if (GuestProfileViewModel == null)
             {
                 GuestProfileViewModel = new GuestProfileViewModel(_context, Model, true) { Parent = this, ReloadDelegate = ReloadModel };
-                GuestProfileViewModel.PropertyChanged += HasChangesHandler;
             }
             else
             {
@@ -162,14 +161,18 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             get { return _guestProfileViewModel; }
             set
             {
-                // Only the HasChanges subscription on the old child is removed here, so the card
-                // no longer mirrors its flag.
+                // The HasChanges subscription on the old child is removed here, so the card
+                // no longer mirrors its flag; the new child is subscribed instead.
                 if (_guestProfileViewModel != null)
                 {
                     _guestProfileViewModel.PropertyChanged -= HasChangesHandler;
                 }
 
                 _guestProfileViewModel = value;
+                if (_guestProfileViewModel != null)
+                {
+                    _guestProfileViewModel.PropertyChanged += HasChangesHandler;
+                }
                 OnPropertyChanged("GuestProfileViewModel");
             }
         }
