@@ -121,7 +121,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             {
               if (mergeFromDtos.Any())
               {
-                mergeToDto.LastScheduledDateInGrouping = dtos.Max(a => a.PostedOrScheduledDate);
+                mergeToDto.LastScheduledDateInGrouping = mergeFromDtos.Max(a => a.PostedOrScheduledDate);
               }
 
               if (!string.IsNullOrEmpty(mergeRule.MergedName))
@@ -150,10 +150,10 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
                       child.TransactionGroupId = mergeToDto.TransactionId;
                     }
 
-                    mergeToDto.LocalCurrencyAmount += child.LocalCurrencyAmount;
-                    mergeToDto.LocalCurrencyAmountPerOne += child.LocalCurrencyAmountPerOne;
+                    mergeToDto.LocalCurrencyAmount += child.LocalCurrencyAmount ?? 0m;
+                    mergeToDto.LocalCurrencyAmountPerOne += child.LocalCurrencyAmountPerOne ?? 0m;
                     mergeToDto.Amount += child.Amount;
-                    mergeToDto.IncludedTaxAmount += child.IncludedTaxAmount;
+                    mergeToDto.IncludedTaxAmount += child.IncludedTaxAmount ?? 0m;
                   }
                 }
               }
