@@ -347,7 +347,11 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 			}
 			set
 			{
-				// Reading returns null without a folio, but setting assumes the folio exists.
+				// Without a folio there is no manager to set, matching the getter's null.
+				if (base.Model.Folio == null)
+				{
+					return;
+				}
 				if (value == null || base.Model.Folio.ManagerUserId != value.Id)
 				{
 					base.Model.Folio.ManagerUserId = ((value == null) ? null : new long?(value.Model.Id));
