@@ -146,6 +146,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             {
                 _newGuestProfile = value;
                 OnPropertyChanged("NewGuestProfile");
+                CmdAddItem.RaiseCanExecuteChanged();
             }
         }
 
