@@ -39,9 +39,9 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
             Notes = guestViewModel.Notes;
             Email = guestViewModel.Email;
 
-            // DocumentData is dereferenced directly here and below, so this constructor requires
-            // it to be non-null. Only the document type is optional.
-            if (guestViewModel.DocumentData.DocumentType != null)
+            // DocumentData and its document type are both optional; document fields stay null
+            // when they are missing.
+            if (guestViewModel.DocumentData?.DocumentType != null)
             {
                 DocumentTypeCode = guestViewModel.DocumentData.DocumentType.Code;
                 DocumentTypeName = guestViewModel.DocumentData.DocumentType.Name;
@@ -54,14 +54,13 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
                 CountryName = guestViewModel.Country.Name;
             }
 
-            DocumentNumber = guestViewModel.DocumentData.DocumentNumber;
-            DocumentSeries = guestViewModel.DocumentData.DocumentSeries;
-            DocumentIssuerInfo = guestViewModel.DocumentData.IssuerInfo;
-            DocumentIssueDate = guestViewModel.DocumentData.IssueDate;
-            DocumentExpirationDate = guestViewModel.DocumentData.ExpirationDate;
-            DocumentRegistrationDate = guestViewModel.DocumentData.RegistrationDate;
-            // The null-conditional here has no effect, because the lines above already require
-            // DocumentData.
+            DocumentNumber = guestViewModel.DocumentData?.DocumentNumber;
+            DocumentSeries = guestViewModel.DocumentData?.DocumentSeries;
+            DocumentIssuerInfo = guestViewModel.DocumentData?.IssuerInfo;
+            DocumentIssueDate = guestViewModel.DocumentData?.IssueDate;
+            DocumentExpirationDate = guestViewModel.DocumentData?.ExpirationDate;
+            DocumentRegistrationDate = guestViewModel.DocumentData?.RegistrationDate;
+            // The department code stays null when there is no DocumentData.
             DocumentDepartmentCode = guestViewModel.DocumentData?.AuthorityOrganCode;
 
             BirthDate = guestViewModel.BirthDate;
