@@ -2,6 +2,7 @@ using Quirco.SimpleLocalizer;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -412,6 +413,11 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
                 // for the new folio.
                 _availableDestinationPockets = null;
 
+                if (Model.DestinationFolioId != (value == null ? (long?)null : value.FolioId))
+                {
+                    _destinationPocket = null;
+                    Model.DestinationPocketId = null;
+                }
                 Model.DestinationFolioId = value == null ? (long?)null : value.FolioId;
                 OnPropertyChanged(nameof(DestinationFolio));
                 // Set explicitly because this path bypasses the compare-and-notify pattern of the
@@ -434,6 +440,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
         }
 
         List<FolioPocketInfoViewModel> _availableDestinationPockets;
+        FolioInfoViewModel _pocketsSourceFolio;
+
+        private void OnPocketsSourceFolioPropertyChanged(object sender, PropertyChangedEventArgs args)
+        {
+            _availableDestinationPockets = null;
+            OnPropertyChanged(nameof(AvailableDestinationPockets));
+        }
 
         [AffectedByProperties(nameof(DestinationFolio))]
         [UiAspect()]
@@ -444,16 +457,18 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
                 if (_availableDestinationPockets == null)
                 {
                     // With a destination folio, its pockets are offered. Without one, the pockets
-                    // come from the source folio. A handler is added on each rebuild, so repeated
-                    // rebuilds for the same folio stack handlers.
+                    // come from the source folio. One handler is kept on the current destination
+                    // folio and moved when that folio is replaced.
+                    var currentFolio = DestinationFolio;
+                    if (_pocketsSourceFolio != currentFolio)
+                    {
+                        if (_pocketsSourceFolio != null) _pocketsSourceFolio.PropertyChanged -= OnPocketsSourceFolioPropertyChanged;
+                        _pocketsSourceFolio = currentFolio;
+                        if (_pocketsSourceFolio != null) _pocketsSourceFolio.PropertyChanged += OnPocketsSourceFolioPropertyChanged;
+                    }
                     if (DestinationFolio != null)
                     {
                         _availableDestinationPockets = DestinationFolio.Pockets;
-                        DestinationFolio.PropertyChanged += (sender, args) =>
-                        {
-                            _availableDestinationPockets = null;
-                            OnPropertyChanged(nameof(AvailableDestinationPockets));
-                        };
                     }
                     else
                     {
