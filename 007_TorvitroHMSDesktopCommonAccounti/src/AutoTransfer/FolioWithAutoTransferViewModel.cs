@@ -307,6 +307,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
             // The old dry-run result is dropped before the base update, so nothing rebuilt from
             // the new model can use a preview of the previous one.
             _autoTransferDryRun = null;
+            TransactionsPreview = null;
             base.OnModelUpdated();
             // A dry run is requested only for a saved folio with dry run enabled and at least one
             // transfer instruction, and never while the owner shows history.
