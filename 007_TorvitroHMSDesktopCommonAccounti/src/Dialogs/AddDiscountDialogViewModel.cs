@@ -44,7 +44,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
 
         /// <summary>
         /// Setting an absolute amount back-computes the percentage. With a zero
-        /// AmountBeforeDiscount the division throws.
+        /// AmountBeforeDiscount the percentage is set to zero.
         /// </summary>
         public decimal AbsoluteDiscount
         {
@@ -55,7 +55,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
                 AmountAfterDiscount = new MoneyViewModel(_dictionaries, AmountBeforeDiscount.Amount - value,
                     _currency?.Id);
                 // Example: before 200, discount 30, after 170; 100 minus 85 gives 15 percent.
-                _relativeDiscount = 100m - (100m * AmountAfterDiscount.Amount) / AmountBeforeDiscount.Amount;
+                _relativeDiscount = AmountBeforeDiscount.Amount == 0m
+                    ? 0m
+                    : 100m - (100m * AmountAfterDiscount.Amount) / AmountBeforeDiscount.Amount;
                 OnPropertyChanged("RelativeDiscount");
                 OnPropertyChanged("DiscountAmount");
                 OnPropertyChanged();
