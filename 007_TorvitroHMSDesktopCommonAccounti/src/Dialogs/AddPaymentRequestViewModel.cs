@@ -296,9 +296,10 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
                     var am = Model.DetailedTransactions.IterateTransactionDetails().All(d => d.TransactionCurrencyId == TransactionCode.Currency.Id) ? 
                         Model.DetailedTransactions.IterateTransactionDetails().Sum(t => t.Amount) : Folio.FolioService.ConvertCurrency(new ConvertCurrencyRequest { Amount = GoodsAmountInLocalCurrency.Value, ExchangeRateDate = PaymentDate ?? Context.CurrentProperty.CurrentDate, FromCurrencyId = Context.CurrentProperty.LocalCurrencyId, ToCurrencyId = TransactionCode.Currency.Id });
                     GoodsAmount = new MoneyViewModel(Context.Dictionaries, am, TransactionCode.Currency.Id);
-                    // SourceAmount now holds the foreign-currency figure, and through its setter
-                    // it also overwrites LocalCurrencyAmount, clamped by MaxAmount.
-                    SourceAmount = am;
+                    // SourceAmount now holds the foreign-currency figure. LocalCurrencyAmount keeps
+                    // the local total.
+                    _sourceAmount = am;
+                    OnPropertyChanged(nameof(SourceAmount));
                 }
                 else
                     GoodsAmount = new MoneyViewModel(Context.Dictionaries, GoodsAmountInLocalCurrency ?? 0, Context.CurrentProperty.LocalCurrencyId);
