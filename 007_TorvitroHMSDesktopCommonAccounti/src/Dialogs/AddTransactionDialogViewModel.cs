@@ -82,9 +82,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
                 // recreate selected code
                 this.DataContext.TransactionCode = code;
 
-                // After filtering, the first match is always selected, so the restored code only
-                // lasts when nothing matches is false; an empty result leaves no code selected.
-                if (this.AvailableRevenueCodes.Cast<TransactionCodeViewModel>().Any())
+                // After filtering, the restored code stays if it still matches; otherwise the first
+                // match is selected, and an empty result leaves no code selected.
+                if (this.AvailableRevenueCodes.Cast<TransactionCodeViewModel>().Any(t => Equals(t, code)))
+                {
+                    this.DataContext.TransactionCode = code;
+                }
+                else if (this.AvailableRevenueCodes.Cast<TransactionCodeViewModel>().Any())
                 {
                     this.DataContext.TransactionCode = this.AvailableRevenueCodes.Cast<TransactionCodeViewModel>().FirstOrDefault();
                 }
