@@ -88,10 +88,10 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Dialogs
             get { return _invoiceType; }
             set
             {
-                // A null value would throw on value.Id. The constructor can assign null when no
-                // invoice type requires a blank, so that path sets _invoiceType but then fails.
+                // The constructor can assign null when no invoice type requires a blank; the model
+                // id is then left as it was.
                 _invoiceType = value;
-                Model.InvoiceTypeId = value.Id;
+                if (value != null) Model.InvoiceTypeId = value.Id;
                 OnPropertyChanged(nameof(InvoiceType));
             }
         }
