@@ -39,6 +39,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
         private readonly BackgroundFiscalizerHelper _backgroundFiscalizerHelper;
 
         private CancellationTokenSource _cancellationTokenSource;
+        private Task _worker;
         private bool _isRunning;
         private bool _queueHasUpdates;
 
@@ -80,7 +81,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                 _cancellationTokenSource = new CancellationTokenSource();
                 // The same token is passed to Task.Run and to Worker. Stop() cancels both the loop
                 // and its 5-second Delay.
-                Task.Run(() => Worker(_cancellationTokenSource.Token), _cancellationTokenSource.Token);
+                _worker = Task.Run(() => Worker(_cancellationTokenSource.Token), _cancellationTokenSource.Token);
 
                 IsEnabled = true;
                 _context.NotificationsManager.Show(NotificationLevel.Success, "Фоновая фискализация", "Служба фоновой фискализации запущена и ожидает заданий");
@@ -130,6 +131,14 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
         {
             Log.Info("Запуск фонового фискализатора");
             IsRunning = true;
+
+            if (_cancellationTokenSource != null && _cancellationTokenSource.IsCancellationRequested)
+            {
+                // A stopped worker can still be draining its queue; the new one starts after it ends.
+                var cancellationTokenSource = new CancellationTokenSource();
+                _cancellationTokenSource = cancellationTokenSource;
+                _worker = _worker.ContinueWith(_ => Worker(cancellationTokenSource.Token), TaskScheduler.Default).Unwrap();
+            }
         }
 
         /// <summary>
@@ -162,29 +171,37 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                     {
                         Log.Info("Получено событие обновления очереди, загружаются свежие данные");
 
-                        var response = _fiscalizationService.GetQueueItems(new FiscalizationQueueFilter
-                        {
-                            PropertyId = _context.CurrentProperty.Id,
-                            WorkstationId = _context.CurrentWorkstation.WorkstationId,
-                            Statuses = new[] { FiscalizationQueueStatus.Queued }
-                        });
-
-                        // проверка, что в очереди едут старые документы (старше 5 дней): происходит перепечатка чеков
-                        if (response.QueueItems.Any(q => (DateTime.Now - q.CreatedDate).TotalDays >= 5))
-                        {
-                            Stop();
-                            _context.NotificationsManager.Show(NotificationLevel.Error, "Ошибка фоновой фискализации", "В очереди на фискализацию обнаружены задания старше 5 дней. Во избежание ошибочной печати чеков, работа фоновой фискализации остановлена. Обратитесь к системному администратору или в службу поддержки");
-                            break;
-                        }
-
-                        // The queue is replaced, not merged. Items dequeued earlier but still
-                        // Queued on the server come back in the new list.
-                        _queue = new Queue<Entities.FiscalizationQueue>(response.QueueItems);
-                        OnPropertyChanged(nameof(QueueSize));
-
-                        Log.Warn($"Получено {_queue.Count} заданий на фоновую фискализацию, начинается обработка...");
-
                         _queueHasUpdates = false;
+
+                        try
+                        {
+                            var response = _fiscalizationService.GetQueueItems(new FiscalizationQueueFilter
+                            {
+                                PropertyId = _context.CurrentProperty.Id,
+                                WorkstationId = _context.CurrentWorkstation.WorkstationId,
+                                Statuses = new[] { FiscalizationQueueStatus.Queued }
+                            });
+
+                            // проверка, что в очереди едут старые документы (старше 5 дней): происходит перепечатка чеков
+                            if (response.QueueItems.Any(q => (DateTime.Now - q.CreatedDate).TotalDays >= 5))
+                            {
+                                Stop();
+                                _context.NotificationsManager.Show(NotificationLevel.Error, "Ошибка фоновой фискализации", "В очереди на фискализацию обнаружены задания старше 5 дней. Во избежание ошибочной печати чеков, работа фоновой фискализации остановлена. Обратитесь к системному администратору или в службу поддержки");
+                                break;
+                            }
+
+                            // The queue is replaced, not merged. Items dequeued earlier but still
+                            // Queued on the server come back in the new list.
+                            _queue = new Queue<Entities.FiscalizationQueue>(response.QueueItems);
+                            OnPropertyChanged(nameof(QueueSize));
+
+                            Log.Warn($"Получено {_queue.Count} заданий на фоновую фискализацию, начинается обработка...");
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error("Не удалось загрузить очередь заданий на фискализацию", ex);
+                            _queueHasUpdates = true;
+                        }
                     }
 
                     if (_queue != null && _queue.Any())
@@ -293,7 +310,14 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                                 Log.Error($"Не удалось фискализировать транзакцию #{task.TransactionId}.", ex);
                                 _context.NotificationsManager.Show(NotificationLevel.Error, "Ошибка фоновой фискализации", $"Не удалось фискализировать транзакцию #{task.TransactionId}.", ex.Message);
                                 request.Message = ex.Message;
-                                _fiscalizationService.FiscalizationError(request);
+                                try
+                                {
+                                    _fiscalizationService.FiscalizationError(request);
+                                }
+                                catch (Exception errorEx)
+                                {
+                                    Log.Error($"Не удалось передать ошибку фискализации транзакции #{task.TransactionId}.", errorEx);
+                                }
 
                                 // After any failure the loop leaves this queue and sets a reload
                                 // flag. Later jobs are only tried again after a fresh load from
