@@ -41,6 +41,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                 WorkstationId = _context.CurrentWorkstation.WorkstationId,
                 DateRange = new DateRange(_context.CurrentProperty.CurrentDate, _context.CurrentProperty.CurrentDate.AddDays(1))
             });
+
+            _statuses = null;
+            OnPropertyChanged(nameof(Statuses));
         }
 
         /// <summary>
