@@ -80,12 +80,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
         }
 
         /// <summary>
-        /// The getter returns the stored filter bound, which is one day later than the value that
+        /// The getter returns the stored filter bound moved back one day, which is the value that
         /// was set.
         /// </summary>
         public DateTime DateTimeTo
         {
-            get { return Filter.DateTimeTo; }
+            get { return Filter.DateTimeTo.AddDays(-1); }
             set
             {
                 // The bound is moved forward a day so that the whole chosen day is covered;
