@@ -93,10 +93,15 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio
         /// </summary>
         protected virtual void CmdOkExecute()
         {
+            if (_isClosing)
+            {
+                return;
+            }
             _isClosing = true;
+            CmdOk.RaiseCanExecuteChanged();
             if (!_applyAction(this, DataContext, OnFailed))
             {
-                _isClosing = false;
+                ResumeDialog();
             }
         }
 
