@@ -321,8 +321,8 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Helpers
 
                     // Each negative group, whether a discount or a cancellation, is netted into
                     // the first positive group with the same code and tax definition. That group
-                    // must cover both its amount and its quantity. The loop stops at the first
-                    // discount with no match, so it and all later ones stay as separate lines.
+                    // must cover both its amount and its quantity. A discount with no match is
+                    // skipped and stays as a separate line; later discounts are still netted.
                     foreach (var discount in discountOrCancelationTransactions.Where(c => c.LocalCurrencyAmount < 0).ToList())
                     {
                         var quantity = Math.Abs(discount.Quantity);
@@ -336,12 +336,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Helpers
                             i.TransactionCodeId == discount.TransactionCodeId &&
                             i.IncludedTaxTransactionDefinitionId == discount.IncludedTaxTransactionDefinitionId);
                         if (revenueTransaction == null)
-                            break;
+                            continue;
                         else
                         {
                             revenueTransaction.LocalCurrencyAmount -= price;
                             revenueTransaction.LocalCurrencyAmountBeforeDiscount -=
-                                Math.Abs(discount.AmountBeforeDiscount);
+                                Math.Abs(discount.LocalCurrencyAmountBeforeDiscount);
                             // The ToList above makes a snapshot, so removing from the source list
                             // inside this loop does not break the enumeration.
                             discountOrCancelationTransactions.Remove(discount);
