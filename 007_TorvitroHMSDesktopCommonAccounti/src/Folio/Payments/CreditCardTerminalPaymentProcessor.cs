@@ -81,6 +81,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
                     Log.Info("AuthorizeCreditCardOperation started...");
 
                     Torvitro.HMS.BL.Contracts.Folio.FolioOperationResponse response = null;
+                    _cardAuthResult = null;
 
                     try
                     {
@@ -112,7 +113,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
 
                             // The operation the server created with the payment replaces the
                             // placeholder and gets the terminal result.
-                            var cc = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault();
+                            var cc = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
                             if (cc != null)
                             {
                                 Log.Info("Updating credit card operation...");
@@ -180,7 +181,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
                         // Fail.
                         if (response != null) // Ошибка на сервере, но обнвновим операцию по кредитной карте
                         {
-                            operation = payment.AffectedTransactions.Select(pt => folio.Model.AllTransactions(includeCorrections: true).FirstOrDefault(t => t.Equals(pt))).FirstOrDefault()?.CreditCardOperations?.FirstOrDefault();
+                            operation = payment.AffectedTransactions.Select(pt => folio.Model.AllTransactions(includeCorrections: true).FirstOrDefault(t => t.Equals(pt))).FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
                             operation.State = ExternalDeviceOperationState.Fail;
                             operation.Message = e.Message;
                         }
@@ -188,9 +189,17 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.Payments
                         {
                             // Without a server response, a new operation is built from the last
                             // terminal result and recorded. If authorization itself threw,
-                            // _cardAuthResult can still hold the result of an earlier run.
+                            // there is no result and the operation is marked Fail.
                             operation = new CreditCardOperation();
-                            processor.UpdateCreditCardOperation(_cardAuthResult, operation);
+                            if (_cardAuthResult != null)
+                            {
+                                processor.UpdateCreditCardOperation(_cardAuthResult, operation);
+                            }
+                            else
+                            {
+                                operation.State = ExternalDeviceOperationState.Fail;
+                                operation.Message = e.Message;
+                            }
                         }
 
                         HandleResponse(
