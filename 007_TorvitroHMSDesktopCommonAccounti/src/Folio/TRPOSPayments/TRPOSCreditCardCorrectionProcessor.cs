@@ -136,6 +136,12 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
             correctionTransaction.LocalCurrencyAmount = amount;
             correctionTransaction.Amount = amount;
 
+            if (amount == 0)
+            {
+                Log.WarnFormat("Для транзакции {0} сумма корректировки равна нулю, операция через процессинг не проведена", tran.Id);
+                return;
+            }
+
             // The amount is negated, so the base processor always takes the non-credit branch
             // (refund or preauthorization completion), never a new payment.
             var result = AuthorizeCreditCardOperation(
