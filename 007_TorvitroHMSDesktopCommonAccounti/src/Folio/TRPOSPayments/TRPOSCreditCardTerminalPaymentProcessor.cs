@@ -72,6 +72,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
             // transaction ids exist and can be sent to the terminal.
             base.ProcessInternal(folio, paymentRequest, confirmations, addPaymentServerTask, payment =>
             {
+                _cardAuthResult = null;
                 FolioOperationResponse creditCardResponse = null;
                 try
                 {
@@ -102,7 +103,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                         // When the saved transaction already carries an operation, that same
                         // object is updated and sent, so the server updates it instead of getting
                         // a second one.
-                        var obj = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault();
+                        var obj = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
                         if (obj != null)
                         {
                             paymentRequest.CreditCardOperation = obj;
@@ -193,7 +194,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                     if (creditCardResponse != null)
                     {
                         var tt = payment.AffectedTransactions?.Select(pt => folio.Model.AllTransactions().FirstOrDefault(t => t.Equals(pt))).FirstOrDefault();
-                        obj = tt?.CreditCardOperations.FirstOrDefault();
+                        obj = tt?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
 
                         obj.State = ExternalDeviceOperationState.Error;
                         obj.Message = e.Message;
@@ -202,9 +203,17 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                     {
                         //note: it's error in 1st transaction 
                         obj = new CreditCardOperation();
-                        // If authorization itself threw, _cardAuthResult may still hold a value
-                        // from an earlier run.
-                        processor.UpdateCreditCardOperation(_cardAuthResult, obj);
+                        // If authorization itself threw, _cardAuthResult is still null here and
+                        // the operation is marked Error.
+                        if (_cardAuthResult != null)
+                        {
+                            processor.UpdateCreditCardOperation(_cardAuthResult, obj);
+                        }
+                        else
+                        {
+                            obj.State = ExternalDeviceOperationState.Error;
+                            obj.Message = e.Message;
+                        }
                     }
 
                     HandleResponse(folio.FolioService.RecordCreditCardOperation(new FolioServiceRequestWithContainer<List<CreditCardOperation>>(folio.Owner.PropertyId, payment.Model, new List<CreditCardOperation> { obj }, confirmations)), folio, payment);
