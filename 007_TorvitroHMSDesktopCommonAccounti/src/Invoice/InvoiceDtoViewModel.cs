@@ -90,7 +90,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
 
     public string FolioNameHtml
     {
-      get { return "<a href='" + HtmlLink + "'>" + Model.FolioName + "</a>"; }
+      get { return "<a href='" + HtmlLink + "'>" + System.Net.WebUtility.HtmlEncode(Model.FolioName) + "</a>"; }
     }
 
     public string FolioGenericNoHtml
