@@ -443,9 +443,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoice
                         SimpleLocalizerMixin.Loc("Operation can not be cancelled"),
                         SimpleLocalizerMixin.Loc("Delete"),
                         SimpleLocalizerMixin.Loc("Cancel")));
-                // A null dialog result, such as one closed without choosing, does not equal false,
-                // so the deletion proceeds.
-                if (confirm == false)
+                // Only an explicit true confirms. A null dialog result, such as one closed without
+                // choosing, cancels the deletion.
+                if (confirm != true)
                     return;
             }
 
