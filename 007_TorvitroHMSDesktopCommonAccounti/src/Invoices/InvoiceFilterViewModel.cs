@@ -108,12 +108,14 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Invoices
 
 
         /// <summary>
-        /// Setting the collections to null clears only the cached view collections; the ids and
-        /// codes already stored in the model lists stay until those lists are replaced.
+        /// Setting the collections to null clears the cached view collections; the model lists
+        /// are cleared with them so the next read recreates both empty.
         /// </summary>
         public void ResetFilter()
         {
             IsActive = true;
+            Model.InvoiceStatuses = null;
+            Model.InvoiceTypeIds = null;
             InvoiceStatuses = null;
             InvoiceTypes = null;
             GenericNo = null;
