@@ -193,10 +193,10 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.PrintableForm
                                         {
                                             child.TransactionGroupId = topLevelTran.TransactionId;
                                         }
-                                        topLevelTran.LocalCurrencyAmount += child.LocalCurrencyAmount;
-                                        topLevelTran.LocalCurrencyAmountPerOne += child.LocalCurrencyAmountPerOne;
+                                        topLevelTran.LocalCurrencyAmount += child.LocalCurrencyAmount.GetValueOrDefault();
+                                        topLevelTran.LocalCurrencyAmountPerOne += child.LocalCurrencyAmountPerOne.GetValueOrDefault();
                                         topLevelTran.Amount += child.Amount;
-                                        topLevelTran.IncludedTaxAmount += child.IncludedTaxAmount;
+                                        topLevelTran.IncludedTaxAmount += child.IncludedTaxAmount.GetValueOrDefault();
                                     }
                                 }
                             }
