@@ -87,7 +87,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Search {
           Query = null;
           // Navigation is queued at Input priority on the current dispatcher so the selection
           // change completes before the view is replaced.
-          Dispatcher.CurrentDispatcher.Invoke(() => {
+          Dispatcher.CurrentDispatcher.InvokeAsync(() => {
               _context.HyperlinkManager.Navigate(dest.Hyperlink.Uri);
             }, DispatcherPriority.Input);
         }
