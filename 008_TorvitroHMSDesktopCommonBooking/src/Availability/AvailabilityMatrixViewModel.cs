@@ -145,7 +145,10 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Availability
                 // The preset only resolves to an active tag's item; if none matches, "All" stays
                 // selected.
                 if (presetFilter != null)
+                {
                     _availFilter = _availFilterItems.FirstOrDefault(f => f.Tag == presetFilter) ?? _availFilter;
+                    Rows = null;
+                }
 
                 return _availFilterItems;
             }
