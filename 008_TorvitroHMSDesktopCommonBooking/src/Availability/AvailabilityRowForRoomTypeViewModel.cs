@@ -89,14 +89,17 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Availability
         }
 
         /// <summary>
-        /// Stamps each cell with the room type's parent id; this needs the room type to be in the
+        /// Stamps each cell with the room type's parent id when the room type is in the
         /// dictionary.
         /// </summary>
         protected override List<AvailabilityCell> BuildRowItems()
         {
             var result = base.BuildRowItems();
+            var roomType = RoomType;
+            if (roomType == null)
+                return result;
             foreach (var availabilityCellBase in result)
-                availabilityCellBase.ParentResourceId = RoomType.ParentRoomTypeId;
+                availabilityCellBase.ParentResourceId = roomType.ParentRoomTypeId;
             return result;
         }
     }
