@@ -343,7 +343,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking
                 BookingDateFrom = _defaults?.BookingDateFrom;
                 BookingDateTo = _defaults?.BookingDateTo;
                 DepartureDateFrom = _defaults?.DepartureDateFrom;
-                DepartureDateTo = _defaults?.DepartureDateTo;
+                DepartureDateTo = _defaults?.DepartureDateTo?.AddDays(-1);
                 CreatedDateFrom = _defaults?.CreatedDateFrom;
                 CreatedDateTo = _defaults?.CreatedDateTo;
                 StayChargeUnit = _defaults?.StayChargeUnit;
