@@ -441,10 +441,11 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
             set
             {
                 // All counts are cleared and the chosen category is set to exactly one guest. The
-                // individual count setters are not used, so no per-count change notices are raised
-                // from here.
+                // individual count setters are not used, so every property is refreshed here.
                 Model.SetValues(0,0,0,0,0,0);
                 Model.SetCountByGuestClass(value, 1);
+                RaiseAllPropertiesChanged();
+                OnLayoutChanged();
                 var guestClass = GetGuestClassByType(value);
                 if (guestClass != null)
                 {
