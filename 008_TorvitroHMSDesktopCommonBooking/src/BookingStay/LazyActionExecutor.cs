@@ -23,10 +23,18 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay
             // that throws stays queued.
             foreach (var item in this.ToList())
             {
-                if (item.Value())
+                if (TryGetValue(item.Key, out var condition) && condition())
                 {
-                    item.Key();
                     Remove(item.Key);
+                    try
+                    {
+                        item.Key();
+                    }
+                    catch
+                    {
+                        this[item.Key] = condition;
+                        throw;
+                    }
                 }
             }
         }
