@@ -265,14 +265,19 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
             if (IsNullOrEmpty(FirstName) && IsNullOrEmpty(LastName))
                 return;
 
-            // The lookup runs on a worker task so typing is not blocked; Sex is assigned when the
-            // result arrives.
+            // The lookup runs on a worker task so typing is not blocked; Sex is assigned back on
+            // the calling thread when the result arrives, if it is still unset.
+            string name = Model.FirstName + " " + Model.MiddleName;
             Task.Run(() =>
             {
-                Gender gender = DaData.GetGender(Model.FirstName + " " + Model.MiddleName);
+                Gender gender = DaData.GetGender(name);
 
-                Sex = gender;
-            });
+                return gender;
+            }).ContinueWith(t =>
+            {
+                if (t.Status == TaskStatus.RanToCompletion && Sex == null)
+                    Sex = t.Result;
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public int? Age
@@ -482,6 +487,14 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
                 {
                     Model.VisaData = null;
                     Model.VisaDataId = null;
+                    _visaData = null;
+                    OnPropertyChanged("VisaData");
+                }
+                else if (IsInEditMode && Model.VisaData == null)
+                {
+                    Model.VisaData = new VisaData();
+                    _visaData = null;
+                    OnPropertyChanged("VisaData");
                 }
                 UpdateCommands();
                 
@@ -908,8 +921,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
             {
                 if (_visaData == null)
                 {
-                    // Created lazily like DocumentData. Once built, it keeps pointing at the visa
-                    // object it was made for.
+                    // Created lazily like DocumentData; the Country setter drops it when it
+                    // replaces the visa object.
                     if (Model?.VisaData != null)
                         _visaData = new VisaDataViewModel(this, Model.VisaData, Context);
                 }
