@@ -102,8 +102,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
 
                 // The stored id comes from the model of the chosen entry.
                 Model.VisaTypeId = value?.Model.Id;
-                // Only VisaType is notified here.
+                // Both VisaType and VisaTypeId are notified here.
                 OnPropertyChanged(nameof(VisaType));
+                OnPropertyChanged(nameof(VisaTypeId));
                 GuestViewModel?.UpdateCommands();
             }
         }
@@ -115,7 +116,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
         {
             get
             {
-                return VisaType.Code;
+                return VisaType?.Code;
             }
 
             set
@@ -513,7 +514,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
         {
             get
             {
-                return EntryGoal.Name;
+                return EntryGoal?.Name;
             }
 
             set
