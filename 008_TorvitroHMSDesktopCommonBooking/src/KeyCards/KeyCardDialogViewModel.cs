@@ -51,9 +51,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
             // RoomType and Room set there.
             Initialize(reservationDto);
 
-            KeyLockDevice = Context.CurrentWorkstation.GetKeyCardDevice(RoomType, Room);
+            KeyLockDevice = Context.CurrentWorkstation?.GetKeyCardDevice(RoomType, Room);
 
-            _keyLockInterface = KeyLockDevice.BuildInterface<IKeyCardDevice>();
+            _keyLockInterface = KeyLockDevice?.BuildInterface<IKeyCardDevice>();
 
             MainCommands.Add(CmdOk);
 
@@ -295,7 +295,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.KeyCards
         #region ReadKey
 
         private NamedCommand _cmdReadKey;
-        public NamedCommand CmdReadKey => _cmdReadKey ?? (_cmdReadKey = new NamedCommand("Read a key".Loc(), new DelegateCommand(CmdReadKeyExecute)).
+        public NamedCommand CmdReadKey => _cmdReadKey ?? (_cmdReadKey = new NamedCommand("Read a key".Loc(), new DelegateCommand(CmdReadKeyExecute, () => _keyLockInterface != null)).
             WithKind(CommandKind.Buffer));
 
         private void CmdReadKeyExecute()
