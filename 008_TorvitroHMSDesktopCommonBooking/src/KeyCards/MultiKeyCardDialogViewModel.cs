@@ -100,7 +100,7 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
     public NamedCommand CmdOk => _cmdOk ??= new NamedCommand(SimpleLocalizerMixin.Loc("CmdWriteKeyCard"),
         new DelegateCommand(CmdWriteKeyExecute, CmdWriteKeyCanExecute)).WithKind(CommandKind.Ok);
 
-    private bool CmdWriteKeyCanExecute() => CurrentKeyCardInfo != null;
+    private bool CmdWriteKeyCanExecute() => CurrentKeyCardInfo != null && KeyLockDevice != null;
 
     private void CmdWriteKeyExecute() {
         var keyCardOperation = new KeyCardOperation(_eventAggregator, _keyLockInterface, _context);
@@ -156,6 +156,8 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
             OnPropertyChanged(nameof(Name));
             OnPropertyChanged(nameof(RoomCode));
             OnPropertyChanged(nameof(CurrentKeyCardInfo));
+            StartDateTime = CurrentKeyCardInfo.KeyCardInfo.DateTimeFrom;
+            EndDateTime = CurrentKeyCardInfo.KeyCardInfo.DateTimeTo;
         } else {
             CmdCloseDialog.Execute(true);
         }
@@ -281,6 +283,7 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
         }
         // The device depends on the room, so it is looked up again for each entry.
         KeyLockDevice = _context.CurrentWorkstation.GetKeyCardDevice(CurrentKeyCardInfo.Reservation.RelocationRoomType, CurrentKeyCardInfo.Reservation.Room);
+        CmdOk.RaiseCanExecuteChanged();
         if (KeyLockDevice == null) {
             _context.NotificationsManager.Show(NotificationLevel.Warning, "Key device not found",
                 SimpleLocalizerMixin.LocFormat("No device suitable for issue key card for room '{0}' found", CurrentKeyCardInfo.Reservation.RoomCode));
@@ -311,9 +314,9 @@ public class MultiKeyCardDialogViewModel : BaseModalDialogViewModel<bool?> {
         }
 
         protected bool Equals(ReservationDtoAndKeyCardInfo other) {
-            // Compares reservation, room, card id, index, extra data and validity times; guest
-            // name, token and access areas are ignored.
-            return Equals(Reservation, other.Reservation) && KeyCardInfo.RoomNo == other.KeyCardInfo.RoomNo && KeyCardInfo.CardId == other.KeyCardInfo.CardId && KeyCardInfo.CardIndex == other.KeyCardInfo.CardIndex && KeyCardInfo.ExtraData == other.KeyCardInfo.ExtraData && KeyCardInfo.DateTimeFrom == other.KeyCardInfo.DateTimeFrom && KeyCardInfo.DateTimeTo == other.KeyCardInfo.DateTimeTo;
+            // Compares reservation, room, card id, index and extra data; guest name, token,
+            // access areas and validity times are ignored.
+            return Equals(Reservation, other.Reservation) && KeyCardInfo.RoomNo == other.KeyCardInfo.RoomNo && KeyCardInfo.CardId == other.KeyCardInfo.CardId && KeyCardInfo.CardIndex == other.KeyCardInfo.CardIndex && KeyCardInfo.ExtraData == other.KeyCardInfo.ExtraData;
         }
     }
 }
