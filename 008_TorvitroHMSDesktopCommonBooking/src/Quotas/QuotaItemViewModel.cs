@@ -40,6 +40,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Quotas
         {
             // The total layout depends on the guest layout, so it is refreshed before the change
             // is published.
+            _layoutTotal = null;
             OnPropertyChanged(nameof(LayoutTotal));
             _eventAggregator
                 .GetEvent<QuotaItemChangedEvent>()
@@ -108,8 +109,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Quotas
         }
 
         /// <summary>
-        /// Built once from Model.Layout.GetTotal(). Although a layout change raises PropertyChanged
-        /// for it, it keeps the cached values.
+        /// Built from Model.Layout.GetTotal() and rebuilt after each item change, when PropertyChanged
+        /// is raised for it.
         /// </summary>
         [ChildViewModel(TrackInChangesAndErrorTracker = false)]
         public LayoutViewModel LayoutTotal => _layoutTotal ??
