@@ -1107,12 +1107,13 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Quotas
 
             // When the rate changes, the old rate and its records no longer apply. A rate
             // previously marked deleted is revived.
-            if (DailyRate != null && DailyRate.Model.RateId != rateId)
+            if (DailyRate != null && (DailyRate.Model.RateId != rateId || Model.DailyRateId == null))
             {
                 DailyRate.Rate = null;
                 DailyRate.Model.RateId = rateId;
                 DailyRate.Model.MarkDeleted(false);
                 DailyRate.ClearRateRecords();
+                Model.DailyRateId = DailyRate.Model.Id;
             }
         }
 
