@@ -113,8 +113,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking
     public string PayingCompanyProfileName => Model.PayingCompanyProfileName;
 
     /// <summary>
-    /// The range is built once from the dates read at first access and is not rebuilt when
-    /// ArrivalDate or DepartureDate change, even though change notifications are raised for it.
+    /// The range is built from the dates read at first access and is built again after
+    /// ArrivalDate or DepartureDate change.
     /// </summary>
     [AffectedByProperties("ArrivalDate", "DepartureDate")]
     public DateRangeViewModel Range => 
@@ -127,6 +127,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking
       {
         if (Model.ArrivalDate == value) return;
         Model.ArrivalDate = value;
+        _range = null;
         OnChanged();
         OnPropertyChanged("ArrivalDate");
       }
@@ -168,6 +169,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking
       {
         if (Model.DepartureDate == value) return;
         Model.DepartureDate = value;
+        _range = null;
         OnChanged();
         OnPropertyChanged("DepartureDate");
       }
