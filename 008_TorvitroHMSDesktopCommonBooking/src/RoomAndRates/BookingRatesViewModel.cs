@@ -151,9 +151,11 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
                 this._rateId = this.Rows.FirstOrDefault(r => r.IsPrioritized)?.RateId
                                ?? this.Rows.FirstOrDefault()?.RateId;
             }
-            // Prefers a prioritized cell of the room type; if the room type has no cell at all,
-            // the selection becomes null and nothing is published.
-            RoomRateCell c = this.Rows.SelectMany(r => r.Details).FirstOrDefault(d => d.RoomTypeId == roomTypeId && d.IsPrioritized)
+            // Prefers the chosen rate's cell of the room type, then a prioritized cell of the room
+            // type; if the room type has no cell at all, the selection becomes null and nothing is
+            // published.
+            RoomRateCell c = this.Rows.Where(r => r.RateId == this._rateId).SelectMany(r => r.Details).FirstOrDefault(d => d.RoomTypeId == roomTypeId)
+                             ?? this.Rows.SelectMany(r => r.Details).FirstOrDefault(d => d.RoomTypeId == roomTypeId && d.IsPrioritized)
                              ?? this.Rows.SelectMany(r => r.Details).FirstOrDefault(d => d.RoomTypeId == roomTypeId);
             this.CurrentCellValue = c;
         }
@@ -235,7 +237,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
             RoomTypeViewModel c = this._context.Dictionaries.RoomType.Get(roomTypeId);
             int? num = null;
             int? num2 = null;
-            AvailabilityRowForRoomTypeViewModel availabilityRowForRoomTypeViewModel = (this._bookingStayInfoViewModel.AvailabilityMatrix?
+            AvailabilityRowForRoomTypeViewModel availabilityRowForRoomTypeViewModel = (this._bookingStayInfoViewModel?.AvailabilityMatrix?
                 .Rows?.OfType<AvailabilityRowForRoomTypeViewModel>().FirstOrDefault(r => r.ResourceId == roomTypeId));
             if (availabilityRowForRoomTypeViewModel != null)
             {
@@ -321,8 +323,16 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
                     return;
                 }
                 this._convertToLocalCurrency = value;
-                base.UpdateModel(this.Model);
+                this._rows = null;
+                this.UpdateModel(this.Model);
             }
+        }
+
+        private void ReloadModel(StayPricingModel newModel)
+        {
+            base.UpdateModel(newModel);
+            this._rows = null;
+            this._columns = null;
         }
 
         public override void UpdateModel(StayPricingModel newModel)
@@ -331,7 +341,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
             // changes; otherwise existing rows and cells are updated in place.
             if (this.Model == null || this.Rows.Count != newModel.Rates.Count)
             {
-                base.UpdateModel(newModel);
+                this.ReloadModel(newModel);
             }
             else if(newModel.DateRanges.Select(dr => dr.DateTimeFrom).Min()
                 != this.Model.DateRanges.Select(dr => dr.DateTimeFrom).Min())
@@ -344,19 +354,18 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
                 base.UpdateModel(newModel);
             }
 
-            // Rows are matched to new rates by index, so this relies on the new rates arriving in
-            // the same order as Rows.
+            // Rows are matched to new rates by rate id.
             for (int i = 0; i < this.Rows.Count; i++)
             {
                 RoomRateRow roomRateRow = this.Rows[i];
-                RoomPricingByRate roomPricingByDates = newModel.Rates[i];
-                if (roomRateRow.RateId != roomPricingByDates.RateId
+                RoomPricingByRate roomPricingByDates = newModel.Rates.FirstOrDefault(r => r.RateId == roomRateRow.RateId);
+                if (roomPricingByDates == null
                     || roomRateRow.Details.Count != roomPricingByDates.Details.Count
                     || roomRateRow.IsPrioritized != roomPricingByDates.IsPrioritized)
                 {
-                    // A changed rate id, cell count or priority in this row triggers a full
+                    // A missing rate, changed cell count or priority in this row triggers a full
                     // reload, and the row's cells are left as they were.
-                    base.UpdateModel(newModel);
+                    this.ReloadModel(newModel);
                     continue;
                 }
 
