@@ -210,8 +210,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Configuration.Recognition
                 return false;
             }
 
-            // DocumentType is null for a new or unmatched entry, and then this throws.
-            return DocumentMapping.Any(a => a.DocumentType.Id == documentTypeViewModel.Id);
+            // DocumentType is null for a new or unmatched entry, and such an entry is skipped.
+            return DocumentMapping.Any(a => a.DocumentType != null && a.DocumentType.Id == documentTypeViewModel.Id);
         }
 
         public RecognitionTemplateMapping GetMapping(DocumentTypeViewModel documentType)
@@ -223,13 +223,13 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Configuration.Recognition
             }
 
             // Falls back to the first mapping when no mapping matches this type.
-            return DocumentMapping.FirstOrDefault(a => a.DocumentType.Id == documentType.Id)?.Mapping
+            return DocumentMapping.FirstOrDefault(a => a.DocumentType != null && a.DocumentType.Id == documentType.Id)?.Mapping
                 ?? DocumentMapping.FirstOrDefault()?.Mapping;
         }
 
         public RecognitionTemplateMapping GetMapping(string documentTypeSystemCode)
         {
-            return DocumentMapping.FirstOrDefault(a => a.DocumentType.SystemCode == documentTypeSystemCode)?.Mapping
+            return DocumentMapping.FirstOrDefault(a => a.DocumentType != null && a.DocumentType.SystemCode == documentTypeSystemCode)?.Mapping
                 ?? DocumentMapping.FirstOrDefault()?.Mapping;
         }
     }
