@@ -21,8 +21,9 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Controls
             if (e.LeftButton == MouseButtonState.Pressed)
             {
                 var tb = sender as TextBox;
-                // Only text that parses as an absolute URI is opened. Other values are ignored.
-                if (tb != null && global::System.Uri.TryCreate(tb.Text, global::System.UriKind.Absolute, out System.Uri uri))
+                // Only text that parses as an absolute http or https URI is opened. Other values are ignored.
+                if (tb != null && global::System.Uri.TryCreate(tb.Text, global::System.UriKind.Absolute, out System.Uri uri)
+                    && (uri.Scheme == global::System.Uri.UriSchemeHttp || uri.Scheme == global::System.Uri.UriSchemeHttps))
                 {
                     // Through the shell, so the system's default handler opens it.
                     Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
