@@ -81,7 +81,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.DaData
 
         public List<SuggestAddressResponse.Suggestions> GetAddresses(string text)
         {
-            return _service.QueryAddress(CreateAddressSuggestQuery(text)).suggestions;
+            return _service?.QueryAddress(CreateAddressSuggestQuery(text)).suggestions ?? new List<SuggestAddressResponse.Suggestions>();
         }
 
         private AddressSuggestQuery CreateAddressSuggestQuery(string text)
@@ -103,7 +103,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.DaData
         public Gender? GetGender(string fullName)
         {
             // Only the first suggestion is used. Null or empty suggestions give null.
-            var person = _service.QueryFio(fullName).suggestions?.FirstOrDefault();
+            var person = _service?.QueryFio(fullName).suggestions?.FirstOrDefault();
             if (person != null)
             {
                 switch (person.data?.gender)
