@@ -31,9 +31,9 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dialogs.ItemSelect
         public ItemSelectDialogViewModel(string title, IEnumerable<DialogItemViewModel> items) : base(title)
         {
             Items = new ObservableCollection<DialogItemViewModel>(items);
-            // This assignment goes through the setter too, so it already calls the close command
-            // with true during construction.
-            SelectedItem = null;
+            // This assignment sets the field directly, so the close command is not called
+            // during construction.
+            _selectedItem = null;
             WithButton(SimpleLocalizerMixin.Loc("Cancel"), false, CommandKind.Cancel, true, false);
             WithMessage("Укажите тип вложения");
         }
