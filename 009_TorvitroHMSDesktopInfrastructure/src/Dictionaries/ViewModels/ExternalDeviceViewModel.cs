@@ -111,7 +111,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 // A failure at any step is reported to the user instead of thrown. Callers must
                 // handle the default(T) result, which is null for interface types.
                 Context.NotificationsManager.Show(Quirco.Common.Mvvm.Notifications.NotificationLevel.Error,
-                                                "Ошибка внешнего интерфейса " + ExternalDeviceInterface.DisplayName,
+                                                "Ошибка внешнего интерфейса " + ExternalDeviceInterface?.DisplayName,
                                                 "При инициализации внешнего интерфейса (" + Name + ") произошла ошибка. Обратитесь к администратору.",
                                                 ex.Message);
                 return default(T);
