@@ -91,10 +91,10 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                     }
                     // Removed packages are marked deleted, not removed from the list, so the
                     // deletion can still be persisted. First picks the earliest entry with that
-                    // id, which may already be marked deleted.
+                    // id that is not already marked deleted.
                     foreach (var id in oldIds.Except(newIds))
                     {
-                        Model.Packages.First(x => x.PackageId == id).MarkDeleted();
+                        Model.Packages.First(x => x.PackageId == id && !x.IsDeleted).MarkDeleted();
                     }
                 }
                 else if (Model.Packages != null)
