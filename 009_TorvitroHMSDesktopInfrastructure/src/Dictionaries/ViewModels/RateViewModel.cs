@@ -615,8 +615,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 RateStayPeriodViewModel uppedBoundary = RateStayPeriods.FirstOrDefault(a => !a.MaxStayLength.HasValue);
                 if (uppedBoundary != null)
                 {
-                    uppedBoundary.MaxStayLength = uppedBoundary.MaxStayLength + 1;
-                    rsp.MaxStayLength = uppedBoundary.MaxStayLength;
+                    uppedBoundary.MaxStayLength = uppedBoundary.MinStayLength;
+                    rsp.MinStayLength = uppedBoundary.MinStayLength + 1;
                     rsp.MaxStayLength = null;
                 }
                 else
