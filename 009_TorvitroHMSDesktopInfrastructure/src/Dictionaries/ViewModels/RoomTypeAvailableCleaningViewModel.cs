@@ -31,6 +31,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 OnPropertyChanged(nameof(Cleaning));
                 // CleaningTypeId is derived from the same field, so it must be notified as well.
                 OnPropertyChanged(nameof(CleaningTypeId));
+                OnPropertyChanged(nameof(IsAvailableEditable));
             }
         }
 
@@ -111,7 +112,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 _isSelectedInPredefined = value;
                 OnPropertyChanged(nameof(IsSelectedInPredefined));
                 // IsAvailableEditable depends on this flag, so it is re-notified here. Changing
-                // Cleaning does not re-notify it.
+                // Cleaning re-notifies it as well.
                 OnPropertyChanged(nameof(IsAvailableEditable));
             }
         }
