@@ -401,8 +401,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 		/// <summary>
 		/// Marks cleanings that are preset by this room type. A cleaning counts as preset if it is
 		/// the arrival, departure or joint cleaning, or if it appears among the model's cyclic
-		/// cleanings. When Model.CyclicCleanings is null, no entry is marked preset, including the
-		/// arrival, departure and joint cleanings. IsAvailable is only ever switched on here, never
+		/// cleanings. When Model.CyclicCleanings is null, only the arrival, departure and joint
+		/// cleanings can be marked preset. IsAvailable is only ever switched on here, never
 		/// off, so a cleaning stays available after it stops being preset.
 		/// </summary>
 		private void UpdateAvailableCleanings()
@@ -413,10 +413,10 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 			// because the getter assigns the field before it calls this method.
 			foreach (var roomTypeAvailableCleaningViewModel in AvailableCleanings)
 			{
-				if (cyclicCleaningIds != null &&
-					(Equals(roomTypeAvailableCleaningViewModel.Cleaning, ArrivalCleaning) ||
+				if (Equals(roomTypeAvailableCleaningViewModel.Cleaning, ArrivalCleaning) ||
 					Equals(roomTypeAvailableCleaningViewModel.Cleaning, DepartureCleaning) ||
 					Equals(roomTypeAvailableCleaningViewModel.Cleaning, JointCleaning) ||
+					(cyclicCleaningIds != null &&
 					cyclicCleaningIds.Contains(roomTypeAvailableCleaningViewModel.Cleaning.Id)))
 				{
 					roomTypeAvailableCleaningViewModel.IsAvailable = true;
