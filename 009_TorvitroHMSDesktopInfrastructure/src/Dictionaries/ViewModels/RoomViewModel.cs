@@ -143,7 +143,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 Model.LocationId = value;
                 // Child rooms follow the parent's location; each child's own setter passes the
                 // value on to its children in turn.
-                if (ChildRooms.Any())
+                if (ChildRooms != null && ChildRooms.Any())
                 {
                     foreach (var childRoom in ChildRooms)
                     {
@@ -437,6 +437,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
             int roomCount = 0;
             // Existing children are removed even when the new type is not inclusive, leaving the
             // room with none.
+            if (ChildRooms == null) return;
             ChildRooms.RemoveAll();
             if (RoomType.Structure == RoomTypeStructure.Inclusive)
             {
@@ -465,6 +466,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
 
         private void SetChildRoomsParameters()
         {
+            if (ChildRooms == null) return;
             for (int i = 0; i < ChildRooms.Count; i++)
             {
                 RoomViewModel room = ChildRooms[i];
