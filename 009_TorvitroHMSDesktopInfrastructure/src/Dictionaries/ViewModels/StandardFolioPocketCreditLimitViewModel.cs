@@ -34,8 +34,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
         }
 
         /// <summary>
-        /// The money view is rebuilt when Amount changes through the property notification, but its
-        /// cached instance keeps the first amount.
+        /// The money view is rebuilt when Amount changes through the property notification, and its
+        /// cached instance is dropped so the new amount is shown.
         /// </summary>
         [AffectedByProperties(nameof(Amount))]
         public MoneyViewModel CreditLimitAmount
@@ -57,6 +57,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 if (Model.CreditLimitAmount == value)
                     return;
                 Model.CreditLimitAmount = value;
+                _creditLimitAmount = null;
                 OnPropertyChanged(() => Amount);
             }
         }
