@@ -78,8 +78,8 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
         }
 
         /// <summary>
-        /// The cast throws when the pocket is not found, because the lookup returns null.
+        /// Null when the pocket is not found, because the lookup returns null.
         /// </summary>
-        public string DisplayName => ((IHasDisplayName)StandardFolioPocket).DisplayName;
+        public string DisplayName => ((IHasDisplayName)StandardFolioPocket)?.DisplayName;
     }
 }
