@@ -173,6 +173,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ExternalDevices
 					{
 						// Any failure in resolving or initializing is reported to staff, and the
 						// property returns null, so HasRecognitionDevice reads false.
+						_recognitionDevice = null;
 						_context.NotificationsManager.Show(NotificationLevel.Error, "An error at recognition of the document".Loc(), "When initializing the module of documents recognition an error occurred. Please, contact your IT-administrator".Loc(), exc.Message);
 						return null;
 					}
