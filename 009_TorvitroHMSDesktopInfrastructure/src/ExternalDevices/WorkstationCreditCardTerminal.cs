@@ -56,7 +56,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ExternalDevices
             {
                 ICreditCardProcessingDevice result = ServiceLocator.Current.GetInstance<ICreditCardProcessingDevice>(DeviceDescription.ExternalDeviceInterface.DeviceInterfaceName);
 
-                if (!((IQuircoDeviceV2)result).IsInitialized)
+                if (result != null && !((IQuircoDeviceV2)result).IsInitialized)
                 {
                     ((IQuircoDevice)result).Initialize(DeviceDescription.ConfigurationXml);
                 }
