@@ -129,11 +129,14 @@ namespace Torvitro.HMS.Desktop.Infrastructure
                         if (obj != null)
                             entity = obj;
                     }
-
-                    // Logical parent is preferred; the visual parent covers template content with
-                    // no logical parent. The loop ends once neither exists.
-                    objectElement = LogicalTreeHelper.GetParent(objectElement) ?? VisualTreeHelper.GetParent(objectElement);
                 }
+
+                // Logical parent is preferred; the visual parent covers template content with
+                // no logical parent. The loop ends once neither exists.
+                objectElement = LogicalTreeHelper.GetParent(objectElement) ??
+                    (objectElement is Visual || objectElement is System.Windows.Media.Media3D.Visual3D
+                        ? VisualTreeHelper.GetParent(objectElement)
+                        : null);
             }
 
             if (modelNames.Any())
