@@ -64,12 +64,12 @@ namespace Torvitro.HMS.Desktop.Infrastructure.HiLevelLog
         }
 
         /// <summary>
-        /// Only error rows can be deleted: by the entry's own author holding the create right, or
+        /// Only comment rows can be deleted: by the entry's own author holding the create right, or
         /// by anyone holding the modify right. The &amp;&amp; binds tighter than ||, which gives
         /// this grouping.
         /// </summary>
         public bool CanDelete => 
-                Level == LogLevel.Error
+                Level == LogLevel.Comment
                 && (
                     ((QuircoPrincipal)_context.SecurityContext.CurrentPrincipal).CheckPermission(TorvitroPermission.HiLeveLog_Create) ==
                              PermissionEvaluationResult.Grant &&
