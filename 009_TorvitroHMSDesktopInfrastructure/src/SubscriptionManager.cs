@@ -82,8 +82,12 @@ namespace Torvitro.HMS.Desktop.Infrastructure
                 }
                 catch (CommunicationException)
                 {
-                    // Only communication failures count as an outage; other exceptions leave the
-                    // tick.
+                    // Only communication failures and timeouts count as an outage; other exceptions
+                    // leave the tick.
+                    _isServiceStopped = true;
+                }
+                catch (TimeoutException)
+                {
                     _isServiceStopped = true;
                 }
 
@@ -104,10 +108,16 @@ namespace Torvitro.HMS.Desktop.Infrastructure
                         }
                         catch
                         {
-                            // The update check is retried once on failure; an exception here
-                            // leaves the tick without notifying.
-                            if (_autoUpdate.IsUpdateAvailable(out latestVersion))
-                                updatedVersionString = SimpleLocalizerMixin.LocFormat("New version ({0}) is available to download. Restart Torvitro for update.", latestVersion);
+                            // The update check is retried once on failure; if the retry fails too,
+                            // the notice is shown without version information.
+                            try
+                            {
+                                if (_autoUpdate.IsUpdateAvailable(out latestVersion))
+                                    updatedVersionString = SimpleLocalizerMixin.LocFormat("New version ({0}) is available to download. Restart Torvitro for update.", latestVersion);
+                            }
+                            catch
+                            {
+                            }
                         }
                        
                         // Уведомление выводим в главном потоке
