@@ -111,9 +111,9 @@ namespace Torvitro.HMS.Desktop.Infrastructure.User
 		{
 			get
 			{
-				// Relies on Languages having been read first, because _languages is only filled by
+				// Reads Languages, because _languages is only filled by
 				// that getter.
-				return _selectedLanguage ?? (_selectedLanguage = _languages.FirstOrDefault(x => x.Code == Thread.CurrentThread.CurrentUICulture.Name));
+				return _selectedLanguage ?? (_selectedLanguage = Languages.FirstOrDefault(x => x.Code == Thread.CurrentThread.CurrentUICulture.Name));
 			}
 			set
 			{
