@@ -90,11 +90,11 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels.ChangeLog
                 _changesLogMode = value;
                 OnPropertyChanged(nameof(ChangesLogMode));
 
-                // When switching back to the historical card, the list is activated again. This
-                // needs _changeLogListViewModel to be loaded already.
+                // When switching back to the historical card, the list is activated again. If
+                // _changeLogListViewModel is not loaded yet, it is activated once it loads.
                 if (!_changesLogMode)
                 {
-                    _changeLogListViewModel.Activate();
+                    _changeLogListViewModel?.Activate();
                 }
             }
         }
