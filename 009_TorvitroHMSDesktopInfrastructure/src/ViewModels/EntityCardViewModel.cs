@@ -444,10 +444,12 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
         }
 
         /// <summary>
-        /// Created once from the Id at first access; a later Id change, as on first save, does not
-        /// update it.
+        /// Created once from the Id at first access after the record has an Id; while the Id is
+        /// still zero it is built anew on each access.
         /// </summary>
-        public virtual Identity Identity =>_identity ?? (_identity = new Identity(typeof(TModel).Name, Model.Id.ToString()));
+        public virtual Identity Identity => Model.Id == 0
+            ? new Identity(typeof(TModel).Name, Model.Id.ToString())
+            : _identity ?? (_identity = new Identity(typeof(TModel).Name, Model.Id.ToString()));
 
         public event EventHandler<EventArgs> OnIdentityChanged;
         private EntityHistoryViewModel _history;
