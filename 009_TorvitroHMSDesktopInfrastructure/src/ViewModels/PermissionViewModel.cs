@@ -37,7 +37,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() * 397 ^ Id.GetHashCode();
+            return Id.GetHashCode();
         }
     }
 }
