@@ -137,10 +137,15 @@ namespace Torvitro.HMS.Desktop.Infrastructure.ViewModels
 
 		/// <summary>
 		/// Both caches are dropped so bindings rebuild them from the reloaded dictionary. TagIds is
-		/// left as it is, so the old ids stay until nodes are removed.
+		/// cleared along with the selection, and change notifications fire if it held any ids.
 		/// </summary>
 		private void TagGroupDictionaryChanged(string[] obj)
 		{
+			if (TagIds.Any())
+			{
+				TagIds.Clear();
+				OnSelectedTagsChanged(this, EventArgs.Empty);
+			}
 			_selectedTagNodes = null;
 			_tagGroupTagsCollection = null;
 			OnPropertyChanged("TagGroupTagsCollection");
