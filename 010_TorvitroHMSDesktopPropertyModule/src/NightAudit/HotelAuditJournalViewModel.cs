@@ -116,6 +116,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
         }
 
         bool _suspendUpdates;
+        int _loadVersion;
         /// <summary>
         /// While updates are suspended nothing is queued, so setting several properties in a row
         /// causes no loads; once resumed, only the next change or an explicit refresh loads
@@ -124,8 +125,10 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
         private void CmdRefreshExecute()
         {
             // The query takes the current property, date and filter at the moment of the call; a
-            // load started earlier still delivers its own result through OnDataLoaded.
+            // load started earlier is ignored once a newer load has been started.
             if (!_suspendUpdates)
+            {
+                var version = ++_loadVersion;
                 _context.TaskManager.Execute(
                     new Operation<System.Collections.Generic.List<PropertyAuditContent>>(
                         "Load Audit Log".Loc(),
@@ -134,7 +137,8 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
                             AuditDate,
                             ShowErrorsOnly),
                         false),
-                    OnDataLoaded);
+                    data => { if (version == _loadVersion) OnDataLoaded(data); });
+            }
         }
 
         /// <summary>
