@@ -93,6 +93,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 			AuditJournal.SuspendUpdates(false);
 			AuditJournal.AuditDate = LastAuditLog.HotelDate;
 			UpdateAuditCommandTitle();
+			CmdRunAudit.RaiseCanExecuteChanged();
 		}
 
 		private static string GetAuditInfoString(PropertyAuditLogViewModel auditInfo)
@@ -137,7 +138,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 
 		private bool CmdRunAuditCanExecute()
 		{
-			if (_isRunning)
+			if (_isRunning || LastAuditLog == null)
 			{
 				return false;
 			}
@@ -272,8 +273,8 @@ namespace Torvitro.HMS.Desktop.PropertyModule.NightAudit
 		private Operation<NightAuditResult> GetRunAuditTask()
 		{
 			Task<NightAuditResult> task;
-			// Assumes the status has already loaded: LastAuditLog is null until
-			// OnLastAuditInfoLoaded has run. Only a fresh run sends the check results, including
+			// The run command is enabled only once OnLastAuditInfoLoaded has set LastAuditLog.
+			// Only a fresh run sends the check results, including
 			// the user's confirmations.
 			if (LastAuditLog.AuditStatus != PropertyAuditStatus.Complete)
 			{
