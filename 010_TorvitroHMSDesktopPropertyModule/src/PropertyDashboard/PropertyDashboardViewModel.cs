@@ -31,6 +31,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.PropertyDashboard
         private NamedCommand _cmdPrevDate;
 	    private DelegateCommand _cmdRefresh;
 	    private DateTime _reportDate;
+	    private int _loadVersion;
 
         public PropertyDashboardViewModel(IPropertyServiceAsync propertyService, ViewModelContext context)
             : base(context)
@@ -88,9 +89,9 @@ namespace Torvitro.HMS.Desktop.PropertyModule.PropertyDashboard
 
 	    private void CmdNextDateExecute()
 	    {
-		    // Changing the date only updates commands; the data is reloaded only on refresh,
-		    // category change or activation.
+		    // Changing the date updates commands and reloads the data for the new date.
 		    ReportDate = ReportDate.AddDays(1);
+		    ReloadModel();
 	    }
 
 	    private bool CmdPrevDateCanExecute()
@@ -102,6 +103,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.PropertyDashboard
 	    private void CmdPrevDateExecute()
         {
 		    ReportDate = ReportDate.AddDays(-1);
+		    ReloadModel();
 	    }
 
 	    protected void RefreshCommands()
@@ -127,7 +129,9 @@ namespace Torvitro.HMS.Desktop.PropertyModule.PropertyDashboard
             var op = GetLoadOperation();
             if (op!=null)
             {
-                TaskManager.Execute(op, OnModelLoaded, ex => 
+                // A load started earlier is ignored once a newer load has been started.
+                var version = ++_loadVersion;
+                TaskManager.Execute(op, m => { if (version == _loadVersion) OnModelLoaded(m); }, ex => 
                     OnError(op, ex));
             }
         }
