@@ -430,7 +430,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
                 if (Model.RepairTypeId != value?.Id)
                 {
                     Model.RepairTypeId = value?.Model.Id;
-                    Model.AfterCleaningTypeId = Dictionaries.RepairType.Get(value?.Model.Id).AfterCleaningTypeId;
+                    Model.AfterCleaningTypeId = Dictionaries.RepairType.Get(value?.Model.Id)?.AfterCleaningTypeId;
                     UpdateOutOfOrderType();
                     UpdatePossibleRepairRequests();
                     OnPropertyChanged();
@@ -823,7 +823,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
         {
             // This sets the type through the OutOfOrderType setter, which triggers another
             // candidate refresh. An unmatched default yields null.
-            OutOfOrderType = AllOutOfOrderTypes.FirstOrDefault(x => x.Code == RepairType.DefaultOutOfOrderType);
+            OutOfOrderType = AllOutOfOrderTypes.FirstOrDefault(x => x.Code == RepairType?.DefaultOutOfOrderType);
         }
 
         private void UpdateRepairRequest()
