@@ -31,6 +31,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RoomGrid
         private void RoomPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OnPropertyChanged("RoomState");
+            OnPropertyChanged("RoomStateString");
         }
 
         public RoomState RoomState
