@@ -144,7 +144,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
         {
             // Only selected log entries whose row has release facts contribute ids. If none do, no
             // request is made.
-            var ids = SelectedLogItems.Where(li => li.Item.Model.ReleaseFactIds != null)
+            var ids = SelectedLogItems.Where(li => li.Item != null && li.Item.Model.ReleaseFactIds != null)
                         .SelectMany(li => li.Item.Model.ReleaseFactIds).ToArray();
 
             if (ids.Any())
