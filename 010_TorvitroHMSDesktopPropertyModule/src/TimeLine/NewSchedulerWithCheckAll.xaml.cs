@@ -95,7 +95,11 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine {
 
         private void SchedulerOnAppointmentMoved(object sender, AppointmentMovedEventArgs e) {
             var vm = ViewModel;
-            long stayId = ((RoomTimeLineViewModel) e.SourceAppointment).ReservationInfo.Id;
+            var reservationInfo = ((RoomTimeLineViewModel) e.SourceAppointment).ReservationInfo;
+            if (reservationInfo == null) {
+                return;
+            }
+            long stayId = reservationInfo.Id;
             // A null room means the booking stays in its current room and only its dates change.
             long? roomId = ReferenceEquals(e.TargetResource, e.SourceResource) ? (long?) null : ((RoomInfoViewModel) e.TargetResource).RoomId;
             // The length comes from the target appointment, so a 3-night stay dropped on the 10th
