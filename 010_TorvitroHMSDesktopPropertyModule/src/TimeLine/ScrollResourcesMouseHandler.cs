@@ -22,11 +22,12 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine {
 
 
         /// <summary>
-        /// One resource step is taken per unit of the wheel delta, so a delta of -120 moves up to
-        /// 120 rooms forward. Steps the command cannot execute are skipped.
+        /// One resource step is taken per wheel notch, so a delta of -120 moves one
+        /// room forward; a smaller delta, as a touchpad sends, still moves one. Steps the command cannot
+        /// execute are skipped.
         /// </summary>
         public override void OnMouseWheel(MouseEventArgs e) {
-            for(int i = 0; i < Math.Abs(e.Delta); i++) {
+            for(int i = 0; i < Math.Max(1, Math.Abs(e.Delta) / SystemInformation.MouseWheelScrollDelta); i++) {
                 // A negative delta, wheel toward the user, moves to the next resource; a positive
                 // delta moves to the previous one.
                 if (e.Delta < 0 && _nextResource.CanExecute()) {
