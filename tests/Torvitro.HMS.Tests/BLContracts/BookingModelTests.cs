@@ -117,6 +117,26 @@ namespace Torvitro.HMS.Tests.BLContracts
         }
 
         [Fact]
+        public void A_cloned_stay_keeps_its_first_day_price_and_daily_rate()
+        {
+            var stay = Booking().StayInfo;
+            stay.FirstDayStayPrice = 1500m;
+            stay.FirstDayStayCurrencyId = 2;
+            stay.DailyRateId = 5;
+
+            var copy = stay.Clone();
+
+            Assert.Equal(stay, copy);
+            Assert.Equal(5, copy.DailyRateId);
+        }
+
+        [Fact]
+        public void A_reservation_without_a_main_guest_gets_a_dto_without_a_name()
+        {
+            Assert.Null(Booking().GetReservationDto().ReservationName);
+        }
+
+        [Fact]
         public void Packages_compare_by_id_and_count_in_any_order()
         {
             var stay = Stay(new BookingPackageModel(1, 2), new BookingPackageModel(2, 1));
