@@ -1,8 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using Quirco.Common.EF;
+using Torvitro.HMS.BL.Contracts;
 using Torvitro.HMS.BL.Contracts.Booking;
+using Torvitro.HMS.BL.Contracts.PrintableDtos.Reservation;
 using Torvitro.HMS.BL.Contracts.Shared;
 using Torvitro.HMS.Entities;
+using Torvitro.HMS.Entities.Base;
 using Torvitro.HMS.Entities.Dictionaries;
 using Torvitro.HMS.Entities.Shared;
 using Xunit;
@@ -71,6 +76,29 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             Assert.True(new TimelineStayData(Night(14)).StayPriceParametersUnchanged(new TimelineStayData(other)));
             Assert.False(new TimelineStayData(Night(14)).AllParametersUnchanged(new TimelineStayData(other)));
+        }
+
+        private class Dictionaries : IDictionaryRegistry
+        {
+            public IEnumerable GetAll(string typeName) => null;
+            public IEnumerable<T> GetAll<T>() where T : IEntity<long> => null;
+            public T GetById<T>(long id) where T : IEntity<long> => Activator.CreateInstance<T>();
+            public T GetByCode<T>(string code) where T : DictionaryEntity => default;
+            public string[] GetDefinitions() => null;
+        }
+
+        private static Service Item(decimal tax, bool deleted) => new Service
+        {
+            Count = 1, IsDeleted = deleted, Transactions = new List<Transaction> { new Transaction { IncludedTaxAmount = tax } }
+        };
+
+        [Fact]
+        public void Printed_package_tax_leaves_out_deleted_service_items()
+        {
+            var night = Night(14);
+            night.Packages = new List<ReservationTimelinePackage> { new ReservationTimelinePackage { ServiceItems = new List<Service> { Item(30, false), Item(10, true) } } };
+
+            Assert.Equal(30, new PrintableTimelineDto(new Dictionaries(), night).PackagesIncludedTaxAmount);
         }
     }
 }
