@@ -18,6 +18,7 @@ namespace Torvitro.HMS.Tests.BLContracts
             var items = root.Children[1].Children;
             Assert.Equal(new[] { "[0]", "[1]" }, items.Select(n => n.Name));
             Assert.Empty(items[0].Children);
+            Assert.Equal("7", items[0].Value);
             Assert.Equal("c=True", items[1].Children.Single().Name + "=" + items[1].Children.Single().Value);
         }
     }
