@@ -44,13 +44,13 @@ namespace Torvitro.HMS.BL.Contracts.Infrastructure.Metadata.ObjectInTree
                 case ArrayList arrayList:
                 {
                     var index = 0;
-                    foreach (var item2 in arrayList)
+                    foreach (var element in arrayList)
                     {
                         // Array elements are named "[0]", "[1]" and so on, and carry a summary
                         // of their value; their contents, if any, become children.
-                        var childNode = new TreeNode { Name = $"[{index}]", Value = GetValueAsString(item2) };
+                        var childNode = new TreeNode { Name = $"[{index}]", Value = GetValueAsString(element) };
                         node.Children.Add(childNode);
-                        BuildTree(item2, childNode);
+                        BuildTree(element, childNode);
                         index++;
                     }
 
@@ -61,8 +61,8 @@ namespace Torvitro.HMS.BL.Contracts.Infrastructure.Metadata.ObjectInTree
                     // Objects add their keys directly under the current node in key order, so
                     // output does not depend on JSON key order.
                     if (item is Dictionary<string, object> dictionary)
-                        foreach (var item2 in dictionary.OrderBy(p => p.Key))
-                            BuildTree(item2, node);
+                        foreach (var pair in dictionary.OrderBy(p => p.Key))
+                            BuildTree(pair, node);
                     break;
                 }
             }
