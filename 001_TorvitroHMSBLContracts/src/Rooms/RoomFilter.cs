@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Clients = Torvitro.HMS.BL.Contracts.Clients;
 using Entities = Torvitro.HMS.Entities;
-using Entities2 = Torvitro.HMS.Entities.Dictionaries;
+using Dictionaries = Torvitro.HMS.Entities.Dictionaries;
 
 namespace Torvitro.HMS.BL.Contracts.Rooms
 {
@@ -37,7 +37,7 @@ namespace Torvitro.HMS.BL.Contracts.Rooms
 		public List<string> RoomTypeClasses { get; set; }
 
 		[DataMember]
-		public Entities2.RoomState? RoomState { get; set; }
+		public Dictionaries.RoomState? RoomState { get; set; }
 
 		/// <summary>
 		/// Not nullable, so an unset filter sends property zero rather than no property.
