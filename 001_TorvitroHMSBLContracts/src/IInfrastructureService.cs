@@ -24,7 +24,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// and only ExecuteInfrastructureCommand declares a KnownFault contract, so other service
     /// errors reach clients as undeclared faults.
     /// </summary>
-    [ServiceContract(Namespace = ServiceContractNamespace._)]
+    [ServiceContract(Namespace = ServiceContractNamespace.Value)]
     [FaultContractBehavior]
     public interface IInfrastructureService
     {

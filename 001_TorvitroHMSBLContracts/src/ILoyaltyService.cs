@@ -26,7 +26,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// <summary>
     /// WCF contract for loyalty operations against the CRM types imported from Checkpoint.Crm.Core.
     /// </summary>
-    [ServiceContract(Namespace = ServiceContractNamespace._)]
+    [ServiceContract(Namespace = ServiceContractNamespace.Value)]
     [FaultContractBehavior]
     public interface ILoyaltyService
     {

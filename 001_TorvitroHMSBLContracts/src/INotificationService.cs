@@ -17,7 +17,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// binding; published events reach subscribers through INotificationServiceCallback.
     /// </summary>
     [ServiceContract(
-        Namespace = ServiceContractNamespace._,
+        Namespace = ServiceContractNamespace.Value,
         SessionMode = SessionMode.Required,
         CallbackContract = typeof(INotificationServiceCallback))]
     [FaultContractBehavior]

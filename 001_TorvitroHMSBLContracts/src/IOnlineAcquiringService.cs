@@ -17,7 +17,7 @@ namespace Torvitro.HMS.BL.Contracts
     /// WCF contract for online card acquiring; the user operations start payments, and the callback
     /// operations handle the bank's responses.
     /// </summary>
-    [ServiceContract(Namespace = ServiceContractNamespace._)]
+    [ServiceContract(Namespace = ServiceContractNamespace.Value)]
     [FaultContractBehavior]
     public interface IOnlineAcquiringService
     {

@@ -6,6 +6,6 @@ namespace Torvitro.HMS.BL.Contracts
     /// </summary>
     public static class ServiceContractNamespace
     {
-        public const string _ = "http://services.example";
+        public const string Value = "http://services.example";
     }
 }
