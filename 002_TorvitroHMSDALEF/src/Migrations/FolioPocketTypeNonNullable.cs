@@ -31,7 +31,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             Sql(@"UPDATE fp SET fp.StandardFolioPocketId = (SELECT ID FROM dict.StandardFolioPocket WHERE Code=N'ПРОФ'), fp.Name = N'Основной карман профиля'
                     FROM FolioPocket fp
                     LEFT JOIN Folio f ON f.Id = fp.FolioId
-                    WHERE f.Type = 1 AND fp.StandardFolioPocketId IS NULL AND fp.Name = 'Карман по умолчанию'");
+                    WHERE f.Type = 1 AND fp.StandardFolioPocketId IS NULL AND fp.Name = N'Карман по умолчанию'");
 
             Sql(@"if not exists (select * from dict.StandardFolioPocket where Code=N'ГРП') and exists(select * from FolioPocket)
             INSERT INTO dict.StandardFolioPocket 
@@ -41,7 +41,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             Sql(@"UPDATE fp SET fp.StandardFolioPocketId = (SELECT ID FROM dict.StandardFolioPocket WHERE Code=N'ГРП'), fp.Name = N'Основной карман группы'
                     FROM FolioPocket fp
                     LEFT JOIN Folio f ON f.Id = fp.FolioId
-                    WHERE f.Type = 4 AND fp.StandardFolioPocketId IS NULL AND fp.Name = 'Карман по умолчанию'");
+                    WHERE f.Type = 4 AND fp.StandardFolioPocketId IS NULL AND fp.Name = N'Карман по умолчанию'");
 
             DropIndex("dbo.FolioPocket", new[] { "StandardFolioPocketId" });
             AlterColumn("dbo.FolioPocket", "StandardFolioPocketId", c => c.Long(nullable: false));
