@@ -35,21 +35,21 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             UPDATE dict.Report
             SET Code = N'RCP_CRP'
             WHERE
-                [Name] = 'Отчёт кассира с авансами'
-            AND Code = 'RCP_CRС1'
+                [Name] = N'Отчёт кассира с авансами'
+            AND Code = N'RCP_CRС1'
             AND [Uri] LIKE '%Common%'
  
             UPDATE dict.Report
             SET Code = N'GRP_CQD'
             WHERE
-                [Name] = 'Квоты компаний детально'
+                [Name] = N'Квоты компаний детально'
             AND Code = 'GRP_GBD'
             AND [Uri] LIKE '%Common%'
  
             UPDATE dict.Report
             SET Code = N'GRP_CQD'
             WHERE
-                [Name] = 'Квоты компаний детально'
+                [Name] = N'Квоты компаний детально'
             AND Code = 'GRP_GBD'
             AND [Uri] LIKE '%Common%'");
         }
