@@ -97,7 +97,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             CreateIndex("dbo.VisaData", "VisitPurposeId");
             AddForeignKey("dbo.VisaData", "EntryGoalId", "dict.EntryGoal", "Id");
             AddForeignKey("dbo.VisaData", "VisitPurposeId", "dict.VisitPurpose", "Id");
-            Sql("UPDATE dbo.VisaData SET Notes=CONCAT(Notes, 'Цель приезда: ', TravelPurpose) where TravelPurpose is not NULL");
+            Sql("UPDATE dbo.VisaData SET Notes=CONCAT(Notes, N'Цель приезда: ', TravelPurpose) where TravelPurpose is not NULL");
             Sql("UPDATE dbo.VisaData SET VisitPurposeId = (SELECT v.id FROM dict.VisitPurpose v WHERE v.[Name] = TravelPurpose)");
             DropColumn("dbo.VisaData", "TravelPurpose");
             Sql("if exists(select 1 from sys.views where name = 'VGuestInfoBase1KSR' and type = 'v')\r\ndrop view VGuestInfoBase1KSR;");
