@@ -1,10 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quirco.Common.Entities.Logging;
+using Torvitro.HMS.BL.Contracts.Booking.Groups;
 using Torvitro.HMS.BL.Contracts.Clients;
+using Torvitro.HMS.DAL.EF;
+using Torvitro.HMS.DAL.EF.Log;
 using Quirco.Common.Infrastructure.PhoneticSearch;
 using Torvitro.HMS.DAL.EF.Repositories;
 using Torvitro.HMS.Entities;
 using Torvitro.HMS.Entities.Dictionaries;
+using Torvitro.HMS.Entities.Shared;
+using Unity;
 using Xunit;
 
 namespace Torvitro.HMS.Tests.DALEF
@@ -115,6 +122,66 @@ namespace Torvitro.HMS.Tests.DALEF
             alike.PhoneticLastName = new PhoneticProcessor().Process("Иванов");
 
             Assert.Equal(new long[] { 1 }, Guests(new GuestProfileFilter { LastName = "Иванов", FuzzySearch = true }, alike, Guest(2, "Иванов", "Иван")));
+        }
+
+        [Fact]
+        public void A_custom_field_value_that_no_company_has_finds_no_company()
+        {
+            var company = Company(1, "A");
+            company.CustomFieldValues = new List<CustomFieldValue> { new CustomFieldValue { CustomFieldId = 3, StringValue = "x" } };
+            var repository = CompanyRepository(company);
+
+            Assert.Equal(1, repository.GetCompanyProfileIdByCustomField(CustomFieldType.String, new CustomFieldValue { CustomFieldId = 3, StringValue = "x" }));
+            Assert.Null(repository.GetCompanyProfileIdByCustomField(CustomFieldType.String, new CustomFieldValue { CustomFieldId = 3, StringValue = "y" }));
+        }
+
+        private static GroupBooking Group(long id, int fromDay) => new GroupBooking
+        {
+            Id = id, CompanyProfile = new CompanyProfile(), PayingCompanyProfile = new CompanyProfile(), Folio = new Folio(),
+            Quotas = new List<Quota> { new Quota { IsActive = true, Range = new DateRange(new DateTime(2024, 3, fromDay), new DateTime(2024, 3, fromDay + 2)) } }
+        };
+
+        [Fact]
+        public void A_group_booking_limit_keeps_the_latest_bookings_within_the_date_range()
+        {
+            var context = new ListTorvitroContext().With(Group(1, 1), Group(2, 2), Group(3, 3), Group(4, 10));
+            var filter = new GroupBookingFilter { Limit = 2, Range = new OpenDateRange(new DateTime(2024, 3, 1), new DateTime(2024, 3, 6)) };
+
+            Assert.Equal(new long[] { 3, 2 }, new GroupBookingRepository(context, null, null, null).FindGroupBookings(filter).Select(g => g.GroupBookingId));
+        }
+
+        [Fact]
+        public void A_stay_that_starts_when_another_ends_in_the_room_takes_no_guests_from_it()
+        {
+            ReservationTimeline Stay(long roomId, int fromDay, int toDay) => new ReservationTimeline
+            {
+                DateRange = new DateRange(new DateTime(2024, 3, fromDay), new DateTime(2024, 3, toDay)),
+                SharedTimeline = new SharedTimeline { RoomId = roomId, Room = new Room { RoomType = new RoomType { ParentRoomTypeId = 7 } } },
+                Reservation = new Reservation { Status = "RES", ReservationGuests = new List<ReservationGuest> { new ReservationGuest { Sex = "F" } } }
+            };
+            var timelines = new[] { Stay(5, 10, 12), Stay(6, 9, 11) };
+            foreach (var timeline in timelines)
+                timeline.SharedTimeline.Timelines = new List<ReservationTimeline> { timeline };
+
+            var rooms = new ReservationTimelineRepository(new ListTorvitroContext().With(timelines), null, null, null)
+                .GetRoomsGuestsGendersAndAges(7, new DateRange(new DateTime(2024, 3, 8), new DateTime(2024, 3, 10)), null);
+
+            Assert.Equal(new long[] { 6 }, rooms.Select(r => r.RoomId));
+        }
+
+        private static EntityChangeLogEntry Entry(long systemId, string entityType) =>
+            new EntityChangeLogEntry { SystemId = systemId, EntityType = entityType, Author = "", EntityDisplayName = "" };
+
+        [Fact]
+        public void The_change_log_total_counts_the_entries_that_all_filters_let_through()
+        {
+            var context = new ListTorvitroContext().With(Entry(1, "A"), Entry(1, "A"), Entry(0, "B"), Entry(1, "B"));
+            var logger = new SqlServerRepositoryLogger(new UnityContainer().RegisterInstance<ITorvitroUnitOfWork>(context));
+
+            var page = logger.GetEntriesWithTotalCount(new LoggingFilter { SystemId = 1, EntityType = "B", Take = 1 });
+
+            Assert.Equal(2, page.RowCount);
+            Assert.Single(page.EntityChangeLogEntries);
         }
     }
 }
