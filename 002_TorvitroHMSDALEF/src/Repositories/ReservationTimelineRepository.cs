@@ -108,7 +108,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
         {
             // Walks from each timeline to all timelines of its shared timeline, so guests sharing
             // a room are collected even if only one reservation belongs to the repository's data.
-            var queryable2 = Data
+            var roomGuests = Data
                 .SelectMany(t => t.SharedTimeline.Timelines).Where(t =>
                     ReservationStatus.ActiveStates.Contains(t.Reservation.Status)
                     && t.SharedTimeline.Room.RoomType.ParentRoomTypeId == roomTypeId
@@ -120,7 +120,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
             // Materialised before grouping so EntityEnum parsing runs in memory rather than in the
             // query.
-            return queryable2.ToList()
+            return roomGuests.ToList()
                 .GroupBy(r => r.RoomId)
                 .Select(r => new RoomAgeGendersInfo
                 {
