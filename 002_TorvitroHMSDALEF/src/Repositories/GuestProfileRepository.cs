@@ -218,8 +218,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                         .Load();
                 }
 
-                var by = res;
-                by.ExternalIds = Context.ExternalIds.Where(e => e.EntityType == (typeof(GuestProfile).FullName) && e.EntityId == res.Id).ToList();
+                res.ExternalIds = Context.ExternalIds.Where(e => e.EntityType == (typeof(GuestProfile).FullName) && e.EntityId == res.Id).ToList();
             }
 
             return res;
