@@ -41,8 +41,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
                 query = query.Substring(0, 3) + "-" + query.Substring(3);
 
             // Code matches by prefix, name by substring anywhere.
-            var result = Data.Where(d => d.AuthorityOrganCode.StartsWith(query) || d.Name.Contains(query)).ToArray();
-            return result;
+            return Data.Where(d => d.AuthorityOrganCode.StartsWith(query) || d.Name.Contains(query)).ToArray();
         }
 
         public AuthorityOrganRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator)

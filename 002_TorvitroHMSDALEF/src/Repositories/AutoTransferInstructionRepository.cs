@@ -24,8 +24,7 @@ namespace Torvitro.HMS.DAL.EF.Repositories
         /// </summary>
         public bool HasProducedTransactions(long instructionId)
         {
-            var exists = Context.Transactions.Any(a => a.AutoTransferInstructionId == instructionId);
-            return exists;
+            return Context.Transactions.Any(a => a.AutoTransferInstructionId == instructionId);
         }
 
         public AutoTransferInstructionRepository(IUnitOfWork repositoryContext, IEntityMerger merger, IDbContextFactory contextFactory, IGenericNumberGenerator genericNumberGenerator) : base(repositoryContext, merger, contextFactory, genericNumberGenerator)
