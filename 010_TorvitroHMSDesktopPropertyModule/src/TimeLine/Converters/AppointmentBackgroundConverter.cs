@@ -126,7 +126,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine.Converters
         {
             // Uses the first tag in the selected group; without one the default background is
             // used.
-            var tag = appointment.ReservationInfo.Tags.Tags.FirstOrDefault(t => t.TagGroupId == mode.TagGroup.Id);
+            var tag = appointment.ReservationInfo?.Tags.Tags.FirstOrDefault(t => t.TagGroupId == mode.TagGroup.Id);
             if (tag == null)
                 return DefaultBackground;
             return new SolidColorBrush(tag.Color);
@@ -134,6 +134,8 @@ namespace Torvitro.HMS.Desktop.PropertyModule.TimeLine.Converters
 
         private static Brush GetRateBrush(RoomTimeLineViewModel appointment)
         {
+            if (appointment.ReservationInfo == null)
+                return DefaultBackground;
             return new SolidColorBrush(appointment.ReservationInfo.Rate.Color);
         }
 
