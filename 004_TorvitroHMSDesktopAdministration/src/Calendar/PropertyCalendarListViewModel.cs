@@ -118,30 +118,30 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
             new KeyValuePair<bool, string>(false, "List".Loc()),
         });
 
-        private bool _сmdAddSeasonsOpened;
+        private bool _cmdAddSeasonsOpened;
 
         public bool CmdAddSeasonsOpened
         {
-            get { return _сmdAddSeasonsOpened; }
+            get { return _cmdAddSeasonsOpened; }
             set
             {
-                if (_сmdAddSeasonsOpened == value)
+                if (_cmdAddSeasonsOpened == value)
                     return;
-                _сmdAddSeasonsOpened = value;
+                _cmdAddSeasonsOpened = value;
                 OnPropertyChanged("CmdAddSeasonsOpened");
             }
         }
 
-        private bool _сmdAddDayTypesOpened;
+        private bool _cmdAddDayTypesOpened;
 
         public bool CmdAddDayTypesOpened
         {
-            get { return _сmdAddDayTypesOpened; }
+            get { return _cmdAddDayTypesOpened; }
             set
             {
-                if (_сmdAddDayTypesOpened == value)
+                if (_cmdAddDayTypesOpened == value)
                     return;
-                _сmdAddDayTypesOpened = value;
+                _cmdAddDayTypesOpened = value;
                 OnPropertyChanged("CmdAddDayTypesOpened");
             }
         }
@@ -158,21 +158,21 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
             "Add new".Loc(),
             new DelegateCommand(CmdRealAddDayTypesExecute)));
 
-        private NamedCommand _сmdAddSeasons;
+        private NamedCommand _cmdAddSeasons;
 
-        public NamedCommand CmdAddSeasons => _сmdAddSeasons ?? (_сmdAddSeasons = new NamedCommand(
+        public NamedCommand CmdAddSeasons => _cmdAddSeasons ?? (_cmdAddSeasons = new NamedCommand(
             "Set season".Loc(),
             new DelegateCommand(CmdAddSeasonsExecute)));
 
-        private NamedCommand _сmdAddDayTypes;
+        private NamedCommand _cmdAddDayTypes;
 
-        public NamedCommand CmdAddDayTypes => _сmdAddDayTypes ?? (_сmdAddDayTypes = new NamedCommand(
+        public NamedCommand CmdAddDayTypes => _cmdAddDayTypes ?? (_cmdAddDayTypes = new NamedCommand(
             "Set day type".Loc(),
             new DelegateCommand(CmdAddDayTypesExecute)));
 
-        private NamedCommand _сmdApplyDayType;
+        private NamedCommand _cmdApplyDayType;
 
-        public NamedCommand CmdApplyDayType => _сmdApplyDayType ?? (_сmdApplyDayType = new NamedCommand(
+        public NamedCommand CmdApplyDayType => _cmdApplyDayType ?? (_cmdApplyDayType = new NamedCommand(
             "Apply".Loc(),
             new DelegateCommand(CmdApplyDayTypeExecute, CmdApplyDayTypeCanExecute)));
         

@@ -57,7 +57,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 
     public partial class InvoiceTypeListViewModel
     {
-        #region Сommand implementation
+        #region Command implementation
 
         /// <summary>
         /// Each loaded invoice type is wrapped with both services so the row can reach them after

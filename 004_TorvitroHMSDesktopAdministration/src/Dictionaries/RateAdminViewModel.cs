@@ -107,15 +107,15 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 
 		public NamedCommand CmdImportVariants
 		{
-			get { return _cmdImportVariants ?? ( _cmdImportVariants = new NamedCommand( "Unload the rates prices".Loc(), new DelegateCommand( СmdImportVariants ) ).WithIcon( "\uF093", true ) ); }
+			get { return _cmdImportVariants ?? ( _cmdImportVariants = new NamedCommand( "Unload the rates prices".Loc(), new DelegateCommand( CmdImportVariantsExecute ) ).WithIcon( "\uF093", true ) ); }
 		}
 
 		public NamedCommand CmdExportVariants
 		{
-			get { return _cmdExportVariants ?? ( _cmdExportVariants = new NamedCommand( "Выгрузить цены тарифа", new DelegateCommand( СmdExportVariants ) ).WithIcon( "\uF019", true ) ); }
+			get { return _cmdExportVariants ?? ( _cmdExportVariants = new NamedCommand( "Выгрузить цены тарифа", new DelegateCommand( CmdExportVariantsExecute ) ).WithIcon( "\uF019", true ) ); }
 		}
 
-		private void СmdExportVariants()
+		private void CmdExportVariantsExecute()
 		{
 			var dlg = new SaveFileDialog
 			{
@@ -148,7 +148,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
 			get { return ( StayChargeUnit == StayChargeUnit.Month ); }
 		}
 
-		private void СmdImportVariants()
+		private void CmdImportVariantsExecute()
 		{
 			var dlg = new OpenFileDialog { Filter = "Excel files (*.xlsx)|*.xlsx" };
 

@@ -409,13 +409,13 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 
 		public bool RequiredInit => !(RateRecords?.Any() ?? false);
 
-		private NamedCommand _сmdInit;
+		private NamedCommand _cmdInit;
 
 		public NamedCommand CmdInit
 		{
 			get
 			{
-				return _сmdInit ?? (_сmdInit = new NamedCommand("Initialize daily prices".Loc(),
+				return _cmdInit ?? (_cmdInit = new NamedCommand("Initialize daily prices".Loc(),
 								   new DelegateCommand(CmdInitExecute)));
 			}
 		}
@@ -442,18 +442,18 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 			});
 		}
 
-		private NamedCommand _сmdSetPrices;
+		private NamedCommand _cmdSetPrices;
 
 		public NamedCommand CmdSetPrices
 		{
 			get
 			{
-				return _сmdSetPrices ?? (_сmdSetPrices = new NamedCommand("Set prices".Loc(),
+				return _cmdSetPrices ?? (_cmdSetPrices = new NamedCommand("Set prices".Loc(),
 								   new DelegateCommand(CmdSetPricesExecute)));
 			}
 		}
 
-		private bool _сmdSetPricesOpened;
+		private bool _cmdSetPricesOpened;
 
 		private void CmdSetPricesExecute()
 		{
@@ -462,12 +462,12 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate.DailyRate
 
 		public bool CmdSetPricesOpened
 		{
-			get { return _сmdSetPricesOpened; }
+			get { return _cmdSetPricesOpened; }
 			set
 			{
-				if (_сmdSetPricesOpened == value)
+				if (_cmdSetPricesOpened == value)
 					return;
-				_сmdSetPricesOpened = value;
+				_cmdSetPricesOpened = value;
 				OnPropertyChanged(nameof(CmdSetPricesOpened));
 			}
 		}
