@@ -333,8 +333,8 @@ namespace Torvitro.HMS.Desktop.AdministrationModule
             Permission requiredPermission = permissionToCheck ?? DictionaryPermissionResolver.GetManagementPermission(typeof(TListViewModel));
             if (requiredPermission != null)
             {
-                var dicts_perm = ((IClientSecurityContext)_clientContext).CurrentPrincipal as TorvitroPrincipal;
-                if (dicts_perm.CheckPermission(requiredPermission) != PermissionEvaluationResult.Allow)
+                var principal = ((IClientSecurityContext)_clientContext).CurrentPrincipal as TorvitroPrincipal;
+                if (principal.CheckPermission(requiredPermission) != PermissionEvaluationResult.Allow)
                 {
                     // A denied card comes back as null and sits as a null entry in its grouping's
                     // array.

@@ -432,17 +432,17 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
 
         private void day_IsSelectedChangedEvent(object sender, EventArgs e)
         {
-            var DayWrapper = sender as DayWrapper;
-            if (DayWrapper == null)
+            var dayWrapper = sender as DayWrapper;
+            if (dayWrapper == null)
                 return;
-            if (DayWrapper.IsSelected)
+            if (dayWrapper.IsSelected)
             {
-                if (!SelectedDays.Contains(DayWrapper))
-                    SelectedDays.Add(DayWrapper);
+                if (!SelectedDays.Contains(dayWrapper))
+                    SelectedDays.Add(dayWrapper);
             }
             else
-                if (SelectedDays.Contains(DayWrapper))
-                SelectedDays.Remove(DayWrapper);
+                if (SelectedDays.Contains(dayWrapper))
+                SelectedDays.Remove(dayWrapper);
         }
 
         private void CmdRealAddSeasonsExecute()

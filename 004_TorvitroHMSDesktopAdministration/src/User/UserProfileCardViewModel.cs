@@ -198,7 +198,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.User
             {
                 if (_properties == null)
                 {
-                    _properties = new ObservableCollectionEx<PropertyViewModel>(PropertiyAddAction, PropertyRemoveAction);
+                    _properties = new ObservableCollectionEx<PropertyViewModel>(PropertyAddAction, PropertyRemoveAction);
                     foreach (var property in Model.Properties)
                     {
                         var p = Dictionaries.Property.Single(pr => pr.Id == property.PropertyId);
@@ -550,7 +550,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.User
                 property.IsDeleted = true;
         }
 
-        private void PropertiyAddAction(PropertyViewModel obj)
+        private void PropertyAddAction(PropertyViewModel obj)
         {
             var property =
                 new UserProfileProperty
