@@ -593,16 +593,16 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
             // Days are numbered by their position from the first grid cell, so days from the
             // adjacent months shown in the grid keep their own dates.
             var gridStart = Days[0].Date.Date;
-            var selectedDaysOfMonth = SelectedDays.Select(sd => (sd.Date.Date - gridStart).Days).ToList();
+            var selectedDayOffsets = SelectedDays.Select(sd => (sd.Date.Date - gridStart).Days).ToList();
             for (int i = 0; i < Days.Count; i++)
             {
-                if (selectedDaysOfMonth.Contains(i))
+                if (selectedDayOffsets.Contains(i))
                 {
                     var range = new List<int>();
                     range.Add(i);
                     for (int j = i + 1; j < Days.Count; j++)
                     {
-                        if (selectedDaysOfMonth.Contains(j))
+                        if (selectedDayOffsets.Contains(j))
                             range.Add(j);
                         else
                         {
@@ -614,24 +614,24 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
                 }
             }
 
-            var monthStartDate = gridStart;
-            var monthEndDate = Days[Days.Count - 1].Date.Date;
-            while (monthStartDate <= monthEndDate)
+            var gridDate = gridStart;
+            var gridEnd = Days[Days.Count - 1].Date.Date;
+            while (gridDate <= gridEnd)
             {
                 // Each run of selected days becomes one entry whose EndDate is the day after the
                 // run. For selected days 3–5, the entry spans 3 to 6.
-                var range = ranges.FirstOrDefault(g => g.Contains((monthStartDate - gridStart).Days));
+                var range = ranges.FirstOrDefault(g => g.Contains((gridDate - gridStart).Days));
                 if (range != null)
                 {
                     var item = AddNewPropertyCalendarViewModel();
-                    item.StartDate = monthStartDate;
-                    monthStartDate = monthStartDate.AddDays(range.Count);
-                    item.EndDate = monthStartDate;
+                    item.StartDate = gridDate;
+                    gridDate = gridDate.AddDays(range.Count);
+                    item.EndDate = gridDate;
                     item.DayTypeId = CalendarDayType.Id;
                 }
                 // After a run the cursor is already on the unselected day that follows it, so this
                 // step moves past that day as well.
-                monthStartDate = monthStartDate.AddDays(1);
+                gridDate = gridDate.AddDays(1);
             }
 
             // The grid cells are updated directly, without a rebuild, so the new day type shows
