@@ -272,7 +272,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
             ClientContext = clientContext;
             _revenueService = revenueService;
 
-            context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+            context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
             _startDate = ClientContext.CurrentProperty.CurrentDate;
             _endDate = ClientContext.CurrentProperty.CurrentDate;
             _currentDate = ClientContext.CurrentProperty.CurrentDate;
@@ -332,7 +332,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Calendar
         /// Raised when the current property changes: the filter is reset and the list reloaded for
         /// the new property.
         /// </summary>
-        private void OnPropertyChanged(long obj)
+        private void OnCurrentPropertyChanged(long obj)
         {
             ResetFilter();
             Refresh(true);

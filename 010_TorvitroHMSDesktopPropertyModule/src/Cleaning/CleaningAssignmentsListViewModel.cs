@@ -59,7 +59,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 			context.EventAggregator.GetEvent<DictionariesLoadedOnClient>().Subscribe(
 				UserDictionaryChanged, ThreadOption.UIThread, false, names => names.Any(n => n == "User"));
 
-			_context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+			_context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
 
 			Filter.FilterChanged += Filter_FilterChanged;
 		}
@@ -217,7 +217,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
 
 
 #region Загрузка данных
-		private void OnPropertyChanged(long obj)
+		private void OnCurrentPropertyChanged(long obj)
 		{
 			ResetFilter();
 			OnPropertyChanged("Title");

@@ -35,7 +35,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
             _propertyService = propertyService;
             _clientContext = clientContext;
 
-            Context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+            Context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
         }
 
         public ObservableCollection<CleaningAssignmentViewModel> SelectedAssignments
@@ -97,7 +97,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.Cleaning
         /// Handles CurrentPropertyChanged. The long argument is unused, and any change of the
         /// current property resets the filter.
         /// </summary>
-        private void OnPropertyChanged(long obj)
+        private void OnCurrentPropertyChanged(long obj)
         {
             Filter.ResetFilter();
         }

@@ -67,7 +67,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 
 			context.EventAggregator
 				.GetEvent<Infrastructure.Events.CurrentPropertyChanged>()
-				.Subscribe(OnPropertyChanged);
+				.Subscribe(OnCurrentPropertyChanged);
 		}
 
 		public ObservableCollection<ICommand> MainCommands
@@ -251,7 +251,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.RepairRequests
 		/// Runs on every CurrentPropertyChanged event. The filter is reset even while the view is
 		/// inactive, but data reloads only when it is active.
 		/// </summary>
-		private void OnPropertyChanged(long obj)
+		private void OnCurrentPropertyChanged(long obj)
 		{
 			ResetFilter();
 			if (IsActive)

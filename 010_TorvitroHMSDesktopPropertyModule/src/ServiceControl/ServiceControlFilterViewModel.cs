@@ -25,10 +25,10 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
 
 			// When the current property changes, the target date is moved to that property's
 			// current date.
-			this.Context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+			this.Context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
 		}
 
-		private void OnPropertyChanged(long obj)
+		private void OnCurrentPropertyChanged(long obj)
 		{
 			TargetDate = Context.CurrentProperty.CurrentDate;
 		}

@@ -43,7 +43,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
             : base(context, new ServiceControlFilterViewModel(context), true)
         {
             _propertyServiceAsync = propertyServiceAsync;
-            context.EventAggregator.GetEvent<Infrastructure.Events.CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+            context.EventAggregator.GetEvent<Infrastructure.Events.CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
         }
 
        
@@ -473,7 +473,7 @@ namespace Torvitro.HMS.Desktop.PropertyModule.ServiceControl
         /// Switching property resets the filter. The list reloads right away only if the view is
         /// active.
         /// </summary>
-        private void OnPropertyChanged(long obj)
+        private void OnCurrentPropertyChanged(long obj)
         {
             ResetFilter();
             if (IsActive)
