@@ -53,6 +53,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
             base.ProcessInternal(folio, paymentRequest, confirmations, addPaymentServerTask, payment =>
             {
                 FolioOperationResponse creditCardResponse = null;
+                _cardAuthResult = null;
 
                 try
                 {
@@ -70,9 +71,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
 
                         Log.Info(String.Format("AuthrizeCreditCardOperation result is {0}", _cardAuthResult.State));
 
-                        // Null when the server returned no affected transaction or no card
-                        // operation on it; the null is still sent for recording.
-                        CreditCardOperation creditCardOperation = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ;
+                        // Without an affected transaction or a card operation on it, the operation
+                        // sent with the payment is recorded.
+                        CreditCardOperation creditCardOperation = payment.AffectedTransactions?.FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
                         if (creditCardOperation != null)
                         {
                             paymentRequest.CreditCardOperation = creditCardOperation;
@@ -135,17 +136,25 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.UCSPayments
                     {
                         // Looks the transaction up in the refreshed folio model so the instance
                         // that HandleResponse substituted is the one changed.
-                        errorOperation = payment.AffectedTransactions.Select(pt => folio.Model.AllTransactions().FirstOrDefault(t => t.Equals(pt))).FirstOrDefault()?.CreditCardOperations.FirstOrDefault();
+                        errorOperation = payment.AffectedTransactions.Select(pt => folio.Model.AllTransactions().FirstOrDefault(t => t.Equals(pt))).FirstOrDefault()?.CreditCardOperations?.FirstOrDefault() ?? paymentRequest.CreditCardOperation;
                         errorOperation.State = ExternalDeviceOperationState.Failed;
                         errorOperation.Message = ex.Message;
                     }
                     else
                     {
                         // Nothing was recorded yet, so a fresh operation is built from whatever
-                        // the terminal returned; _cardAuthResult may be null or left from an
-                        // earlier call here.
+                        // the terminal returned; if authorization itself threw, there is no
+                        // result and the operation is marked Failed.
                         errorOperation = new CreditCardOperation();
-                        processor.UpdateCreditCardOperation(_cardAuthResult, errorOperation);
+                        if (_cardAuthResult != null)
+                        {
+                            processor.UpdateCreditCardOperation(_cardAuthResult, errorOperation);
+                        }
+                        else
+                        {
+                            errorOperation.State = ExternalDeviceOperationState.Failed;
+                            errorOperation.Message = ex.Message;
+                        }
                     }
                     HandleResponse(folio.FolioService.RecordCreditCardOperation(new FolioServiceRequestWithContainer<List<CreditCardOperation>>(folio.Owner.PropertyId, payment.Model, new List<CreditCardOperation> { errorOperation }, confirmations)), folio, payment);
 
