@@ -163,7 +163,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
         {
             while (!token.IsCancellationRequested)
             {
-                var noDataToProcess = false;
+                var itemsDequeued = false;
 
                 if (IsRunning)
                 {
@@ -212,7 +212,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                         {
                             // This is set as soon as any item is dequeued, even if it then fails,
                             // so the 5-second delay is skipped and a reload happens right after.
-                            noDataToProcess = true;
+                            itemsDequeued = true;
 
                             var task = _queue.Dequeue();
                             OnPropertyChanged(nameof(QueueSize));
@@ -339,7 +339,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.FiscalizationQueue
                     }
                 }
 
-                if (!noDataToProcess)
+                if (!itemsDequeued)
                 {
                     await Task.Delay(5000, token);
                 }
