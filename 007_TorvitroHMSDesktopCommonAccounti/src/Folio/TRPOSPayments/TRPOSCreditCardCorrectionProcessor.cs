@@ -142,7 +142,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                 return;
             }
 
-            // The amount is negated, so the base processor always takes the non-credit branch
+            // The amount is negated, so the base processor always takes the non-charge branch
             // (refund or preauthorization completion), never a new payment.
             var result = AuthorizeCreditCardOperation(
                 _folio.Model,

@@ -55,9 +55,9 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
                 FolioNo = folio.GenericNo
             };
 
-            // Zero counts as a credit, so a zero amount goes to the payment or preauthorization
+            // Zero counts as a charge, so a zero amount goes to the payment or preauthorization
             // branch.
-            bool isCredit = localCurrencyAmount >= 0;
+            bool isCharge = localCurrencyAmount >= 0;
             request.Amount = localCurrencyAmount;
 
             if (!string.IsNullOrEmpty(authCode))
@@ -112,7 +112,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Folio.TRPOSPayments
             {
                 // Positive amounts need an explicit Payment or Preauthorization; Undefined throws
                 // ArgumentException, which the catch below does not handle.
-                if (isCredit)
+                if (isCharge)
                 {
                     switch (operation)
                     {
