@@ -322,9 +322,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.AutoTransfer
             get { return Model.DestinationFolioId; }
             set
             {
-                var v = Model.DestinationFolioId;
-                var nv = value;
-                if (v == nv) return;
+                if (Model.DestinationFolioId == value) return;
                 Model.DestinationFolioId = value;
 
                 OnPropertyChanged("DestinationFolioId");

@@ -81,14 +81,13 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.Search {
     public FolioInfoViewModel DestinationFolio {
       get { return null; }
       set {
-        var dest = value;
-        if (dest != null) {
+        if (value != null) {
           // Clearing the query first empties the search box before the page changes.
           Query = null;
           // Navigation is queued at Input priority on the current dispatcher so the selection
           // change completes before the view is replaced.
           Dispatcher.CurrentDispatcher.InvokeAsync(() => {
-              _context.HyperlinkManager.Navigate(dest.Hyperlink.Uri);
+              _context.HyperlinkManager.Navigate(value.Hyperlink.Uri);
             }, DispatcherPriority.Input);
         }
       }
