@@ -194,12 +194,12 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Availability
                         rows = rows.Where(r =>
                         {
                             var roomTypeViewModel = Context.Dictionaries.RoomType.Get(r.Resource.ResourceId);
-                            return RoomTypeCategoriesIds.Contains(roomTypeViewModel.RoomTypeCategoryId);
+                            return roomTypeViewModel != null && RoomTypeCategoriesIds.Contains(roomTypeViewModel.RoomTypeCategoryId);
                         });
                     if (AvailFilter?.Tag != null)
                         rows = rows.Where(r =>
                             Context.Dictionaries.RoomType.Get(r.Resource.ResourceId)
-                                .Tags.Tags.Any(t => t.Id == ((TagViewModel) AvailFilter.Tag).Id));
+                                ?.Tags.Tags.Any(t => t.Id == ((TagViewModel) AvailFilter.Tag).Id) == true);
 
                     // The LINQ chain runs only here, once per rebuild, and calls RowFactory for
                     // each kept row.
@@ -299,6 +299,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Availability
                     foreach (var row in Model.Rows.Where(r => !(r.Resource is AvailabilityQuotaResource)))
                     {
                         var roomTypeViewModel = Context.Dictionaries.RoomType.Get(row.Resource.ResourceId);
+                        if (roomTypeViewModel == null)
+                            continue;
                         var item = row.Items[i];
                         // RoomType structure adds only to places (count × standard guests, e.g. 3
                         // free × 2 guests = 6). Room structure adds only to rooms. Anything else
