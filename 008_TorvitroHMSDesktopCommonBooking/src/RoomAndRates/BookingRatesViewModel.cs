@@ -185,8 +185,8 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
             {
                 return null;
             }
-            List<DailyPricingInfo> rooms = this.GetCurrentPricing(this._rateId, this._roomTypeId);
-            if (rooms == null)
+            List<DailyPricingInfo> dailyPricing = this.GetCurrentPricing(this._rateId, this._roomTypeId);
+            if (dailyPricing == null)
             {
                 return null;
             }
@@ -195,7 +195,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
             // model was passed in.
             for (int i = 0; i < this.Model.DateRanges.Length; i++)
             {
-                items.Add(new DailyDetailsViewModel(this.Dictionaries, i + 1, rooms[i],
+                items.Add(new DailyDetailsViewModel(this.Dictionaries, i + 1, dailyPricing[i],
                     this._bookingStayInfoViewModel.DateRange.StayChargeUnit,
                     this._convertToLocalCurrency));
             }
@@ -234,9 +234,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
         /// </summary>
         private RoomTypeAvailabilityViewModel GetRoomTypeAvailabilityViewModel(long roomTypeId)
         {
-            RoomTypeViewModel c = this._context.Dictionaries.RoomType.Get(roomTypeId);
-            int? num = null;
-            int? num2 = null;
+            RoomTypeViewModel roomType = this._context.Dictionaries.RoomType.Get(roomTypeId);
+            int? freeCount = null;
+            int? overbookingCount = null;
             AvailabilityRowForRoomTypeViewModel availabilityRowForRoomTypeViewModel = (this._bookingStayInfoViewModel?.AvailabilityMatrix?
                 .Rows?.OfType<AvailabilityRowForRoomTypeViewModel>().FirstOrDefault(r => r.ResourceId == roomTypeId));
             if (availabilityRowForRoomTypeViewModel != null)
@@ -248,17 +248,17 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
                 {
                     // Free rooms can go negative when occupancy exceeds the total available.
                     int availableRooms = availabilityCell.Model.TotalAvailableCount - availabilityCell.Model.TotalOccupied;
-                    if (!num.HasValue || availableRooms < num.Value)
+                    if (!freeCount.HasValue || availableRooms < freeCount.Value)
                     {
-                        num = availableRooms;
+                        freeCount = availableRooms;
                     }
-                    if (!num2.HasValue || availabilityCell.Model.OverbookingLimit < num2.Value)
+                    if (!overbookingCount.HasValue || availabilityCell.Model.OverbookingLimit < overbookingCount.Value)
                     {
-                        num2 = availabilityCell.Model.OverbookingLimit;
+                        overbookingCount = availabilityCell.Model.OverbookingLimit;
                     }
                 }
             }
-            return new RoomTypeAvailabilityViewModel(c, num, num2);
+            return new RoomTypeAvailabilityViewModel(roomType, freeCount, overbookingCount);
         }
 
         private List<DailyPricingInfo> GetCurrentPricing(long? rateId, long? roomTypeId)
@@ -358,10 +358,10 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
             for (int i = 0; i < this.Rows.Count; i++)
             {
                 RoomRateRow roomRateRow = this.Rows[i];
-                RoomPricingByRate roomPricingByDates = newModel.Rates.FirstOrDefault(r => r.RateId == roomRateRow.RateId);
-                if (roomPricingByDates == null
-                    || roomRateRow.Details.Count != roomPricingByDates.Details.Count
-                    || roomRateRow.IsPrioritized != roomPricingByDates.IsPrioritized)
+                RoomPricingByRate roomPricingByRate = newModel.Rates.FirstOrDefault(r => r.RateId == roomRateRow.RateId);
+                if (roomPricingByRate == null
+                    || roomRateRow.Details.Count != roomPricingByRate.Details.Count
+                    || roomRateRow.IsPrioritized != roomPricingByRate.IsPrioritized)
                 {
                     // A missing rate, changed cell count or priority in this row triggers a full
                     // reload, and the row's cells are left as they were.
@@ -373,7 +373,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.RoomAndRates
                 for (int j = 0; j < roomRateRow.Details.Count; j++)
                 {
                     RoomRateCell roomRateCell = roomRateRow.Details[j];
-                    RoomPricingForRoomType roomPricingByRateAndRoomType = roomPricingByDates.Details[j];
+                    RoomPricingForRoomType roomPricingByRateAndRoomType = roomPricingByRate.Details[j];
                     roomRateCell.UpdateModel(roomPricingByRateAndRoomType);
                     this.UpdateCell(roomRateRow, roomRateCell);
                 }
