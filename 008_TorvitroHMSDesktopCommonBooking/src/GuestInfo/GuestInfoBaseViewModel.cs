@@ -1007,14 +1007,14 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
             }
         }
 
-        List<string> _selectedDocumentTypeIds;
+        List<string> _selectedDocumentTypeSystemCodes;
 
         public List<string> SelectedDocumentTypeSystemCodes
         {
-            get { return _selectedDocumentTypeIds ?? (_selectedDocumentTypeIds = new List<string>()); }
+            get { return _selectedDocumentTypeSystemCodes ?? (_selectedDocumentTypeSystemCodes = new List<string>()); }
             set
             {
-                _selectedDocumentTypeIds = value;
+                _selectedDocumentTypeSystemCodes = value;
                 OnPropertyChanged("SelectedDocumentTypeSystemCodes");
             }
         }
