@@ -537,7 +537,7 @@ public class InfrastructureModule : IModule
 			}
 			catch (Exception ex)
 			{
-				Log.Error("Error disposing external interface: " + externalDevice.ExternalDeviceInterface.DeviceInterfaceName, ex);
+				Log.Error("Error disposing external interface: " + externalDevice.ExternalDeviceInterface?.DeviceInterfaceName, ex);
 			}
 		}
 	}
