@@ -80,6 +80,6 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
         /// <summary>
         /// Null when the pocket is not found, because the lookup returns null.
         /// </summary>
-        public string DisplayName => ((IHasDisplayName)StandardFolioPocket)?.DisplayName;
+        public string DisplayName => StandardFolioPocket?.DisplayName;
     }
 }
