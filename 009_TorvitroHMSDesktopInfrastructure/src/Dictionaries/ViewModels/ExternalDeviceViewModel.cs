@@ -93,7 +93,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
             {
                 // The implementation is resolved by the named registration that matches the
                 // interface's DeviceInterfaceName.
-                IQuircoDevice jalbebexDevice = (IQuircoDevice)ServiceLocator.Current.GetInstance<T>(ExternalDeviceInterface.DeviceInterfaceName);
+                IQuircoDevice jalbebexDevice = ServiceLocator.Current.GetInstance<T>(ExternalDeviceInterface.DeviceInterfaceName);
                 // The device is wrapped only when the VirtualKeys:Enabled setting is true, which
                 // defaults to false, and the device implements IKeyCardDeviceEx. The wrapper also
                 // receives this entry's PropertyId.
