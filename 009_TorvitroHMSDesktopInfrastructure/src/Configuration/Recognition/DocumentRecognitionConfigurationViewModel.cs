@@ -84,8 +84,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Configuration.Recognition
             get
             {
                 // Parsed again on each read. Invalid XML throws here.
-                var mapping = RecognitionTemplateMapping.FromXml(MappingXml);
-                return mapping;
+                return RecognitionTemplateMapping.FromXml(MappingXml);
             }
         }
 

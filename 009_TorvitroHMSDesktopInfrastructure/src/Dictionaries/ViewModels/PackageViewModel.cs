@@ -152,8 +152,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
         /// </summary>
         private PackageItem OnNewPackageItem()
         {
-            var item = new PackageItem{ Package = Model, PackageId = Id, ChargeType = PackageItemChargeType.Fixed };
-            return item;
+            return new PackageItem{ Package = Model, PackageId = Id, ChargeType = PackageItemChargeType.Fixed };
         }
 
         #endregion

@@ -207,8 +207,7 @@ namespace Torvitro.HMS.Desktop.Infrastructure.Dictionaries.ViewModels
                 }
                 // Returns null when the stored id matches none of the candidates, for example when
                 // the base is not among the rate's current candidates.
-                var baseVariant = AvailableBaseRateVariants.FirstOrDefault(rv => rv.Model.Id == Model.BaseRateVariantId);
-                return baseVariant;
+                return AvailableBaseRateVariants.FirstOrDefault(rv => rv.Model.Id == Model.BaseRateVariantId);
             }
             set
             {
