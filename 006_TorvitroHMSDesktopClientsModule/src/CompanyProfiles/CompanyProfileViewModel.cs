@@ -728,8 +728,12 @@ namespace Torvitro.HMS.Desktop.ClientsModule.CompanyProfiles
             }
             set
             {
-                // Setting a manager assumes the model has a folio; the getter returns null without
-                // one.
+                // Without a folio there is no manager to set, matching the getter's null.
+                if (Model.Folio == null)
+                {
+                    return;
+                }
+
                 if (value != null && Model.Folio.ManagerUserId == value.Id)
                 {
                     return;
