@@ -59,7 +59,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 		public EditGuestProfileViewModel Parent;
 
 		public GuestProfileViewModel(ClientsModuleViewModelContext context, GuestProfile model, bool isInEditMode)
-		: base((ViewModelContext)context, context.ConfigurationProvider, isInEditMode)
+		: base(context, context.ConfigurationProvider, isInEditMode)
 		{
 			_modelMap = new ModelMap();
 			// UpdateModel runs before the references are resolved, because it sets base.Model,
@@ -255,9 +255,9 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 			{
 				// Stays null while the model has no custom field list. Otherwise it wraps the
 				// model's list and is sorted by SortOrder once, when first built.
-				if (_customFieldValues == null && ((Account)base.Model).CustomFieldValues != null)
+				if (_customFieldValues == null && base.Model.CustomFieldValues != null)
 				{
-					_customFieldValues = new NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel>(((Account)base.Model).CustomFieldValues, (CustomFieldValue cfv) => new CustomFieldValueViewModel(cfv, base.Dictionaries), () => new CustomFieldValue());
+					_customFieldValues = new NestedObservableCollection<CustomFieldValue, CustomFieldValueViewModel>(base.Model.CustomFieldValues, (CustomFieldValue cfv) => new CustomFieldValueViewModel(cfv, base.Dictionaries), () => new CustomFieldValue());
 					_customFieldValues.Sort((CustomFieldValueViewModel a) => a.SortOrder);
 				}
 
@@ -314,9 +314,9 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 		{
 			get
 			{
-				if (_companyProfileViewModel == null && ((GuestInfoBase)base.Model).CompanyProfile != null)
+				if (_companyProfileViewModel == null && base.Model.CompanyProfile != null)
 				{
-					_companyProfileViewModel = new CompanyProfileViewModel(Context, ((GuestInfoBase)base.Model).CompanyProfile, false);
+					_companyProfileViewModel = new CompanyProfileViewModel(Context, base.Model.CompanyProfile, false);
 				}
 
 				return _companyProfileViewModel;
@@ -329,8 +329,8 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 				}
 
 				_companyProfileViewModel = value;
-				((GuestInfoBase)base.Model).CompanyProfileId = ((value == null) ? null : new long?(value.Model.Id));
-				((GuestInfoBase)base.Model).CompanyProfile = ((value == null) ? null : _modelMap.ResolveReference(value.Model));
+				base.Model.CompanyProfileId = ((value == null) ? null : new long?(value.Model.Id));
+				base.Model.CompanyProfile = ((value == null) ? null : _modelMap.ResolveReference(value.Model));
 				OnPropertyChanged("CompanyProfileViewModel");
 			}
 		}
@@ -593,9 +593,9 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 			}
 		}
 
-		public string DisplayName => string.Format("№{0} - {1}", GenericNo, ((GuestInfoBase)base.Model).GetNameWithInitials());
+		public string DisplayName => string.Format("№{0} - {1}", GenericNo, base.Model.GetNameWithInitials());
 
-		public AccountType ProfileAccountType => EntityEnum<AccountType>.Parse(((Account)base.Model).AccountType);
+		public AccountType ProfileAccountType => EntityEnum<AccountType>.Parse(base.Model.AccountType);
 
 		public string Description => DisplayName;
 
@@ -687,13 +687,13 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
 		{
 			get
 			{
-				return ((GuestInfoBase)base.Model).VehicleInfo;
+				return base.Model.VehicleInfo;
 			}
 			set
 			{
-				if (((GuestInfoBase)base.Model).VehicleInfo != value)
+				if (base.Model.VehicleInfo != value)
 				{
-					((GuestInfoBase)base.Model).VehicleInfo = value;
+					base.Model.VehicleInfo = value;
 					OnPropertyChanged("VehicleInfo");
 				}
 			}
