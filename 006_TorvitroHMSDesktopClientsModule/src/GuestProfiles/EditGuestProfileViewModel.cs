@@ -185,10 +185,10 @@ namespace Torvitro.HMS.Desktop.ClientsModule.GuestProfiles
         {
             if (e.PropertyName == "HasChanges")
             {
-                var ftms = sender as TrackedViewModel;
-                if (ftms != null)
+                var trackedViewModel = sender as TrackedViewModel;
+                if (trackedViewModel != null)
                 {
-                    HasChanges = ftms.HasChanges;
+                    HasChanges = trackedViewModel.HasChanges;
                 }
             }
         }
