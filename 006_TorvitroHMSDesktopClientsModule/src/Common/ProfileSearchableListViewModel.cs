@@ -82,7 +82,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.Common
                     // The handler is attached only to a collection created here. A collection
                     // passed in through the setter gets no handler, and the merge command then
                     // does not re-check when that collection changes.
-                    _selectedProfiles.CollectionChanged += _selectedGuestProfiles_CollectionChanged;
+                    _selectedProfiles.CollectionChanged += SelectedProfilesOnCollectionChanged;
                 }
                 return _selectedProfiles;
             }
@@ -95,7 +95,7 @@ namespace Torvitro.HMS.Desktop.ClientsModule.Common
             }
         }
 
-        private void _selectedGuestProfiles_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void SelectedProfilesOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             CmdMergeProfiles.RaiseCanExecuteChanged();
         }
