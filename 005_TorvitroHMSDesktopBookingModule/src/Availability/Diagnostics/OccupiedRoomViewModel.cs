@@ -72,7 +72,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
                     ? HyperlinkGenerator.OpenCompanyProfile(Model.Quota.CompanyProfileId.Value)
                     : HyperlinkGenerator.OpenGroupBooking(Model.Quota.GroupBookingId.Value);
                 // Gives null instead of a link whose address is empty.
-                return !String.IsNullOrEmpty(url) ? "<a href='" + url + "'>" + QuotaName + "</a>" : null;
+                return !String.IsNullOrEmpty(url) ? "<a href='" + url + "'>" + System.Net.WebUtility.HtmlEncode(QuotaName) + "</a>" : null;
             }
         }
 
@@ -86,7 +86,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability.Diagnostics
                     return null;
 
                 var url = HyperlinkGenerator.OpenBooking(Model.Reservations.First().GenericNo);
-                return "<a href='" + url + "'>" + ReservationNo + " " + Model.Reservations.First().MainGuestLastName + "</a>";
+                return "<a href='" + url + "'>" + System.Net.WebUtility.HtmlEncode(ReservationNo + " " + Model.Reservations.First().MainGuestLastName) + "</a>";
             }
         }
 
