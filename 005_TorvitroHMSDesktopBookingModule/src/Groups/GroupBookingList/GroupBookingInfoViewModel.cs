@@ -203,7 +203,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.GroupBookingList
 				{
 					link = HyperlinkGenerator.OpenGroupBooking(quota.GroupBookingId.Value);
 				}
-				return "<a href='" + link + "'>" + QuotaName + "</a>";
+				return "<a href='" + link + "'>" + System.Net.WebUtility.HtmlEncode(QuotaName) + "</a>";
 			}
 		}
 
