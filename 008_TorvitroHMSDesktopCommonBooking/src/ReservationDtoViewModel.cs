@@ -218,7 +218,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking
           hl = HyperlinkGenerator.OpenCompanyProfile((long)quota.CompanyProfileId);
         else if (quota.GroupBookingId != null)
           hl = HyperlinkGenerator.OpenGroupBooking((long)quota.GroupBookingId);
-        return $"<a href='{hl}'>{QuotaName}</a>";
+        return $"<a href='{hl}'>{System.Net.WebUtility.HtmlEncode(QuotaName)}</a>";
       }
     }
 
