@@ -60,9 +60,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.Shared
         else if (Model.CompanyProfileId.HasValue)
           link = HyperlinkGenerator.OpenCompanyProfile(Model.CompanyProfileId.Value);
 
-        // Without either link the plain name is shown; the name goes into the markup as it stands.
+        // Without either link the plain name is shown; in the link the name is HTML-encoded.
         if (link != null)
-          return $"<a href='{link}'>{Model.Name}</a>";
+          return $"<a href='{link}'>{System.Net.WebUtility.HtmlEncode(Model.Name)}</a>";
 
         return Model.Name;
       }
