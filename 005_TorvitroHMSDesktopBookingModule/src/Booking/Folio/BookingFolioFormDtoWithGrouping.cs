@@ -123,10 +123,10 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking.Folio
                                         {
                                             underlyingTran.GroupTransactionId = mergeTo.TransactionId;
                                         }
-                                        mergeTo.LocalCurrencyAmount += underlyingTran.LocalCurrencyAmount;
-                                        mergeTo.LocalCurrencyAmountPerOne += underlyingTran.LocalCurrencyAmountPerOne;
+                                        mergeTo.LocalCurrencyAmount += (underlyingTran.LocalCurrencyAmount ?? 0);
+                                        mergeTo.LocalCurrencyAmountPerOne += (underlyingTran.LocalCurrencyAmountPerOne ?? 0);
                                         mergeTo.Amount += underlyingTran.Amount;
-                                        mergeTo.TaxAmount += underlyingTran.TaxAmount;
+                                        mergeTo.TaxAmount += (underlyingTran.TaxAmount ?? 0);
                                         mergeTo.LocalCurrencyAmountBeforeDiscount += (underlyingTran.LocalCurrencyAmountBeforeDiscount ?? 0);
                                     }
                                 }
