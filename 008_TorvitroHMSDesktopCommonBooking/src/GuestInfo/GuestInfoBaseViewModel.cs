@@ -1030,7 +1030,7 @@ namespace Torvitro.HMS.Desktop.Common.Booking.GuestInfo
             for (int i = 0; i < askCount; i++)
             {
                 var items = Configuration.RecognitionConfiguration.DocumentMapping
-                    .Select(x => new DialogItemViewModel(x.DocumentType.SystemCode, x.DocumentType.Name)).ToArray();
+                    .Where(x => x.DocumentType != null).Select(x => new DialogItemViewModel(x.DocumentType.SystemCode, x.DocumentType.Name)).ToArray();
                 // With no configured document types a single placeholder item is shown so the
                 // dialog still opens.
                 if (!items.Any())
