@@ -26,7 +26,14 @@ namespace Quirco.Common.DAL.MongoLog
 
         public EntityChangeLogEntriesWithTotalCountDto GetEntriesWithTotalCount(LoggingFilter filter)
         {
-            var count = (int)_entries.CountDocuments(e => e.SystemId == filter.SystemId);
+            // Counts the entries matching all filter criteria of GetEntries, without paging.
+            var skip = filter.Skip;
+            var take = filter.Take;
+            filter.Skip = null;
+            filter.Take = null;
+            var count = GetEntries(filter).Count();
+            filter.Skip = skip;
+            filter.Take = take;
             return new EntityChangeLogEntriesWithTotalCountDto(GetEntries(filter).ToList(), count);
         }
 
