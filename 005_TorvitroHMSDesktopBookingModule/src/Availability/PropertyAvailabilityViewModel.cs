@@ -89,7 +89,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability
             // The default range runs from the property's current business date to one month later.
             _defaultDateRange = new DateRange(Context.CurrentProperty.CurrentDate, Context.CurrentProperty.CurrentDate.AddMonths(1));
 
-            context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged);
+            context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged);
         }
 
         public IdCollection<long, T> Resources
@@ -395,7 +395,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Availability
         /// Reacts to a change of the current property; the id argument is not used. Only an active
         /// view reloads, so hidden views do not fetch data for the new property.
         /// </summary>
-        private void OnPropertyChanged(long obj)
+        private void OnCurrentPropertyChanged(long obj)
         {
             if (IsActive)
             {

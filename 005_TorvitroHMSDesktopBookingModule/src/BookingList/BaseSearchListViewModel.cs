@@ -52,7 +52,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
             : base(bookingModule.Context, filter, false) {
             BookingModule = bookingModule;
             _context = BookingModule.Context;
-            _context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnPropertyChanged, ThreadOption.UIThread);
+            _context.EventAggregator.GetEvent<CurrentPropertyChanged>().Subscribe(OnCurrentPropertyChanged, ThreadOption.UIThread);
             _context.EventAggregator.GetEvent<ReservationUpdatedOnServer>().Subscribe(OnReservationUpdatedOnServer, ThreadOption.UIThread);
         }
 
@@ -132,7 +132,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.BookingList {
         /// A change of the current property resets the filter, because results from the previous
         /// property no longer apply.
         /// </summary>
-        void OnPropertyChanged(long obj) {
+        void OnCurrentPropertyChanged(long obj) {
             ResetFilter();
         }
 
