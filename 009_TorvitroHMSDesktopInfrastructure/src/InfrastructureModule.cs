@@ -260,10 +260,10 @@ public class InfrastructureModule : IModule
 		if (_isLocked)
 		{
 			IRegion region = _regionManager.Regions["LockRegion"];
-			object obj2 = region.ActiveViews.FirstOrDefault();
-			if (obj2 != null)
+			object lockView = region.ActiveViews.FirstOrDefault();
+			if (lockView != null)
 			{
-				region.Remove(obj2);
+				region.Remove(lockView);
 			}
 
 			_isLocked = false;
@@ -347,15 +347,15 @@ public class InfrastructureModule : IModule
 
 		// The folder is created first, so the directory catalog always has an existing path to
 		// scan, even on a fresh install.
-		string text = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location)!, "Plugins");
-		if (!Directory.Exists(text))
+		string pluginsFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location)!, "Plugins");
+		if (!Directory.Exists(pluginsFolder))
 		{
-			Directory.CreateDirectory(text);
+			Directory.CreateDirectory(pluginsFolder);
 		}
 
 		DirectoryModuleCatalog directoryModuleCatalog = new DirectoryModuleCatalog
 		{
-			ModulePath = text
+			ModulePath = pluginsFolder
 		};
 		Log.Info($"{SimpleLocalizerMixin.Loc("Loading plugins from the folder")} {directoryModuleCatalog.ModulePath}");
 		directoryModuleCatalog.Initialize();
@@ -367,18 +367,18 @@ public class InfrastructureModule : IModule
 		}
 
 		IEnumerable<IConfigurationSection> children = ((IConfiguration)ConfigurationManager.Configuration).GetSection("Modules").GetChildren();
-		List<string> list = new List<string>();
-		foreach (IConfigurationSection item2 in children)
+		List<string> enabledModules = new List<string>();
+		foreach (IConfigurationSection moduleSection in children)
 		{
-			if (item2.Get("Enabled", false))
+			if (moduleSection.Get("Enabled", false))
 			{
-				list.Add(item2.Key);
+				enabledModules.Add(moduleSection.Key);
 			}
 		}
 
 		// Server names come first and duplicates are dropped. For example, server ["A","B"] and
 		// config ["B","C"] give ["A","B","C"].
-		extraModules = ((extraModules != null) ? extraModules.Concat(list).Distinct().ToArray() : list.ToArray());
+		extraModules = ((extraModules != null) ? extraModules.Concat(enabledModules).Distinct().ToArray() : enabledModules.ToArray());
 		if (extraModules != null)
 		{
 			Log.Info("Processing extra modules...");
@@ -389,25 +389,25 @@ public class InfrastructureModule : IModule
 				// the rest still load.
 				try
 				{
-					string text2 = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location), "Modules", moduleName);
-					if (Directory.Exists(text2))
+					string moduleFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location), "Modules", moduleName);
+					if (Directory.Exists(moduleFolder))
 					{
-						DirectoryModuleCatalog directoryModuleCatalog2 = new DirectoryModuleCatalog
+						DirectoryModuleCatalog extraModuleCatalog = new DirectoryModuleCatalog
 						{
-							ModulePath = text2
+							ModulePath = moduleFolder
 						};
-						directoryModuleCatalog2.Validate();
-						directoryModuleCatalog2.Initialize();
-						foreach (ModuleInfo module2 in directoryModuleCatalog2.Modules)
+						extraModuleCatalog.Validate();
+						extraModuleCatalog.Initialize();
+						foreach (ModuleInfo extraModule in extraModuleCatalog.Modules)
 						{
-							Log.Info("Обнаружен дополнительный модуль '" + module2.ModuleName + " (" + module2.ModuleType + ")', загружаем");
-							_moduleCatalog.AddModule(module2);
-							_moduleManager.LoadModule(module2.ModuleName);
+							Log.Info("Обнаружен дополнительный модуль '" + extraModule.ModuleName + " (" + extraModule.ModuleType + ")', загружаем");
+							_moduleCatalog.AddModule(extraModule);
+							_moduleManager.LoadModule(extraModule.ModuleName);
 						}
 					}
 					else
 					{
-						Log.Warn("No module found in folder: " + text2);
+						Log.Warn("No module found in folder: " + moduleFolder);
 					}
 				}
 				catch (Exception ex)
@@ -430,55 +430,55 @@ public class InfrastructureModule : IModule
 			return;
 		}
 
-		IEnumerable<string> first = workstationViewModel.ExternalDevices.Select((ExternalDeviceViewModel x) => x.ExternalDeviceInterface.DeviceInterfaceName);
-		IEnumerable<string> second = workstationViewModel.FiscalPrinters.Select((FiscalPrinterViewModel x) => x.ExternalDeviceInterface.DeviceInterfaceName);
+		IEnumerable<string> deviceInterfaces = workstationViewModel.ExternalDevices.Select((ExternalDeviceViewModel x) => x.ExternalDeviceInterface.DeviceInterfaceName);
+		IEnumerable<string> fiscalPrinterInterfaces = workstationViewModel.FiscalPrinters.Select((FiscalPrinterViewModel x) => x.ExternalDeviceInterface.DeviceInterfaceName);
 		// Union removes names shared by an external device and a fiscal printer, so each interface
 		// folder is loaded once.
-		foreach (string item3 in first.Union(second).ToList())
+		foreach (string interfaceName in deviceInterfaces.Union(fiscalPrinterInterfaces).ToList())
 		{
-			string text3 = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location)!, "Modules", item3);
-			if (!Directory.Exists(text3))
+			string interfaceFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location)!, "Modules", interfaceName);
+			if (!Directory.Exists(interfaceFolder))
 			{
 				// A missing folder whose name ends in ".Emulator" is skipped without a warning or
 				// a notification.
-				if (!item3.EndsWith(".Emulator"))
+				if (!interfaceName.EndsWith(".Emulator"))
 				{
-					Log.Warn($"{SimpleLocalizerMixin.Loc("CantFoundFolder")} {text3}");
-					_notificationsManager.Show(NotificationLevel.Warning, "Модуль не обнаружен", "В настройках этой рабочей станции подключен модуль '" + item3 + "', однако его не удалось обнаружить в папке '" + text3 + "'.", null, true);
+					Log.Warn($"{SimpleLocalizerMixin.Loc("CantFoundFolder")} {interfaceFolder}");
+					_notificationsManager.Show(NotificationLevel.Warning, "Модуль не обнаружен", "В настройках этой рабочей станции подключен модуль '" + interfaceName + "', однако его не удалось обнаружить в папке '" + interfaceFolder + "'.", null, true);
 				}
 
 				continue;
 			}
 
-			Log.Info($"{SimpleLocalizerMixin.Loc("Сonnecting the modules from the folder")} {text3}");
+			Log.Info($"{SimpleLocalizerMixin.Loc("Сonnecting the modules from the folder")} {interfaceFolder}");
 			try
 			{
-				DirectoryModuleCatalog directoryModuleCatalog3 = new DirectoryModuleCatalog
+				DirectoryModuleCatalog interfaceModuleCatalog = new DirectoryModuleCatalog
 				{
-					ModulePath = text3
+					ModulePath = interfaceFolder
 				};
-				directoryModuleCatalog3.Validate();
-				directoryModuleCatalog3.Initialize();
-				foreach (ModuleInfo module3 in directoryModuleCatalog3.Modules)
+				interfaceModuleCatalog.Validate();
+				interfaceModuleCatalog.Initialize();
+				foreach (ModuleInfo interfaceModule in interfaceModuleCatalog.Modules)
 				{
-					Log.Info("Обнаружен модуль '" + module3.ModuleName + " (" + module3.ModuleType + ")', загружаем");
-					_moduleCatalog.AddModule(module3);
-					_moduleManager.LoadModule(module3.ModuleName);
+					Log.Info("Обнаружен модуль '" + interfaceModule.ModuleName + " (" + interfaceModule.ModuleType + ")', загружаем");
+					_moduleCatalog.AddModule(interfaceModule);
+					_moduleManager.LoadModule(interfaceModule.ModuleName);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Log.Error("Module '" + item3 + "' initialization error", ex2);
-				_notificationsManager.Show(NotificationLevel.Error, "Ошибка инициализации модуля", "При инициализации модуля '" + item3 + "' произошла ошибка. Приложение может работать некорректно.", ex2.Message, true);
+				Log.Error("Module '" + interfaceName + "' initialization error", ex);
+				_notificationsManager.Show(NotificationLevel.Error, "Ошибка инициализации модуля", "При инициализации модуля '" + interfaceName + "' произошла ошибка. Приложение может работать некорректно.", ex.Message, true);
 			}
 		}
 
 		// Card devices start only after every module has loaded, so ResolveAll also sees devices
 		// that those modules registered.
-		foreach (ICreditCardProcessingDevice item4 in _container.ResolveAll<ICreditCardProcessingDevice>())
+		foreach (ICreditCardProcessingDevice device in _container.ResolveAll<ICreditCardProcessingDevice>())
 		{
-			Log.Info($"Starting module {item4.GetType()}''");
-			item4.Start();
+			Log.Info($"Starting module {device.GetType()}''");
+			device.Start();
 		}
 
 		_eventAggregator.GetEvent<AllModulesLoadedEvent>().Publish(0);
