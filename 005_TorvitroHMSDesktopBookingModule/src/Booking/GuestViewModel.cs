@@ -425,27 +425,27 @@ namespace Torvitro.HMS.Desktop.BookingModule.Booking
                 // Candidates for a legal representative are the guests of this booking, then the
                 // guests of every other split reservation, then up to 20 stored profiles that
                 // match the typed text exactly.
-                var l = new List<GuestInfoBase>();
-                var l1 = BookingViewModel.Model.Reservation.ReservationGuests;     
-                l.AddRange(l1);
+                var candidates = new List<GuestInfoBase>();
+                var bookingGuests = BookingViewModel.Model.Reservation.ReservationGuests;     
+                candidates.AddRange(bookingGuests);
 
-                var l3 = from sr in BookingViewModel.SplitReservations
+                var otherSplitReservations = from sr in BookingViewModel.SplitReservations
                   where sr.Id != BookingViewModel.Id
                   select sr;
 
-                var l2 = from sr in l3
+                var otherReservationsGuests = from sr in otherSplitReservations
                   let rgs = sr.Model.Reservation.ReservationGuests
                   from g in rgs
                   select g;
 
-                l.AddRange(l2);
+                candidates.AddRange(otherReservationsGuests);
 
 
                 var guestProfiles = _context.ClientService.GetGuestProfilesByFilterAsync(new GuestProfileFilter
                 { Query = guestFullName, Limit = 20, FuzzySearch = false }).Result.AsEnumerable();
 
-                l.AddRange(guestProfiles);
-                return l;
+                candidates.AddRange(guestProfiles);
+                return candidates;
               }), false),
             false, false,
             models => models.OfType<GuestInfoBase>().Select(gp =>
