@@ -1636,29 +1636,29 @@ namespace Torvitro.HMS.DAL.EF.Seeding
             keyRayo.Type = ExternalDeviceType.KeyCardDevice;
             keyRayo.DeviceInterfaceName = KnownDeviceInterfaces.KeyLockRayo;
 
-            var abbyyrPR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Abbyy",
+            var abbyyPR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Abbyy",
                 "Распознавание документов Abbyy", "Abbyy");
 
-            abbyyrPR.Type = ExternalDeviceType.PassportReader;
-            abbyyrPR.DeviceInterfaceName = KnownDeviceInterfaces.AbbyyPassportReader;
+            abbyyPR.Type = ExternalDeviceType.PassportReader;
+            abbyyPR.DeviceInterfaceName = KnownDeviceInterfaces.AbbyyPassportReader;
 
-            var cogninityПR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Cognitiv",
+            var cognitivePR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Cognitiv",
                 "Распознавание документов Cognitive", "Cognitiv");
 
-            cogninityПR.Type = ExternalDeviceType.PassportReader;
-            cogninityПR.DeviceInterfaceName = KnownDeviceInterfaces.CognitiveReader;
+            cognitivePR.Type = ExternalDeviceType.PassportReader;
+            cognitivePR.DeviceInterfaceName = KnownDeviceInterfaces.CognitiveReader;
 
-            var regulaПР = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Regula",
+            var regulaPR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Regula",
                 "Распознавание документов Regula", "Regula");
 
-            regulaПР.Type = ExternalDeviceType.PassportReader;
-            regulaПР.DeviceInterfaceName = KnownDeviceInterfaces.RegulaReader;
+            regulaPR.Type = ExternalDeviceType.PassportReader;
+            regulaPR.DeviceInterfaceName = KnownDeviceInterfaces.RegulaReader;
 
-            var emulatorПР = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "RecEmul",
+            var emulatorPR = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "RecEmul",
                 "Распознавание документов ЭМУЛЯТОР", ExternalDeviceInterface.SysDemoDocumentRecognition);
 
-            emulatorПР.Type = ExternalDeviceType.PassportReader;
-            emulatorПР.DeviceInterfaceName = KnownDeviceInterfaces.EmulatorReader;
+            emulatorPR.Type = ExternalDeviceType.PassportReader;
+            emulatorPR.DeviceInterfaceName = KnownDeviceInterfaces.EmulatorReader;
 
             var sberbank = MigrationUtils.EnsureSystemRecordCreated(context.ExternalDeviceInterfaces, "Sber",
                 "Сбербанк", "Sber");
