@@ -42,5 +42,14 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
                 _countAction?.Invoke();
             }
         }
+
+        /// <summary>
+        /// Takes the count the owner already holds, without running the callback.
+        /// </summary>
+        public void ResetCount(int count)
+        {
+            _count = count;
+            OnPropertyChanged(nameof(Count));
+        }
     }
 }

@@ -253,6 +253,15 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
                 Child5Count = _child5ViewModel.Count;
         }
 
+        private void ResetChildsCounts()
+        {
+            _child1ViewModel?.ResetCount(Model.Child1Count);
+            _child2ViewModel?.ResetCount(Model.Child2Count);
+            _child3ViewModel?.ResetCount(Model.Child3Count);
+            _child4ViewModel?.ResetCount(Model.Child4Count);
+            _child5ViewModel?.ResetCount(Model.Child5Count);
+        }
+
         public int Child1Count
         {
             get { return Model.Child1Count; }
@@ -441,10 +450,12 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
             set
             {
                 // All counts are cleared and the chosen category is set to exactly one guest. The
-                // individual count setters are not used, so every property is refreshed here.
+                // individual count setters are not used, so every property and child count view
+                // model is refreshed here.
                 Model.SetValues(0,0,0,0,0,0);
                 Model.SetCountByGuestClass(value, 1);
                 RaiseAllPropertiesChanged();
+                ResetChildsCounts();
                 OnLayoutChanged();
                 var guestClass = GetGuestClassByType(value);
                 if (guestClass != null)
@@ -572,8 +583,9 @@ namespace Torvitro.HMS.Desktop.Common.Booking.BookingStay.Controls
                     }
 
                     // The counts were set on Model directly, bypassing the property setters, so
-                    // every property has to be refreshed here.
+                    // every property and child count view model has to be refreshed here.
                     RaiseAllPropertiesChanged();
+                    ResetChildsCounts();
                     OnLayoutChanged();
                 }
 
