@@ -114,8 +114,8 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Dictionaries
                     confirmAware.ConfirmNavigationRequest(navigationContext, continuationCallback);
                     return;
                 }
-                continuationCallback(true);
             }
+            continuationCallback(true);
         }
 
         void GridDragDropManager_OnDrop(object sender, GridDropEventArgs e)
