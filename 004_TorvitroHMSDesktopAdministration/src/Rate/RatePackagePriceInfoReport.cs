@@ -129,6 +129,16 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
             {
                 return;
             }
+            // Every row's codes and variants are matched before anything is marked, so a bad row
+            // fails the apply with the rate's prices untouched.
+            Rows.ForEach(row =>
+            {
+                Dictionaries.Currency.Single(a => a.Code == row.CurrencyCode);
+                Dictionaries.Package.Single(a => a.Code == row.PackageCode).PackageItems.Single(a => a.DayNo == row.DayNo && a.ServiceItem.Code == row.ServiceCode);
+                for (int i = 0; i < row.RateVariantPrices.Length; i++)
+                    if (row.RateVariantPrices[i] != null)
+                        rate.RateVariants.Single(a => string.Format("ID:{0} {1}", a.Id, a.Name) == RateVariantNames[i]);
+            });
             for (int i = 0; i < rate.RateVariants.Count; i++)
             {
                 if (rate.RateVariants[i].PackageItemPrices != null)
@@ -140,8 +150,7 @@ namespace Torvitro.HMS.Desktop.AdministrationModule.Rate
             foreach (RatePackagePriceInfoReportRow row in Rows)
             {
                 // Single throws when a code in the sheet matches no package, currency or item, or
-                // matches more than one. One bad row aborts the apply partway, after the deletions
-                // above have already been marked.
+                // matches more than one; the check above has already thrown for such a row.
                 PackageViewModel package = Dictionaries.Package.Single(a => a.Code == row.PackageCode);
                 CurrencyViewModel currency = Dictionaries.Currency.Single(a => a.Code == row.CurrencyCode);
                 PackageItemViewModel packageItem = package.PackageItems.Single(a => a.DayNo == row.DayNo && a.ServiceItem.Code == row.ServiceCode);
