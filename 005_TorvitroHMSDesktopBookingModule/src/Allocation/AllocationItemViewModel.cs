@@ -216,7 +216,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Allocation
 
                 OnPropertyChanged("Length");
                 OnPropertyChanged("ManNights");
-                OnPropertyChanged("Length");
+                OnPropertyChanged("ReservationCount");
             }
         }
 
