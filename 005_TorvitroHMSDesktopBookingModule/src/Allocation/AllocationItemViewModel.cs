@@ -249,7 +249,7 @@ namespace Torvitro.HMS.Desktop.BookingModule.Allocation
 
                 OnPropertyChanged("ReservationCount");
                 OnPropertyChanged("ManNights");
-                OnPropertyChanged("ReservationCount");
+                OnPropertyChanged("Length");
             }
         }
 
