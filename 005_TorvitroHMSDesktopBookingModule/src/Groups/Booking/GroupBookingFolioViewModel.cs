@@ -163,7 +163,11 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 			{
 				// Stay days run from the later of the property's current date and the quota
 				// arrival. For example, with arrival on the 10th, departure on the 12th and a
-				// current date of the 9th, this gives three nights: the 10th, 11th and 12th.
+				// current date of the 9th, this gives three nights: the 10th, 11th and 12th. Without a
+				// quota there are no stay days.
+				if (Owner.Quota == null)
+					return base.StayIntervals;
+
 				var startDate = Context.CurrentProperty.CurrentDate > Owner.Quota.ArrivalDate
 					                ? Context.CurrentProperty.CurrentDate
 					                : Owner.Quota.ArrivalDate;
@@ -275,14 +279,15 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 
 			// The quota range is extended by one day so the departure day is included. It is then
 			// cut to start no earlier than the current property date, and split using the
-			// property's check-in and check-out times for the chosen unit.
-			var stayDateRanges = Owner.Quota.DateRange.Model.Clone().ExtendEnd(TimeSpan.FromDays(1))
+			// property's check-in and check-out times for the chosen unit. Without a quota no range
+			// is offered.
+			var stayDateRanges = Owner.Quota?.DateRange.Model.Clone().ExtendEnd(TimeSpan.FromDays(1))
 			                          .LimitTo(new DateRange(Context.CurrentProperty.CurrentDate, DateTime.MaxValue))
 			                          .BuildStayDateRanges(stayChargeUnit, Context.CurrentProperty.Model.GetCheckinTime(stayChargeUnit),
 			                                               Context.CurrentProperty.Model.GetCheckoutTime(stayChargeUnit))
 			                          .Select(dr =>
 			                                  new TimelineRepresentation(new StayDateRange(dr, dr.Type),
-			                                                             stayChargeUnit)).ToArray();
+			                                                             stayChargeUnit)).ToArray() ?? new TimelineRepresentation[0];
 
 
 			var serviceItemVM = new ServiceItemAddViewModel(Context, new AddServiceRequest(),
