@@ -49,13 +49,13 @@ namespace Torvitro.HMS.Desktop.BookingModule.Groups.Booking
 			get
 			{
 				// The list is filtered once and cached, using the owner status at first read.
-				// Later status changes do not re-filter it. Payment codes always allow non-cash
-				// codes.
+				// Later status changes do not re-filter it. Non-cash codes are kept only when
+				// CanAcceptNonCashPayments allows them at first read.
 				if (_availablePaymentCodes == null)
 				{
 					_availablePaymentCodes = FilterTransactionCodes(
 						base.AvailablePaymentCodes, isRevenue: false, ownerStatus: Owner.Status,
-						canAcceptNonCashPayments: true);
+						canAcceptNonCashPayments: CanAcceptNonCashPayments());
 				}
 
 				return _availablePaymentCodes;
