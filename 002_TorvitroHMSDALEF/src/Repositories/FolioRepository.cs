@@ -142,12 +142,11 @@ namespace Torvitro.HMS.DAL.EF.Repositories
 
         public List<string> GetNonZeroBalanceClosedFolios(long propertyId)
         {
-            // Any status other than Open counts as closed. Only Processed transactions add to the
-            // sum, and a folio is listed when that sum is not zero. The propertyId argument is not
-            // used in the query.
+            // Any status other than Open counts as closed. Only Processed transactions of the
+            // property add to the sum, and a folio is listed when that sum is not zero.
             return
                 (Context as TorvitroContext).Transactions
-                .Where(t => t.FolioPocket.Folio.Status != FolioStatus.Open.Code && t.Status == TransactionStatus.Processed.Code)
+                .Where(t => t.PropertyId == propertyId && t.FolioPocket.Folio.Status != FolioStatus.Open.Code && t.Status == TransactionStatus.Processed.Code)
                 .GroupBy(t => t.FolioPocket.Folio)
                 .Select(g => new {GenericNo = g.Key.GenericNo, Sum = g.Sum(t => t.LocalCurrencyAmount)})
                 .Where(f => f.Sum != 0)

@@ -169,6 +169,19 @@ namespace Torvitro.HMS.Tests.DALEF
             Assert.Equal(new long[] { 6 }, rooms.Select(r => r.RoomId));
         }
 
+        [Fact]
+        public void Non_zero_closed_folios_are_those_of_the_given_property()
+        {
+            Transaction Posted(long propertyId, string folioNo) => new Transaction
+            {
+                PropertyId = propertyId, Status = TransactionStatus.Processed.Code, LocalCurrencyAmount = 100,
+                FolioPocket = new FolioPocket { Folio = new Folio { GenericNo = folioNo, Status = FolioStatus.Closed.Code } }
+            };
+            var context = new ListTorvitroContext().With(Posted(1, "F1"), Posted(2, "F2"));
+
+            Assert.Equal(new[] { "F1" }, new FolioRepository(context, null, null, null).GetNonZeroBalanceClosedFolios(1));
+        }
+
         private static EntityChangeLogEntry Entry(long systemId, string entityType) =>
             new EntityChangeLogEntry { SystemId = systemId, EntityType = entityType, Author = "", EntityDisplayName = "" };
 
