@@ -11,9 +11,8 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            // Not nullable with no default given, so existing rows need a value the foreign key
-            // below will accept.
-            AddColumn("dbo.ReservationTimeline", "RateVariantId", c => c.Long(nullable: false));
+            // Nullable, so existing rows get no rate variant.
+            AddColumn("dbo.ReservationTimeline", "RateVariantId", c => c.Long());
             CreateIndex("dbo.ReservationTimeline", "RateVariantId");
             // Cascade delete removes timeline rows when their rate variant is deleted.
             AddForeignKey("dbo.ReservationTimeline", "RateVariantId", "dict.RateVariant", "Id", cascadeDelete: true);
