@@ -7,7 +7,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            AddColumn("dbo.Reservation", "ChannelId", c => c.Long(nullable: false));
+            AddColumn("dbo.Reservation", "ChannelId", c => c.Long());
             CreateIndex("dbo.Reservation", "ChannelId");
             AddForeignKey("dbo.Reservation", "ChannelId", "ch.Channel", "Id");
         }
