@@ -7,7 +7,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            AddColumn("dict.TransactionCode", "CurrencyId", c => c.Long(nullable: false));
+            AddColumn("dict.TransactionCode", "CurrencyId", c => c.Long());
             CreateIndex("dict.TransactionCode", "CurrencyId");
             AddForeignKey("dict.TransactionCode", "CurrencyId", "dict.Currency", "Id");
         }
