@@ -6,9 +6,11 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            // Existing folios get 0, and the foreign key below needs a Currency with that Id for
-            // them.
-            AddColumn("dbo.Folio", "BaseCurrencyId", c => c.Long(nullable: false));
+            // Added as nullable first; existing folios take their local currency, else the first
+            // property's, before the column is made required.
+            AddColumn("dbo.Folio", "BaseCurrencyId", c => c.Long());
+            Sql("update dbo.Folio set BaseCurrencyId = isnull(LocalCurrencyId, (select top 1 LocalCurrencyId from dict.Property where LocalCurrencyId is not null order by Id))");
+            AlterColumn("dbo.Folio", "BaseCurrencyId", c => c.Long(nullable: false));
             CreateIndex("dbo.Folio", "BaseCurrencyId");
             AddForeignKey("dbo.Folio", "BaseCurrencyId", "dict.Currency", "Id");
         }
