@@ -58,14 +58,13 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             AddColumn("dbo.Products", "COTIN", c => c.String(maxLength: 64));
             AddColumn("dbo.Products", "NDCCode", c => c.String(maxLength: 10));
             AddColumn("dbo.Products", "Name", c => c.String(maxLength: 255));
-            AddColumn("dbo.Products", "Description", c => c.String(maxLength: 2000));
+            AlterColumn("dbo.Products", "Description", c => c.String(maxLength: 2000));
             AddColumn("dbo.Products", "BrandName", c => c.String());
             AddColumn("dbo.Products", "ManufacturerCode", c => c.Long());
             // This is a non-nullable bit added to a table that may already hold rows, so EF gives
             // the column a default that existing rows take.
             AddColumn("dbo.Products", "IsRepackaged", c => c.Boolean(nullable: false));
             // These drops delete the column data for good. Down brings the columns back empty.
-            DropColumn("dbo.Products", "Description");
             DropColumn("dbo.Products", "HSNCode");
             DropColumn("dbo.Products", "NDCItemCode");
             DropColumn("dbo.Products", "IsHORC");
@@ -85,11 +84,10 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             AddColumn("dbo.Products", "IsHORC", c => c.Boolean(nullable: false));
             AddColumn("dbo.Products", "NDCItemCode", c => c.String());
             AddColumn("dbo.Products", "HSNCode", c => c.String());
-            AddColumn("dbo.Products", "Description", c => c.String());
+            AlterColumn("dbo.Products", "Description", c => c.String());
             DropColumn("dbo.Products", "IsRepackaged");
             DropColumn("dbo.Products", "ManufacturerCode");
             DropColumn("dbo.Products", "BrandName");
-            DropColumn("dbo.Products", "Description");
             DropColumn("dbo.Products", "Name");
             DropColumn("dbo.Products", "NDCCode");
             DropColumn("dbo.Products", "COTIN");
@@ -99,7 +97,6 @@ namespace Torvitro.HMS.DAL.EF.Migrations
             DropColumn("dbo.Products", "ProductType");
             // Dropping Commodities removes all of its rows.
             DropTable("dbo.Commodities");
-            AddColumn("dbo.Products", "Description", c => c.String());
         }
     }
 }
