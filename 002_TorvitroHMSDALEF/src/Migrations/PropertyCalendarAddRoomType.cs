@@ -27,7 +27,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
         
         public override void Up()
         {
-            AddColumn("dbo.PropertyCalendar", "RoomTypeId", c => c.Long(nullable: false));
+            AddColumn("dbo.PropertyCalendar", "RoomTypeId", c => c.Long());
             CreateIndex("dbo.PropertyCalendar", "RoomTypeId");
             AddForeignKey("dbo.PropertyCalendar", "RoomTypeId", "dict.RoomType", "Id");
         }

@@ -6,7 +6,7 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            AddColumn("dbo.QuotaItem", "CompanyProfileId", c => c.Long(nullable: false));
+            AddColumn("dbo.QuotaItem", "CompanyProfileId", c => c.Long());
             CreateIndex("dbo.QuotaItem", "CompanyProfileId");
             AddForeignKey("dbo.QuotaItem", "CompanyProfileId", "dbo.CompanyProfile", "Id");
         }

@@ -6,9 +6,8 @@ namespace Torvitro.HMS.DAL.EF.Migrations
     {
         public override void Up()
         {
-            // Existing rows receive 0, and the foreign key below is checked against them, so each
-            // needs a matching Transaction row.
-            AddColumn("dbo.ExternalDeviceOperation", "TransactionId", c => c.Long(nullable: false));
+            // Nullable, so existing rows get no transaction.
+            AddColumn("dbo.ExternalDeviceOperation", "TransactionId", c => c.Long());
             CreateIndex("dbo.ExternalDeviceOperation", "TransactionId");
             AddForeignKey("dbo.ExternalDeviceOperation", "TransactionId", "dbo.Transaction", "Id");
         }
