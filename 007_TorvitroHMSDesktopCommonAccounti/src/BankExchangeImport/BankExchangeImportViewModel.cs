@@ -161,9 +161,8 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport
         }
 
         /// <summary>
-        /// Every read flips the sign of each outgoing payment's amount in the model itself, so two
-        /// reads restore the original sign; bindings that re-read this property see alternating
-        /// signs.
+        /// Every read sets each outgoing payment's amount in the model itself to its negative, so
+        /// later reads leave it negative.
         /// </summary>
         public List<BankExchangeImportItemViewModel> Documents
         {
@@ -175,7 +174,7 @@ namespace Torvitro.HMS.Desktop.Common.Accounting.BankExchangeImport
                     {
                         if (d.IsOutgoingPayment)
                         {
-                            d.Document.Amount = -d.Document.Amount;
+                            d.Document.Amount = -Math.Abs(d.Document.Amount);
                         }
                     }
                     // A fresh list of item view models is built on each read, so selection or
