@@ -100,5 +100,15 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             Assert.Equal(30, new PrintableTimelineDto(new Dictionaries(), night).PackagesIncludedTaxAmount);
         }
+
+        [Fact]
+        public void Printed_package_tax_leaves_out_a_positive_inverse_correction_as_its_cost_does()
+        {
+            var item = Item(30, false);
+            item.Transactions.Add(new Transaction { CorrectionKind = CorrectionKind.Inverse, LocalCurrencyAmount = 50, IncludedTaxAmount = 5 });
+            var package = new ReservationTimelinePackage { ServiceItems = new List<Service> { item } };
+
+            Assert.Equal(30, new PrintablePackageDto(Night(14), package, new Dictionaries()).PackageTotalIncludedTaxAmount);
+        }
     }
 }
