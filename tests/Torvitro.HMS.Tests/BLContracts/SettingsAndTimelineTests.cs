@@ -110,5 +110,15 @@ namespace Torvitro.HMS.Tests.BLContracts
 
             Assert.Equal(30, new PrintablePackageDto(Night(14), package, new Dictionaries()).PackageTotalIncludedTaxAmount);
         }
+
+        [Fact]
+        public void Printed_package_tax_counts_a_negative_inverse_correction_once()
+        {
+            var item = Item(30, false);
+            item.Transactions.Add(new Transaction { CorrectionKind = CorrectionKind.Inverse, LocalCurrencyAmount = -50, IncludedTaxAmount = -5 });
+            var package = new ReservationTimelinePackage { ServiceItems = new List<Service> { item } };
+
+            Assert.Equal(25, new PrintablePackageDto(Night(14), package, new Dictionaries()).PackageTotalIncludedTaxAmount);
+        }
     }
 }

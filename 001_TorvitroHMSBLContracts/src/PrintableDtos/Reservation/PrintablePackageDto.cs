@@ -45,11 +45,11 @@ namespace Torvitro.HMS.BL.Contracts.PrintableDtos.Reservation
             this.PackageTotalCost = this.PackageCostBeforeCorrection + this.PackageCorrectionAmount;
             var taxesSum =
                 services.Sum(si => (si.GetIncludedTaxAmount()) * si.Count);
-            // Tax from positive inverse corrections, already in taxesSum with every live
-            // transaction, is taken out, as their amounts never reach PackageTotalCost.
+            // Tax from inverse corrections, already in taxesSum with every live transaction, is
+            // taken out, as their amounts never reach PackageCostBeforeCorrection.
             var corrsSum =
                 services.Where(si => si.Transactions != null)
-                        .SelectMany(si => si.Transactions.Where(t => !t.IsDeleted && t.CorrectionKind == CorrectionKind.Inverse && t.LocalCurrencyAmount > 0))
+                        .SelectMany(si => si.Transactions.Where(t => !t.IsDeleted && t.CorrectionKind == CorrectionKind.Inverse && t.LocalCurrencyAmount != 0))
                         .Sum(t => (t.IncludedTaxAmount));
             taxesSum -= corrsSum;
             // Tax of the same negative corrections used in PackageCorrectionAmount, so tax follows
